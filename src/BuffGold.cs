@@ -1,0 +1,30 @@
+using UnityEngine;
+
+public class BuffGold : BuffBase
+{
+
+    public override void Initialization(float mAdditionalTime)
+    {
+        base.Initialization(mAdditionalTime);
+        buffType = BuffType.doubleGold;
+        propType = PropObstacleType.doubleStar;
+        propProbability = (float)(2.0 / 1000);
+        max_BuffTime = 20 + mAdditionalTime;
+        buffTime = max_BuffTime;
+		buffIcon="jineng_shuangbeijiangli";
+		buffIcon_bg="jineng_shuangbeijiangli_2";
+    }
+
+
+    protected override void RegisterBuff()
+    {
+        base.RegisterBuff();
+        ModuleManager.GetGameDataModule().SetIsDoubleGold(true);
+    }
+
+    protected override void CancellationBuff()
+    {
+        base.CancellationBuff();
+        ModuleManager.GetGameDataModule().SetIsDoubleGold(false);
+    }
+}

@@ -1,0 +1,36 @@
+using UnityEngine;
+
+public class BuffSprint : BuffBase
+{
+    public override void Initialization(float mAdditionalTime)
+    {
+        buffType = BuffType.sprint;
+        propType = PropObstacleType.sprint;
+        propProbability = (float)(1.0 / 1000);
+        max_BuffTime = 3 + mAdditionalTime;
+        base.Initialization(mAdditionalTime);
+        buffTime = ModuleManager.GetGameController.m_mathchType == MatchType.NoramlGame ? max_BuffTime : max_BuffTime / 2;
+		buffIcon="jineng_congchi";
+		buffIcon_bg="jineng_congchi_2";
+        UmengUtils.m_builder.SendMessageByID(GAEventType.Item_Use, "5");
+    }
+
+    protected override void RegisterBuff()
+    {
+        base.RegisterBuff();
+        if (ModuleManager.GetGameDataModule().IsSpring == false)
+        {
+            ModuleManager.GetGameDataModule().SetIsSpring(true);
+            ZEntity<ZEventManager>.GetEntity().EventDistribute(new ZEventData(3, PlayerType.CombosReady));//通知player进入Prepare动作
+            PlayerController.instance.transform.parent = null;
+            EventDispatcher.Instance.InvokeTrigger(EventNameList.On_PauseCannon, true);
+        }
+    }
+
+    protected override void CancellationBuff()
+    {
+        ZEntity<ZEventManager>.GetEntity().EventDistribute(new ZEventData(3, PlayerType.CombosClose));
+        EventDispatcher.Instance.InvokeTrigger(EventNameList.On_PauseCannon, false);
+        base.CancellationBuff();
+    }
+}

@@ -1,0 +1,28 @@
+using UnityEngine;
+
+/// <summary>
+/// This script lets you change the language used by the Localization class easily.
+/// It's expected that you attach this script to a UIPopupList.
+/// </summary>
+
+[RequireComponent(typeof(UIPopupList))]
+[AddComponentMenu("NGUI/Interaction/Language Selection")]
+public class LanguageSelection : MonoBehaviour
+{
+	UIPopupList mList;
+
+	void Start ()
+	{
+		mList = GetComponent<UIPopupList>();
+
+		if (Localization.knownLanguages != null)
+		{
+			mList.items.Clear();
+			for (int i = 0, imax = Localization.knownLanguages.Length; i < imax; ++i) mList.items.Add(Localization.knownLanguages[i]);
+			mList.value = Localization.language;
+		}
+		EventDelegate.Add(mList.onChange, OnChange);
+	}
+
+	void OnChange () { Localization.language = UIPopupList.current.value; }
+}

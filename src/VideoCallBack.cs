@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public enum VideoCallBack 
+{
+	Start,
+    End,
+    Fail,
+    Reward,
+	Close
+}

@@ -1,0 +1,100 @@
+/*
+ * Loads the shop tier list, first from the copy cached in ModulePrefs and then from the remote
+ * IapHierarchy config, and hands the parsed IAPElement list to ShopDataModule. Start parses any
+ * cached text at once, then downloads the config, parses it and saves it as the new cache. Parsing
+ * runs at most once per component, so when the cached copy parses successfully the download is
+ * still saved but only takes effect on the next launch.
+ */
+using UnityEngine;
+using System.Collections;
+using Umeng;
+using System.Collections.Generic;
+
+public class WWW_IAP : MonoBehaviour
+{
+		/// <summary>
+		/// Set only after a full parse succeeds, so a cached copy that fails to parse still lets
+		/// the downloaded one be tried.
+		/// </summary>
+		private bool isResloved = false;
+
+		public List<IAPElement> listData = new List<IAPElement>();
+
+		// Use this for initialization
+		IEnumerator Start ()
+		{
+
+				string con = GetFile ();
+				if (!string.IsNullOrEmpty (con)) {
+						ResloveData (con);
+				}
+
+				UnityEngine.Networking.UnityWebRequest w = UnityEngine.Networking.UnityWebRequest.Get ("https://config.example/game/IapHierarchy");
+				yield return w.Send ();
+
+				try {
+						if (string.IsNullOrEmpty (w.error)) {
+								ResloveData (w.downloadHandler.text);
+
+								// 文件保存
+								SaveFile (w.downloadHandler.text);
+						}
+				} catch (System.Exception e) {
+						Debug.Log (e);
+				}
+		}
+
+		private string GetFile ()
+		{
+				return ModulePrefs.GetString ("Iap_Data_", string.Empty);
+		}
+
+		private void SaveFile (string data)
+		{
+				ModulePrefs.SetString ("Iap_Data_", data);
+		}
+
+		private void ResloveData (string data)
+		{
+				if (isResloved) {
+						return;
+				}
+
+				try {
+						JSONNode root = JSON.Parse (data);
+
+						JSONArray lvMangaers = root ["config"].AsArray;
+						for (int i = 0; i < lvMangaers.Count; i++) {
+								IAPElement temp = new IAPElement ();
+								var obj = lvMangaers [i].AsObject;
+								temp.index = obj ["index"].AsInt;
+								temp.up = obj ["up"].AsInt;
+								// SimpleJSON's ToString gives the JSON form of the node, so name,
+								// way and adType keep their surrounding double quotes.
+								temp.name = obj ["name"].ToString ();
+								temp.way = obj ["way"].ToString ();
+								temp.rangMin = obj ["rangMin"].AsInt;
+								temp.rangMax = obj ["rangMax"].AsInt;
+								temp.adType = obj ["adType"].ToString ();
+								temp.adFrame = obj ["adFrame"].AsInt;
+								temp.adStart = obj ["adStart"].AsInt;
+
+								JSONArray points_old = obj ["points_old"].AsArray;
+								for (int m = 0, max = points_old.Count; m < max; m++) {
+										temp.points_old.Add (points_old [m].AsFloat);
+								}
+
+								JSONArray points = obj ["points"].AsArray;
+								for (int m = 0, max = points.Count; m < max; m++) {
+										temp.points.Add (points [m].AsFloat);
+								}
+
+								listData.Add (temp);
+						}
+						isResloved = true;
+				} catch (System.Exception e) {
+						Debug.Log ("error : " + e);
+				}
+				ShopDataModule.InitIapLevelData (listData);
+		}
+}

@@ -1,0 +1,36 @@
+public enum ZCoroutineType
+{
+    AUDIO,
+    RESET_BUTTON,
+    GAMESTARTVIEWMODULE,
+    ROLELOCKVIEWMODULE,
+    SHAREVIEWMODULE,
+    PLAY_STAR_TWEEN,
+    RESPAWN,
+    RESPAWN_TIME,
+    View_VideoBack,
+    EFFECTWAIT,
+    Prompt,
+    Change_Theme,
+	DisableTrail,
+	Box,
+    ShowChangeProcee,
+	ChangeAlphaProcess,//UI alpha变化
+	ChangeFillProcess, //UI Fill变化
+    OpenBox_Opening,
+    OpenBox_ShowItem,
+    Box_Flying,
+    Turntable_ChangeLight,
+    Chapter_Change,
+    Tutorial,
+    LevelPath,
+    JumpEmission,
+    ShowPropUI,
+    LevelBox,
+    LevelBoxUpdate,
+    ResourcesLoad,
+    OnLoadingView,
+    OnShowCustom,
+    PlaySoundFade,
+    ShopGiftPop
+}

@@ -1,0 +1,4 @@
+public interface ZEventExecute
+{
+    void OperateEvent(ZEventData eventObject);
+}
