@@ -25,7 +25,10 @@ public class BuffController : MonoBehaviour
     public static BuffController Building(GameObject mPlayer)
     {
         if (instance != null)
+        {
             instance.ClearAllBuff();
+            instance.CancellationEvent();
+        }
 
 		instance = mPlayer.AddComponent<BuffController>();
 		instance.RegisterEvent();

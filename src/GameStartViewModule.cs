@@ -1721,7 +1721,7 @@ public class GameStartViewModule : IZViewInterface, ILanguage, ZEventExecute
             boxColumnDetail.timeNumLeft_self.text = boxDIs[curBoxColumeIndex].leftTime.ToString();
             OnBoxRefreshTime(boxDIs[curBoxColumeIndex].leftTime);
         }
-        else if (boxDIs[curBoxColumeIndex].unlockState == BoxDataInfo.BoxStateType.Locked)
+        else if (boxDIs[curBoxColumeIndex].unlockState == BoxDataInfo.BoxStateType.Lock)
         {
             int _index = GetGameDataModule().BoxDM.GetUnlockingBoxColumnIndex();
             if (_index == -1)

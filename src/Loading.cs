@@ -31,7 +31,7 @@ public class Loading : MonoBehaviour {
         string windowFolder = "Prefabs/UIWindow/";
 
         //音效
-        dicResourcesPath["PackFolderFolder/Sound/BackGroundMusic"] = typeof(AudioClip);
+        dicResourcesPath["PackFolder/Sound/BackGroundMusic"] = typeof(AudioClip);
         dicResourcesPath[soundFolder + "JiangJin"] = typeof(AudioClip);
         dicResourcesPath[soundFolder + "anniu"] = typeof(AudioClip);
         dicResourcesPath[soundFolder + "goumai_baoshi_02"] = typeof(AudioClip);
@@ -238,7 +238,7 @@ public class Loading : MonoBehaviour {
 
         if(obj is TextAsset)
         {
-            string key = path.Substring(8, path.Length - 8);
+            string key = path.Substring(12, path.Length - 12);
 
             PoolMapJson.dicMapJson[key] = obj as TextAsset;
         }

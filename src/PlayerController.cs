@@ -1685,7 +1685,7 @@ public class PlayerController : MonoBehaviour
         {
             _speed = reflexScriptControll.GetLeftDis();
         }
-        this.transform.Translate(0, m_emissionSpeed * CommonTools.GetDeltaTime_Adjust(), 0, Space.World);
+        this.transform.Translate(0, _speed, 0, Space.World);
 
         m_distance = this.transform.position.y - m_startClamp + ZEntity<GameApp>.GetEntity().GetState<GameState>(StateNames.GAME).GetGameController.saveDistance;
         if (m_distance > m_gameDataModule.Distance) m_gameDataModule.Distance = m_distance;
@@ -2314,7 +2314,7 @@ public class PlayerController : MonoBehaviour
     float intervalTime = 0.06f;
 
     /// <summary>
-    /// Works like OnUpdateEmission, but each step is capped by GetLeftDis so the role stops at the
+    /// Works like OnUpdateEmission, and each step is capped by GetLeftDis so the role stops at the
     /// remaining distance: with 0.32 planned and 0.1 left, it moves 0.1.
     /// </summary>
     private void OnUpdateReflex()

@@ -189,7 +189,7 @@ public class ShopViewModule : IZViewInterface, ILanguage, ZEventExecute
 		}
 		SetObjState<Shop_Gift_Item> (giftItemList, ilen);
 		for (int i = 0; i < ilen; i++) {
-			Shop_Gift_Item item = GetObjT<Shop_Gift_Item> (giftItemList, i, giftView.shopItem,giftView.grid.transform);
+			Shop_Gift_Item item = GetObjT<Shop_Gift_Item> (giftItemList, i, (Shop_Gift_Item)giftView.shopItem,giftView.grid.transform);
 			SetTweenDelay (item.GetComponents<UITweener> (), delay_list, deltaTime * (ilen - i - 1));
 			Shop_Config config = giftData [i];
             item.group_bargain.SetActive(config.isSuper == 1);
@@ -286,7 +286,7 @@ public class ShopViewModule : IZViewInterface, ILanguage, ZEventExecute
 		}
 		SetObjState<Shop_Diamon_Item> (diamonItemList, jlen);
 		for (int i = 0; i < jlen; i++) {
-			Shop_Diamon_Item item = GetObjT<Shop_Diamon_Item> (diamonItemList, i, diamonView.shopItem,diamonView.grid.transform);
+			Shop_Diamon_Item item = GetObjT<Shop_Diamon_Item> (diamonItemList, i, (Shop_Diamon_Item)diamonView.shopItem,diamonView.grid.transform);
             SetTweenDelay(item.GetComponents<UITweener>(), delay_list, deltaTime * i);
 
 			Shop_Config config = diamonData[i];
@@ -318,7 +318,7 @@ public class ShopViewModule : IZViewInterface, ILanguage, ZEventExecute
 		        removeData.Sort((x,y) => {return -(x.sortIndex.CompareTo(y.sortIndex));});
                 SetObjState<Shop_Gift_Item> (removeItemList, nlen);
 				for (int i = 0; i < nlen; i++) {
-                    Shop_Gift_Item item = GetObjT<Shop_Gift_Item> (removeItemList, i, removeADView.shopItem,removeADView.grid.transform);
+                    Shop_Gift_Item item = GetObjT<Shop_Gift_Item> (removeItemList, i, (Shop_Gift_Item)removeADView.shopItem,removeADView.grid.transform);
 
                     Shop_Config config = removeData [i];
                     item.group_bargain.SetActive(config.isSuper == 1);

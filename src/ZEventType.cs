@@ -36,4 +36,8 @@ public enum ZEventType
     CC_Refresh_DiamondCount=31,
 	CC_Refresh_Rocket_Slide=32,
 	CC_Refresh_Rotate_Cannon=33,
+    EventBattleStart=6,
+    Event_GetBox=7,
+    Event_GetGold=8,
+    Event_GetStar=21,
 }

@@ -1,0 +1,9 @@
+public enum CameraSizeType
+{
+    START,
+    OVER,
+    ENLARGE,
+    NARROW,
+    ENLARGE_Player,
+    NARROW_Player,
+}

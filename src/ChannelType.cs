@@ -1,0 +1,6 @@
+/// <summary>
+/// Store channel of the build (UmengUtils.m_channel).
+/// </summary>
+public enum ChannelType
+{
+}

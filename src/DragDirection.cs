@@ -1,0 +1,8 @@
+public enum DragDirection
+{
+    Null,
+    Up,
+    Down,
+    Left,
+    Right,
+}

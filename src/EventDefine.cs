@@ -1,0 +1,4 @@
+public enum EventDefine
+{
+    OnLanguageChanged = 24,   // LanguageType
+}

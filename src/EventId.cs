@@ -1,0 +1,4 @@
+public enum EventId
+{
+    eventRaceLanguageChange = 24,   // LanguageType
+}

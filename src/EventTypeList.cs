@@ -1,0 +1,7 @@
+/// <summary>
+/// ZEventManager ids passed uncast.
+/// </summary>
+public static class EventTypeList
+{
+    public const int doChangeCameraSize = EventNameList.On_UpdatecameraSize;   // CameraSizeType
+}

@@ -1,0 +1,6 @@
+public enum FlyEffType
+{
+    Star,
+    Diamon,
+    Coin,
+}

@@ -1,0 +1,5 @@
+public enum GameType
+{
+    STARUP,
+    RESPAWN,
+}

@@ -1,0 +1,4 @@
+public enum LanguageEvent
+{
+    LANGUAEG_CHANGE = 24,   // LanguageType
+}

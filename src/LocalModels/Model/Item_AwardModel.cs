@@ -1,0 +1,8 @@
+using LocalModels.ModelImpl;
+
+namespace LocalModels.Model
+{
+    public class Item_AwardModel : Item_AwardModelImpl
+    {
+    }
+}

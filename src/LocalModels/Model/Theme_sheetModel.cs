@@ -1,0 +1,8 @@
+using LocalModels.ModelImpl;
+
+namespace LocalModels.Model
+{
+    public class Theme_sheetModel : Theme_sheetModelImpl
+    {
+    }
+}

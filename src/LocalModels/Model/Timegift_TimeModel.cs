@@ -1,0 +1,8 @@
+using LocalModels.ModelImpl;
+
+namespace LocalModels.Model
+{
+    public class Timegift_TimeModel : Timegift_TimeModelImpl
+    {
+    }
+}

@@ -1,0 +1,8 @@
+using LocalModels.ModelImpl;
+
+namespace LocalModels.Model
+{
+    public class Turntable_tableModel : Turntable_tableModelImpl
+    {
+    }
+}

@@ -1,0 +1,36 @@
+using UnityEngine;
+
+/// <summary>
+/// Base of the obstacles. Awake hands every collider under the obstacle to a
+/// BoomOnTriggerController, so the role's contacts reach OnCollisionRegister / m_callBackCollider.
+/// </summary>
+public abstract class ObstacleBase : GroundBase
+{
+    protected bool m_IsCanCrushed = true;
+
+    protected Collider[] m_colliders;
+
+    public override ElementObjectType GetElementType()
+    {
+        return ElementObjectType.Obstacle;
+    }
+
+    public virtual void Awake()
+    {
+        m_colliders = GetComponentsInChildren<Collider>(true);
+        for (int i = 0; i < m_colliders.Length; i++)
+        {
+            BoomOnTriggerController register = BoomOnTriggerController.Instance(m_colliders[i].gameObject);
+            register.CollisionEnterBack = OnCollisionRegister;
+            register.TriggerEnterBack = m_callBackCollider;
+        }
+    }
+
+    public virtual void OnEnable()
+    {
+    }
+
+    public virtual void OnDisable()
+    {
+    }
+}

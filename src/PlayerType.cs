@@ -1,0 +1,24 @@
+/// <summary>
+/// States of the role; the payload of ZEventManager id 3.
+/// </summary>
+public enum PlayerType
+{
+    None = 0,
+    Normal,
+    LOAD,
+    EMISSION,
+    EMISSIONSmall,
+    JumpEmission,
+    Jump3Emission,
+    CombosReady,
+    CombosReach,
+    CombosClose,
+    CombosChest,
+    ReadyReflex,
+    RocketReady,
+    RocketStay,
+    RocketExit,
+    BOSS,
+    DEATH,
+    Death_By_PoisonGas,
+}

@@ -1,0 +1,9 @@
+public enum PropObstacleType
+{
+    star,
+    doubleStar,
+    doubleScore,
+    shiled,
+    sprint,
+    Line,
+}

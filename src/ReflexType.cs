@@ -1,0 +1,8 @@
+/// <summary>
+/// Which way a reflector bounces the role: horizontal or vertical boundary.
+/// </summary>
+public enum ReflexType
+{
+    h,
+    v,
+}

@@ -1,0 +1,7 @@
+/// <summary>
+/// Names of the game's states.
+/// </summary>
+public static class StateNames
+{
+    public const string GAME = "GameState";
+}

@@ -1,0 +1,4 @@
+public enum UIEventEnum
+{
+    QuitGame = 2,   // OverType (CC_REFRESH_OVERTYPE)
+}

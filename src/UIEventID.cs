@@ -1,0 +1,4 @@
+public enum UIEventID
+{
+    LangaugeChange = 24,   // LanguageType
+}

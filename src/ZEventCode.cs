@@ -1,0 +1,5 @@
+public enum ZEventCode
+{
+    GameOver = 2,        // OverType
+    Language_Set = 24,   // LanguageType
+}

@@ -1,0 +1,359 @@
+using System.Collections.Generic;
+using System.Linq;
+using KEngine;
+using UnityEngine;
+
+/// <summary>
+/// The in-game controller, built when the game state is entered. It owns the camera, input,
+/// edge, effect and scene controllers and the role, and receives the ZEventManager events of a
+/// run: start (EVENT_SINGLEBEGIN), player type, camera, landing, input on/off, death and game over.
+/// A run: start builds the role in the bottom cannon of the map; each landing counts an arrival;
+/// a death (ShowRespawn) and the following game-over event open the respawn view, whose end calls
+/// DoOver (result view) or RespawnDestroyController + DoRespawn (the next start is a respawn: the
+/// role comes back as a rocket at the death point).
+/// </summary>
+public class ZGameController : ZEventExecute
+{
+    /// <summary>
+    /// 1 at normal speed, 0.3 while the slow-time buff runs.
+    /// </summary>
+    public static float speedMultiply = 1;
+
+    public MatchType m_mathchType = MatchType.Infinite;
+    public GameType m_gameType;
+
+    /// <summary>
+    /// Added to the role's climbed height; a respawn keeps the distance reached before death.
+    /// </summary>
+    public float saveDistance;
+
+    public bool isLadderUping;
+    public bool isPlaySafeCannon;
+    public bool isShowViewGold;
+
+    /// <summary>
+    /// Cannons reached in this run after the first one.
+    /// </summary>
+    public int ArriveCannon;
+
+    /// <summary>
+    /// The roles on their cannons in the main menu; removed when a run starts.
+    /// </summary>
+    public SelectRoleBehaviourScript selectScript;
+
+    private CameraController m_cameraController;
+    private GameHandlerController m_opController;
+    private SceneController m_sceneController;
+    private EdgeController m_edgeController;
+
+    private Vector3 m_respawnPoint = Vector3.back;
+    private Vector3 m_deathPoint;
+    private bool m_isDead;
+    private bool m_isOver;
+    private bool m_isLevelComplete;
+    private ObstacleWall m_crashWall;
+
+    public ZGameController()
+    {
+        m_cameraController = CameraController.Builder(Camera.main);
+        m_opController = new GameHandlerController();
+        m_sceneController = new GameObject("SceneController").AddComponent<SceneController>();
+        m_edgeController = EdgeController.Builder();
+        selectScript = new GameObject("SelectRoleBehaviourScript").AddComponent<SelectRoleBehaviourScript>();
+
+        string[] effects = new string[] { "Effect_Role", "Effect_TakeOff", "Effect_Jet03", "Effect_StarsBoom", "Effect_dapao_white" };
+        for (int i = 0; i < effects.Length; i++)
+        {
+            GameObject effect = (GameObject)Object.Instantiate(LoadManager.Load<GameObject>(CommonDefine.ResourcesPath_Effect + effects[i]));
+            EffectController.Builder().AddEffect(effects[i], effect);
+        }
+
+        // Several names share one id (EVENT_PLAYERSHOW is 3, GameOver and QuitGame are 2 ...), so
+        // each id is registered once and OperateEvent compares ids rather than switching on them.
+        int[] ids = new int[]
+        {
+            (int)EventConst.EVENT_SINGLEBEGIN,
+            2, (int)ZEventCode.GameOver, (int)UIEventEnum.QuitGame,
+            3, EventNameList.e_StatePlayer, (int)EventConst.EVENT_PLAYERSHOW,
+            4, (int)EventEnum.PlayerEnterCannon, (int)PlayerEventEnum.ConfirmSetting,
+            10, 32, 33,
+            EventNameList.On_UpdatecameraPostion, EventNameList.On_UpdatecameraSize, EventTypeList.doChangeCameraSize,
+            (int)PlayerEventEnum.RefreshSpeed,
+        };
+        ZEventManager eventManager = ZEntity<ZEventManager>.GetEntity();
+        foreach (int id in ids.Distinct())
+        {
+            eventManager.EventRegister(id, this);
+        }
+    }
+
+    public PlayerController GetPlayerController
+    {
+        get { return PlayerController.instance; }
+    }
+
+    public CameraController GetCameraController
+    {
+        get { return m_cameraController; }
+    }
+
+    public SceneController GetSceneController
+    {
+        get { return m_sceneController; }
+    }
+
+    public GameHandlerController GetOpController
+    {
+        get { return m_opController; }
+    }
+
+    public void OperateEvent(ZEventData eventObject)
+    {
+        int id = eventObject.m_eventId;
+        object value = eventObject.m_eventObject;
+
+        if (id == (int)EventConst.EVENT_SINGLEBEGIN)
+        {
+            OnSingleBegin();
+        }
+        if (id == 2 || id == (int)ZEventCode.GameOver || id == (int)UIEventEnum.QuitGame)
+        {
+            OnGameOver((OverType)value);
+        }
+        if (id == 3 || id == EventNameList.e_StatePlayer || id == (int)EventConst.EVENT_PLAYERSHOW)
+        {
+            GetPlayerController.SwitchType((PlayerType)value);
+        }
+        if (id == 4 || id == (int)EventEnum.PlayerEnterCannon || id == (int)PlayerEventEnum.ConfirmSetting)
+        {
+            ArriveAt((ZSBoomAbstract)value);
+        }
+        if (id == 10)
+        {
+            m_opController.m_opListen.IsListen = (bool)value;
+        }
+        if (id == 32)
+        {
+            GetPlayerController.RefreshRolePosition(value);
+        }
+        if (id == 33)
+        {
+            BoomDriRotation cannon = GetPlayerController.CurrentCannonBase as BoomDriRotation;
+            if (cannon != null)
+            {
+                cannon.DoRotate();
+            }
+        }
+        if (id == EventNameList.On_UpdatecameraPostion)
+        {
+            m_cameraController.SwitchCameraType((CameraType)value);
+        }
+        if (id == EventNameList.On_UpdatecameraSize || id == EventTypeList.doChangeCameraSize)
+        {
+            m_cameraController.SwitchCameraType((CameraSizeType)value);
+        }
+        if (id == (int)PlayerEventEnum.RefreshSpeed)
+        {
+            GetPlayerController.OnBomb((float)value);
+        }
+    }
+
+    /// <summary>
+    /// A run starts. A fresh run uses the level map built by On_CreateLevelMap, or else builds an
+    /// endless map, resets the score and seats the role in the bottom cannon. After a respawn the
+    /// map and the distance stay, and the role starts as a rocket at the death point.
+    /// </summary>
+    void OnSingleBegin()
+    {
+        GameDataModule gameDM = ModuleManager.GetGameDataModule();
+        ZSBoomAbstract startCannon = null;
+        if (gameDM.isRespawn)
+        {
+            m_gameType = GameType.RESPAWN;
+            saveDistance = gameDM.Distance - m_respawnPoint.y;
+            if (m_crashWall != null)
+            {
+                m_crashWall.gameObject.SetActive(false);
+                m_crashWall = null;
+            }
+        }
+        else
+        {
+            m_gameType = GameType.STARUP;
+            if (!m_sceneController.TakeLevelMap())
+            {
+                m_mathchType = MatchType.Infinite;
+                m_sceneController.CreateInfiniteMap();
+            }
+            startCannon = m_sceneController.FindBottomCannon();
+            saveDistance = 0;
+            gameDM.InitDoubleCount();
+            ZEntity<ZEventManager>.GetEntity().EventDistribute(new ZEventData((int)ZEventType.CC_REFRESH_GAMEDATAMODULE, null));
+        }
+        ArriveCannon = 0;
+        isLadderUping = false;
+        m_isDead = false;
+        m_isOver = false;
+        m_isLevelComplete = false;
+
+        if (selectScript != null)
+        {
+            Object.Destroy(selectScript.gameObject);
+            selectScript = null;
+        }
+
+        PlayerController role = PlayerController.Building(startCannon, gameDM.LastPlayRoleId);
+        BuffController.Building(role.gameObject);
+        if (startCannon != null)
+        {
+            m_edgeController.SetTarget(startCannon.gameObject);
+        }
+        else
+        {
+            m_sceneController.StartCoroutine(m_sceneController.YieldRespawnRocketExit());
+        }
+
+        EventDispatcher.Instance.InvokeTrigger(EventNameList.OnRefreshGameType, m_gameType);
+    }
+
+    /// <summary>
+    /// The role entered a cannon (the cannon's trigger sends the enter and the confirm event, a
+    /// shield bounce or a rocket landing send id 4). Only the first of them seats the role and
+    /// counts the arrival.
+    /// </summary>
+    void ArriveAt(ZSBoomAbstract cannon)
+    {
+        PlayerController role = GetPlayerController;
+        if (role.m_playerType == PlayerType.LOAD && role.CurrentCannonBase == cannon)
+        {
+            return;
+        }
+        role.SetCurrentCannonBase(cannon);
+        ArriveCannon++;
+        m_edgeController.SetTarget(cannon.gameObject);
+        EventDispatcher.Instance.InvokeTrigger(EventNameList.Refresh_ArriveCannon, cannon);
+    }
+
+    /// <summary>
+    /// The role dies (wall, edge, poison, cannon explosion). The game-over event that follows
+    /// opens the respawn view.
+    /// </summary>
+    public void ShowRespawn(PlayerType type)
+    {
+        if (m_isDead)
+        {
+            return;
+        }
+        m_isDead = true;
+        m_deathPoint = GetPlayerController.transform.position;
+        GetPlayerController.SwitchType(type);
+    }
+
+    void OnGameOver(OverType type)
+    {
+        if (m_isOver)
+        {
+            return;
+        }
+        m_isOver = true;
+        GetPlayerController.CrashDeath(type);
+        KAsync.Start().WaitForSeconds(1f).Then(() =>
+        {
+            ZEntity<ZViewSystemManager>.GetEntity().OpenView(ViewNames.RESPAWN);
+        });
+    }
+
+    /// <summary>
+    /// The role passed the end of the level: it shrinks away and the result view follows.
+    /// </summary>
+    public void OnLevelEnd()
+    {
+        m_isDead = true;
+        m_isOver = true;
+        m_isLevelComplete = true;
+        m_opController.m_opListen.IsListen = false;
+        GetPlayerController.SwitchType(PlayerType.EMISSIONSmall);
+        m_cameraController.SwitchCameraType(CameraType.Ending);
+        KAsync.Start().WaitForSeconds(1f).Then(() =>
+        {
+            DoOver();
+        });
+    }
+
+    /// <summary>
+    /// The run is over: a cleared level keeps its best score and unlocks, then the result view
+    /// opens.
+    /// </summary>
+    public void DoOver()
+    {
+        GameDataModule gameDM = ModuleManager.GetGameDataModule();
+        if (m_mathchType == MatchType.Level && m_isLevelComplete)
+        {
+            LevelDataElement level = ModuleManager.GetLevelDataModule().GetCurrentLevelElement();
+            level.score = Mathf.Max(level.score, (int)gameDM.AllCount);
+            level.SaveData();
+        }
+        gameDM.isRespawn = false;
+        m_respawnPoint = Vector3.back;
+        m_crashWall = null;
+        ZEntity<ZViewSystemManager>.GetEntity().OpenView(ViewNames.REPORT_VIEW);
+    }
+
+    /// <summary>
+    /// Removes the dead role (and its buffs) before a respawn.
+    /// </summary>
+    public void RespawnDestroyController()
+    {
+        EffectController.Builder().CloseAllEffect();
+        GetPlayerController.DestroyLocal();
+        BuffController.instance.DestroyLocal();
+    }
+
+    /// <summary>
+    /// The next start is a respawn at the death point.
+    /// </summary>
+    public void DoRespawn()
+    {
+        m_respawnPoint = m_deathPoint;
+        ModuleManager.GetGameDataModule().isRespawn = true;
+    }
+
+    /// <summary>
+    /// Vector3.back when there is no respawn point.
+    /// </summary>
+    public Vector3 GetRoleRespawnPoint()
+    {
+        return m_respawnPoint;
+    }
+
+    public void SetRoleRespawnNull()
+    {
+        m_respawnPoint = Vector3.back;
+    }
+
+    public ZSBoomAbstract GetNextCannonByPlayPos()
+    {
+        return m_sceneController.FindCannonAbove(GetPlayerController.transform.position.y);
+    }
+
+    /// <summary>
+    /// The map piece above the one whose rocket exit the role passed.
+    /// </summary>
+    public MapElement GetRocketEndMap(MapElement map)
+    {
+        return m_sceneController.GetNextMap(map);
+    }
+
+    /// <summary>
+    /// A rocket crashed into the wall: a respawn removes it, so the next rocket can pass.
+    /// </summary>
+    public void OnRoleDeathByWall(ObstacleWall wall)
+    {
+        m_crashWall = wall;
+    }
+
+    public bool IsNormalSpeed()
+    {
+        return speedMultiply == 1;
+    }
+}

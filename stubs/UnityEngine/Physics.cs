@@ -1,0 +1,370 @@
+// Stands in for Unity's 3D physics, plainly: Box and Sphere colliders as world-space boxes and
+// spheres, Rigidbody keeping what is set, overlap messages each frame, Physics.Raycast/RaycastAll.
+using System;
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+    public class Collider : Component
+    {
+        private bool m_enabled = true;
+
+        public bool enabled
+        {
+            get { return m_enabled; }
+            set { m_enabled = value; }
+        }
+
+        public bool isTrigger { get; set; }
+
+        public Rigidbody attachedRigidbody
+        {
+            get { return m_gameObject.GetComponentInParent<Rigidbody>(); }
+        }
+
+        // World axis-aligned box around the shape.
+        public virtual Bounds bounds
+        {
+            get { return new Bounds(transform.position, Vector3.zero); }
+        }
+
+        internal virtual bool IsSphere(out Vector3 center, out float radius)
+        {
+            center = Vector3.zero;
+            radius = 0f;
+            return false;
+        }
+
+        internal static Bounds BoxBounds(Transform t, Vector3 center, Vector3 size)
+        {
+            Vector3 h = size * 0.5f;
+            Vector3 min = new Vector3(float.MaxValue, float.MaxValue, float.MaxValue);
+            Vector3 max = -min;
+            for (int i = 0; i < 8; i++)
+            {
+                Vector3 p = t.TransformPoint(center + new Vector3((i & 1) == 0 ? -h.x : h.x, (i & 2) == 0 ? -h.y : h.y, (i & 4) == 0 ? -h.z : h.z));
+                min = new Vector3(Math.Min(min.x, p.x), Math.Min(min.y, p.y), Math.Min(min.z, p.z));
+                max = new Vector3(Math.Max(max.x, p.x), Math.Max(max.y, p.y), Math.Max(max.z, p.z));
+            }
+            Bounds b = new Bounds();
+            b.SetMinMax(min, max);
+            return b;
+        }
+    }
+
+    public class BoxCollider : Collider
+    {
+        public Vector3 center { get; set; } = Vector3.zero;
+        public Vector3 size { get; set; } = Vector3.one;
+
+        public override Bounds bounds
+        {
+            get { return BoxBounds(transform, center, size); }
+        }
+    }
+
+    public class SphereCollider : Collider
+    {
+        public Vector3 center { get; set; } = Vector3.zero;
+        public float radius { get; set; } = 0.5f;
+
+        public override Bounds bounds
+        {
+            get
+            {
+                Vector3 c;
+                float r;
+                IsSphere(out c, out r);
+                return new Bounds(c, new Vector3(r, r, r) * 2f);
+            }
+        }
+
+        internal override bool IsSphere(out Vector3 c, out float r)
+        {
+            Vector3 s = transform.lossyScale;
+            c = transform.TransformPoint(center);
+            r = radius * Math.Max(Math.Abs(s.x), Math.Max(Math.Abs(s.y), Math.Abs(s.z)));
+            return true;
+        }
+    }
+
+    // Keeps what the code sets; the stand-in applies no forces or gravity.
+    public class Rigidbody : Component
+    {
+        public bool isKinematic { get; set; }
+        public bool useGravity { get; set; } = true;
+        public Vector3 velocity { get; set; }
+        public RigidbodyConstraints constraints { get; set; }
+    }
+
+    public class Collision
+    {
+        internal Collision(Collider other)
+        {
+            collider = other;
+        }
+
+        public Collider collider { get; private set; }
+
+        public GameObject gameObject
+        {
+            get { return collider.gameObject; }
+        }
+
+        public Transform transform
+        {
+            get { return collider.transform; }
+        }
+    }
+
+    public static class Physics
+    {
+        public const int IgnoreRaycastLayer = 4;
+        public const int DefaultRaycastLayers = -5;
+        public const int AllLayers = -1;
+
+        public static bool Raycast(Vector3 origin, Vector3 direction, float maxDistance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers)
+        {
+            RaycastHit hit;
+            return Raycast(origin, direction, out hit, maxDistance, layerMask);
+        }
+
+        public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers)
+        {
+            List<RaycastHit> hits = EngineHost.CastRay(origin, direction, maxDistance, layerMask);
+            hitInfo = hits.Count > 0 ? hits[0] : new RaycastHit();
+            return hits.Count > 0;
+        }
+
+        public static bool Raycast(Ray ray, float maxDistance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers)
+        {
+            RaycastHit hit;
+            return Raycast(ray.origin, ray.direction, out hit, maxDistance, layerMask);
+        }
+
+        public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers)
+        {
+            return Raycast(ray.origin, ray.direction, out hitInfo, maxDistance, layerMask);
+        }
+
+        public static RaycastHit[] RaycastAll(Ray ray, float maxDistance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers)
+        {
+            return EngineHost.CastRay(ray.origin, ray.direction, maxDistance, layerMask).ToArray();
+        }
+
+        public static RaycastHit[] RaycastAll(Vector3 origin, Vector3 direction, float maxDistance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers)
+        {
+            return EngineHost.CastRay(origin, direction, maxDistance, layerMask).ToArray();
+        }
+    }
+
+    public static partial class EngineHost
+    {
+        internal static readonly HashSet<(Collider, Collider)> s_contacts = new HashSet<(Collider, Collider)>();
+
+        private static List<Collider> ActiveColliders()
+        {
+            List<Collider> list = new List<Collider>();
+            foreach (Collider c in s_colliders)
+            {
+                if (!c.m_destroyed && c.enabled && c.m_gameObject.activeInHierarchy)
+                {
+                    list.Add(c);
+                }
+            }
+            return list;
+        }
+
+        private static bool Overlap(Collider a, Bounds ba, Collider b, Bounds bb)
+        {
+            Vector3 ca, cb;
+            float ra, rb;
+            bool sa = a.IsSphere(out ca, out ra);
+            bool sb = b.IsSphere(out cb, out rb);
+            if (sa && sb)
+            {
+                return (ca - cb).magnitude <= ra + rb;
+            }
+            if (sa || sb)
+            {
+                Vector3 c = sa ? ca : cb;
+                float r = sa ? ra : rb;
+                Bounds box = sa ? bb : ba;
+                Vector3 closest = new Vector3(Clamp(c.x, box.min.x, box.max.x), Clamp(c.y, box.min.y, box.max.y), Clamp(c.z, box.min.z, box.max.z));
+                return (closest - c).magnitude <= r;
+            }
+            return ba.min.x <= bb.max.x && bb.min.x <= ba.max.x && ba.min.y <= bb.max.y && bb.min.y <= ba.max.y
+                && ba.min.z <= bb.max.z && bb.min.z <= ba.max.z;
+        }
+
+        private static float Clamp(float v, float min, float max)
+        {
+            return v < min ? min : (v > max ? max : v);
+        }
+
+        // Pairs with a Rigidbody on at least one side, tested each frame; Enter/Stay/Exit messages go to
+        // both colliders' objects and to their Rigidbody's object.
+        private static void RunPhysics()
+        {
+            List<Collider> all = ActiveColliders();
+            Bounds[] bounds = new Bounds[all.Count];
+            Rigidbody[] bodies = new Rigidbody[all.Count];
+            for (int i = 0; i < all.Count; i++)
+            {
+                bounds[i] = all[i].bounds;
+                bodies[i] = all[i].attachedRigidbody;
+            }
+            HashSet<(Collider, Collider)> now = new HashSet<(Collider, Collider)>();
+            for (int i = 0; i < all.Count; i++)
+            {
+                if (bodies[i] == null)
+                {
+                    continue;
+                }
+                for (int j = 0; j < all.Count; j++)
+                {
+                    if (i == j || bodies[j] == bodies[i] || (bodies[j] != null && j < i))
+                    {
+                        continue;
+                    }
+                    if (Overlap(all[i], bounds[i], all[j], bounds[j]))
+                    {
+                        Collider a = all[i];
+                        Collider b = all[j];
+                        now.Add(a.GetInstanceID() < b.GetInstanceID() ? (a, b) : (b, a));
+                    }
+                }
+            }
+            HashSet<(Collider, Collider)> previous = new HashSet<(Collider, Collider)>(s_contacts);
+            HashSet<Collider> active = new HashSet<Collider>(all);
+            s_contacts.Clear();
+            s_contacts.UnionWith(now);
+            foreach ((Collider, Collider) pair in now)
+            {
+                SendContact(pair.Item1, pair.Item2, previous.Contains(pair) ? "Stay" : "Enter");
+            }
+            foreach ((Collider, Collider) pair in previous)
+            {
+                // As in Unity, a pair that ends by deactivation or destruction sends no Exit.
+                if (!now.Contains(pair) && active.Contains(pair.Item1) && active.Contains(pair.Item2))
+                {
+                    SendContact(pair.Item1, pair.Item2, "Exit");
+                }
+            }
+        }
+
+        private static void SendContact(Collider a, Collider b, string phase)
+        {
+            bool trigger = a.isTrigger || b.isTrigger;
+            string message = (trigger ? "OnTrigger" : "OnCollision") + phase;
+            Notify(a, message, trigger ? (object)b : new Collision(b));
+            if (a && b)
+            {
+                Notify(b, message, trigger ? (object)a : new Collision(a));
+            }
+        }
+
+        private static void Notify(Collider self, string message, object other)
+        {
+            GameObject go = self.m_gameObject;
+            Rigidbody rb = self.attachedRigidbody;
+            SendToObject(go, message, other);
+            if (rb != null && rb.m_gameObject != go && !rb.m_destroyed)
+            {
+                SendToObject(rb.m_gameObject, message, other);
+            }
+        }
+
+        // Hits sorted by distance; a ray starting inside a shape does not hit it.
+        internal static List<RaycastHit> CastRay(Vector3 origin, Vector3 direction, float maxDistance, int layerMask)
+        {
+            List<RaycastHit> hits = new List<RaycastHit>();
+            Vector3 dir = direction.normalized;
+            foreach (Collider c in ActiveColliders())
+            {
+                if (((1 << c.m_gameObject.layer) & layerMask) == 0)
+                {
+                    continue;
+                }
+                float dist;
+                Vector3 normal;
+                if (IntersectRay(c, origin, dir, out dist, out normal) && dist <= maxDistance)
+                {
+                    RaycastHit hit = new RaycastHit();
+                    hit.point = origin + dir * dist;
+                    hit.normal = normal;
+                    hit.distance = dist;
+                    hit.collider = c;
+                    hits.Add(hit);
+                }
+            }
+            hits.Sort((x, y) => x.distance.CompareTo(y.distance));
+            return hits;
+        }
+
+        private static bool IntersectRay(Collider c, Vector3 o, Vector3 d, out float dist, out Vector3 normal)
+        {
+            Vector3 center;
+            float r;
+            dist = 0f;
+            normal = Vector3.zero;
+            if (c.IsSphere(out center, out r))
+            {
+                Vector3 m = o - center;
+                float b = Vector3.Dot(m, d);
+                float cc = Vector3.Dot(m, m) - r * r;
+                float disc = b * b - cc;
+                if (cc <= 0f || disc < 0f)
+                {
+                    return false;
+                }
+                dist = -b - (float)Math.Sqrt(disc);
+                if (dist < 0f)
+                {
+                    return false;
+                }
+                normal = (o + d * dist - center).normalized;
+                return true;
+            }
+            Bounds box = c.bounds;
+            float tmin = float.NegativeInfinity;
+            float tmax = float.PositiveInfinity;
+            int axis = -1;
+            for (int i = 0; i < 3; i++)
+            {
+                float oi = o[i], di = d[i], lo = box.min[i], hi = box.max[i];
+                if (Math.Abs(di) < 1e-8f)
+                {
+                    if (oi < lo || oi > hi)
+                    {
+                        return false;
+                    }
+                    continue;
+                }
+                float t1 = (lo - oi) / di;
+                float t2 = (hi - oi) / di;
+                if (t1 > t2)
+                {
+                    float tmp = t1;
+                    t1 = t2;
+                    t2 = tmp;
+                }
+                if (t1 > tmin)
+                {
+                    tmin = t1;
+                    axis = i;
+                }
+                tmax = Math.Min(tmax, t2);
+            }
+            if (axis < 0 || tmin > tmax || tmin < 0f)
+            {
+                return false;
+            }
+            dist = tmin;
+            Vector3 n = Vector3.zero;
+            n[axis] = d[axis] > 0f ? -1f : 1f;
+            normal = n;
+            return true;
+        }
+    }
+}

@@ -1,0 +1,71 @@
+// Stands in for UnityEngine.Time: frame clock advanced by EngineHost.Step (1/60 s a frame, scaled by timeScale).
+namespace UnityEngine
+{
+    public static class Time
+    {
+        internal static double s_time;
+        internal static double s_unscaledTime;
+        internal static double s_realtime;
+        private static float s_deltaTime;
+        private static float s_unscaledDeltaTime;
+        private static float s_timeScale = 1f;
+        private static int s_frameCount;
+
+        public static float time
+        {
+            get { return (float)s_time; }
+        }
+
+        public static float deltaTime
+        {
+            get { return s_deltaTime; }
+        }
+
+        public static float unscaledDeltaTime
+        {
+            get { return s_unscaledDeltaTime; }
+        }
+
+        public static float smoothDeltaTime
+        {
+            get { return s_deltaTime; }
+        }
+
+        public static float realtimeSinceStartup
+        {
+            get { return (float)s_realtime; }
+        }
+
+        public static float timeScale
+        {
+            get { return s_timeScale; }
+            set { s_timeScale = value; }
+        }
+
+        public static int frameCount
+        {
+            get { return s_frameCount; }
+        }
+
+        internal static void Advance()
+        {
+            s_frameCount++;
+            s_unscaledDeltaTime = EngineHost.FrameTime;
+            s_deltaTime = EngineHost.FrameTime * s_timeScale;
+            s_time += (double)EngineHost.FrameTime * s_timeScale;
+            s_unscaledTime += EngineHost.FrameTime;
+            s_realtime += EngineHost.FrameTime;
+        }
+
+        internal static void ResetTime()
+        {
+            s_time = 0;
+            s_unscaledTime = 0;
+            s_realtime = 0;
+            s_deltaTime = 0f;
+            s_unscaledDeltaTime = 0f;
+            s_timeScale = 1f;
+            s_frameCount = 0;
+        }
+    }
+}

@@ -1,0 +1,280 @@
+// Stands in for Unity's value types: Quaternion (rotations; Euler angles in Unity's Z, then X, then Y order).
+using System;
+using System.Globalization;
+
+namespace UnityEngine
+{
+    public struct Quaternion
+    {
+        public float x;
+        public float y;
+        public float z;
+        public float w;
+
+        public Quaternion(float x, float y, float z, float w)
+        {
+            this.x = x;
+            this.y = y;
+            this.z = z;
+            this.w = w;
+        }
+
+        public static Quaternion identity { get { return new Quaternion(0f, 0f, 0f, 1f); } }
+
+        public Vector3 eulerAngles
+        {
+            get { return ToEuler(this); }
+            set { this = Euler(value); }
+        }
+
+        public static Quaternion Euler(float x, float y, float z)
+        {
+            // Unity applies z first, then x, then y: q = qy * qx * qz.
+            return AngleAxis(y, Vector3.up) * AngleAxis(x, Vector3.right) * AngleAxis(z, Vector3.forward);
+        }
+
+        public static Quaternion Euler(Vector3 euler)
+        {
+            return Euler(euler.x, euler.y, euler.z);
+        }
+
+        public static Quaternion AngleAxis(float angle, Vector3 axis)
+        {
+            Vector3 n = axis.normalized;
+            double half = angle * Mathf.Deg2Rad * 0.5;
+            float s = (float)Math.Sin(half);
+            return new Quaternion(n.x * s, n.y * s, n.z * s, (float)Math.Cos(half));
+        }
+
+        public static Quaternion LookRotation(Vector3 forward)
+        {
+            return LookRotation(forward, Vector3.up);
+        }
+
+        public static Quaternion LookRotation(Vector3 forward, Vector3 upwards)
+        {
+            Vector3 f = forward.normalized;
+            if (f == Vector3.zero)
+            {
+                return identity;
+            }
+            Vector3 r = Vector3.Cross(upwards, f);
+            if (r.sqrMagnitude < 1E-10f)
+            {
+                // up is parallel to forward: any perpendicular will do
+                r = Vector3.Cross(Mathf.Abs(f.x) < 0.9f ? Vector3.right : Vector3.forward, f);
+            }
+            r = r.normalized;
+            Vector3 u = Vector3.Cross(f, r);
+            return FromBasis(r, u, f);
+        }
+
+        public static Quaternion FromToRotation(Vector3 fromDirection, Vector3 toDirection)
+        {
+            Vector3 a = fromDirection.normalized;
+            Vector3 b = toDirection.normalized;
+            float dot = Vector3.Dot(a, b);
+            if (dot < -0.999999f)
+            {
+                // opposite directions: half a turn around any perpendicular axis
+                Vector3 axis = Vector3.Cross(Vector3.right, a);
+                if (axis.sqrMagnitude < 1E-06f)
+                {
+                    axis = Vector3.Cross(Vector3.up, a);
+                }
+                return AngleAxis(180f, axis);
+            }
+            Vector3 c = Vector3.Cross(a, b);
+            Quaternion q = new Quaternion(c.x, c.y, c.z, 1f + dot);
+            return Normalize(q);
+        }
+
+        public static Quaternion Inverse(Quaternion rotation)
+        {
+            float n = Dot(rotation, rotation);
+            if (n < 1E-20f)
+            {
+                return identity;
+            }
+            return new Quaternion(-rotation.x / n, -rotation.y / n, -rotation.z / n, rotation.w / n);
+        }
+
+        public static float Dot(Quaternion a, Quaternion b)
+        {
+            return a.x * b.x + a.y * b.y + a.z * b.z + a.w * b.w;
+        }
+
+        public static float Angle(Quaternion a, Quaternion b)
+        {
+            float dot = Math.Min(Math.Abs(Dot(a, b)), 1f);
+            return dot > 0.999999f ? 0f : (float)Math.Acos(dot) * 2f * Mathf.Rad2Deg;
+        }
+
+        public static Quaternion Lerp(Quaternion a, Quaternion b, float t)
+        {
+            return LerpUnclamped(a, b, Mathf.Clamp01(t));
+        }
+
+        public static Quaternion LerpUnclamped(Quaternion a, Quaternion b, float t)
+        {
+            if (Dot(a, b) < 0f)
+            {
+                b = new Quaternion(-b.x, -b.y, -b.z, -b.w);
+            }
+            Quaternion q = new Quaternion(a.x + (b.x - a.x) * t, a.y + (b.y - a.y) * t, a.z + (b.z - a.z) * t, a.w + (b.w - a.w) * t);
+            return Normalize(q);
+        }
+
+        public static Quaternion Slerp(Quaternion a, Quaternion b, float t)
+        {
+            t = Mathf.Clamp01(t);
+            float dot = Dot(a, b);
+            if (dot < 0f)
+            {
+                b = new Quaternion(-b.x, -b.y, -b.z, -b.w);
+                dot = -dot;
+            }
+            if (dot > 0.9995f)
+            {
+                return LerpUnclamped(a, b, t);
+            }
+            double theta = Math.Acos(dot);
+            double sinTheta = Math.Sin(theta);
+            float wa = (float)(Math.Sin((1.0 - t) * theta) / sinTheta);
+            float wb = (float)(Math.Sin(t * theta) / sinTheta);
+            return new Quaternion(a.x * wa + b.x * wb, a.y * wa + b.y * wb, a.z * wa + b.z * wb, a.w * wa + b.w * wb);
+        }
+
+        public static Quaternion operator *(Quaternion lhs, Quaternion rhs)
+        {
+            return new Quaternion(
+                lhs.w * rhs.x + lhs.x * rhs.w + lhs.y * rhs.z - lhs.z * rhs.y,
+                lhs.w * rhs.y + lhs.y * rhs.w + lhs.z * rhs.x - lhs.x * rhs.z,
+                lhs.w * rhs.z + lhs.z * rhs.w + lhs.x * rhs.y - lhs.y * rhs.x,
+                lhs.w * rhs.w - lhs.x * rhs.x - lhs.y * rhs.y - lhs.z * rhs.z);
+        }
+
+        // Rotates the point by the rotation.
+        public static Vector3 operator *(Quaternion rotation, Vector3 point)
+        {
+            Vector3 q = new Vector3(rotation.x, rotation.y, rotation.z);
+            Vector3 t = 2f * Vector3.Cross(q, point);
+            return point + rotation.w * t + Vector3.Cross(q, t);
+        }
+
+        public static bool operator ==(Quaternion lhs, Quaternion rhs)
+        {
+            return Dot(lhs, rhs) > 0.999999f;
+        }
+
+        public static bool operator !=(Quaternion lhs, Quaternion rhs)
+        {
+            return !(lhs == rhs);
+        }
+
+        public override bool Equals(object other)
+        {
+            if (!(other is Quaternion))
+            {
+                return false;
+            }
+            Quaternion q = (Quaternion)other;
+            return x.Equals(q.x) && y.Equals(q.y) && z.Equals(q.z) && w.Equals(q.w);
+        }
+
+        public override int GetHashCode()
+        {
+            return HashCode.Combine(x, y, z, w);
+        }
+
+        public override string ToString()
+        {
+            return string.Format(CultureInfo.InvariantCulture, "({0:F1}, {1:F1}, {2:F1}, {3:F1})", x, y, z, w);
+        }
+
+        private static Quaternion Normalize(Quaternion q)
+        {
+            float mag = (float)Math.Sqrt(Dot(q, q));
+            if (mag < 1E-10f)
+            {
+                return identity;
+            }
+            return new Quaternion(q.x / mag, q.y / mag, q.z / mag, q.w / mag);
+        }
+
+        // Rotation whose matrix has the columns r, u, f.
+        private static Quaternion FromBasis(Vector3 r, Vector3 u, Vector3 f)
+        {
+            float m00 = r.x, m01 = u.x, m02 = f.x;
+            float m10 = r.y, m11 = u.y, m12 = f.y;
+            float m20 = r.z, m21 = u.z, m22 = f.z;
+            float trace = m00 + m11 + m22;
+            Quaternion q;
+            if (trace > 0f)
+            {
+                float s = (float)Math.Sqrt(trace + 1f) * 2f;
+                q = new Quaternion((m21 - m12) / s, (m02 - m20) / s, (m10 - m01) / s, 0.25f * s);
+            }
+            else if (m00 > m11 && m00 > m22)
+            {
+                float s = (float)Math.Sqrt(1f + m00 - m11 - m22) * 2f;
+                q = new Quaternion(0.25f * s, (m01 + m10) / s, (m02 + m20) / s, (m21 - m12) / s);
+            }
+            else if (m11 > m22)
+            {
+                float s = (float)Math.Sqrt(1f + m11 - m00 - m22) * 2f;
+                q = new Quaternion((m01 + m10) / s, 0.25f * s, (m12 + m21) / s, (m02 - m20) / s);
+            }
+            else
+            {
+                float s = (float)Math.Sqrt(1f + m22 - m00 - m11) * 2f;
+                q = new Quaternion((m02 + m20) / s, (m12 + m21) / s, 0.25f * s, (m10 - m01) / s);
+            }
+            return Normalize(q);
+        }
+
+        // Euler angles (0..360) for the Z, X, Y order used by Euler().
+        private static Vector3 ToEuler(Quaternion q)
+        {
+            q = Normalize(q);
+            double x = q.x, y = q.y, z = q.z, w = q.w;
+            double m02 = 2.0 * (x * z + w * y);
+            double m22 = 1.0 - 2.0 * (x * x + y * y);
+            double m10 = 2.0 * (x * y + w * z);
+            double m11 = 1.0 - 2.0 * (x * x + z * z);
+            double m12 = 2.0 * (y * z - w * x);
+            double m00 = 1.0 - 2.0 * (y * y + z * z);
+            double m20 = 2.0 * (x * z - w * y);
+            double sx = Math.Max(-1.0, Math.Min(1.0, -m12));
+            double ex = Math.Asin(sx);
+            double ey, ez;
+            if (Math.Abs(sx) < 0.9999999)
+            {
+                ey = Math.Atan2(m02, m22);
+                ez = Math.Atan2(m10, m11);
+            }
+            else
+            {
+                // gimbal lock: put all of the turn into y
+                ey = Math.Atan2(-m20, m00);
+                ez = 0.0;
+            }
+            double toDeg = 180.0 / Math.PI;
+            return new Vector3(Wrap360((float)(ex * toDeg)), Wrap360((float)(ey * toDeg)), Wrap360((float)(ez * toDeg)));
+        }
+
+        private static float Wrap360(float angle)
+        {
+            angle = angle % 360f;
+            if (angle < 0f)
+            {
+                angle += 360f;
+            }
+            if (angle > 359.9995f)
+            {
+                angle = 0f;
+            }
+            return angle + 0f;
+        }
+    }
+}
