@@ -86,14 +86,16 @@ public static class Program
     }
 
     /// <summary>
-    /// The active object named name; one that takes taps (a collider) first, the newest of them.
+    /// The active object named name, or at the end of a path of names ("lvl_1_2/lvlBtn"); one
+    /// that takes taps (a collider) first, the newest of them.
     /// </summary>
     static GameObject FindTappable(string name)
     {
+        string[] path = name.Split('/');
         GameObject found = null;
         foreach (GameObject go in EngineHost.AllObjects())
         {
-            if (go.name != name || !go.activeInHierarchy)
+            if (!go.activeInHierarchy || !EndsWithPath(go.transform, path))
             {
                 continue;
             }
@@ -103,6 +105,18 @@ public static class Program
             }
         }
         return found;
+    }
+
+    static bool EndsWithPath(Transform t, string[] path)
+    {
+        for (int i = path.Length - 1; i >= 0; i--, t = t.parent)
+        {
+            if (t == null || t.name != path[i])
+            {
+                return false;
+            }
+        }
+        return true;
     }
 
     /// <summary>
@@ -187,6 +201,8 @@ public static class Program
 
         GameObject launcherObject = new GameObject("GameLauncher");
         GameObject uiRoot = AddLayout("UIRoot", launcherObject.transform);
+        // the UI lies apart from the play area, as its own layer would keep it from the role's physics
+        uiRoot.transform.position = new Vector3(10000, 0, 0);
         GameObject mainUI = AddLayout("mainUI", uiRoot.transform);
         GameObject levelUI = AddLayout("levelUI", uiRoot.transform);
         GameObject shopUI = AddLayout("shopUI", uiRoot.transform);
@@ -201,6 +217,9 @@ public static class Program
         launcher.roleUI = roleUI;
         launcher.scoreUI = scoreUI;
         launcher.rolePanelUI = rolePanelUI.GetComponent<UIPanel>();
+        // no network time here: the device clock is the game's time
+        launcher.isLocalTime = true;
+        LocalTime.Init();
 
         new GameObject("WWW_JsonData").AddComponent<WWW_JsonData>();
         new GameObject("WWW_IAP").AddComponent<WWW_IAP>();

@@ -321,18 +321,24 @@ public class SceneController : MonoBehaviour
     }
 
     /// <summary>
-    /// A respawned role climbs as a rocket; it leaves the rocket 2 s after reaching full speed.
+    /// A respawned role climbs as a rocket at full speed until the next cannon is less than 4
+    /// above it; then it leaves the rocket (which slows down over about 3.3) and lands there.
     /// </summary>
     public System.Collections.IEnumerator YieldRespawnRocketExit()
     {
-        while (PlayerController.instance.m_playerType != PlayerType.RocketStay)
+        PlayerController role = PlayerController.instance;
+        while (role.m_playerType != PlayerType.RocketStay && role.m_playerType != PlayerType.DEATH)
         {
             yield return null;
         }
-        yield return new WaitForSeconds(2f);
-        if (PlayerController.instance.m_playerType == PlayerType.RocketStay)
+        while (role.m_playerType == PlayerType.RocketStay)
         {
-            ZEntity<ZEventManager>.GetEntity().EventDistribute(new ZEventData(3, PlayerType.RocketExit));
+            ZSBoomAbstract next = FindCannonAbove(role.transform.position.y);
+            if (next != null && next.transform.position.y - role.transform.position.y < 4)
+            {
+                ZEntity<ZEventManager>.GetEntity().EventDistribute(new ZEventData(3, PlayerType.RocketExit));
+            }
+            yield return null;
         }
     }
 }

@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using System.Linq;
 using KEngine;
 using UnityEngine;
@@ -122,7 +121,11 @@ public class ZGameController : ZEventExecute
         }
         if (id == 3 || id == EventNameList.e_StatePlayer || id == (int)EventConst.EVENT_PLAYERSHOW)
         {
-            GetPlayerController.SwitchType((PlayerType)value);
+            // A launch needs a cannon: the endless start's launch finds none under a respawned rocket.
+            if ((PlayerType)value != PlayerType.EMISSION || GetPlayerController.CurrentCannonBase != null)
+            {
+                GetPlayerController.SwitchType((PlayerType)value);
+            }
         }
         if (id == 4 || id == (int)EventEnum.PlayerEnterCannon || id == (int)PlayerEventEnum.ConfirmSetting)
         {
@@ -167,6 +170,7 @@ public class ZGameController : ZEventExecute
     {
         GameDataModule gameDM = ModuleManager.GetGameDataModule();
         ZSBoomAbstract startCannon = null;
+        bool isLevelMap = m_sceneController.TakeLevelMap();
         if (gameDM.isRespawn)
         {
             m_gameType = GameType.RESPAWN;
@@ -180,7 +184,7 @@ public class ZGameController : ZEventExecute
         else
         {
             m_gameType = GameType.STARUP;
-            if (!m_sceneController.TakeLevelMap())
+            if (!isLevelMap)
             {
                 m_mathchType = MatchType.Infinite;
                 m_sceneController.CreateInfiniteMap();
@@ -219,12 +223,17 @@ public class ZGameController : ZEventExecute
     /// <summary>
     /// The role entered a cannon (the cannon's trigger sends the enter and the confirm event, a
     /// shield bounce or a rocket landing send id 4). Only the first of them seats the role and
-    /// counts the arrival.
+    /// counts the arrival. A rocket passes the cannons; it lands by itself after RocketExit.
     /// </summary>
     void ArriveAt(ZSBoomAbstract cannon)
     {
         PlayerController role = GetPlayerController;
         if (role.m_playerType == PlayerType.LOAD && role.CurrentCannonBase == cannon)
+        {
+            return;
+        }
+        if (role.m_playerType == PlayerType.None || role.m_playerType == PlayerType.RocketReady
+            || role.m_playerType == PlayerType.RocketStay || role.m_playerType == PlayerType.RocketExit)
         {
             return;
         }
@@ -300,22 +309,37 @@ public class ZGameController : ZEventExecute
     }
 
     /// <summary>
-    /// Removes the dead role (and its buffs) before a respawn.
+    /// A respawn was chosen: the dead role (and its buffs) goes, and the next start is a respawn
+    /// at the death point.
     /// </summary>
     public void RespawnDestroyController()
     {
         EffectController.Builder().CloseAllEffect();
         GetPlayerController.DestroyLocal();
         BuffController.instance.DestroyLocal();
+        m_respawnPoint = m_deathPoint;
+        ModuleManager.GetGameDataModule().isRespawn = true;
     }
 
     /// <summary>
-    /// The next start is a respawn at the death point.
+    /// The main view is back after a respawn was chosen. Unless it has already restarted the
+    /// level itself (first level), the run goes on: the level is entered again, or the endless
+    /// run restarts through the main view.
     /// </summary>
     public void DoRespawn()
     {
-        m_respawnPoint = m_deathPoint;
-        ModuleManager.GetGameDataModule().isRespawn = true;
+        if (!m_isDead)
+        {
+            return;
+        }
+        if (m_mathchType == MatchType.Level)
+        {
+            ModuleManager.GetLevelDataModule().RestartCurLvl();
+        }
+        else
+        {
+            ZEntity<ZViewSystemManager>.GetEntity().GetViewModule<GameStartViewModule>(ViewNames.GAME_START_VIEW).RespawnGame();
+        }
     }
 
     /// <summary>

@@ -55,7 +55,8 @@ namespace UnityEngine
                 t.m_parent = parent;
                 parent.m_children.Add(t);
             }
-            if (worldPositionStays && position == null)
+            // Without a parent (or asked to) the copy keeps the original's world position and rotation.
+            if ((worldPositionStays || parent == null) && position == null)
             {
                 t.position = source.m_transform.position;
                 t.rotation = source.m_transform.rotation;

@@ -106,14 +106,19 @@ namespace UnityEngine
 
         public Collider collider { get; private set; }
 
+        // The other side's Rigidbody object when it has one, else its collider's object, as in Unity.
         public GameObject gameObject
         {
-            get { return collider.gameObject; }
+            get
+            {
+                Rigidbody body = collider.attachedRigidbody;
+                return body != null ? body.gameObject : collider.gameObject;
+            }
         }
 
         public Transform transform
         {
-            get { return collider.transform; }
+            get { return gameObject.transform; }
         }
     }
 
