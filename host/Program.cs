@@ -23,6 +23,10 @@ public static class Program
                 default: Console.Error.WriteLine("unknown option " + args[i]); return 2;
             }
         }
+        // the player runs in its own folder, where Loading finds the map pieces
+        EngineHost.PersistentDataPath = Path.GetFullPath(EngineHost.PersistentDataPath);
+        EngineHost.ServerRoot = Path.GetFullPath(EngineHost.ServerRoot);
+        Directory.SetCurrentDirectory(AppContext.BaseDirectory);
         EngineHost.RegisterScene(0, BuildLoadScene);
         EngineHost.RegisterScene(1, BuildMainScene);
         SceneManager.LoadScene(0);
@@ -221,6 +225,8 @@ public static class Program
         launcher.isLocalTime = true;
         LocalTime.Init();
 
+        new GameObject("PoolManager").AddComponent<PoolManager>();
+        new GameObject("TutorialManager").AddComponent<TutorialManager>();
         new GameObject("WWW_JsonData").AddComponent<WWW_JsonData>();
         new GameObject("WWW_IAP").AddComponent<WWW_IAP>();
 

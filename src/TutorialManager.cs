@@ -74,8 +74,8 @@ public class TutorialManager : MonoBehaviour
         step.dialogPos = new Vector3(0, 200, 0);
         step.dialogPao1Pos = new Vector3(-60, 120, 0);
         step.dialogPao2Pos = new Vector3(-40, 90, 0);
-        step.dialogTitle = 1203;
-        step.dialogText = 1204;
+        step.dialogTitle = 1205;
+        step.dialogText = 1206;
         step.roleImageName = "role_1";
         item.stepList.Add(step);
         m_items.Add(item);
