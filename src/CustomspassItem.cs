@@ -1,6 +1,6 @@
 using UnityEngine;
 
-// 关卡准备界面的道具格子：点击选中/取消，没有道具时选中后开始游戏才扣星星（或钻石）买一个
+// 关卡准备界面的道具格子：点击选中/取消，没有道具时选中即扣星星（或钻石）买一个
 public class CustomspassItem : MonoBehaviour
 {
     public PropsDataModule.PropType PType = PropsDataModule.PropType.NewCannon;
@@ -12,10 +12,6 @@ public class CustomspassItem : MonoBehaviour
     public GameObject lockObj;             //未解锁
     public GameObject btn_Add;             //购买3个
 
-    /// <summary>
-    /// 选中了但还没有道具，开始游戏时要花费
-    /// </summary>
-    private bool isCostPending = false;
     private bool isLocked = false;
 
     private void Awake()
@@ -31,7 +27,6 @@ public class CustomspassItem : MonoBehaviour
 
     public void Init()
     {
-        isCostPending = false;
         isLocked = !ModuleManager.GetLevelDataModule().IsUnLockLevel(GameDefine.KVP_Props[PType]);
         lockObj.SetActive(isLocked);
         btn_Add.SetActive(!isLocked);
@@ -51,7 +46,7 @@ public class CustomspassItem : MonoBehaviour
         Label_Count.text = "x" + count;
         Label_Count.gameObject.SetActive(count > 0 && !isLocked);
         Sprite_CType.gameObject.SetActive(count <= 0 && !isLocked);
-        Sprite_Check.gameObject.SetActive(PropsDM.IsCheckProp(PType) || isCostPending);
+        Sprite_Check.gameObject.SetActive(PropsDM.IsCheckProp(PType));
         CheckGoldColor();
     }
 
@@ -62,11 +57,10 @@ public class CustomspassItem : MonoBehaviour
             return;
         }
         ZAudioManager.Instantiate().PlayEffectAudio("PackFolder/Sound/anniu", 1f);
-        bool selected = PropsDM.IsCheckProp(PType) || isCostPending;
+        bool selected = PropsDM.IsCheckProp(PType);
         if (selected)
         {
             PropsDM.CheckProp(PType, false);
-            isCostPending = false;
         }
         else if (PropsDM.GetPropCount(PType) > 0)
         {
@@ -74,7 +68,11 @@ public class CustomspassItem : MonoBehaviour
         }
         else if (IsEnoughCost())
         {
-            isCostPending = true;
+            // the star cost: one is bought now and chosen
+            PropsDM.BuyProp_Shop(PType, 1, (bool succ) =>
+            {
+                PropsDM.CheckProp(PType, succ);
+            });
         }
         else
         {
@@ -82,6 +80,13 @@ public class CustomspassItem : MonoBehaviour
         }
         ZEntity<ZViewSystemManager>.GetEntity().GetViewModule<CustomspassViewModule>(ViewNames.CustomspassUI).SetItemName(PropsDM.GetShopDesc(PType), selected);
         RefreshState();
+
+        // the prop tutorial points at this item: choosing it ends the step
+        if (TutorialManager.instance.GetTutorialItem != null && TutorialManager.instance.GetTutorialItem.view == TutorialManager.ViewType.CustomspassViewModule
+            && gameObject.name == TutorialManager.instance.GetTutorialItem.stepList[0].PointToObjName)
+        {
+            TutorialManager.instance.getTutorialView().StartTutorial(null);
+        }
     }
 
     /// <summary>
@@ -101,7 +106,7 @@ public class CustomspassItem : MonoBehaviour
     }
 
     /// <summary>
-    /// 开始游戏（true）时花费并选中，关闭（false）时取消选中
+    /// 开始游戏（true）时保留选中，关闭（false）时取消选中；买下的道具留着
     /// </summary>
     public void ToCheckStarCost(bool confirm)
     {
@@ -109,14 +114,6 @@ public class CustomspassItem : MonoBehaviour
         {
             PropsDM.CheckProp(PType, false);
         }
-        else if (isCostPending)
-        {
-            PropsDM.BuyProp_Shop(PType, 1, (bool succ) =>
-            {
-                PropsDM.CheckProp(PType, succ);
-            });
-        }
-        isCostPending = false;
     }
 
     /// <summary>

@@ -58,27 +58,7 @@ public class TutorialManager : MonoBehaviour
     {
         instance = this;
 
-        // Level 2 brings the first prop: the prop view points at the new-cannon prop, hands out
-        // one and shows what it does.
-        TutorialItem item = new TutorialItem();
-        item.level = 2;
-        item.view = ViewType.CustomspassViewModule;
-        item.propType = PropsDataModule.PropType.NewCannon;
-        item.itemCount = 1;
-        Step step = new Step();
-        step.PointToObjName = "GroupItem1";
-        step.itemStartPos = new Vector3(0, -300, 0);
-        step.itemMoveTweenTime = 0.5f;
-        step.pointToObjHeight = 100;
-        step.isHaveDialogBg = true;
-        step.dialogPos = new Vector3(0, 200, 0);
-        step.dialogPao1Pos = new Vector3(-60, 120, 0);
-        step.dialogPao2Pos = new Vector3(-40, 90, 0);
-        step.dialogTitle = 1205;
-        step.dialogText = 1206;
-        step.roleImageName = "role_1";
-        item.stepList.Add(step);
-        m_items.Add(item);
+        m_items = TutorialItems.GetItems();
     }
 
     public TutorialItem GetTutorialItem
@@ -88,6 +68,14 @@ public class TutorialManager : MonoBehaviour
 
     public bool startTutorialByLevel(int level, ViewType view)
     {
+        // An in-run tutorial still open when the role has reached a later cannon has been
+        // followed (the launch it asked for): it ends here.
+        if (view == ViewType.PlayViewModule && m_currentItem != null && m_currentItem.view == view
+            && ZEntity<ZViewSystemManager>.GetEntity().IsOpened(ViewNames.TutorialViewModule)
+            && ModuleManager.GetGameController.ArriveCannon > m_currentItem.goCannonIndex)
+        {
+            getTutorialView().StartTutorial(null);
+        }
         for (int i = 0; i < m_items.Count; i++)
         {
             if (m_items[i].level == level && m_items[i].view == view && !m_items[i].IsCompleter)
