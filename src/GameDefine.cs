@@ -45,14 +45,14 @@ public static class GameDefine
     public static float UI_mainScrollPositionX_Min_3 = -1540f;
 
     //--------------props----------
-    // the level whose unlocking opens each prop
+    // the level whose unlocking (clearing) opens each prop: the first before level 2
     public static Dictionary<PropsDataModule.PropType, int> KVP_Props = new Dictionary<PropsDataModule.PropType, int>
     {
-        { PropsDataModule.PropType.NewCannon, 2 },
-        { PropsDataModule.PropType.BuffLine, 3 },
-        { PropsDataModule.PropType.SlowTime, 4 },
-        { PropsDataModule.PropType.JumpCannon1, 5 },
-        { PropsDataModule.PropType.JumpCannon3, 6 },
-        { PropsDataModule.PropType.Shield, 7 },
+        { PropsDataModule.PropType.NewCannon, 1 },
+        { PropsDataModule.PropType.BuffLine, 2 },
+        { PropsDataModule.PropType.SlowTime, 3 },
+        { PropsDataModule.PropType.JumpCannon1, 4 },
+        { PropsDataModule.PropType.JumpCannon3, 5 },
+        { PropsDataModule.PropType.Shield, 6 },
     };
 }
