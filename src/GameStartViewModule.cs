@@ -681,6 +681,7 @@ public class GameStartViewModule : IZViewInterface, ILanguage, ZEventExecute
         }
 
         #region box init
+        BoxDM.IsCanGetBox = ModuleManager.GetLevelDataModule().IsClearFirstLevel();
         GetGameDataModule().BoxDM.InitBoxData();
         BoxManager.Instance.Init();
 

@@ -15,6 +15,7 @@ public class ReportViewModule : IZViewInterface, ILanguage, ZEventExecute
     private GameObject Group_Level;
     private GameObject[] levelStars = new GameObject[3];
     private GameObject btn_Next;
+    private int m_boxColumnIndex = -1;          //本局宝箱放入的宝箱栏
 
     /// <summary>
     /// 主界面按钮按通关顺序解锁：通过第1关解锁角色，第2关商店，第3关主题
@@ -105,6 +106,33 @@ public class ReportViewModule : IZViewInterface, ILanguage, ZEventExecute
         OnLanguageChange(ZEntity<ZDataSystemController>.GetEntity().GetDataModule<LanguageDataModule>(DataNames.LANGUAGE).CurrentLanguage);
 
         gameDM.ShowAd();
+
+        PutRunBoxInColumn(gameDM.BoxDM);
+    }
+
+    /// <summary>
+    /// 本局得到的宝箱放进空的宝箱栏（回主界面时飞过去）
+    /// </summary>
+    void PutRunBoxInColumn(BoxDataModule boxDM)
+    {
+        boxDM.InitBoxData();
+        boxDM.IsCanGetBox = ModuleManager.GetLevelDataModule().IsClearFirstLevel();
+        boxDM.InitBox();
+        if (boxDM.curGetBoxType == 0)
+        {
+            return;
+        }
+        int index = boxDM.GetEmptyBoxColumnIndex();
+        if (index != -1)
+        {
+            m_boxColumnIndex = index;
+            BoxDataInfo box = boxDM.GetBoxDataInfo(index);
+            box.boxID = boxDM.curGetBoxType;
+            box.unlockState = BoxDataInfo.BoxStateType.Lock;
+            box.leftTime = 0;
+            boxDM.SaveBoxColumnData();
+        }
+        boxDM.ClearCurTempBoxState();
     }
 
     public void ViewClose()
@@ -169,6 +197,12 @@ public class ReportViewModule : IZViewInterface, ILanguage, ZEventExecute
                 gameStart.StartFlyMainBtnObj(unlockTabs[i]);
                 break;
             }
+        }
+        if (m_boxColumnIndex != -1)
+        {
+            gameStart.SetBoxIconOnResult(m_boxColumnIndex, m_gameObject.transform, null);
+            gameStart.FlyBoxToComlumn();
+            m_boxColumnIndex = -1;
         }
     }
 
