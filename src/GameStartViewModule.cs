@@ -1178,6 +1178,7 @@ public class GameStartViewModule : IZViewInterface, ILanguage, ZEventExecute
                 CostNum.text = gift.NeedStar.ToString();
                 unlockedBg.SetActive(true);
                 lockedBg.SetActive(false);
+                UnlockButton.gameObject.SetActive(true);
                 break;
             case (int)EventConst.EVEMT_UNDERLOAD:
                 if (m_gameobject.activeSelf)

@@ -84,6 +84,8 @@ public class ZGameController : ZEventExecute
         {
             eventManager.EventRegister(id, this);
         }
+        eventManager.EventRegister((int)EventConst.EVEMT_USELOCKROLE, this);
+        eventManager.EventRegister(EventType.PLAY_GAME, this);
     }
 
     public PlayerController GetPlayerController
@@ -158,6 +160,15 @@ public class ZGameController : ZEventExecute
         if (id == (int)PlayerEventEnum.RefreshSpeed)
         {
             GetPlayerController.OnBomb((float)value);
+        }
+        // 主界面用星星解锁角色；领取次日礼包后重建角色，次日角色加入
+        if (id == (int)EventConst.EVEMT_USELOCKROLE)
+        {
+            ModuleManager.GetExcelDataModule().ResolveRole((int)value);
+        }
+        if (id == EventType.PLAY_GAME && ModuleManager.GetGameDataModule().PullNextDay && selectScript != null)
+        {
+            selectScript.CreateNextDayUnlockRole();
         }
     }
 
