@@ -1168,6 +1168,7 @@ public class GameStartViewModule : IZViewInterface, ILanguage, ZEventExecute
                 CostNum.text = gift.NeedStar.ToString();
                 unlockedBg.SetActive(false);
                 lockedBg.SetActive(true);
+                UnlockButton.gameObject.SetActive(true);
                 break;
             case (int)EventConst.EVENT_FIRSTPlAY:
                 m_roleLockType = RoleLockType.Role_CanUnlock;

@@ -72,15 +72,21 @@ public class RoleTests
     }
 
     [Fact]
-    public void TheMainMenuUnlockButtonSpendsStarsOnTheShownRole()
+    public void TheMainMenuUnlockButtonSpendsStarsOnTheShownRoleAndRefusesWithTooFew()
     {
         using (GameRun run = new GameRun())
         {
             // Panda (its pieces already in) is shown on the main menu; its star price is 300
-            ChestTests.ToMainMenuWithPrefs(run, "Prefs_RoleUnlocked_3=1", "StarCount=350");
-            string output = run.Play("wait 4", "tap btn_Role", "wait 1", "tap RoleItem_3", "wait 0.5", "tap btn_Use", "wait 0.5",
-                "tap btn_Main", "wait 1", "show", "tap UnlockButton", "wait 1", "show");
-            List<string> shows = ChestTests.Shows(output);
+            string[] showPanda = new[] { "wait 4", "tap btn_Role", "wait 1", "tap RoleItem_3", "wait 0.5", "tap btn_Use", "wait 0.5",
+                "tap btn_Main", "wait 1", "show", "tap UnlockButton", "wait 1", "show" };
+            ChestTests.ToMainMenuWithPrefs(run, "Prefs_RoleUnlocked_3=1", "StarCount=250");
+            List<string> shows = ChestTests.Shows(run.Play(showPanda));
+            Assert.Equal("300", GameRun.Label(shows[0], "CostNum"));
+            Assert.Equal("250", GameRun.Label(shows[1], "starNum"));
+            Assert.Equal("Not enough stars", GameRun.Label(shows[1], "PomptLabel"));
+
+            ChestTests.SetPrefs(run, "StarCount=350", "Prefs_roleSelectedID=1", "LastPlayRoleId=1");   // back on Bunny
+            shows = ChestTests.Shows(run.Play(showPanda));
             Assert.Equal("300", GameRun.Label(shows[0], "CostNum"));
             Assert.Equal("Unlock", GameRun.Label(shows[0], "UnlockLebal"));
             Assert.Equal("50", GameRun.Label(shows[1], "starNum"));
