@@ -17,4 +17,18 @@ public class LaunchTests
             Assert.Contains("12", GameRun.Labels(output, "lvlNum"));
         }
     }
+
+    [Fact]
+    public void WithTheSystemLanguageChineseTheMainMenuIsInChinese()
+    {
+        using (GameRun run = new GameRun { Language = "ChineseSimplified" })
+        {
+            run.Play(GameRun.ToMainMenu);
+            string output = run.Play("wait 5", "show");
+
+            Assert.Contains("GameStartViewModule", GameRun.Views(output));
+            Assert.Equal("第一章：草原", GameRun.Label(output, "Chapter_Desc"));
+            Assert.Equal("点击开始", GameRun.Label(output, "HANDLabel"));
+        }
+    }
 }
