@@ -14,24 +14,9 @@ namespace UnityEngine
             Array.Sort(m_keys, (a, b) => a.time.CompareTo(b.time));
         }
 
-        public Keyframe[] keys
-        {
-            get { return (Keyframe[])m_keys.Clone(); }
-            set
-            {
-                m_keys = (Keyframe[])value.Clone();
-                Array.Sort(m_keys, (a, b) => a.time.CompareTo(b.time));
-            }
-        }
-
         public int length
         {
             get { return m_keys.Length; }
-        }
-
-        public Keyframe this[int index]
-        {
-            get { return m_keys[index]; }
         }
 
         public float Evaluate(float time)
@@ -82,9 +67,5 @@ namespace UnityEngine
             return new AnimationCurve(new Keyframe(timeStart, valueStart, 0f, tangent), new Keyframe(timeEnd, valueEnd, tangent, 0f));
         }
 
-        public static AnimationCurve EaseInOut(float timeStart, float valueStart, float timeEnd, float valueEnd)
-        {
-            return new AnimationCurve(new Keyframe(timeStart, valueStart, 0f, 0f), new Keyframe(timeEnd, valueEnd, 0f, 0f));
-        }
     }
 }

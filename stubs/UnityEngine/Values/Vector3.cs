@@ -17,13 +17,6 @@ namespace UnityEngine
             this.z = z;
         }
 
-        public Vector3(float x, float y)
-        {
-            this.x = x;
-            this.y = y;
-            this.z = 0f;
-        }
-
         public float this[int index]
         {
             get
@@ -77,11 +70,6 @@ namespace UnityEngine
             x = newX;
             y = newY;
             z = newZ;
-        }
-
-        public void Normalize()
-        {
-            this = Normalize(this);
         }
 
         public static Vector3 Normalize(Vector3 value)
@@ -155,12 +143,6 @@ namespace UnityEngine
             }
             float dot = Mathf.Clamp(Dot(from, to) / denominator, -1f, 1f);
             return (float)Math.Acos(dot) * Mathf.Rad2Deg;
-        }
-
-        public static float SignedAngle(Vector3 from, Vector3 to, Vector3 axis)
-        {
-            float angle = Angle(from, to);
-            return Dot(axis, Cross(from, to)) < 0f ? -angle : angle;
         }
 
         public static Vector3 Reflect(Vector3 inDirection, Vector3 inNormal)
