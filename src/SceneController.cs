@@ -120,6 +120,8 @@ public class SceneController : MonoBehaviour
     {
         if (PlayerController.instance != null)
         {
+            // Off at once: a role that flew off the end of a level must not count height this frame.
+            PlayerController.instance.gameObject.SetActive(false);
             PlayerController.instance.DestroyLocal();
         }
         for (int i = 0; i < m_maps.Count; i++)
