@@ -16,6 +16,8 @@ public class PlayViewModule : IZViewInterface, ITutorialView, ZEventExecute
     private UIPanel Panel_LadderInfo;
 
     private List<Play_PropItem> propItems = new List<Play_PropItem>();
+    private List<UISprite> buffIcons = new List<UISprite>();
+    private List<UILabel> buffTimes = new List<UILabel>();
 
     public GameObject ViewRootObj
     {
@@ -52,6 +54,16 @@ public class PlayViewModule : IZViewInterface, ITutorialView, ZEventExecute
             UIEventListener.Get(item.gameObject).onClick = (GameObject go) => { item.OnClickUse(); };
         }
 
+        // 正在生效的 buff：图标和剩余时间
+        for (int i = 1; m_gameobjectDic.ContainsKey("Buff_" + i); i++)
+        {
+            buffIcons.Add(m_gameobjectDic["Buff_" + i].GetComponent<UISprite>());
+            buffTimes.Add(m_gameobjectDic["lbl_Buff_" + i + "_Time"].GetComponent<UILabel>());
+        }
+        EventDispatcher.Instance.AddListenerTrigger(EventNameList.e_BuffRegisterUI, RefreshBuffs);
+        EventDispatcher.Instance.AddListenerTrigger(EventNameList.e_BuffCancellationUI, RefreshBuffs);
+        EventDispatcher.Instance.AddListenerTrigger(EventNameList.e_BuffUpdate, RefreshBuffs);
+
         EventDispatcher.Instance.AddListenerTrigger(EventNameList.OnRefreshStar, OnRefreshStar);
         EventDispatcher.Instance.AddListenerTrigger(EventNameList.Refresh_diamond, Refresh_diamond);
         EventDispatcher.Instance.AddListenerTrigger(EventNameList.On_PropState, On_PropState);
@@ -75,6 +87,7 @@ public class PlayViewModule : IZViewInterface, ITutorialView, ZEventExecute
         OnRefreshStar(gameDM.StarCount);
         Refresh_diamond(gameDM.GetDiamond());
         Group_RotateGuide.SetActive(false);
+        RefreshBuffs(new List<BuffBase>());
         Refresh_ShowProp(gameDM.isRespawn);
     }
 
@@ -115,6 +128,24 @@ public class PlayViewModule : IZViewInterface, ITutorialView, ZEventExecute
     void Refresh_diamond(object mValue)
     {
         diamondNum.text = ((int)mValue).ToString();
+    }
+
+    /// <summary>
+    /// 每个生效的 buff 占一格：图标，有时限的显示剩余秒数（护盾、新炮台等一直有效的不显示）
+    /// </summary>
+    void RefreshBuffs(object mValue)
+    {
+        List<BuffBase> buffs = (List<BuffBase>)mValue;
+        for (int i = 0; i < buffIcons.Count; i++)
+        {
+            bool active = i < buffs.Count;
+            buffIcons[i].gameObject.SetActive(active);
+            if (active)
+            {
+                buffIcons[i].spriteName = buffs[i].buffIcon;
+                buffTimes[i].text = buffs[i].max_BuffTime < 1000 && buffs[i].buffTime > 0 ? Mathf.CeilToInt(buffs[i].buffTime).ToString() : "";
+            }
+        }
     }
 
     /// <summary>

@@ -369,13 +369,15 @@ public class PropsDataModule : IZDataInterface, ZEventExecute
     //获取使用次数
     public int GetPropTimes(PropType propType)
     {
-        return UsedDic[propType];
+        int times;
+        UsedDic.TryGetValue(propType, out times);
+        return times;
     }
 
     //设置使用次数
     public void SetPropTimes(PropType propType, int count = 1)
     {
-        UsedDic[propType]++;
+        UsedDic[propType] = GetPropTimes(propType) + count;
     }
 
 
