@@ -105,6 +105,15 @@ public class GameRun : IDisposable
         }
     }
 
+    /// <summary>
+    /// Writes a profile before the first Play: these PlayerPrefs ints (levels cleared, props owned, stars ...).
+    /// </summary>
+    public void SeedPrefs(IDictionary<string, int> ints)
+    {
+        Directory.CreateDirectory(PrefsDir);
+        File.WriteAllText(Path.Combine(PrefsDir, "playerprefs.json"), System.Text.Json.JsonSerializer.Serialize(new { ints = ints }));
+    }
+
     public void Dispose()
     {
         if (Directory.Exists(PrefsDir))

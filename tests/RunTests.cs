@@ -1,0 +1,95 @@
+using System.IO;
+using System.Linq;
+using Xunit;
+
+/// <summary>
+/// A run: endless and level runs, cannon to cannon, score, death (issue 5). A fresh profile starts
+/// level 1 by itself: cannons at heights 0, 5, 10, 15, 20, 25, 30, a wall sweeping across at 22.5
+/// (it crosses the role's line about 8.2 s into the game) and the end marker above 30.
+/// </summary>
+public class RunTests
+{
+    /// <summary>
+    /// Climbs to the cannon at 20 (landing about 7.8 s into the game).
+    /// </summary>
+    static readonly string[] ToCannonBelowWall = new[]
+    {
+        "wait 4", "touch", "wait 1.2", "touch", "wait 1.2", "touch", "wait 1.2", "touch",
+    };
+
+    /// <summary>
+    /// The output up to the last command line that starts with command.
+    /// </summary>
+    static string Before(string output, string command)
+    {
+        return output.Substring(0, output.LastIndexOf("\n> " + command));
+    }
+
+    [Fact]
+    public void EndlessRunFromMainMenuLaunchesIntoTheNextCannonAndScores()
+    {
+        using (GameRun run = new GameRun())
+        {
+            string output = run.PlayFromMainMenu("tap Btn_InfiniteStart", "wait 1", "show", "touch", "wait 2", "show");
+
+            string start = Before(output, "touch");
+            Assert.Contains("PlayViewModule", GameRun.Views(start));
+            Assert.Contains("PlayViewModule", GameRun.Views(output));
+            Assert.DoesNotContain("RespawnViewModule", GameRun.Views(output));
+            Assert.True(int.Parse(GameRun.Label(output, "lbl_Play_Score")) > int.Parse(GameRun.Label(start, "lbl_Play_Score")));
+        }
+    }
+
+    [Fact]
+    public void LevelRunReachingItsEndMarkerIsSavedAsCleared()
+    {
+        using (GameRun run = new GameRun())
+        {
+            string output = run.Play(GameRun.ToMainMenu.TakeWhile(c => c != "tap btn_Home").Concat(new[] { "show" }).ToArray());
+
+            Assert.Contains("ReportViewModule", GameRun.Views(output));
+            Assert.Equal("1-1", GameRun.Label(output, "lbl_LevelName"));
+            // Cleared (unlocked for the map) with its score: 17 climbed is one star on the map.
+            string prefs = File.ReadAllText(Path.Combine(run.PrefsDir, "playerprefs.json"));
+            Assert.Contains("\"Chapter_ID_1\": 1", prefs);
+            Assert.Contains("\"Chapter_ID_1_Data\": \"1|17\"", prefs);
+        }
+    }
+
+    [Fact]
+    public void CannonLeftTooLongExplodesAndOpensTheRespawnView()
+    {
+        using (GameRun run = new GameRun())
+        {
+            string output = run.Play("wait 4", "touch", "wait 1.2", "show", "wait 5", "show");
+
+            Assert.DoesNotContain("RespawnViewModule", GameRun.Views(Before(output, "wait 5")));
+            Assert.Contains("BombShink", output);
+            Assert.Contains("RespawnViewModule", GameRun.Views(output));
+        }
+    }
+
+    [Fact]
+    public void WallInTheFlightPathKillsTheRole()
+    {
+        using (GameRun run = new GameRun())
+        {
+            string output = run.Play(ToCannonBelowWall.Concat(new[] { "wait 0.55", "touch", "wait 1.5", "show" }).ToArray());
+
+            Assert.Contains("RespawnViewModule", GameRun.Views(output));
+            Assert.DoesNotContain("BombShink", output);
+        }
+    }
+
+    [Fact]
+    public void NextLevelAfterAClearedOneStartsAtScoreZero()
+    {
+        using (GameRun run = new GameRun())
+        {
+            string output = run.Play(GameRun.ToMainMenu.TakeWhile(c => c != "tap btn_Home").Concat(new[] { "tap btn_Next", "wait 0.5", "show" }).ToArray());
+
+            Assert.Contains("PlayViewModule", GameRun.Views(output));
+            Assert.Equal("0", GameRun.Label(output, "lbl_Play_Score"));
+        }
+    }
+}
