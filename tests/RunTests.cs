@@ -41,18 +41,20 @@ public class RunTests
     }
 
     [Fact]
-    public void LevelRunReachingItsEndMarkerIsSavedAsCleared()
+    public void LevelRunFromTheMapReachingItsEndMarkerIsSavedAsCleared()
     {
+        // Level 2 from the level map: its prop view, Ready, then cannon to cannon past the end marker.
         using (GameRun run = new GameRun())
         {
-            string output = run.Play(GameRun.ToMainMenu.TakeWhile(c => c != "tap btn_Home").Concat(new[] { "show" }).ToArray());
+            string output = run.PlayFromMainMenu(new[] { "tap lvl_1_2/UIPool_lvlItem/lvlBtn", "wait 1", "tap btn_BuyB", "wait 1" }
+                .Concat(Enumerable.Repeat(new[] { "touch", "wait 1.2" }, 8).SelectMany(x => x)).Concat(new[] { "wait 2", "show" }).ToArray());
 
             Assert.Contains("ReportViewModule", GameRun.Views(output));
-            Assert.Equal("1-1", GameRun.Label(output, "lbl_LevelName"));
-            // Cleared (unlocked for the map) with its score: 17 climbed is one star on the map.
+            Assert.Equal("1-2", GameRun.Label(output, "lbl_LevelName"));
+            // Cleared (unlocked on the map) with its score: 17 climbed is one star on the map.
             string prefs = File.ReadAllText(Path.Combine(run.PrefsDir, "playerprefs.json"));
-            Assert.Contains("\"Chapter_ID_1\": 1", prefs);
-            Assert.Contains("\"Chapter_ID_1_Data\": \"1|17\"", prefs);
+            Assert.Contains("\"Chapter_ID_2\": 1", prefs);
+            Assert.Contains("\"Chapter_ID_2_Data\": \"2|17\"", prefs);
         }
     }
 
