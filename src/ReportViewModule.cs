@@ -189,6 +189,14 @@ public class ReportViewModule : IZViewInterface, ILanguage, ZEventExecute
     {
         UmengUtils.m_builder.SendMessageByID(GAEventType.Share_End);
         ZEntity<ZViewSystemManager>.GetEntity().OpenView(ViewNames.SHARE);
+        // 手机分享，成功回调发 e_ShareSucc（每日分享奖励）
+        PhoneShare.Share(LanguageManager.GetInfoByID(24) + " " + ScoreNumber.text + " " + LanguageManager.GetInfoByID(25), (bool succ) =>
+        {
+            if (succ)
+            {
+                EventDispatcher.Instance.InvokeTrigger(EventNameList.e_ShareSucc, null);
+            }
+        });
     }
 
     public void OnLanguageChange(LanguageType languageType)

@@ -1,5 +1,6 @@
 using System.Linq;
 using KEngine;
+using LocalModels.Bean;
 using UnityEngine;
 
 /// <summary>
@@ -50,6 +51,11 @@ public class ZGameController : ZEventExecute
     private bool m_isDead;
     private bool m_isOver;
     private bool m_isLevelComplete;
+
+    /// <summary>
+    /// Respawns taken in this run: the diamond price of the next one is 5 more each time.
+    /// </summary>
+    private int m_respawnTimes;
     private ObstacleWall m_crashWall;
 
     public ZGameController()
@@ -191,6 +197,7 @@ public class ZGameController : ZEventExecute
             }
             startCannon = m_sceneController.FindBottomCannon();
             saveDistance = 0;
+            m_respawnTimes = 0;
             gameDM.InitDoubleCount();
             ZEntity<ZEventManager>.GetEntity().EventDistribute(new ZEventData((int)ZEventType.CC_REFRESH_GAMEDATAMODULE, null));
         }
@@ -269,7 +276,24 @@ public class ZGameController : ZEventExecute
         KAsync.Start().WaitForSeconds(1f).Then(() =>
         {
             ZEntity<ZViewSystemManager>.GetEntity().OpenView(ViewNames.RESPAWN);
+            DeployRespawn();
         });
+    }
+
+    /// <summary>
+    /// The open respawn view offers a video (while today's video respawns last) and diamonds.
+    /// </summary>
+    void DeployRespawn()
+    {
+        RespawnViewModule respawn = ZEntity<ZViewSystemManager>.GetEntity().GetViewModule<RespawnViewModule>(ViewNames.RESPAWN);
+        if (GameDataModule.IsCanVideoRespawn())
+        {
+            respawn.DeployVideoAndGold(m_respawnTimes);
+        }
+        else
+        {
+            respawn.DeployGold(m_respawnTimes);
+        }
     }
 
     /// <summary>
@@ -305,6 +329,18 @@ public class ZGameController : ZEventExecute
         gameDM.isRespawn = false;
         m_respawnPoint = Vector3.back;
         m_crashWall = null;
+        // An endless score that reaches the next score chest opens it first; it ends in DoOver again.
+        if (m_mathchType == MatchType.Infinite)
+        {
+            ChestDataModule chestDM = ModuleManager.GetChestDataModule();
+            Chest_Chest chest = chestDM.CheckScore((int)gameDM.AllCount);
+            if (chest != null)
+            {
+                ZEntity<ZViewSystemManager>.GetEntity().GetViewModule<ChestViewModule>(ViewNames.Chest).DeployReward(chestDM.RandomReward(chest));
+                ZEntity<ZViewSystemManager>.GetEntity().OpenView(ViewNames.Chest);
+                return;
+            }
+        }
         ZEntity<ZViewSystemManager>.GetEntity().OpenView(ViewNames.REPORT_VIEW);
     }
 
@@ -318,6 +354,7 @@ public class ZGameController : ZEventExecute
         GetPlayerController.DestroyLocal();
         BuffController.instance.DestroyLocal();
         m_respawnPoint = m_deathPoint;
+        m_respawnTimes++;
         ModuleManager.GetGameDataModule().isRespawn = true;
     }
 
