@@ -681,6 +681,7 @@ public class GameStartViewModule : IZViewInterface, ILanguage, ZEventExecute
         }
 
         #region box init
+        BoxDM.IsCanGetBox = ModuleManager.GetLevelDataModule().IsClearFirstLevel();
         GetGameDataModule().BoxDM.InitBoxData();
         BoxManager.Instance.Init();
 
@@ -1177,6 +1178,7 @@ public class GameStartViewModule : IZViewInterface, ILanguage, ZEventExecute
                 CostNum.text = gift.NeedStar.ToString();
                 unlockedBg.SetActive(true);
                 lockedBg.SetActive(false);
+                UnlockButton.gameObject.SetActive(true);
                 break;
             case (int)EventConst.EVEMT_UNDERLOAD:
                 if (m_gameobject.activeSelf)
