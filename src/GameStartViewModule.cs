@@ -1461,6 +1461,7 @@ public class GameStartViewModule : IZViewInterface, ILanguage, ZEventExecute
             mainBtnStateDic[ViewState.ThemeView].ar.Play("off");
             return;
         }
+        ZEntity<ZViewSystemManager>.GetEntity().OpenView(ViewNames.ThemeUI);
         viewState = ViewState.ThemeView;
         SwitchSubView();
         UmengUtils.m_builder.SendMessageByID(GAEventType.UI_Tap_Theme);
