@@ -311,6 +311,22 @@ public class ShopViewModule : IZViewInterface, ILanguage, ZEventExecute
 
 		int mlen = surpriseData.Count;
 		int nlen = removeData.Count;
+		// surprise packs: one item each, its detail opens in SurprisViewModule
+		surpriseView.transform.localPosition = new Vector3(0, Y,0);
+		surpriseView.shopItem.gameObject.SetActive(false);
+		SetObjState<Shop_Gift_Item> (surpriseItemList, mlen);
+		for (int i = 0; i < mlen; i++) {
+			Shop_Gift_Item item = GetObjT<Shop_Gift_Item> (surpriseItemList, i, (Shop_Gift_Item)surpriseView.shopItem,surpriseView.grid.transform);
+			Shop_Config config = surpriseData [i];
+			item.icon.spriteName = config.icon;
+			item.nameLabel.text = LanguageManager.GetInfoByID(config.nameIndex);
+			item.numPriceLabel.text = config.cost.ToString();
+			item.btn.onClick.Clear();
+			SetBtnFun(item.btn.gameObject, OnClickSurpriseItem, config.ID);
+		}
+		surpriseView.grid.enabled = true;
+		surpriseView.grid.Reposition();
+		surpriseView.gameObject.SetActive (mlen!=0);
 		removeADView.shopItem.gameObject.SetActive(false);
 		if (GameDataModule.IsShowRemoveAD()) {
 		        Y -= (int) (((mlen - 1) / 2 + 1) * surpriseView.grid.cellHeight);
