@@ -15,6 +15,7 @@ public class ShopDataModule : IZDataInterface, ZEventExecute
     private static List<IAPElement> m_iapList = new List<IAPElement>();
     private static bool m_isPause;
     private static int m_lastGiftLeft;
+    private List<Shop_Reward> m_surpriseRewards = new List<Shop_Reward>();
 
     public ShopDataModule()
     {
@@ -172,7 +173,7 @@ public class ShopDataModule : IZDataInterface, ZEventExecute
     }
 
     /// <summary>
-    /// 惊喜礼包: one reward of the list, picked by weight
+    /// 惊喜礼包: one reward of the list, picked by weight; buying the pack gives this pick
     /// </summary>
     public List<Shop_Reward> GetWeightShopRewards(string mRewardID)
     {
@@ -193,6 +194,7 @@ public class ShopDataModule : IZDataInterface, ZEventExecute
                 break;
             }
         }
+        m_surpriseRewards = list;
         return list;
     }
 
@@ -248,7 +250,7 @@ public class ShopDataModule : IZDataInterface, ZEventExecute
 
     private void DeliverItem(Shop_Config mConfig)
     {
-        List<Shop_Reward> rewards = GetShopRewards(mConfig.rewardID);
+        List<Shop_Reward> rewards = mConfig.shopType == "Surprise" ? m_surpriseRewards : GetShopRewards(mConfig.rewardID);
         for (int i = 0; i < rewards.Count; i++)
         {
             Item_Award item = GetItem_AwardByID(rewards[i].ItemID);
