@@ -140,6 +140,11 @@ public class ShopTests
             Assert.Contains("SaleViewModule", GameRun.Views(output));
             Assert.Equal(GameRun.Label(output, "group_Main_Sale_Time_Countdown"), GameRun.Label(output, "lbl_Sale_Time"));
             Assert.Equal("$1.99", GameRun.Label(output, "lbl_Sale_Price"));
+
+            // its price is real money: unpaid, nothing given
+            output = run.Play("wait 6", "tap group_Main_Sale", "wait 1", "tap btn_Sale_Buy", "wait 1", "show");
+            Assert.Equal("Purchase not completed", GameRun.Label(output, "lbl_Prompt"));
+            Assert.Equal("0", GameRun.Label(output, "DiamondNum"));
         }
     }
 }
