@@ -37,7 +37,7 @@ public class TurntableThemeTests
     }
 
     [Fact]
-    public void TheTwentyFirstSpinOfADayIsRefused()
+    public void TheTwentyFirstSpinOfADayIsRefusedUntilTheNextDay()
     {
         using (GameRun run = OfferPlay.MainMenuWithTabs())
         {
@@ -51,6 +51,14 @@ public class TurntableThemeTests
             Assert.Contains("tap: no active object named group_Main_Turntable", output);
             Assert.DoesNotContain("m_TurntableViewModule", GameRun.Views(output));
             Assert.Null(GameRun.Label(output, "group_Main_Turntable_Remain"));
+
+            // on a new day the spins start again
+            prefs = JsonNode.Parse(File.ReadAllText(file));
+            prefs["strings"]["Prefs_TurntabelDataTime"] = "2000-01-01";
+            File.WriteAllText(file, prefs.ToJsonString());
+            output = run.Play("wait 6", "tap group_Main_Turntable", "wait 1", "show");
+            Assert.Equal("20/20", GameRun.Label(output, "group_Main_Turntable_Remain"));
+            Assert.Equal("100", GameRun.Label(output, "starSpriteLabel_Price"));
         }
     }
 
