@@ -42,7 +42,7 @@ static class OfferPlay
             List<string> commands = new List<string> { "wait 6", "tap group_Main_Turntable", "wait 1" };
             for (int i = 0; i < 10; i++)
             {
-                commands.AddRange(new[] { "tap btn_Video", "wait 6", "tap background", "wait 0.5" });
+                commands.AddRange(new[] { "tap btn_Video", "wait 5.5", "tap background", "wait 0.3" });
             }
             commands.AddRange(new[] { "tap btn_Close", "wait 1", "show" });
             output = run.Play(commands.ToArray());
