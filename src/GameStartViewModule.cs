@@ -643,6 +643,7 @@ public class GameStartViewModule : IZViewInterface, ILanguage, ZEventExecute
 
         isViewBoxVideo = false;
         EventDispatcher.Instance.AddListenerTrigger(EventNameList.OnViewVideo, OnViewVideo_Box);
+        EventDispatcher.Instance.AddListenerTrigger(EventNameList.OnViewVideo, OnViewVideo);
 
         ZCoroutineController.CoroutineInit(ZCoroutineType.GAMESTARTVIEWMODULE, this.OnisCanClickMainUISprite());
         m_isCanOpen = false;
@@ -1052,6 +1053,7 @@ public class GameStartViewModule : IZViewInterface, ILanguage, ZEventExecute
         GetGameDataModule().MainUIState = 0;
         ZCoroutineController.RemoveCoroutine(ZCoroutineType.GAMESTARTVIEWMODULE);
         EventDispatcher.Instance.RemoveListenerTrigger(EventNameList.OnViewVideo, OnViewVideo_Box);
+        EventDispatcher.Instance.RemoveListenerTrigger(EventNameList.OnViewVideo, OnViewVideo);
         btn_Main.localScale = Vector3.one;
         btn_Main.parent.localPosition = new Vector3(0, 88.98438f, 0);
         GameDataModule.isCanShowBanner = true;
