@@ -221,6 +221,7 @@ public static class Program
         launcher.roleUI = roleUI;
         launcher.scoreUI = scoreUI;
         launcher.rolePanelUI = rolePanelUI.GetComponent<UIPanel>();
+        launcher.fatigueController = launcherObject.AddComponent<FatigueController>();
         // no network time here: the device clock is the game's time
         launcher.isLocalTime = true;
         LocalTime.Init();

@@ -86,6 +86,8 @@ public class GameLauncher : MonoBehaviour
 
         InvokeRepeating("DoTurntableInvoke", 0, 1);
 
+        InvokeRepeating("doFatigueController", 0, 1);
+
         if (GameDataModule.GetGameStartTimes() == 2)
         {
             float num = GameDataModule.GetGameTimes_Iap() == 0 ? 0 : ((float)GameDataModule.GetAD_interailTimes() / (float)GameDataModule.GetGameTimes_Iap());
