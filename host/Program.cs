@@ -47,6 +47,8 @@ public static class Program
             }
             Execute(line);
         }
+        // the player closes: the game saves what it keeps across starts
+        EngineHost.Broadcast("OnApplicationQuit");
         return 0;
     }
 
