@@ -47,6 +47,8 @@ public static class Program
             }
             Execute(line);
         }
+        // the player closes: the game saves what it keeps across starts
+        EngineHost.Broadcast("OnApplicationQuit");
         return 0;
     }
 
@@ -221,6 +223,7 @@ public static class Program
         launcher.roleUI = roleUI;
         launcher.scoreUI = scoreUI;
         launcher.rolePanelUI = rolePanelUI.GetComponent<UIPanel>();
+        launcher.fatigueController = launcherObject.AddComponent<FatigueController>();
         // no network time here: the device clock is the game's time
         launcher.isLocalTime = true;
         LocalTime.Init();
