@@ -57,8 +57,19 @@ public class TutorialManager : MonoBehaviour
     void Awake()
     {
         instance = this;
+        EventDispatcher.Instance.AddListenerTrigger(EventNameList.OnPlayerDeath, OnPlayerDeath);
 
         m_items = TutorialItems.GetItems();
+    }
+
+    // The role died: an in-run tutorial closes unfinished (it shows again when its cannon comes back).
+    void OnPlayerDeath(object value)
+    {
+        if (m_currentItem != null && m_currentItem.view == ViewType.PlayViewModule
+            && ZEntity<ZViewSystemManager>.GetEntity().IsOpened(ViewNames.TutorialViewModule))
+        {
+            closeTutorial();
+        }
     }
 
     public TutorialItem GetTutorialItem

@@ -1,29 +1,45 @@
+using System.Collections.Generic;
 using System.Linq;
 using Xunit;
 
 /// <summary>
-/// The level map, the props before a level, level boxes and the tutorials (issue 8).
+/// The level map, the props before a level, level boxes and the tutorials (issue 8). Profiles are
+/// seeded with the levels cleared (Chapter_ID_n); a profile with level 1 cleared starts at the
+/// main menu with the map. Props open as levels are cleared (GameDefine.KVP_Props): the new cannon
+/// after level 1, the aim line after level 2; before a level a prop costs 200 stars (Shop_Config).
 /// </summary>
 public class LevelMapTests
 {
-    // From the main menu after level 1: level 2 with its prop tutorial (the tutorial hands out a
-    // new cannon, choosing it ends the tutorial), ready, play it through and go home, where the
-    // level-2 box point opens its box (300 stars, 5 diamonds).
-    static readonly string[] ClearLevel2 = new[] { "wait 3", "tap lvl_1_2/UIPool_lvlItem/lvlBtn", "wait 3.5", "tap GroupItem1", "wait 0.5", "tap btn_BuyB", "wait 2" }
-        .Concat(Enumerable.Repeat(new[] { "touch", "wait 1.2" }, 8).SelectMany(x => x))
-        .Concat(new[] { "wait 2", "tap btn_Home", "wait 3" }).ToArray();
+    static Dictionary<string, int> Cleared(int levels, params (string key, int value)[] extra)
+    {
+        Dictionary<string, int> ints = new Dictionary<string, int>();
+        for (int id = 1; id <= levels; id++)
+        {
+            ints["Chapter_ID_" + id] = 1;
+        }
+        foreach ((string key, int value) in extra)
+        {
+            ints[key] = value;
+        }
+        return ints;
+    }
+
+    static string Before(string output, string command)
+    {
+        return output.Substring(0, output.LastIndexOf("\n> " + command));
+    }
 
     [Fact]
     public void FirstLaunchTutorialAsksForTheTouchThatLaunches()
     {
         using (GameRun run = new GameRun())
         {
-            string output = run.Play("wait 5", "show");
-            Assert.Contains("TutorialViewModule", GameRun.Views(output));
-            Assert.Equal("Tap the screen to launch to the next cannon", GameRun.Label(output, "TutorialUI_lblText"));
-            Assert.Equal("0", GameRun.Label(output, "lbl_Play_Score"));
+            string output = run.Play("wait 5", "show", "touch", "wait 1.2", "show");
 
-            output = run.Play("wait 5", "touch", "wait 1.2", "show");
+            string first = Before(output, "touch");
+            Assert.Contains("TutorialViewModule", GameRun.Views(first));
+            Assert.Equal("Tap the screen to launch to the next cannon", GameRun.Label(first, "TutorialUI_lblText"));
+            Assert.Equal("0", GameRun.Label(first, "lbl_Play_Score"));
             Assert.Equal("1", GameRun.Label(output, "lbl_Play_Score"));
         }
     }
@@ -33,65 +49,86 @@ public class LevelMapTests
     {
         using (GameRun run = new GameRun())
         {
-            run.Play(GameRun.ToMainMenu);
-            string output = run.Play("wait 4", "tap Chapter_Button_Right", "wait 2", "show");
-            Assert.Equal("Chapter 2: Snow Peak", GameRun.Label(output, "Chapter_Desc"));
+            run.SeedPrefs(Cleared(1));
+            string output = run.Play("wait 4", "show", "tap Chapter_Button_Right", "wait 2", "show", "tap lvl_1_2/UIPool_lvlItem/lvlBtn", "wait 1", "show");
 
-            output = run.Play("wait 4", "tap lvl_1_2/UIPool_lvlItem/lvlBtn", "wait 1", "show");
-            Assert.Equal(Enumerable.Range(1, 12).Select(i => i.ToString()), GameRun.Labels(output, "lvlNum"));
+            string map = Before(output, "tap Chapter_Button_Right");
+            Assert.Equal("Chapter 1: Meadow", GameRun.Label(map, "Chapter_Desc"));
+            Assert.Equal(Enumerable.Range(1, 12).Select(i => i.ToString()), GameRun.Labels(map, "lvlNum"));
+            Assert.Equal("Chapter 2: Snow Peak", GameRun.Label(Before(output, "tap lvl_1_2"), "Chapter_Desc"));
             Assert.Contains("CustomspassViewModule", GameRun.Views(output));
             Assert.Equal("Level 2", GameRun.Label(output, "Container_LimitGift_Text"));
         }
     }
 
     [Fact]
-    public void PropTutorialBeforeLevel2AndLevelBoxOpensOnce()
+    public void PropTutorialBeforeLevel2HandsOutTheNewCannonAndReadyUsesIt()
     {
         using (GameRun run = new GameRun())
         {
-            run.Play(GameRun.ToMainMenu);
-            string output = run.Play(ClearLevel2.Concat(new[] { "show" }).ToArray());
-            Assert.Contains("OpenBoxViewModule", GameRun.Views(output));
-            Assert.Equal("300", GameRun.Label(output, "starNum"));
-            Assert.Equal("5", GameRun.Label(output, "DiamondNum"));
+            run.SeedPrefs(Cleared(1));
+            string output = run.Play("wait 4", "tap lvl_1_2/UIPool_lvlItem/lvlBtn", "wait 3.5", "show", "tap GroupItem1", "wait 0.5", "show",
+                "tap btn_BuyB", "wait 1.5");
 
-            // once: back on the map the box stays opened; its dot shows what it held
-            output = run.Play("wait 4", "tap bg_lu_an_2_2", "wait 0.5", "show");
-            Assert.DoesNotContain("OpenBoxViewModule", GameRun.Views(output));
-            Assert.Contains("LevelBoxViewModule", GameRun.Views(output));
-            Assert.Equal("300", GameRun.Label(output, "starNum"));
-            Assert.Equal(new[] { "x300" }, GameRun.Labels(output, "Label_Count1"));
-            Assert.Equal(new[] { "x5" }, GameRun.Labels(output, "Label_Count2"));
+            string tutorial = Before(output, "tap GroupItem1");
+            Assert.Contains("TutorialViewModule", GameRun.Views(tutorial));
+            Assert.Equal("Adds a safe cannon ahead", GameRun.Label(tutorial, "TutorialUI_lblText"));
+            string chosen = Before(output, "tap btn_BuyB");
+            Assert.DoesNotContain("TutorialViewModule", GameRun.Views(chosen));
+            Assert.Equal("x1", GameRun.Label(chosen, "GroupItem1_Count"));
+            Assert.Equal("0", GameRun.Label(chosen, "starNum"));
+
+            // the chosen new cannon is used up when the level starts; the tutorial does not come back
+            output = run.Play("wait 4", "tap lvl_1_2/UIPool_lvlItem/lvlBtn", "wait 3.5", "show");
+            Assert.DoesNotContain("TutorialViewModule", GameRun.Views(output));
+            Assert.Null(GameRun.Label(output, "GroupItem1_Count"));
+            Assert.Equal("200", GameRun.Label(output, "GroupItem1_CNumber"));
         }
     }
 
     [Fact]
-    public void ChoosingAPropCostsStarsAndReadyStartsWithIt()
+    public void ChoosingAPropCostsStarsAndRefusesWhatCannotBePaid()
     {
         using (GameRun run = new GameRun())
         {
-            run.Play(GameRun.ToMainMenu);
-            run.Play(ClearLevel2);
+            run.SeedPrefs(Cleared(2, ("StarCount", 300)));
             // buying three new cannons (600 stars) with 300 is refused
-            string output = run.Play("wait 4", "tap lvl_1_3/UIPool_lvlItem/lvlBtn", "wait 1", "tap GroupItem1_Add", "wait 0.5", "tap btn_BuyB", "wait 0.5", "show");
+            string output = run.Play("wait 4", "tap lvl_1_3/UIPool_lvlItem/lvlBtn", "wait 1", "tap GroupItem1_Add", "wait 0.5", "show",
+                "tap btn_BuyB", "wait 0.5", "show");
             Assert.Contains("Customspass_2ViewModule", GameRun.Views(output));
+            Assert.Equal("x3", GameRun.Label(output, "jiesuo1"));
             Assert.Equal("600", GameRun.Label(output, "lbl_NumLabel"));
             Assert.Contains("PromptViewModule", GameRun.Views(output));
             Assert.Equal("300", GameRun.Label(output, "starNum"));
 
-            // the aim line costs 200 stars when chosen, and is used up when the level starts
-            // then the new cannon (200) is refused with 100 left, and the shield is still locked
+            // the aim line costs 200 when chosen; the new cannon is then refused with 100 left, the shield is locked
             output = run.Play("wait 4", "tap lvl_1_3/UIPool_lvlItem/lvlBtn", "wait 1", "tap GroupItem2", "wait 0.5",
-                "tap GroupItem1", "wait 0.5", "tap GroupItem3", "wait 0.5", "show", "tap btn_BuyB", "wait 1.5");
-            string chosen = output.Substring(0, output.IndexOf("> tap btn_BuyB"));
-            Assert.Equal("100", GameRun.Label(chosen, "starNum"));
-            Assert.Equal("x1", GameRun.Label(chosen, "GroupItem2_Count"));
-            Assert.Null(GameRun.Label(chosen, "GroupItem1_Count"));
-            Assert.Null(GameRun.Label(chosen, "GroupItem3_Count"));
-            Assert.Equal("Not enough stars", GameRun.Label(chosen, "lbl_Prompt"));
-            output = run.Play("wait 4", "tap lvl_1_3/UIPool_lvlItem/lvlBtn", "wait 1", "show");
-            Assert.Null(GameRun.Label(output, "GroupItem2_Count"));
-            Assert.Equal("200", GameRun.Label(output, "GroupItem2_CNumber"));
+                "tap GroupItem1", "wait 0.5", "tap GroupItem3", "wait 0.5", "show");
+            Assert.Equal("100", GameRun.Label(output, "starNum"));
+            Assert.Equal("x1", GameRun.Label(output, "GroupItem2_Count"));
+            Assert.Null(GameRun.Label(output, "GroupItem1_Count"));
+            Assert.Null(GameRun.Label(output, "GroupItem3_Count"));
+            Assert.Equal("Not enough stars", GameRun.Label(output, "lbl_Prompt"));
+        }
+    }
+
+    [Fact]
+    public void ClearedLevelBoxOpensOnceAndItsDotShowsTheRewards()
+    {
+        using (GameRun run = new GameRun())
+        {
+            run.SeedPrefs(Cleared(3, ("Key_PathLight1", 1), ("Key_PathLight2", 1)));
+            string output = run.Play("wait 5", "show");
+            Assert.Contains("OpenBoxViewModule", GameRun.Views(output));
+            Assert.Equal("50", GameRun.Label(output, "starNum"));
+            Assert.Equal("5", GameRun.Label(output, "DiamondNum"));
+
+            output = run.Play("wait 5", "tap bg_lu_an_3_2", "wait 0.5", "show");
+            Assert.DoesNotContain("OpenBoxViewModule", GameRun.Views(output));
+            Assert.Contains("LevelBoxViewModule", GameRun.Views(output));
+            Assert.Equal("50", GameRun.Label(output, "starNum"));
+            Assert.Equal("x50", GameRun.Label(output, "Label_Count1"));
+            Assert.Equal("x5", GameRun.Label(output, "Label_Count2"));
         }
     }
 
@@ -100,13 +137,20 @@ public class LevelMapTests
     {
         using (GameRun run = new GameRun())
         {
-            run.Play(GameRun.ToMainMenu);
-            run.Play(ClearLevel2);
+            run.SeedPrefs(Cleared(2));
             string output = run.Play("wait 4", "tap lvl_1_3/UIPool_lvlItem/lvlBtn", "wait 1", "tap btn_BuyB", "wait 1.5",
-                "touch", "wait 1.2", "touch", "wait 1.2", "show");
-            Assert.Contains("TutorialViewModule", GameRun.Views(output));
-            Assert.Equal("Tap the prop to use it", GameRun.Label(output, "TutorialUI_lblText"));
-            Assert.Equal("x1", GameRun.Label(output, "Prop_BuffLine_Count"));
+                "touch", "wait 1.2", "touch", "wait 1.2", "show", "wait 2", "show", "tap Prop_BuffLine", "wait 0.5", "touch", "wait 1.2", "show");
+
+            string stopped = Before(output, "wait 2");
+            Assert.Contains("TutorialViewModule", GameRun.Views(stopped));
+            Assert.Equal("Tap the prop to use it", GameRun.Label(stopped, "TutorialUI_lblText"));
+            Assert.Equal("x1", GameRun.Label(stopped, "Prop_BuffLine_Count"));
+            string score = GameRun.Label(stopped, "lbl_Play_Score");
+            Assert.Equal(score, GameRun.Label(Before(output, "tap Prop_BuffLine"), "lbl_Play_Score"));
+
+            Assert.DoesNotContain("TutorialViewModule", GameRun.Views(output));
+            Assert.Null(GameRun.Label(output, "Prop_BuffLine_Count"));
+            Assert.True(int.Parse(GameRun.Label(output, "lbl_Play_Score")) > int.Parse(score));
         }
     }
 }
