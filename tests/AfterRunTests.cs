@@ -63,6 +63,19 @@ public class AfterRunTests
     }
 
     [Fact]
+    public void NextLevelFromTheResultPlaysTheFollowingLevel()
+    {
+        using (GameRun run = new GameRun())
+        {
+            string output = run.Play(Level1Result.Concat(new[] { "tap btn_Next", "wait 1" })
+                .Concat(Enumerable.Repeat(new[] { "touch", "wait 1.2" }, 8).SelectMany(x => x)).Concat(new[] { "wait 2", "show" }).ToArray());
+
+            Assert.Contains("ReportViewModule", GameRun.Views(output));
+            Assert.Equal("1-2", GameRun.Label(output, "lbl_LevelName"));
+        }
+    }
+
+    [Fact]
     public void DiamondRespawnCostsFiveThenTenAndIsRefusedWithTooFew()
     {
         using (GameRun run = new GameRun())
