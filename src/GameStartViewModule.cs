@@ -643,6 +643,7 @@ public class GameStartViewModule : IZViewInterface, ILanguage, ZEventExecute
 
         isViewBoxVideo = false;
         EventDispatcher.Instance.AddListenerTrigger(EventNameList.OnViewVideo, OnViewVideo_Box);
+        EventDispatcher.Instance.AddListenerTrigger(EventNameList.OnViewVideo, OnViewVideo);
 
         ZCoroutineController.CoroutineInit(ZCoroutineType.GAMESTARTVIEWMODULE, this.OnisCanClickMainUISprite());
         m_isCanOpen = false;
@@ -681,6 +682,7 @@ public class GameStartViewModule : IZViewInterface, ILanguage, ZEventExecute
         }
 
         #region box init
+        BoxDM.IsCanGetBox = ModuleManager.GetLevelDataModule().IsClearFirstLevel();
         GetGameDataModule().BoxDM.InitBoxData();
         BoxManager.Instance.Init();
 
@@ -1052,6 +1054,7 @@ public class GameStartViewModule : IZViewInterface, ILanguage, ZEventExecute
         GetGameDataModule().MainUIState = 0;
         ZCoroutineController.RemoveCoroutine(ZCoroutineType.GAMESTARTVIEWMODULE);
         EventDispatcher.Instance.RemoveListenerTrigger(EventNameList.OnViewVideo, OnViewVideo_Box);
+        EventDispatcher.Instance.RemoveListenerTrigger(EventNameList.OnViewVideo, OnViewVideo);
         btn_Main.localScale = Vector3.one;
         btn_Main.parent.localPosition = new Vector3(0, 88.98438f, 0);
         GameDataModule.isCanShowBanner = true;
@@ -1177,6 +1180,7 @@ public class GameStartViewModule : IZViewInterface, ILanguage, ZEventExecute
                 CostNum.text = gift.NeedStar.ToString();
                 unlockedBg.SetActive(true);
                 lockedBg.SetActive(false);
+                UnlockButton.gameObject.SetActive(true);
                 break;
             case (int)EventConst.EVEMT_UNDERLOAD:
                 if (m_gameobject.activeSelf)
@@ -1461,6 +1465,7 @@ public class GameStartViewModule : IZViewInterface, ILanguage, ZEventExecute
             mainBtnStateDic[ViewState.ThemeView].ar.Play("off");
             return;
         }
+        ZEntity<ZViewSystemManager>.GetEntity().OpenView(ViewNames.ThemeUI);
         viewState = ViewState.ThemeView;
         SwitchSubView();
         UmengUtils.m_builder.SendMessageByID(GAEventType.UI_Tap_Theme);
