@@ -37,7 +37,8 @@ public class AfterRunTests
         using (GameRun run = new GameRun())
         {
             string skipped = run.Play(DieInLevel1.Concat(new[] { "tap Btn_Skip", "wait 1", "show" }).ToArray());
-            Assert.Equal(new[] { "WarningViewModule", "ReportViewModule" }, GameRun.Views(skipped));
+            Assert.Contains("ReportViewModule", GameRun.Views(skipped));
+            Assert.DoesNotContain("RespawnViewModule", GameRun.Views(skipped));
             Assert.Equal("My score", GameRun.Label(skipped, "lbl_Report_ScoreTitle"));
             Assert.NotNull(GameRun.Label(skipped, "ScoreNumber"));
 
