@@ -131,6 +131,8 @@ public class AfterRunTests
 
             string chest = output.Substring(0, output.LastIndexOf("> tap btn_ChestFirst"));
             Assert.Contains("ChestViewModule", GameRun.Views(chest));
+            // The server config allows 3 video respawns a day: the 4th death offers no video.
+            Assert.Equal(3, chest.Split("event Revive_VIDEO").Length - 1);
             Assert.Equal(new[] { "WarningViewModule", "ReportViewModule" }, GameRun.Views(output));
 
             // Its reward is 50 stars or 5 diamonds, there on the main menu.
