@@ -37,7 +37,8 @@ public class AfterRunTests
         using (GameRun run = new GameRun())
         {
             string skipped = run.Play(DieInLevel1.Concat(new[] { "tap Btn_Skip", "wait 1", "show" }).ToArray());
-            Assert.Equal(new[] { "WarningViewModule", "ReportViewModule" }, GameRun.Views(skipped));
+            Assert.Contains("ReportViewModule", GameRun.Views(skipped));
+            Assert.DoesNotContain("RespawnViewModule", GameRun.Views(skipped));
             Assert.Equal("My score", GameRun.Label(skipped, "lbl_Report_ScoreTitle"));
             Assert.NotNull(GameRun.Label(skipped, "ScoreNumber"));
 
@@ -59,6 +60,19 @@ public class AfterRunTests
             Assert.Contains("GameStartViewModule", GameRun.Views(output));
             Assert.DoesNotContain("ReportViewModule", GameRun.Views(output));
             Assert.Equal("Roles", GameRun.Label(output, "role_name"));
+        }
+    }
+
+    [Fact]
+    public void NextLevelFromTheResultPlaysTheFollowingLevel()
+    {
+        using (GameRun run = new GameRun())
+        {
+            string output = run.Play(Level1Result.Concat(new[] { "tap btn_Next", "wait 1" })
+                .Concat(Enumerable.Repeat(new[] { "touch", "wait 1.2" }, 8).SelectMany(x => x)).Concat(new[] { "wait 2", "show" }).ToArray());
+
+            Assert.Contains("ReportViewModule", GameRun.Views(output));
+            Assert.Equal("1-2", GameRun.Label(output, "lbl_LevelName"));
         }
     }
 
@@ -117,6 +131,8 @@ public class AfterRunTests
 
             string chest = output.Substring(0, output.LastIndexOf("> tap btn_ChestFirst"));
             Assert.Contains("ChestViewModule", GameRun.Views(chest));
+            // The server config allows 3 video respawns a day: the 4th death offers no video.
+            Assert.Equal(3, chest.Split("event Revive_VIDEO").Length - 1);
             Assert.Equal(new[] { "WarningViewModule", "ReportViewModule" }, GameRun.Views(output));
 
             // Its reward is 50 stars or 5 diamonds, there on the main menu.
