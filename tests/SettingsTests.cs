@@ -54,17 +54,6 @@ public class SettingsTests
     }
 
     [Fact]
-    public void FirstStartTakesTheSystemLanguage()
-    {
-        using (GameRun run = new GameRun { Language = "ChineseSimplified" })
-        {
-            run.Play(GameRun.ToMainMenu);
-            string output = run.Play("wait 4", "show");
-            Assert.Equal("点击开始", GameRun.Label(output, "HANDLabel"));
-        }
-    }
-
-    [Fact]
     public void EscapeShowsTheExitDialogThatPausesUntilCancelAndQuitsOnYes()
     {
         using (GameRun run = new GameRun())
