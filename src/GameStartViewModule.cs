@@ -682,6 +682,7 @@ public class GameStartViewModule : IZViewInterface, ILanguage, ZEventExecute
         }
 
         #region box init
+        BoxDM.IsCanGetBox = ModuleManager.GetLevelDataModule().IsClearFirstLevel();
         GetGameDataModule().BoxDM.InitBoxData();
         BoxManager.Instance.Init();
 
@@ -1179,6 +1180,7 @@ public class GameStartViewModule : IZViewInterface, ILanguage, ZEventExecute
                 CostNum.text = gift.NeedStar.ToString();
                 unlockedBg.SetActive(true);
                 lockedBg.SetActive(false);
+                UnlockButton.gameObject.SetActive(true);
                 break;
             case (int)EventConst.EVEMT_UNDERLOAD:
                 if (m_gameobject.activeSelf)
@@ -1463,6 +1465,7 @@ public class GameStartViewModule : IZViewInterface, ILanguage, ZEventExecute
             mainBtnStateDic[ViewState.ThemeView].ar.Play("off");
             return;
         }
+        ZEntity<ZViewSystemManager>.GetEntity().OpenView(ViewNames.ThemeUI);
         viewState = ViewState.ThemeView;
         SwitchSubView();
         UmengUtils.m_builder.SendMessageByID(GAEventType.UI_Tap_Theme);
