@@ -42,7 +42,9 @@ public static class TutorialItems
             {
                 level = 2,
                 view = TutorialManager.ViewType.CustomspassViewModule,
-                propType = PropsDataModule.PropType.NewCannon,
+                // not tied to the prop: level 2 may start from the result's next level, past this view,
+                // and a prop whose tutorial is unfinished stays grey in runs (Play_PropItem)
+                propType = PropsDataModule.PropType.NONE,
                 itemCount = 1,
                 stepList = new List<TutorialManager.Step>
                 {
