@@ -64,7 +64,7 @@ public static class TutorialItems
                     },
                 },
             },
-            // Level 3, in the run: at the second cannon the game stops and points at the aim-line
+            // Level 3, in the run: at the third cannon the game stops and points at the aim-line
             // prop (one handed out); using it goes on.
             new TutorialManager.TutorialItem
             {
@@ -72,7 +72,7 @@ public static class TutorialItems
                 view = TutorialManager.ViewType.PlayViewModule,
                 propType = PropsDataModule.PropType.NONE,
                 isPauseGame = true,
-                goCannonIndex = 1,
+                goCannonIndex = 2,
                 itemCount = 1,
                 stepList = new List<TutorialManager.Step>
                 {

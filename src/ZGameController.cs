@@ -255,8 +255,9 @@ public class ZGameController : ZEventExecute
         {
             return;
         }
-        role.SetCurrentCannonBase(cannon);
+        // counted before the role loads: the tutorial check in LOAD reads the count of this cannon
         ArriveCannon++;
+        role.SetCurrentCannonBase(cannon);
         m_edgeController.SetTarget(cannon.gameObject);
         EventDispatcher.Instance.InvokeTrigger(EventNameList.Refresh_ArriveCannon, cannon);
     }

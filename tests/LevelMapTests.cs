@@ -40,7 +40,9 @@ public class LevelMapTests
             Assert.Contains("TutorialViewModule", GameRun.Views(first));
             Assert.Equal("Tap the screen to launch to the next cannon", GameRun.Label(first, "TutorialUI_lblText"));
             Assert.Equal("0", GameRun.Label(first, "lbl_Play_Score"));
+            // the role reached the next cannon: the tutorial is done
             Assert.Equal("1", GameRun.Label(output, "lbl_Play_Score"));
+            Assert.DoesNotContain("TutorialViewModule", GameRun.Views(output));
         }
     }
 
