@@ -111,6 +111,13 @@ public class LevelMapTests
             Assert.Null(GameRun.Label(output, "GroupItem1_Count"));
             Assert.Null(GameRun.Label(output, "GroupItem3_Count"));
             Assert.Equal("Not enough stars", GameRun.Label(output, "lbl_Prompt"));
+
+            // closing the view drops the choice: the bought aim line is kept, not used by the next start
+            run.Play("wait 4", "tap lvl_1_3/UIPool_lvlItem/lvlBtn", "wait 1", "tap btn_Close", "wait 0.5",
+                "tap lvl_1_3/UIPool_lvlItem/lvlBtn", "wait 1", "tap btn_BuyB", "wait 1.5");
+            output = run.Play("wait 4", "tap lvl_1_3/UIPool_lvlItem/lvlBtn", "wait 1", "show");
+            Assert.Equal("x1", GameRun.Label(output, "GroupItem2_Count"));
+            Assert.Equal("100", GameRun.Label(output, "starNum"));
         }
     }
 
