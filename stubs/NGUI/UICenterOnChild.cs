@@ -12,11 +12,6 @@ public class UICenterOnChild : MonoBehaviour
 
     [System.NonSerialized] private GameObject m_centeredObject;
 
-    public GameObject centeredObject
-    {
-        get { return m_centeredObject; }
-    }
-
     // Centres the active child nearest to the centre of the clip region.
     public void Recenter()
     {

@@ -11,15 +11,10 @@ public class UIWidget : UIRect
 {
     public enum Pivot
     {
-        TopLeft,
-        Top,
-        TopRight,
         Left,
         Center,
         Right,
-        BottomLeft,
         Bottom,
-        BottomRight,
     }
 
     [SerializeField] private Color m_color = Color.white;

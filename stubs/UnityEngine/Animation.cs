@@ -1,14 +1,11 @@
-// Stands in for Animator, Animation/AnimationState and ParticleSystem: they keep the state the code sets
-// (current state, parameters, speed, playing); nothing animates.
+// Stands in for Animator, Animation/AnimationState and ParticleSystem: they keep the speeds and the
+// particles' playing state the code sets; nothing animates.
 using System.Collections.Generic;
 
 namespace UnityEngine
 {
     public class Animator : Behaviour
     {
-        private readonly Dictionary<string, object> m_parameters = new Dictionary<string, object>();
-        internal string m_stateName;
-        internal float m_normalizedTime;
 
         public float speed { get; set; } = 1f;
 
@@ -17,37 +14,9 @@ namespace UnityEngine
             Play(stateName, -1, 0f);
         }
 
-        public void Play(string stateName, int layer)
-        {
-            Play(stateName, layer, 0f);
-        }
-
         public void Play(string stateName, int layer, float normalizedTime)
         {
-            m_stateName = stateName;
-            m_normalizedTime = normalizedTime;
         }
-
-        public void SetTrigger(string name)
-        {
-            m_parameters[name] = true;
-        }
-
-        public void SetBool(string name, bool value)
-        {
-            m_parameters[name] = value;
-        }
-
-        public void SetInteger(string name, int value)
-        {
-            m_parameters[name] = value;
-        }
-
-        public void SetFloat(string name, float value)
-        {
-            m_parameters[name] = value;
-        }
-
     }
 
     public class AnimationState
@@ -59,7 +28,6 @@ namespace UnityEngine
     public class Animation : Behaviour
     {
         private readonly Dictionary<string, AnimationState> m_states = new Dictionary<string, AnimationState>();
-        private string m_playing;
 
         public AnimationState this[string name]
         {
@@ -76,26 +44,9 @@ namespace UnityEngine
             }
         }
 
-        public bool isPlaying
-        {
-            get { return m_playing != null; }
-        }
-
-        public bool Play()
-        {
-            m_playing = "default";
-            return true;
-        }
-
         public bool Play(string animation)
         {
-            m_playing = animation;
             return true;
-        }
-
-        public void Stop()
-        {
-            m_playing = null;
         }
     }
 
@@ -106,11 +57,6 @@ namespace UnityEngine
 
         public float duration { get; set; } = 5f;
         public Color startColor { get; set; } = Color.white;
-
-        public bool isPlaying
-        {
-            get { return m_playing; }
-        }
 
         internal override void Reconcile(bool goActive)
         {
@@ -129,26 +75,9 @@ namespace UnityEngine
             m_playing = true;
         }
 
-        public void Play(bool withChildren)
-        {
-            Play();
-            if (withChildren)
-            {
-                foreach (ParticleSystem ps in GetComponentsInChildren<ParticleSystem>(true))
-                {
-                    ps.Play();
-                }
-            }
-        }
-
         public void Stop()
         {
             m_playing = false;
         }
-
-        public void Clear()
-        {
-        }
-
     }
 }

@@ -3,15 +3,6 @@ namespace UnityEngine
 {
     public static class Application
     {
-        public static RuntimePlatform platform
-        {
-            get { return RuntimePlatform.Android; }
-        }
-
-        public static bool isEditor
-        {
-            get { return false; }
-        }
 
         public static NetworkReachability internetReachability
         {
@@ -21,11 +12,6 @@ namespace UnityEngine
         public static SystemLanguage systemLanguage
         {
             get { return EngineHost.SystemLanguage; }
-        }
-
-        public static string persistentDataPath
-        {
-            get { return EngineHost.PersistentDataPath; }
         }
 
         public static void OpenURL(string url)

@@ -1,4 +1,4 @@
-// Stands in for AudioClip, AudioSource and AudioListener: they keep what the code sets; nothing sounds.
+// Stands in for AudioClip, AudioSource and AudioListener: nothing sounds; the listener keeps the volume the code sets.
 namespace UnityEngine
 {
     public class AudioClip : Object
@@ -6,33 +6,11 @@ namespace UnityEngine
         internal AudioClip()
         {
         }
-
     }
 
     public class AudioSource : Behaviour
     {
-        private bool m_playing;
-
-        public AudioClip clip { get; set; }
-        public float volume { get; set; } = 1f;
-        public bool loop { get; set; }
-
-        public bool isPlaying
-        {
-            get { return m_playing; }
-        }
-
-        public void Play()
-        {
-            m_playing = clip != null;
-        }
-
         public void Stop()
-        {
-            m_playing = false;
-        }
-
-        public void PlayOneShot(AudioClip clip)
         {
         }
 

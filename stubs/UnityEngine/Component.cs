@@ -52,11 +52,6 @@ namespace UnityEngine
             return m_gameObject.GetComponent<T>();
         }
 
-        public Component GetComponent(Type type)
-        {
-            return m_gameObject.GetComponent(type);
-        }
-
         public T[] GetComponents<T>()
         {
             return m_gameObject.GetComponents<T>();
@@ -65,11 +60,6 @@ namespace UnityEngine
         public T GetComponentInChildren<T>()
         {
             return m_gameObject.GetComponentInChildren<T>(false);
-        }
-
-        public T GetComponentInChildren<T>(bool includeInactive)
-        {
-            return m_gameObject.GetComponentInChildren<T>(includeInactive);
         }
 
         public T[] GetComponentsInChildren<T>()
@@ -85,41 +75,6 @@ namespace UnityEngine
         public T GetComponentInParent<T>()
         {
             return m_gameObject.GetComponentInParent<T>();
-        }
-
-        public void SendMessage(string methodName)
-        {
-            m_gameObject.SendMessage(methodName);
-        }
-
-        public void SendMessage(string methodName, object value)
-        {
-            m_gameObject.SendMessage(methodName, value);
-        }
-
-        public void SendMessage(string methodName, object value, SendMessageOptions options)
-        {
-            m_gameObject.SendMessage(methodName, value, options);
-        }
-
-        public void BroadcastMessage(string methodName)
-        {
-            m_gameObject.BroadcastMessage(methodName);
-        }
-
-        public void BroadcastMessage(string methodName, object parameter)
-        {
-            m_gameObject.BroadcastMessage(methodName, parameter);
-        }
-
-        public void BroadcastMessage(string methodName, object parameter, SendMessageOptions options)
-        {
-            m_gameObject.BroadcastMessage(methodName, parameter, options);
-        }
-
-        public void SendMessageUpwards(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
-        {
-            m_gameObject.SendMessageUpwards(methodName, value, options);
         }
     }
 
@@ -143,7 +98,6 @@ namespace UnityEngine
                 }
             }
         }
-
     }
 
     public class MonoBehaviour : Behaviour
@@ -211,11 +165,6 @@ namespace UnityEngine
             return EngineHost.StartCoroutine(this, routine, methodName);
         }
 
-        public void StopCoroutine(IEnumerator routine)
-        {
-            EngineHost.StopCoroutines(this, c => c.m_root == routine);
-        }
-
         public void StopCoroutine(Coroutine routine)
         {
             EngineHost.StopCoroutines(this, c => c == routine);
@@ -249,11 +198,6 @@ namespace UnityEngine
         public bool IsInvoking(string methodName)
         {
             return EngineHost.IsInvoking(this, methodName);
-        }
-
-        public static void print(object message)
-        {
-            Debug.Log(message);
         }
     }
 }

@@ -1,5 +1,5 @@
 // Not a Unity type: the engine stand-in's control surface for the host and tests (settings, frames,
-// input, scenes, reset), and the object registry and lifecycle calls behind the Unity API.
+// input, scenes), and the object registry and lifecycle calls behind the Unity API.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -113,37 +113,6 @@ namespace UnityEngine
                     CallMethod(b, message, arg, arg != null, false);
                 }
             }
-        }
-
-        public static void Reset()
-        {
-            foreach (GameObject go in s_objects.ToArray())
-            {
-                if (!go.m_destroyed && go.m_transform.m_parent == null)
-                {
-                    DestroyNow(go);
-                }
-            }
-            s_objects.Clear();
-            s_behaviours.Clear();
-            s_startQueue.Clear();
-            s_colliders.Clear();
-            s_cameras.Clear();
-            s_destroyQueue.Clear();
-            s_delayedDestroys.Clear();
-            s_scenes.Clear();
-            s_coroutines.Clear();
-            s_invokes.Clear();
-            s_asyncOps.Clear();
-            s_contacts.Clear();
-            s_deferActivation = false;
-            s_buildingTemplate = false;
-            QuitRequested = false;
-            ExceptionCount = 0;
-            Time.ResetTime();
-            Input.ResetInput();
-            PlayerPrefs.s_data = null;
-            Resources.s_cache.Clear();
         }
 
         internal static void RegisterLive(Component c)

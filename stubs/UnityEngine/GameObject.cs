@@ -254,55 +254,6 @@ namespace UnityEngine
             }
         }
 
-        public void BroadcastMessage(string methodName)
-        {
-            BroadcastMessage(methodName, null, SendMessageOptions.RequireReceiver);
-        }
-
-        public void BroadcastMessage(string methodName, object parameter)
-        {
-            BroadcastMessage(methodName, parameter, SendMessageOptions.RequireReceiver);
-        }
-
-        public void BroadcastMessage(string methodName, SendMessageOptions options)
-        {
-            BroadcastMessage(methodName, null, options);
-        }
-
-        public void BroadcastMessage(string methodName, object parameter, SendMessageOptions options)
-        {
-            if (!Broadcast(this, methodName, parameter) && options == SendMessageOptions.RequireReceiver)
-            {
-                Debug.LogError("BroadcastMessage " + methodName + " has no receiver!");
-            }
-        }
-
-        private static bool Broadcast(GameObject go, string methodName, object parameter)
-        {
-            bool found = EngineHost.SendToObject(go, methodName, parameter);
-            foreach (Transform child in go.m_transform.m_children.ToArray())
-            {
-                if (child.m_gameObject.m_activeSelf)
-                {
-                    found |= Broadcast(child.m_gameObject, methodName, parameter);
-                }
-            }
-            return found;
-        }
-
-        public void SendMessageUpwards(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
-        {
-            bool found = false;
-            for (Transform t = m_transform; t != null; t = t.m_parent)
-            {
-                found |= EngineHost.SendToObject(t.m_gameObject, methodName, value);
-            }
-            if (!found && options == SendMessageOptions.RequireReceiver)
-            {
-                Debug.LogError("SendMessageUpwards " + methodName + " has no receiver!");
-            }
-        }
-
         // Active live objects only; a name with '/' is a path.
         public static GameObject Find(string name)
         {
@@ -337,6 +288,5 @@ namespace UnityEngine
             }
             return null;
         }
-
     }
 }

@@ -16,7 +16,6 @@ namespace UnityEngine
         private static readonly List<KeyCode> s_keyQueue = new List<KeyCode>();
         private static Touch[] s_touches = new Touch[0];
         private static readonly HashSet<KeyCode> s_keysDown = new HashSet<KeyCode>();
-        private static readonly HashSet<KeyCode> s_keysUp = new HashSet<KeyCode>();
         private static bool s_mouseDown;
         private static bool s_mouseHeld;
         private static bool s_mouseUp;
@@ -25,11 +24,6 @@ namespace UnityEngine
         public static int touchCount
         {
             get { return s_touches.Length; }
-        }
-
-        public static Touch[] touches
-        {
-            get { return (Touch[])s_touches.Clone(); }
         }
 
         public static Touch GetTouch(int index)
@@ -45,16 +39,6 @@ namespace UnityEngine
         public static bool GetKeyDown(KeyCode key)
         {
             return s_keysDown.Contains(key);
-        }
-
-        public static bool GetKey(KeyCode key)
-        {
-            return s_keysDown.Contains(key);
-        }
-
-        public static bool GetKeyUp(KeyCode key)
-        {
-            return s_keysUp.Contains(key);
         }
 
         public static bool GetMouseButtonDown(int button)
@@ -95,8 +79,6 @@ namespace UnityEngine
 
         internal static void BeginFrame()
         {
-            s_keysUp.Clear();
-            s_keysUp.UnionWith(s_keysDown);
             s_keysDown.Clear();
             s_keysDown.UnionWith(s_keyQueue);
             s_keyQueue.Clear();
@@ -115,17 +97,5 @@ namespace UnityEngine
             s_mouseHeld = t.phase != TouchPhase.Ended && t.phase != TouchPhase.Canceled;
         }
 
-        internal static void ResetInput()
-        {
-            s_touchQueue.Clear();
-            s_keyQueue.Clear();
-            s_touches = new Touch[0];
-            s_keysDown.Clear();
-            s_keysUp.Clear();
-            s_mouseDown = false;
-            s_mouseHeld = false;
-            s_mouseUp = false;
-            s_mousePosition = Vector3.zero;
-        }
     }
 }

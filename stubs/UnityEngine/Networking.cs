@@ -42,11 +42,6 @@ namespace UnityEngine
             get { return !isDone; }
         }
 
-        public string error
-        {
-            get { return m_bytes == null ? "Cannot resolve destination host" : null; }
-        }
-
         public string text
         {
             get { return m_bytes == null ? "" : Encoding.UTF8.GetString(m_bytes); }
@@ -63,11 +58,6 @@ namespace UnityEngine.Networking
         public string text
         {
             get { return m_data == null ? null : Encoding.UTF8.GetString(m_data); }
-        }
-
-        public byte[] data
-        {
-            get { return m_data; }
         }
     }
 
@@ -105,11 +95,6 @@ namespace UnityEngine.Networking
         public bool isNetworkError
         {
             get { return isDone && m_failed; }
-        }
-
-        public bool isHttpError
-        {
-            get { return false; }
         }
 
         public string error

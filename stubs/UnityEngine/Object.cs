@@ -93,12 +93,6 @@ namespace UnityEngine
             EngineHost.QueueDestroy(obj, 0f);
         }
 
-        [Obsolete("use Object.Destroy instead.")]
-        public static void DestroyImmediate(Object obj)
-        {
-            EngineHost.DestroyNow(obj);
-        }
-
         public static void DontDestroyOnLoad(Object target)
         {
             GameObject go = target as GameObject;
@@ -130,6 +124,5 @@ namespace UnityEngine
             }
             return list.ToArray();
         }
-
     }
 }

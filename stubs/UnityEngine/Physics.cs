@@ -1,5 +1,5 @@
-// Stands in for Unity's 3D physics, plainly: Box and Sphere colliders as world-space boxes and
-// spheres, Rigidbody keeping what is set, overlap messages each frame, Physics.Raycast/RaycastAll.
+// Stands in for Unity's 3D physics, plainly: Box colliders as world-space boxes, Rigidbody keeping what is
+// set, overlap messages each frame, Physics.Raycast/RaycastAll.
 using System;
 using System.Collections.Generic;
 
@@ -26,13 +26,6 @@ namespace UnityEngine
         public virtual Bounds bounds
         {
             get { return new Bounds(transform.position, Vector3.zero); }
-        }
-
-        internal virtual bool IsSphere(out Vector3 center, out float radius)
-        {
-            center = Vector3.zero;
-            radius = 0f;
-            return false;
         }
 
         internal static Bounds BoxBounds(Transform t, Vector3 center, Vector3 size)
@@ -63,37 +56,10 @@ namespace UnityEngine
         }
     }
 
-    public class SphereCollider : Collider
-    {
-        public Vector3 center { get; set; } = Vector3.zero;
-        public float radius { get; set; } = 0.5f;
-
-        public override Bounds bounds
-        {
-            get
-            {
-                Vector3 c;
-                float r;
-                IsSphere(out c, out r);
-                return new Bounds(c, new Vector3(r, r, r) * 2f);
-            }
-        }
-
-        internal override bool IsSphere(out Vector3 c, out float r)
-        {
-            Vector3 s = transform.lossyScale;
-            c = transform.TransformPoint(center);
-            r = radius * Math.Max(Math.Abs(s.x), Math.Max(Math.Abs(s.y), Math.Abs(s.z)));
-            return true;
-        }
-    }
-
     // Keeps what the code sets; the stand-in applies no forces or gravity.
     public class Rigidbody : Component
     {
-        public bool isKinematic { get; set; }
         public bool useGravity { get; set; } = true;
-        public Vector3 velocity { get; set; }
         public RigidbodyConstraints constraints { get; set; }
     }
 
@@ -115,24 +81,11 @@ namespace UnityEngine
                 return body != null ? body.gameObject : collider.gameObject;
             }
         }
-
-        public Transform transform
-        {
-            get { return gameObject.transform; }
-        }
     }
 
     public static class Physics
     {
-        public const int IgnoreRaycastLayer = 4;
         public const int DefaultRaycastLayers = -5;
-        public const int AllLayers = -1;
-
-        public static bool Raycast(Vector3 origin, Vector3 direction, float maxDistance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers)
-        {
-            RaycastHit hit;
-            return Raycast(origin, direction, out hit, maxDistance, layerMask);
-        }
 
         public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers)
         {
@@ -141,25 +94,9 @@ namespace UnityEngine
             return hits.Count > 0;
         }
 
-        public static bool Raycast(Ray ray, float maxDistance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers)
-        {
-            RaycastHit hit;
-            return Raycast(ray.origin, ray.direction, out hit, maxDistance, layerMask);
-        }
-
-        public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers)
-        {
-            return Raycast(ray.origin, ray.direction, out hitInfo, maxDistance, layerMask);
-        }
-
         public static RaycastHit[] RaycastAll(Ray ray, float maxDistance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers)
         {
             return EngineHost.CastRay(ray.origin, ray.direction, maxDistance, layerMask).ToArray();
-        }
-
-        public static RaycastHit[] RaycastAll(Vector3 origin, Vector3 direction, float maxDistance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers)
-        {
-            return EngineHost.CastRay(origin, direction, maxDistance, layerMask).ToArray();
         }
     }
 
@@ -180,31 +117,10 @@ namespace UnityEngine
             return list;
         }
 
-        private static bool Overlap(Collider a, Bounds ba, Collider b, Bounds bb)
+        private static bool Overlap(Bounds ba, Bounds bb)
         {
-            Vector3 ca, cb;
-            float ra, rb;
-            bool sa = a.IsSphere(out ca, out ra);
-            bool sb = b.IsSphere(out cb, out rb);
-            if (sa && sb)
-            {
-                return (ca - cb).magnitude <= ra + rb;
-            }
-            if (sa || sb)
-            {
-                Vector3 c = sa ? ca : cb;
-                float r = sa ? ra : rb;
-                Bounds box = sa ? bb : ba;
-                Vector3 closest = new Vector3(Clamp(c.x, box.min.x, box.max.x), Clamp(c.y, box.min.y, box.max.y), Clamp(c.z, box.min.z, box.max.z));
-                return (closest - c).magnitude <= r;
-            }
             return ba.min.x <= bb.max.x && bb.min.x <= ba.max.x && ba.min.y <= bb.max.y && bb.min.y <= ba.max.y
                 && ba.min.z <= bb.max.z && bb.min.z <= ba.max.z;
-        }
-
-        private static float Clamp(float v, float min, float max)
-        {
-            return v < min ? min : (v > max ? max : v);
         }
 
         // Pairs with a Rigidbody on at least one side, tested each frame; Enter/Stay/Exit messages go to
@@ -232,7 +148,7 @@ namespace UnityEngine
                     {
                         continue;
                     }
-                    if (Overlap(all[i], bounds[i], all[j], bounds[j]))
+                    if (Overlap(bounds[i], bounds[j]))
                     {
                         Collider a = all[i];
                         Collider b = all[j];
@@ -309,28 +225,8 @@ namespace UnityEngine
 
         private static bool IntersectRay(Collider c, Vector3 o, Vector3 d, out float dist, out Vector3 normal)
         {
-            Vector3 center;
-            float r;
             dist = 0f;
             normal = Vector3.zero;
-            if (c.IsSphere(out center, out r))
-            {
-                Vector3 m = o - center;
-                float b = Vector3.Dot(m, d);
-                float cc = Vector3.Dot(m, m) - r * r;
-                float disc = b * b - cc;
-                if (cc <= 0f || disc < 0f)
-                {
-                    return false;
-                }
-                dist = -b - (float)Math.Sqrt(disc);
-                if (dist < 0f)
-                {
-                    return false;
-                }
-                normal = (o + d * dist - center).normalized;
-                return true;
-            }
             Bounds box = c.bounds;
             float tmin = float.NegativeInfinity;
             float tmax = float.PositiveInfinity;

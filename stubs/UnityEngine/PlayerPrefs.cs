@@ -45,11 +45,6 @@ namespace UnityEngine
             return Data.ints.TryGetValue(key, out value) ? value : defaultValue;
         }
 
-        public static float GetFloat(string key)
-        {
-            return GetFloat(key, 0f);
-        }
-
         public static float GetFloat(string key, float defaultValue)
         {
             float value;
@@ -96,12 +91,6 @@ namespace UnityEngine
         public static void DeleteKey(string key)
         {
             Remove(key);
-            Save();
-        }
-
-        public static void DeleteAll()
-        {
-            s_data = new Store();
             Save();
         }
 

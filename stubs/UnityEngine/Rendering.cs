@@ -5,24 +5,13 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public enum CameraClearFlags
-    {
-        Skybox = 1,
-        SolidColor = 2,
-        Color = 2,
-        Depth = 3,
-        Nothing = 4
-    }
 
     public class Camera : Behaviour
     {
         public bool orthographic { get; set; }
         public float orthographicSize { get; set; } = 5f;
         public float fieldOfView { get; set; } = 60f;
-        public float nearClipPlane { get; set; } = 0.3f;
         public float depth { get; set; }
-        public int cullingMask { get; set; } = -1;
-        public CameraClearFlags clearFlags { get; set; } = CameraClearFlags.Skybox;
         public RenderTexture targetTexture { get; set; }
 
         // The enabled camera tagged MainCamera, else the first enabled one.
@@ -63,10 +52,6 @@ namespace UnityEngine
         public float aspect
         {
             get { return (float)pixelWidth / pixelHeight; }
-        }
-
-        public void Render()
-        {
         }
 
         // Half the view's height at distance z in front of the camera.
@@ -113,18 +98,6 @@ namespace UnityEngine
         public Vector3 WorldToScreenPoint(Vector3 position)
         {
             return ViewportToScreenPoint(WorldToViewportPoint(position));
-        }
-
-        public Ray ScreenPointToRay(Vector3 position)
-        {
-            Vector3 viewport = ScreenToViewportPoint(position);
-            if (orthographic)
-            {
-                viewport.z = nearClipPlane;
-                return new Ray(ViewportToWorldPoint(viewport), transform.forward);
-            }
-            viewport.z = 1f;
-            return new Ray(transform.position, ViewportToWorldPoint(viewport) - transform.position);
         }
     }
 
@@ -193,27 +166,17 @@ namespace UnityEngine
     public class TrailRenderer : Renderer
     {
         public float time { get; set; } = 5f;
-
-        public void Clear()
-        {
-        }
     }
 
     public class SpriteRenderer : Renderer
     {
         public Sprite sprite { get; set; }
-        public Color color { get; set; } = Color.white;
     }
 
     public class MeshFilter : Component
     {
         public Mesh sharedMesh { get; set; }
 
-        public Mesh mesh
-        {
-            get { return sharedMesh; }
-            set { sharedMesh = value; }
-        }
     }
 
     public class Mesh : Object
@@ -321,7 +284,6 @@ namespace UnityEngine
         public void Compress(bool highQuality)
         {
         }
-
     }
 
     public class RenderTexture : Texture
@@ -331,6 +293,5 @@ namespace UnityEngine
             m_width = width;
             m_height = height;
         }
-
     }
 }

@@ -5,7 +5,6 @@ namespace UnityEngine
     {
         internal static double s_time;
         internal static double s_unscaledTime;
-        internal static double s_realtime;
         private static float s_deltaTime;
         private static float s_unscaledDeltaTime;
         private static float s_timeScale = 1f;
@@ -31,11 +30,6 @@ namespace UnityEngine
             get { return s_deltaTime; }
         }
 
-        public static float realtimeSinceStartup
-        {
-            get { return (float)s_realtime; }
-        }
-
         public static float timeScale
         {
             get { return s_timeScale; }
@@ -54,18 +48,6 @@ namespace UnityEngine
             s_deltaTime = EngineHost.FrameTime * s_timeScale;
             s_time += (double)EngineHost.FrameTime * s_timeScale;
             s_unscaledTime += EngineHost.FrameTime;
-            s_realtime += EngineHost.FrameTime;
-        }
-
-        internal static void ResetTime()
-        {
-            s_time = 0;
-            s_unscaledTime = 0;
-            s_realtime = 0;
-            s_deltaTime = 0f;
-            s_unscaledDeltaTime = 0f;
-            s_timeScale = 1f;
-            s_frameCount = 0;
         }
     }
 }

@@ -19,8 +19,6 @@ namespace UnityEngine
             this.w = w;
         }
 
-        public static Vector4 zero { get { return new Vector4(0f, 0f, 0f, 0f); } }
-
         public static bool operator ==(Vector4 lhs, Vector4 rhs)
         {
             float dx = lhs.x - rhs.x;
