@@ -207,44 +207,29 @@ public class ShopDataModule : IZDataInterface, ZEventExecute
         switch (config.getWay)
         {
             case 1:
-                Billing.Purchase("shop_" + mID, paid =>
-                {
-                    if (paid)
-                    {
-                        DeliverItem(config);
-                    }
-                    else
-                    {
-                        ViewTools.ShowPromptText(LanguageManager.GetInfoByID(Lang_PurchaseFailed));
-                    }
-                });
+                Billing.Purchase("shop_" + mID, paid => OnPaid(config, paid, Lang_PurchaseFailed));
                 break;
             case 2:
-                ViewTools.DoConsumption(-config.cost, CurrencyType.Diamonds, ok =>
-                {
-                    if (ok)
-                    {
-                        DeliverItem(config);
-                    }
-                    else
-                    {
-                        ViewTools.ShowPromptText(LanguageManager.GetInfoByID(1040));
-                    }
-                });
+                ViewTools.DoConsumption(-config.cost, CurrencyType.Diamonds, ok => OnPaid(config, ok, 1040));
                 break;
             case 3:
-                ViewTools.DoConsumption(-config.cost, CurrencyType.star, ok =>
-                {
-                    if (ok)
-                    {
-                        DeliverItem(config);
-                    }
-                    else
-                    {
-                        ViewTools.ShowPromptText(LanguageManager.GetInfoByID(1041));
-                    }
-                });
+                ViewTools.DoConsumption(-config.cost, CurrencyType.star, ok => OnPaid(config, ok, 1041));
                 break;
+        }
+    }
+
+    /// <summary>
+    /// Gives the entry's rewards once paid, else says why not
+    /// </summary>
+    private void OnPaid(Shop_Config mConfig, bool mPaid, int mFailedTextID)
+    {
+        if (mPaid)
+        {
+            DeliverItem(mConfig);
+        }
+        else
+        {
+            ViewTools.ShowPromptText(LanguageManager.GetInfoByID(mFailedTextID));
         }
     }
 
