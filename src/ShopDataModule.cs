@@ -138,10 +138,10 @@ public class ShopDataModule : IZDataInterface, ZEventExecute
 
     public void GetShopConfigs(out List<Shop_Config> mGift, out List<Shop_Config> mDiamond, out List<Shop_Config> mRemoveAD, out List<Shop_Config> mSurprise)
     {
-        mGift = GetShopConfigs("Gift");
-        mDiamond = GetShopConfigs("Diamond");
-        mRemoveAD = GetShopConfigs("RemoveAD");
-        mSurprise = GetShopConfigs("Surprise");
+        mGift = GetShopConfigs(ShopItemType.Gift);
+        mDiamond = GetShopConfigs(ShopItemType.Diamond);
+        mRemoveAD = GetShopConfigs(ShopItemType.RemoveAD);
+        mSurprise = GetShopConfigs(ShopItemType.Surprise);
     }
 
     private List<Shop_Config> GetShopConfigs(string mShopType)
