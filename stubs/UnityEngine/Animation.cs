@@ -21,7 +21,6 @@ namespace UnityEngine
 
     public class AnimationState
     {
-        public string name { get; internal set; }
         public float speed { get; set; } = 1f;
     }
 
@@ -37,7 +36,6 @@ namespace UnityEngine
                 if (!m_states.TryGetValue(name, out state))
                 {
                     state = new AnimationState();
-                    state.name = name;
                     m_states[name] = state;
                 }
                 return state;

@@ -46,7 +46,6 @@ namespace UnityEngine
     public sealed class Coroutine : YieldInstruction
     {
         internal MonoBehaviour m_owner;
-        internal IEnumerator m_root;
         internal string m_methodName;
         internal readonly Stack<IEnumerator> m_stack = new Stack<IEnumerator>();
         internal object m_wait;
@@ -131,7 +130,6 @@ namespace UnityEngine
             }
             Coroutine co = new Coroutine();
             co.m_owner = owner;
-            co.m_root = routine;
             co.m_methodName = methodName;
             co.m_stack.Push(routine);
             s_coroutines.Add(co);
