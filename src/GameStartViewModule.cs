@@ -1102,7 +1102,7 @@ public class GameStartViewModule : IZViewInterface, ILanguage, ZEventExecute
     }
     void OnViewVideo(object mValue)
     {
-        if (isViewBoxVideo)
+        if (isViewBoxVideo || !alreadyViewVideo)
             return;
 
         if (mValue == null)
