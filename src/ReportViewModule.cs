@@ -184,6 +184,7 @@ public class ReportViewModule : IZViewInterface, ILanguage, ZEventExecute
         UmengUtils.m_builder.SendMessageByID(GAEventType.UI_Tap_ScoreHome);
         ZAudioManager.Instantiate().PlayEffectAudio("PackFolder/Sound/anniu", 1f);
         ZEntity<ZViewSystemManager>.GetEntity().CloseView(GetName());
+        ModuleManager.GetGameController.BuildSelectRole();
         ZEntity<ZViewSystemManager>.GetEntity().OpenView(ViewNames.GAME_START_VIEW);
 
         LevelDataModule levelDM = ModuleManager.GetLevelDataModule();

@@ -64,7 +64,7 @@ public class ZGameController : ZEventExecute
         m_opController = new GameHandlerController();
         m_sceneController = new GameObject("SceneController").AddComponent<SceneController>();
         m_edgeController = EdgeController.Builder();
-        selectScript = new GameObject("SelectRoleBehaviourScript").AddComponent<SelectRoleBehaviourScript>();
+        BuildSelectRole();
 
         string[] effects = new string[] { "Effect_Role", "Effect_TakeOff", "Effect_Jet03", "Effect_StarsBoom", "Effect_dapao_white" };
         for (int i = 0; i < effects.Length; i++)
@@ -92,6 +92,14 @@ public class ZGameController : ZEventExecute
         }
         eventManager.EventRegister((int)EventConst.EVEMT_USELOCKROLE, this);
         eventManager.EventRegister(EventType.PLAY_GAME, this);
+    }
+
+    /// <summary>
+    /// The main menu's roles and cannons: a run destroys them, the way home builds them again.
+    /// </summary>
+    public void BuildSelectRole()
+    {
+        selectScript = new GameObject("SelectRoleBehaviourScript").AddComponent<SelectRoleBehaviourScript>();
     }
 
     public PlayerController GetPlayerController

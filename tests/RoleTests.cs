@@ -79,8 +79,9 @@ public class RoleTests
             // Panda (its pieces already in) is shown on the main menu; its star price is 300
             string[] showPanda = new[] { "wait 4", "tap btn_Role", "wait 1", "tap RoleItem_3", "wait 0.5", "tap btn_Use", "wait 0.5",
                 "tap btn_Main", "wait 1", "show", "tap UnlockButton", "wait 1", "show" };
-            ChestTests.ToMainMenuWithPrefs(run, "Prefs_RoleUnlocked_3=1", "StarCount=250");
-            List<string> shows = ChestTests.Shows(run.Play(showPanda));
+            // right after a run, in the same game: the main menu has its roles again
+            run.SeedPrefs(new Dictionary<string, int> { { "Prefs_RoleUnlocked_3", 1 }, { "StarCount", 250 } });
+            List<string> shows = ChestTests.Shows(run.PlayFromMainMenu(showPanda));
             Assert.Equal("300", GameRun.Label(shows[0], "CostNum"));
             Assert.Equal("250", GameRun.Label(shows[1], "starNum"));
             Assert.Equal("Not enough stars", GameRun.Label(shows[1], "PomptLabel"));
