@@ -5,34 +5,63 @@ using Xunit;
 
 public class TurntableThemeTests
 {
+    /// <summary>
+    /// What a wheel prize can add to: stars, diamonds, role pieces and roles unlocked, from the profile.
+    /// </summary>
+    static int[] Holdings(GameRun run)
+    {
+        JsonNode ints = JsonNode.Parse(File.ReadAllText(Path.Combine(run.PrefsDir, "playerprefs.json")))["ints"];
+        Func<string, int> get = key => ints[key] == null ? 0 : (int)ints[key];
+        int pieces = 0, roles = 0;
+        for (int id = 1; id <= 4; id++)
+        {
+            pieces += get("Prefs_RoleAttr_Piece_" + id);
+            roles += get("Prefs_RoleUnlocked_" + id);
+        }
+        return new[] { get("StarCount"), get("Diamond"), pieces, roles };
+    }
+
+    /// <summary>
+    /// The prize the tips show ("X n") was granted and nothing else: n stars, n diamonds or n pieces;
+    /// or a role: it is unlocked (taking its star price when the stars suffice), or, one already
+    /// unlocked, gets pieces.
+    /// </summary>
+    static void AssertPrizeGranted(string shown, int[] before, int[] after)
+    {
+        int n = int.Parse(shown.Substring(2));
+        int stars = after[0] - before[0], diamonds = after[1] - before[1], pieces = after[2] - before[2], roles = after[3] - before[3];
+        bool granted = (stars == n && diamonds == 0 && pieces == 0 && roles == 0)
+            || (stars == 0 && diamonds == n && pieces == 0 && roles == 0)
+            || (stars == 0 && diamonds == 0 && pieces == n && roles == 0)
+            || (n == 1 && diamonds == 0 && ((roles == 1 && pieces == 0 && stars <= 0) || (roles == 0 && pieces > 0 && stars == 0)));
+        Assert.True(granted, "prize " + shown + " gave stars " + stars + ", diamonds " + diamonds + ", pieces " + pieces + ", roles " + roles);
+    }
+
     [Fact]
-    public void StarSpinCostsItsPriceAndTheTipsShowTheReward()
+    public void SpinsCostTheirPriceAndPayThePrizeTheTipsShowAlone()
     {
         using (GameRun run = OfferPlay.MainMenuWithTabs())
         {
-            OfferPlay.SpinByVideoUntil(run, "starNum", 100);
-
+            ChestTests.SetPrefs(run, "StarCount=100");
+            int[] before = Holdings(run);
             string output = run.Play("wait 6", "tap group_Main_Turntable", "wait 1", "show", "tap btn_Free", "wait 0.5", "show", "wait 7", "show");
-            string before = output.Substring(0, output.IndexOf("> tap btn_Free"));
             string spinning = output.Substring(0, output.IndexOf("> wait 7"));
-            int stars = OfferPlay.Number(before, "starNum");
-            int diamonds = OfferPlay.Number(before, "DiamondNum");
-            Assert.Equal("100", GameRun.Label(before, "starSpriteLabel_Price"));
-            Assert.Equal("20", GameRun.Label(before, "Turntable_TimesRemain_2"));
-            Assert.Equal(stars - 100, OfferPlay.Number(spinning, "starNum"));
+            Assert.Equal("100", GameRun.Label(output.Substring(0, output.IndexOf("> tap btn_Free")), "starSpriteLabel_Price"));
+            Assert.Equal("20", GameRun.Label(output.Substring(0, output.IndexOf("> tap btn_Free")), "Turntable_TimesRemain_2"));
+            Assert.Equal(0, OfferPlay.Number(spinning, "starNum"));
             Assert.Equal("19", GameRun.Label(spinning, "Turntable_TimesRemain_2"));
 
-            // after the wheel stops: the tips view shows the reward, its count rose, the next spin costs 200
+            // after the wheel stops: the tips view shows the prize, the next spin costs 200
             Assert.Contains("TurntableTipsViewModule", GameRun.Views(output));
             Assert.Equal("200", GameRun.Label(output, "starSpriteLabel_Price"));
-            string num = GameRun.Label(output, "Num");
-            Assert.StartsWith("X ", num);
-            int got = int.Parse(num.Substring(2));
-            int starsGot = OfferPlay.Number(output, "starNum") - (stars - 100);
-            int diamondsGot = OfferPlay.Number(output, "DiamondNum") - diamonds;
-            // stars, diamonds, or pieces/a role (neither count)
-            Assert.True((starsGot == got && diamondsGot == 0) || (starsGot == 0 && diamondsGot == got) || (starsGot == 0 && diamondsGot == 0),
-                "reward " + num + " gave stars " + starsGot + ", diamonds " + diamondsGot);
+            before[0] -= 100;
+            AssertPrizeGranted(GameRun.Label(output, "Num"), before, Holdings(run));
+
+            // a spin by video is free, and pays its prize alone (not the main menu video's 100 stars)
+            before = Holdings(run);
+            output = run.Play("wait 6", "tap group_Main_Turntable", "wait 1", "tap btn_Video", "wait 7", "show");
+            Assert.Contains("TurntableTipsViewModule", GameRun.Views(output));
+            AssertPrizeGranted(GameRun.Label(output, "Num"), before, Holdings(run));
         }
     }
 
@@ -72,11 +101,24 @@ public class TurntableThemeTests
             Assert.Equal(new[] { "Classic", "Night" }, GameRun.Labels(output, "Theme_name"));
             Assert.Equal("100", GameRun.Label(output, "Theme_unlockCost"));
 
-            int diamonds = OfferPlay.Number(OfferPlay.SpinByVideoUntil(run, "DiamondNum", 100), "DiamondNum");
+            ChestTests.SetPrefs(run, "Diamond=100");
+            int diamonds = 100;
             output = run.Play("wait 6", "tap btn_Theme", "wait 1", "tap ThemeItem(Clone)", "wait 1", "tap btn_ThemeUnlock", "wait 1",
                 "tap btn_ThemeSelect", "wait 1", "show", "tap Btn_InfiniteStart", "wait 3");
             Assert.Equal(diamonds - 100, OfferPlay.Number(output, "DiamondNum"));
             Assert.Contains("event Theme_gamestart label=2", output);
+        }
+    }
+
+    [Fact]
+    public void TheSelectButtonActsOnTheThemeCentredWhenThePageOpens()
+    {
+        using (GameRun run = OfferPlay.MainMenuWithTabs())
+        {
+            // Night is in use; the page opens centred on Classic, and its select button takes Classic back
+            ChestTests.SetPrefs(run, "Prefs_ThemeUnlock_2=1", "Prefs_CurTheme=2");
+            string output = run.Play("wait 6", "tap btn_Theme", "wait 1", "tap btn_ThemeSelect", "wait 1", "tap Btn_InfiniteStart", "wait 3");
+            Assert.Contains("event Theme_gamestart label=1", output);
         }
     }
 

@@ -11,6 +11,22 @@ public class UICenterOnChild : MonoBehaviour
     public bool IsRecenter = true;
 
     [System.NonSerialized] private GameObject m_centeredObject;
+    [System.NonSerialized] private bool m_started;
+
+    // As NGUI: it centres on the nearest child when it starts, and again whenever it is enabled after that.
+    void Start()
+    {
+        m_started = true;
+        Recenter();
+    }
+
+    void OnEnable()
+    {
+        if (m_started)
+        {
+            Recenter();
+        }
+    }
 
     // Centres the active child nearest to the centre of the clip region.
     public void Recenter()
