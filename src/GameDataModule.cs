@@ -71,6 +71,12 @@ public class GameDataModule : IZDataInterface, ZEventExecute
             day = 0;
         }
         today = day;
+        // A new day: the video respawns go back to the config's number, once the config has loaded
+        if (WWW_JsonData.IsLoadJson && IsNewDay_T(NewDay.VideoRespawnDay))
+        {
+            SetNewData_T(NewDay.VideoRespawnDay);
+            ClearVideoRespawnTimes();
+        }
     }
 
     private void e_ShareSucc(object mValue)

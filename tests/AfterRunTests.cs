@@ -1,3 +1,5 @@
+using System;
+using System.IO;
 using System.Linq;
 using Xunit;
 
@@ -138,6 +140,47 @@ public class AfterRunTests
             // Its reward is 50 stars or 5 diamonds, there on the main menu.
             string home = run.Play("wait 5", "tap HAND", "wait 1", "show");
             Assert.True(GameRun.Label(home, "lbl_Play_Star") == "50" || GameRun.Label(home, "lbl_Play_Diamond") == "5", GameRun.LastShow(home));
+        }
+    }
+
+    [Fact]
+    public void TheDaysVideoRespawnsComeBackOnANewDay()
+    {
+        using (GameRun run = new GameRun())
+        {
+            // the day of the last video respawns, as the game keys it (NewDay.VideoRespawnDay)
+            Func<DateTime, string> day = d => string.Format("{0}_{1}_{2}", d.Year, d.Month, d.Day);
+            string[] dieAndTakeTheVideo = new[] { "wait 5", "tap HAND", "wait 8", "tap Btn_AD", "wait 1" };
+            ChestTests.ToMainMenuWithPrefs(run, "VideoRespawn_=0", "VideoRespawnDay=" + day(DateTime.Now));
+            Assert.Contains("tap: no active object named Btn_AD", run.Play(dieAndTakeTheVideo));
+
+            ChestTests.SetPrefs(run, "VideoRespawnDay=" + day(DateTime.Now.AddDays(-1)));
+            Assert.Contains("event Revive_VIDEO", run.Play(dieAndTakeTheVideo));
+        }
+    }
+
+    [Fact]
+    public void TheConfigServerSetsTheDaysVideoRespawns()
+    {
+        using (GameRun run = new GameRun())
+        {
+            // a copy of the stock answers where one video respawn a day is allowed, not 3
+            string stock = AppContext.BaseDirectory;
+            while (!Directory.Exists(Path.Combine(stock, "stubs", "server")))
+            {
+                stock = Path.GetDirectoryName(stock);
+            }
+            run.Server = Path.Combine(run.PrefsDir, "server");
+            foreach (string file in Directory.GetFiles(Path.Combine(stock, "stubs", "server"), "*", SearchOption.AllDirectories))
+            {
+                string copy = Path.Combine(run.Server, Path.GetRelativePath(Path.Combine(stock, "stubs", "server"), file));
+                Directory.CreateDirectory(Path.GetDirectoryName(copy));
+                File.WriteAllText(copy, File.ReadAllText(file).Replace("\"Max_RespanwTimes\": 3", "\"Max_RespanwTimes\": 1"));
+            }
+            run.Play(GameRun.ToMainMenu);
+            string[] respawns = Enumerable.Repeat(new[] { "wait 1", "tap Btn_AD" }, 12).SelectMany(x => x).ToArray();
+            string output = run.Play(new[] { "wait 5", "tap HAND" }.Concat(respawns).ToArray());
+            Assert.Equal(1, output.Split("event Revive_VIDEO").Length - 1);
         }
     }
 }

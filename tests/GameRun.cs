@@ -16,6 +16,11 @@ public class GameRun : IDisposable
     /// </summary>
     public string Language { get; set; }
 
+    /// <summary>
+    /// The folder of the config servers' answers the host reads (--server), or null for stubs/server.
+    /// </summary>
+    public string Server { get; set; }
+
     static string HostDll()
     {
         // tests/bin/<Configuration>/<tfm>/ -> host/bin/<Configuration>/<tfm>/Host.dll
@@ -86,7 +91,7 @@ public class GameRun : IDisposable
     /// </summary>
     public string Play(params string[] commands)
     {
-        ProcessStartInfo info = new ProcessStartInfo("dotnet", "\"" + HostDll() + "\" --prefs \"" + PrefsDir + "\"" + (Language == null ? "" : " --lang " + Language))
+        ProcessStartInfo info = new ProcessStartInfo("dotnet", "\"" + HostDll() + "\" --prefs \"" + PrefsDir + "\"" + (Language == null ? "" : " --lang " + Language) + (Server == null ? "" : " --server \"" + Server + "\""))
         {
             RedirectStandardInput = true,
             RedirectStandardOutput = true,
