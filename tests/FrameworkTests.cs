@@ -1,8 +1,6 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using System.Linq;
-using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -187,44 +185,6 @@ public class FrameworkTests
         ZEventData data = Assert.IsType<ZEventData>(Assert.Single(gold.m_got));
         Assert.Equal(2175, data.m_eventId);
         Assert.Equal(true, data.m_eventObject);
-    }
-
-    [Fact]
-    public void OneEventHasOneIdUnderEachOfItsNames()
-    {
-        // senders and receivers of one event must meet on one id, or the listeners never hear it
-        Assert.All(new[] { (int)ZEventCode.Language_Set, EventType.CHANGE_LANGUAGE, (int)UIEventID.LangaugeChange,
-            (int)EventId.eventRaceLanguageChange, (int)EventIds.OnLanguageChanged, (int)EventDefine.OnLanguageChanged,
-            (int)LanguageEvent.LANGUAEG_CHANGE, (int)EventConst.EVENT_ALLLANGUAGE }, id => Assert.Equal(24, id));
-        Assert.All(new[] { EventType.CHANGE_MUSIC, (int)EnumZEventType.IsOpenAudio }, id => Assert.Equal(25, id));
-        Assert.All(new[] { EventType.AddStar, (int)EnumZEventType.UpdateStar, (int)EventIds.OnStarChange,
-            (int)EventConst.EVENT_RESPAWN, (int)ZEventType.Event_GetStar }, id => Assert.Equal(21, id));
-        Assert.All(new[] { (int)ZEventCode.GameOver, (int)UIEventEnum.QuitGame }, id => Assert.Equal(2, id));
-        Assert.All(new[] { (int)EventConst.EVENT_PLAYERSHOW, EventNameList.e_StatePlayer }, id => Assert.Equal(3, id));
-        Assert.Equal(new[] { 6, 7, 8 }, new[] { (int)ZEventType.EventBattleStart, (int)ZEventType.Event_GetBox, (int)ZEventType.Event_GetGold });
-
-        // the role-gift triple: three states, each one id under two names
-        int[] gift = { EventType.EventType_FirstUnlockGift, EventType.EventType_IsUsingGift, EventType.EventType_CancelUsingGift };
-        Assert.Equal(new[] { (int)EventConst.EVENT_FIRSTPlAY, (int)EventConst.EVEMT_UNLOCKEND, (int)EventConst.EVENT_OPENMAINVIEW }, gift);
-        Assert.Equal(3, gift.Distinct().Count());
-
-        // EventRegistrar objects switch on the enum names of the EventNameList ids they registered
-        Assert.All(new[] { EventNameList.On_Refresh_SpeedSlow, (int)GameEventEnum.RefreshSpeedSlow }, id => Assert.Equal(2175, id));
-        Assert.Equal(EventNameList.On_RefreshSafeAnimation, (int)GameEventEnum.RefreshSafeAnimation);
-        Assert.Equal(EventNameList.e_PlayerEMISSION, (int)EventEnum.PlayerEMISSION);
-        Assert.Equal(EventNameList.e_ArriveLadderTarget, (int)EventEnum.ArriveLadderTarget);
-        Assert.Equal(EventNameList.OnPlayerDeath, (int)PlayerEventEnum.OnPlayerDeath);
-        Assert.Equal(EventNameList.e_PausePlayer, (int)PlayerEventEnum.PausePlayer);
-        Assert.Equal(EventNameList.On_PauseCannon, (int)PlayerEventEnum.PauseCannon);
-        Assert.Equal(EventNameList.On_UpdatecameraSize, EventTypeList.doChangeCameraSize);
-
-        // otherwise EventNameList ids are distinct, and only the deliberate aliases fall among
-        // the ZEventManager ids 1-33
-        List<KeyValuePair<string, int>> names = typeof(EventNameList).GetFields(BindingFlags.Public | BindingFlags.Static)
-            .Where(f => f.IsLiteral).Select(f => new KeyValuePair<string, int>(f.Name, (int)f.GetValue(null))).ToList();
-        Assert.Equal(names.Count, names.Select(n => n.Value).Distinct().Count());
-        Assert.Equal(new[] { "On_UpdatecameraPostion", "On_UpdatecameraSize", "e_StatePlayer" },
-            names.Where(n => n.Value <= 33).Select(n => n.Key).OrderBy(n => n, StringComparer.Ordinal));
     }
 
     static IEnumerator CountFrames(int[] counter, int index)

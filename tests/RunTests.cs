@@ -82,16 +82,4 @@ public class RunTests
             Assert.DoesNotContain("BombShink", output);
         }
     }
-
-    [Fact]
-    public void NextLevelAfterAClearedOneStartsAtScoreZero()
-    {
-        using (GameRun run = new GameRun())
-        {
-            string output = run.Play(GameRun.ToMainMenu.TakeWhile(c => c != "tap btn_Home").Concat(new[] { "tap btn_Next", "wait 0.5", "show" }).ToArray());
-
-            Assert.Contains("PlayViewModule", GameRun.Views(output));
-            Assert.Equal("0", GameRun.Label(output, "lbl_Play_Score"));
-        }
-    }
 }

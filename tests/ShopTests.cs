@@ -12,7 +12,7 @@ static class OfferPlay
     /// <summary>
     /// Level 1 played through, then the Store and Theme tabs open. The game opens them on the way
     /// home from levels 2 and 3 (ReportViewModule.OnClick_Home), and level 2 can't be passed from the
-    /// host yet, so the two tab flags are set in the profile; currencies come only from play.
+    /// host yet, so the two tab flags are set in the profile, as are the currencies a test needs.
     /// </summary>
     public static GameRun MainMenuWithTabs()
     {
@@ -29,26 +29,6 @@ static class OfferPlay
     public static int Number(string output, string label)
     {
         return int.Parse(GameRun.Label(output, label));
-    }
-
-    /// <summary>
-    /// Free turntable spins (a video each), ten a game, until the label's count reaches atLeast.
-    /// </summary>
-    public static string SpinByVideoUntil(GameRun run, string label, int atLeast)
-    {
-        string output = run.Play("wait 6", "show");
-        for (int round = 0; round < 12 && Number(output, label) < atLeast; round++)
-        {
-            List<string> commands = new List<string> { "wait 6", "tap group_Main_Turntable", "wait 1" };
-            for (int i = 0; i < 10; i++)
-            {
-                commands.AddRange(new[] { "tap btn_Video", "wait 5.5", "tap background", "wait 0.3" });
-            }
-            commands.AddRange(new[] { "tap btn_Close", "wait 1", "show" });
-            output = run.Play(commands.ToArray());
-        }
-        Assert.True(Number(output, label) >= atLeast, label + " stayed below " + atLeast);
-        return output;
     }
 }
 
@@ -76,9 +56,9 @@ public class ShopTests
     {
         using (GameRun run = OfferPlay.MainMenuWithTabs())
         {
-            string before = OfferPlay.SpinByVideoUntil(run, "DiamondNum", 80);
-            int diamonds = OfferPlay.Number(before, "DiamondNum");
-            int stars = OfferPlay.Number(before, "starNum");
+            ChestTests.SetPrefs(run, "Diamond=80");
+            int diamonds = 80;
+            int stars = 0;
 
             // the last gift pack is the Star Pack: 50 diamonds for 500 stars
             string output = run.Play("wait 6", "tap btn_Store", "wait 1", "tap Gift_item_btn", "wait 1", "show");
