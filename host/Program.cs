@@ -93,7 +93,8 @@ public static class Program
 
     /// <summary>
     /// The active object named name, or at the end of a path of names ("lvl_1_2/lvlBtn"); one
-    /// that takes taps (a collider) first, the newest of them.
+    /// that takes taps (a collider) first, the newest of them. A name may give the object's place
+    /// among its same-named siblings, from 1: "Gift_item[1]/Gift_item_btn".
     /// </summary>
     static GameObject FindTappable(string name)
     {
@@ -117,12 +118,25 @@ public static class Program
     {
         for (int i = path.Length - 1; i >= 0; i--, t = t.parent)
         {
-            if (t == null || t.name != path[i])
+            if (t == null || (t.name != path[i] && t.name + "[" + Place(t) + "]" != path[i]))
             {
                 return false;
             }
         }
         return true;
+    }
+
+    static int Place(Transform t)
+    {
+        int place = 1;
+        for (int i = 0; t.parent != null && t.parent.GetChild(i) != t; i++)
+        {
+            if (t.parent.GetChild(i).name == t.name)
+            {
+                place++;
+            }
+        }
+        return place;
     }
 
     /// <summary>
