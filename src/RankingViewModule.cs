@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using UnityEngine;
 
-// 排行榜页（主界面 OptionsView 页）：全球 / 好友排行，我的最高分
+// 排行榜页（主界面 OptionsView 页）：排行，我的最高分
 public class RankingViewModule : IZViewInterface, ILanguage, ZEventExecute
 {
     private GameObject m_gameObject;
@@ -11,14 +11,8 @@ public class RankingViewModule : IZViewInterface, ILanguage, ZEventExecute
     private GameObject Ranking_Item;
     private UILabel lbl_MyScore;
     private UILabel lbl_Title;
-    private UIToggle btn_Global;
-    private UIToggle btn_Friends;
 
     private List<GameObject> items = new List<GameObject>();
-    /// <summary>
-    /// 是否显示好友排行
-    /// </summary>
-    private bool isFriends;
 
     public string GetName()
     {
@@ -39,12 +33,6 @@ public class RankingViewModule : IZViewInterface, ILanguage, ZEventExecute
         Ranking_Item.SetActive(false);
         lbl_MyScore = m_gameobjectDic["lbl_MyScore"].GetComponent<UILabel>();
         lbl_Title = m_gameobjectDic["lbl_Ranking_Title"].GetComponent<UILabel>();
-        btn_Global = m_gameobjectDic["btn_Global"].GetComponent<UIToggle>();
-        btn_Friends = m_gameobjectDic["btn_Friends"].GetComponent<UIToggle>();
-        btn_Global.onChange.Add(new EventDelegate(OnChangeTab));
-        btn_Friends.onChange.Add(new EventDelegate(OnChangeTab));
-
-        EventDispatcher.Instance.AddListenerTrigger(EventNameList.e_refreshFBRankingList, e_refreshFBRankingList);
 
         return m_gameObject;
     }
@@ -75,20 +63,6 @@ public class RankingViewModule : IZViewInterface, ILanguage, ZEventExecute
         Ranking_Grid.Reposition();
     }
 
-    void OnChangeTab()
-    {
-        isFriends = btn_Friends.value;
-        DeployList();
-    }
-
-    void e_refreshFBRankingList(object mValue)
-    {
-        if (ZEntity<ZViewSystemManager>.GetEntity().IsOpened(GetName()))
-        {
-            DeployList();
-        }
-    }
-
     /// <summary>
     /// 生成排行列表
     /// </summary>
@@ -102,7 +76,7 @@ public class RankingViewModule : IZViewInterface, ILanguage, ZEventExecute
         }
         items.Clear();
 
-        List<RankingPlayer> players = isFriends ? ModuleManager.GetRankingDataModule().GetFBRankingInfo() : ModuleManager.GetRankingDataModule().GetRankingInfo();
+        List<RankingPlayer> players = ModuleManager.GetRankingDataModule().GetRankingInfo();
         for (int i = 0; i < players.Count; i++)
         {
             GameObject item = GameObject.Instantiate(Ranking_Item, Ranking_Grid.transform);
