@@ -57,9 +57,8 @@ public class UIWidget : UIRect
     {
         get
         {
-            int p = (int)m_pivot;
-            float x0 = -(p % 3) * 0.5f * m_width;
-            float y0 = -(1f - (p / 3) * 0.5f) * m_height;
+            float x0 = m_pivot == Pivot.Left ? 0f : m_pivot == Pivot.Right ? -m_width : -0.5f * m_width;
+            float y0 = m_pivot == Pivot.Bottom ? 0f : -0.5f * m_height;
             float x1 = x0 + m_width;
             float y1 = y0 + m_height;
             return new Vector3[] { new Vector3(x0, y0, 0f), new Vector3(x0, y1, 0f), new Vector3(x1, y1, 0f), new Vector3(x1, y0, 0f) };
