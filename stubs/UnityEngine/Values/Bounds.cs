@@ -1,6 +1,4 @@
 // Stands in for Unity's value types: Bounds (an axis-aligned box by centre and size).
-using System;
-
 namespace UnityEngine
 {
     public struct Bounds
@@ -14,28 +12,21 @@ namespace UnityEngine
             m_Extents = size * 0.5f;
         }
 
-        public Vector3 size { get { return m_Extents * 2f; } set { m_Extents = value * 0.5f; } }
+        public Vector3 size { get { return m_Extents * 2f; } }
         public Vector3 min
         {
             get { return m_Center - m_Extents; }
-            set { SetMinMax(value, max); }
         }
 
         public Vector3 max
         {
             get { return m_Center + m_Extents; }
-            set { SetMinMax(min, value); }
         }
 
         public void SetMinMax(Vector3 min, Vector3 max)
         {
             m_Extents = (max - min) * 0.5f;
             m_Center = min + m_Extents;
-        }
-
-        public override string ToString()
-        {
-            return "Center: " + m_Center + ", Extents: " + m_Extents;
         }
     }
 }

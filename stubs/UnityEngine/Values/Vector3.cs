@@ -191,21 +191,6 @@ namespace UnityEngine
             return !(lhs == rhs);
         }
 
-        public override bool Equals(object other)
-        {
-            if (!(other is Vector3))
-            {
-                return false;
-            }
-            Vector3 v = (Vector3)other;
-            return x.Equals(v.x) && y.Equals(v.y) && z.Equals(v.z);
-        }
-
-        public override int GetHashCode()
-        {
-            return HashCode.Combine(x, y, z);
-        }
-
         public override string ToString()
         {
             return string.Format(CultureInfo.InvariantCulture, "({0:F1}, {1:F1}, {2:F1})", x, y, z);
