@@ -8,8 +8,6 @@ public class UIButtonColor : MonoBehaviour
     public enum State
     {
         Normal,
-        Hover,
-        Pressed,
         Disabled,
     }
 
@@ -90,14 +88,6 @@ public class UIButton : UIButtonColor
         if (state == State.Normal)
         {
             SetSprite(m_normalSprite);
-        }
-        else if (state == State.Hover)
-        {
-            SetSprite(hoverSprite);
-        }
-        else if (state == State.Pressed)
-        {
-            SetSprite(pressedSprite);
         }
         else
         {

@@ -1,5 +1,5 @@
 // Stands in for NGUI's widgets (UIRect, UIWidget, UIBasicSprite, UISprite, UITexture, UILabel) and its atlas:
-// they keep what the code sets; nothing is drawn.
+// they keep what the code sets and reads back; nothing is drawn.
 using UnityEngine;
 
 public abstract class UIRect : MonoBehaviour
@@ -90,13 +90,11 @@ public class UIAtlas : MonoBehaviour
 
 public class UISprite : UIBasicSprite
 {
-    [SerializeField] private UIAtlas m_atlas;
     [SerializeField] private string m_spriteName;
 
     public UIAtlas atlas
     {
-        get { return m_atlas; }
-        set { m_atlas = value; }
+        set { }
     }
 
     public string spriteName
@@ -117,12 +115,9 @@ public class UISprite : UIBasicSprite
 
 public class UITexture : UIBasicSprite
 {
-    [SerializeField] private Texture m_texture;
-
     public Texture mainTexture
     {
-        get { return m_texture; }
-        set { m_texture = value; }
+        set { }
     }
 }
 

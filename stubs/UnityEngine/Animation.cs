@@ -1,7 +1,5 @@
-// Stands in for Animator, Animation/AnimationState and ParticleSystem: they keep the speeds and the
-// particles' playing state the code sets; nothing animates.
-using System.Collections.Generic;
-
+// Stands in for Animator, Animation/AnimationState and ParticleSystem: the Animator keeps the speed and the
+// particles their playing state that the code sets; nothing animates.
 namespace UnityEngine
 {
     public class Animator : Behaviour
@@ -21,25 +19,14 @@ namespace UnityEngine
 
     public class AnimationState
     {
-        public float speed { get; set; } = 1f;
+        public float speed { set { } }
     }
 
     public class Animation : Behaviour
     {
-        private readonly Dictionary<string, AnimationState> m_states = new Dictionary<string, AnimationState>();
-
         public AnimationState this[string name]
         {
-            get
-            {
-                AnimationState state;
-                if (!m_states.TryGetValue(name, out state))
-                {
-                    state = new AnimationState();
-                    m_states[name] = state;
-                }
-                return state;
-            }
+            get { return new AnimationState(); }
         }
 
         public bool Play(string animation)

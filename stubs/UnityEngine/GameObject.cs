@@ -16,10 +16,6 @@ namespace UnityEngine
         private string m_tag = "Untagged";
         private int m_layer;
 
-        public GameObject() : this("New Game Object")
-        {
-        }
-
         public GameObject(string name)
         {
             this.name = name;

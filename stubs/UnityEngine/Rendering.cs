@@ -10,8 +10,8 @@ namespace UnityEngine
     {
         public bool orthographic { get; set; }
         public float orthographicSize { get; set; } = 5f;
-        public float fieldOfView { get; set; } = 60f;
-        public float depth { get; set; }
+        public float fieldOfView { get; } = 60f;
+        public float depth { set { } }
         public RenderTexture targetTexture { get; set; }
 
         // The enabled camera tagged MainCamera, else the first enabled one.
@@ -106,7 +106,7 @@ namespace UnityEngine
         private Material[] m_materials = new Material[0];
         private bool m_instanced;
 
-        public bool enabled { get; set; } = true;
+        public bool enabled { set { } }
 
         public Material[] sharedMaterials
         {
@@ -165,7 +165,6 @@ namespace UnityEngine
 
     public class TrailRenderer : Renderer
     {
-        public float time { get; set; } = 5f;
     }
 
     public class SpriteRenderer : Renderer
@@ -217,7 +216,6 @@ namespace UnityEngine
 
         public Texture mainTexture
         {
-            get { return GetTexture("_MainTex"); }
             set { SetTexture("_MainTex", value); }
         }
 
@@ -229,12 +227,6 @@ namespace UnityEngine
         public void SetTexture(string name, Texture value)
         {
             m_properties[name] = value;
-        }
-
-        public Texture GetTexture(string name)
-        {
-            object v;
-            return m_properties.TryGetValue(name, out v) ? (Texture)v : null;
         }
     }
 

@@ -11,15 +11,6 @@ namespace UnityEngine
     {
         private byte[] m_bytes;
 
-        public TextAsset() : this("")
-        {
-        }
-
-        public TextAsset(string text)
-        {
-            m_bytes = Encoding.UTF8.GetBytes(text);
-        }
-
         internal TextAsset(byte[] bytes)
         {
             m_bytes = bytes;
@@ -33,11 +24,6 @@ namespace UnityEngine
         public byte[] bytes
         {
             get { return m_bytes; }
-        }
-
-        public override string ToString()
-        {
-            return text;
         }
     }
 
