@@ -11,10 +11,8 @@ public class UIWidget : UIRect
 {
     public enum Pivot
     {
-        Left,
         Center,
         Right,
-        Bottom,
     }
 
     [SerializeField] private Color m_color = Color.white;
@@ -57,8 +55,8 @@ public class UIWidget : UIRect
     {
         get
         {
-            float x0 = m_pivot == Pivot.Left ? 0f : m_pivot == Pivot.Right ? -m_width : -0.5f * m_width;
-            float y0 = m_pivot == Pivot.Bottom ? 0f : -0.5f * m_height;
+            float x0 = m_pivot == Pivot.Right ? -m_width : -0.5f * m_width;
+            float y0 = -0.5f * m_height;
             float x1 = x0 + m_width;
             float y1 = y0 + m_height;
             return new Vector3[] { new Vector3(x0, y0, 0f), new Vector3(x0, y1, 0f), new Vector3(x1, y1, 0f), new Vector3(x1, y0, 0f) };
