@@ -16,7 +16,7 @@ namespace UnityEngine
         {
             if ((object)original == null)
             {
-                throw new ArgumentException("The Object you want to instantiate is null.");
+                throw new ArgumentException("Instantiate: the original is null");
             }
             Component comp = original as Component;
             GameObject source = comp != null ? comp.m_gameObject : original as GameObject;

@@ -159,7 +159,7 @@ namespace UnityEngine
             IEnumerator routine = EngineHost.CallMethod(this, methodName, value, value != null) as IEnumerator;
             if (routine == null)
             {
-                Debug.LogError("Coroutine '" + methodName + "' couldn't be started!");
+                Debug.LogError("StartCoroutine: " + methodName + " is no coroutine");
                 return null;
             }
             return EngineHost.StartCoroutine(this, routine, methodName);

@@ -12,11 +12,11 @@ namespace UnityEngine
 
     public sealed class WaitForSeconds : YieldInstruction
     {
-        internal float m_Seconds;
+        internal float m_duration;
 
         public WaitForSeconds(float seconds)
         {
-            m_Seconds = seconds;
+            m_duration = seconds;
         }
     }
 
@@ -125,7 +125,7 @@ namespace UnityEngine
             }
             if (!owner.m_gameObject.m_live || !owner.m_gameObject.activeInHierarchy)
             {
-                Debug.LogError("Coroutine couldn't be started because the the game object '" + owner.name + "' is inactive!");
+                Debug.LogError("StartCoroutine: " + owner.name + " is inactive");
                 return null;
             }
             Coroutine co = new Coroutine();
@@ -190,7 +190,7 @@ namespace UnityEngine
                 co.m_yieldAtEndOfFrame = s_inEndOfFrame;
                 if (y is WaitForSeconds)
                 {
-                    co.m_until = Time.s_time + ((WaitForSeconds)y).m_Seconds;
+                    co.m_until = Time.s_time + ((WaitForSeconds)y).m_duration;
                 }
                 return;
             }

@@ -185,7 +185,7 @@ namespace UnityEngine
             Action build;
             if (!s_scenes.TryGetValue(index, out build))
             {
-                Debug.LogError("Scene with build index " + index + " couldn't be loaded (not registered).");
+                Debug.LogError("LoadScene: no scene registered for index " + index);
                 return;
             }
             int first = s_objects.Count;
@@ -274,7 +274,7 @@ namespace UnityEngine
             }
             if (obj is Transform)
             {
-                Debug.LogError("Destroying the transform component is not allowed.");
+                Debug.LogError("Destroy: a Transform goes only with its GameObject");
                 return;
             }
             Component c = obj as Component;
@@ -378,7 +378,7 @@ namespace UnityEngine
             {
                 if (reportMissing)
                 {
-                    Debug.LogError("Trying to call method " + target.GetType().Name + "." + methodName + " that couldn't be found.");
+                    Debug.LogError("no method " + target.GetType().Name + "." + methodName + " to call");
                 }
                 return null;
             }

@@ -65,7 +65,6 @@ namespace UnityEngine
             }
         }
 
-        [Obsolete("GameObject.active is obsolete. Use GameObject.SetActive(), GameObject.activeSelf or GameObject.activeInHierarchy.")]
         public bool active
         {
             get { return activeInHierarchy; }
@@ -100,9 +99,9 @@ namespace UnityEngine
             }
             foreach (RequireComponent req in componentType.GetCustomAttributes(typeof(RequireComponent), true))
             {
-                if (GetComponent(req.m_Type0) == null)
+                if (GetComponent(req.m_required) == null)
                 {
-                    AddComponent(req.m_Type0);
+                    AddComponent(req.m_required);
                 }
             }
             Component c = (Component)Activator.CreateInstance(componentType, true);
@@ -246,7 +245,7 @@ namespace UnityEngine
         {
             if (!EngineHost.SendToObject(this, methodName, value) && options == SendMessageOptions.RequireReceiver)
             {
-                Debug.LogError("SendMessage " + methodName + " has no receiver!");
+                Debug.LogError("SendMessage: nothing on " + name + " takes " + methodName);
             }
         }
 

@@ -99,7 +99,7 @@ namespace UnityEngine.Networking
 
         public string error
         {
-            get { return isNetworkError ? "Cannot resolve destination host" : null; }
+            get { return isNetworkError ? "offline: no server file for this address" : null; }
         }
 
         // The answer arrives on the next frame.
@@ -118,7 +118,6 @@ namespace UnityEngine.Networking
             return m_operation;
         }
 
-        [Obsolete("Use SendWebRequest.")]
         public AsyncOperation Send()
         {
             return SendWebRequest();

@@ -1,6 +1,5 @@
 // Stands in for UnityEngine.Object: names, null semantics of destroyed objects, Instantiate/Destroy
 // and the Find statics the game calls through derived names.
-using System;
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -87,7 +86,6 @@ namespace UnityEngine
             EngineHost.QueueDestroy(obj, t);
         }
 
-        [Obsolete("use Object.Destroy instead.")]
         public static void DestroyObject(Object obj)
         {
             EngineHost.QueueDestroy(obj, 0f);

@@ -3,30 +3,23 @@ namespace UnityEngine
 {
     public struct Bounds
     {
-        private Vector3 m_Center;
-        private Vector3 m_Extents;
+        private Vector3 m_min;
+        private Vector3 m_max;
 
         public Bounds(Vector3 center, Vector3 size)
         {
-            m_Center = center;
-            m_Extents = size * 0.5f;
+            m_min = center - size * 0.5f;
+            m_max = center + size * 0.5f;
         }
 
-        public Vector3 size { get { return m_Extents * 2f; } }
-        public Vector3 min
-        {
-            get { return m_Center - m_Extents; }
-        }
-
-        public Vector3 max
-        {
-            get { return m_Center + m_Extents; }
-        }
+        public Vector3 size { get { return m_max - m_min; } }
+        public Vector3 min { get { return m_min; } }
+        public Vector3 max { get { return m_max; } }
 
         public void SetMinMax(Vector3 min, Vector3 max)
         {
-            m_Extents = (max - min) * 0.5f;
-            m_Center = min + m_Extents;
+            m_min = min;
+            m_max = max;
         }
     }
 }

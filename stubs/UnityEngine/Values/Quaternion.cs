@@ -49,11 +49,11 @@ namespace UnityEngine
             Vector3 a = fromDirection.normalized;
             Vector3 b = toDirection.normalized;
             float dot = Vector3.Dot(a, b);
-            if (dot < -0.999999f)
+            if (dot + 1f < 1e-6f)
             {
                 // opposite directions: half a turn around any perpendicular axis
                 Vector3 axis = Vector3.Cross(Vector3.right, a);
-                if (axis.sqrMagnitude < 1E-06f)
+                if (axis.sqrMagnitude < 1e-6f)
                 {
                     axis = Vector3.Cross(Vector3.up, a);
                 }
@@ -67,7 +67,7 @@ namespace UnityEngine
         public static Quaternion Inverse(Quaternion rotation)
         {
             float n = Dot(rotation, rotation);
-            if (n < 1E-20f)
+            if (n < 1e-20f)
             {
                 return identity;
             }
@@ -99,7 +99,7 @@ namespace UnityEngine
         private static Quaternion Normalize(Quaternion q)
         {
             float mag = (float)Math.Sqrt(Dot(q, q));
-            if (mag < 1E-10f)
+            if (mag < 1e-10f)
             {
                 return identity;
             }
@@ -121,7 +121,7 @@ namespace UnityEngine
             double sx = Math.Max(-1.0, Math.Min(1.0, -m12));
             double ex = Math.Asin(sx);
             double ey, ez;
-            if (Math.Abs(sx) < 0.9999999)
+            if (Math.Abs(sx) < 1.0 - 1e-7)
             {
                 ey = Math.Atan2(m02, m22);
                 ez = Math.Atan2(m10, m11);

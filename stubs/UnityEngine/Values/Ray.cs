@@ -3,16 +3,16 @@ namespace UnityEngine
 {
     public struct Ray
     {
-        private Vector3 m_Origin;
-        private Vector3 m_Direction;
+        private Vector3 m_from;
+        private Vector3 m_dir;
 
         public Ray(Vector3 origin, Vector3 direction)
         {
-            m_Origin = origin;
-            m_Direction = direction.normalized;
+            m_from = origin;
+            m_dir = direction.normalized;
         }
 
-        public Vector3 origin { get { return m_Origin; } }
-        public Vector3 direction { get { return m_Direction; } }
+        public Vector3 origin { get { return m_from; } }
+        public Vector3 direction { get { return m_dir; } }
     }
 }

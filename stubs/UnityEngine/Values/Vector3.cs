@@ -26,7 +26,7 @@ namespace UnityEngine
                     case 0: return x;
                     case 1: return y;
                     case 2: return z;
-                    default: throw new IndexOutOfRangeException("Invalid Vector3 index");
+                    default: throw new IndexOutOfRangeException("a Vector3 has indexes 0 to 2");
                 }
             }
             set
@@ -36,7 +36,7 @@ namespace UnityEngine
                     case 0: x = value; break;
                     case 1: y = value; break;
                     case 2: z = value; break;
-                    default: throw new IndexOutOfRangeException("Invalid Vector3 index");
+                    default: throw new IndexOutOfRangeException("a Vector3 has indexes 0 to 2");
                 }
             }
         }
@@ -75,7 +75,7 @@ namespace UnityEngine
         public static Vector3 Normalize(Vector3 value)
         {
             float mag = value.magnitude;
-            if (mag > 1E-05f)
+            if (mag > 1e-5f)
             {
                 return value / mag;
             }
@@ -137,7 +137,7 @@ namespace UnityEngine
         public static float Angle(Vector3 from, Vector3 to)
         {
             float denominator = (float)Math.Sqrt(from.sqrMagnitude * to.sqrMagnitude);
-            if (denominator < 1E-15f)
+            if (denominator < 1e-15f)
             {
                 return 0f;
             }
@@ -183,7 +183,7 @@ namespace UnityEngine
         // Unity compares with a small tolerance.
         public static bool operator ==(Vector3 lhs, Vector3 rhs)
         {
-            return (lhs - rhs).sqrMagnitude < 9.99999944E-11f;
+            return (lhs - rhs).sqrMagnitude < 1e-10f;
         }
 
         public static bool operator !=(Vector3 lhs, Vector3 rhs)
