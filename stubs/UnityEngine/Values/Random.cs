@@ -1,4 +1,4 @@
-// Stands in for Unity's value types: Random (Unity's ranges on top of a seedable System.Random).
+// Stands in for Unity's value types: Random (Unity's ranges on top of System.Random).
 using System;
 
 namespace UnityEngine
