@@ -1,5 +1,5 @@
 // Stands in for NGUI's widgets (UIRect, UIWidget, UIBasicSprite, UISprite, UITexture, UILabel) and its atlas:
-// they keep what the code sets; nothing is drawn.
+// they keep what the code sets and reads back; nothing is drawn.
 using UnityEngine;
 
 public abstract class UIRect : MonoBehaviour
@@ -11,10 +11,8 @@ public class UIWidget : UIRect
 {
     public enum Pivot
     {
-        Left,
         Center,
         Right,
-        Bottom,
     }
 
     [SerializeField] private Color m_color = Color.white;
@@ -57,9 +55,8 @@ public class UIWidget : UIRect
     {
         get
         {
-            int p = (int)m_pivot;
-            float x0 = -(p % 3) * 0.5f * m_width;
-            float y0 = -(1f - (p / 3) * 0.5f) * m_height;
+            float x0 = m_pivot == Pivot.Right ? -m_width : -0.5f * m_width;
+            float y0 = -0.5f * m_height;
             float x1 = x0 + m_width;
             float y1 = y0 + m_height;
             return new Vector3[] { new Vector3(x0, y0, 0f), new Vector3(x0, y1, 0f), new Vector3(x1, y1, 0f), new Vector3(x1, y0, 0f) };
@@ -91,13 +88,11 @@ public class UIAtlas : MonoBehaviour
 
 public class UISprite : UIBasicSprite
 {
-    [SerializeField] private UIAtlas m_atlas;
     [SerializeField] private string m_spriteName;
 
     public UIAtlas atlas
     {
-        get { return m_atlas; }
-        set { m_atlas = value; }
+        set { }
     }
 
     public string spriteName
@@ -118,12 +113,9 @@ public class UISprite : UIBasicSprite
 
 public class UITexture : UIBasicSprite
 {
-    [SerializeField] private Texture m_texture;
-
     public Texture mainTexture
     {
-        get { return m_texture; }
-        set { m_texture = value; }
+        set { }
     }
 }
 

@@ -16,10 +16,6 @@ namespace UnityEngine
         private string m_tag = "Untagged";
         private int m_layer;
 
-        public GameObject() : this("New Game Object")
-        {
-        }
-
         public GameObject(string name)
         {
             this.name = name;
@@ -69,7 +65,6 @@ namespace UnityEngine
             }
         }
 
-        [Obsolete("GameObject.active is obsolete. Use GameObject.SetActive(), GameObject.activeSelf or GameObject.activeInHierarchy.")]
         public bool active
         {
             get { return activeInHierarchy; }
@@ -104,9 +99,9 @@ namespace UnityEngine
             }
             foreach (RequireComponent req in componentType.GetCustomAttributes(typeof(RequireComponent), true))
             {
-                if (GetComponent(req.m_Type0) == null)
+                if (GetComponent(req.m_required) == null)
                 {
-                    AddComponent(req.m_Type0);
+                    AddComponent(req.m_required);
                 }
             }
             Component c = (Component)Activator.CreateInstance(componentType, true);
@@ -250,7 +245,7 @@ namespace UnityEngine
         {
             if (!EngineHost.SendToObject(this, methodName, value) && options == SendMessageOptions.RequireReceiver)
             {
-                Debug.LogError("SendMessage " + methodName + " has no receiver!");
+                Debug.LogError("SendMessage: nothing on " + name + " takes " + methodName);
             }
         }
 
