@@ -58,6 +58,7 @@ public class CustomspassViewModule : IZViewInterface, ITutorialView, ZEventExecu
     private List<CustomspassItem> PropList = new List<CustomspassItem>();
     private List<UITweener> UITweenList = new List<UITweener>();
     private string ItemNameNormal = string.Empty;
+    private string TitleNormal = string.Empty;
 
     private CrownItem[] crownItemArray = new CrownItem[3];
 
@@ -96,6 +97,7 @@ public class CustomspassViewModule : IZViewInterface, ITutorialView, ZEventExecu
         UITweenList = UIRoot.GetComponentsInChildren<UITweener>().KToList();
 
         Label_Title = UIObjDic["Container_LimitGift_Text"].GetComponent<UILabel>();
+        TitleNormal = Label_Title.text;
         Label_ItemName = UIObjDic["ItemName"].GetComponent<UILabel>();
         ItemNameNormal = Label_ItemName.text;
 
@@ -154,7 +156,7 @@ public class CustomspassViewModule : IZViewInterface, ITutorialView, ZEventExecu
                 item.PlayForward();
             }
         }
-        Label_Title.text = Label_Title.text.Replace("XXXX", levelID.ToString());
+        Label_Title.text = TitleNormal.Replace("XXXX", levelID.ToString());
 
         ZCoroutineController.CoroutineInit(ZCoroutineType.OnShowCustom, OnYieldClick());
     }
