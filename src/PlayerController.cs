@@ -1674,8 +1674,8 @@ public class PlayerController : MonoBehaviour
     }
 
     /// <summary>
-    /// Climbs straight up in world space at m_emissionSpeed times CommonTools.GetDeltaTime_Adjust,
-    /// whatever the role's rotation, and raises the best distance.
+    /// Climbs straight up in world space, whatever the role's rotation, each step m_emissionSpeed
+    /// times CommonTools.GetDeltaTime_Adjust capped by GetLeftDis, and raises the best distance.
     /// </summary>
     private void OnUpdateEmission()
     {
