@@ -265,6 +265,8 @@ public class GameStartViewModule : IZViewInterface, ILanguage, ZEventExecute
                     PropsDataModule.GetInstance.SwitchBuff(_propType));
             }
         }
+        // the run's prop counts were drawn before these were taken: the prop buttons draw them again on this event
+        EventDispatcher.Instance.InvokeTrigger(EventNameList.OnRefreshStar, ModuleManager.GetGameDataModule().StarCount);
     }
     #region Box
     private BoxDataModule BoxDM
