@@ -78,7 +78,7 @@ public class LevelItemModule : MonoBehaviour {
 					//是否未开启
 					LevelDataElement data = ZEntity< ZDataSystemController >.GetEntity().GetDataModule<GameDataModule>( DataNames.GAME ).LevelDM.chapterDic[1].listLevel.Find( (vt) => vt.data.index == tmpID+1);
 
-					if (data.GetLVL_Process() != 0)
+					if (data != null && data.GetLVL_Process() != 0)
 					{
 						tmpPs.OnRefesh();
 				    }
