@@ -47,19 +47,24 @@ public class LevelMapTests
     }
 
     [Fact]
-    public void MapShowsTheChapterChangesChapterAndOpensThePropScreen()
+    public void MapHoldsEveryLevelOfItsOneChapterAndEachPropViewTitlesItsLevel()
     {
         using (GameRun run = new GameRun())
         {
-            run.SeedPrefs(Cleared(1));
-            string output = run.Play("wait 4", "show", "tap Chapter_Button_Right", "wait 2", "show", "tap lvl_1_2/UIPool_lvlItem/lvlBtn", "wait 1", "show");
+            run.SeedPrefs(Cleared(11, Enumerable.Range(1, 11).Select(id => ("Key_PathLight" + id, 1)).ToArray()));
+            string output = run.Play("wait 4", "show", "tap Chapter_Button_Right", "wait 2", "tap lvl_1_11/UIPool_lvlItem/lvlBtn", "wait 1", "show",
+                "tap btn_Close", "wait 0.5", "tap lvl_1_12/UIPool_lvlItem/lvlBtn", "wait 1", "show");
 
+            // the map draws one page of chapter 1: the table's 12 levels, the last open; there is no chapter 2
             string map = Before(output, "tap Chapter_Button_Right");
             Assert.Equal("Chapter 1: Meadow", GameRun.Label(map, "Chapter_Desc"));
             Assert.Equal(Enumerable.Range(1, 12).Select(i => i.ToString()), GameRun.Labels(map, "lvlNum"));
-            Assert.Equal("Chapter 2: Snow Peak", GameRun.Label(Before(output, "tap lvl_1_2"), "Chapter_Desc"));
+            string first = Before(output, "tap btn_Close");
+            Assert.Equal("Chapter 1: Meadow", GameRun.Label(first, "Chapter_Desc"));
+            Assert.Equal("Level 11", GameRun.Label(first, "Container_LimitGift_Text"));
+            // a second level's prop view in the same session shows its own level
             Assert.Contains("CustomspassViewModule", GameRun.Views(output));
-            Assert.Equal("Level 2", GameRun.Label(output, "Container_LimitGift_Text"));
+            Assert.Equal("Level 12", GameRun.Label(output, "Container_LimitGift_Text"));
         }
     }
 
@@ -70,7 +75,7 @@ public class LevelMapTests
         {
             run.SeedPrefs(Cleared(1));
             string output = run.Play("wait 4", "tap lvl_1_2/UIPool_lvlItem/lvlBtn", "wait 3.5", "show", "tap GroupItem1", "wait 0.5", "show",
-                "tap btn_BuyB", "wait 1.5");
+                "tap btn_BuyB", "wait 1.5", "show");
 
             string tutorial = Before(output, "tap GroupItem1");
             Assert.Contains("TutorialViewModule", GameRun.Views(tutorial));
@@ -79,6 +84,9 @@ public class LevelMapTests
             Assert.DoesNotContain("TutorialViewModule", GameRun.Views(chosen));
             Assert.Equal("x1", GameRun.Label(chosen, "GroupItem1_Count"));
             Assert.Equal("0", GameRun.Label(chosen, "starNum"));
+            // the run's HUD shows the count left once it is taken: none, so the price
+            Assert.Null(GameRun.Label(output, "Prop_NewCannon_Count"));
+            Assert.Equal("100", GameRun.Label(output, "Prop_NewCannon_CNumber"));
 
             // the chosen new cannon is used up when the level starts; the tutorial does not come back
             output = run.Play("wait 4", "tap lvl_1_2/UIPool_lvlItem/lvlBtn", "wait 3.5", "show");

@@ -71,6 +71,24 @@ public class PropTests
     }
 
     [Fact]
+    public void JumpOneLandsInACannonFromWhichTheRunGoesOn()
+    {
+        using (GameRun run = new GameRun())
+        {
+            run.SeedPrefs(Profile(("KeyPropHave_JumpCannon1", 1)));
+            string output = run.Play("wait 4", "touch", "wait 1.2", "show", "tap Prop_JumpCannon1", "wait 2", "show", "touch", "wait 1.2", "show");
+
+            string before = Before(output, "tap");
+            string landed = Before(output, "touch");
+            Assert.Contains("Item_Use label=4", output);
+            Assert.True(int.Parse(GameRun.Label(landed, "lbl_Play_Score")) > int.Parse(GameRun.Label(before, "lbl_Play_Score")));
+            // landed in a cannon: the next touch launches on
+            Assert.True(int.Parse(GameRun.Label(output, "lbl_Play_Score")) > int.Parse(GameRun.Label(landed, "lbl_Play_Score")));
+            Assert.DoesNotContain("RespawnViewModule", GameRun.Views(output));
+        }
+    }
+
+    [Fact]
     public void PropWithoutACountIsBoughtWithStarsAndTheNextCostsMore()
     {
         using (GameRun run = new GameRun())
