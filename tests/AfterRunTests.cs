@@ -165,15 +165,11 @@ public class AfterRunTests
         using (GameRun run = new GameRun())
         {
             // a copy of the stock answers where one video respawn a day is allowed, not 3
-            string stock = AppContext.BaseDirectory;
-            while (!Directory.Exists(Path.Combine(stock, "stubs", "server")))
-            {
-                stock = Path.GetDirectoryName(stock);
-            }
+            string stock = Path.Combine(GameRun.Root(), "stubs", "server");
             run.Server = Path.Combine(run.PrefsDir, "server");
-            foreach (string file in Directory.GetFiles(Path.Combine(stock, "stubs", "server"), "*", SearchOption.AllDirectories))
+            foreach (string file in Directory.GetFiles(stock, "*", SearchOption.AllDirectories))
             {
-                string copy = Path.Combine(run.Server, Path.GetRelativePath(Path.Combine(stock, "stubs", "server"), file));
+                string copy = Path.Combine(run.Server, Path.GetRelativePath(stock, file));
                 Directory.CreateDirectory(Path.GetDirectoryName(copy));
                 File.WriteAllText(copy, File.ReadAllText(file).Replace("\"Max_RespanwTimes\": 3", "\"Max_RespanwTimes\": 1"));
             }

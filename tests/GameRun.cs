@@ -21,13 +21,24 @@ public class GameRun : IDisposable
     /// </summary>
     public string Server { get; set; }
 
+    static DirectoryInfo Tfm()
+    {
+        return new DirectoryInfo(AppContext.BaseDirectory.TrimEnd(Path.DirectorySeparatorChar));
+    }
+
+    /// <summary>
+    /// The repository's root, from tests/bin/<Configuration>/<tfm>/.
+    /// </summary>
+    public static string Root()
+    {
+        return Tfm().Parent.Parent.Parent.Parent.FullName;
+    }
+
     static string HostDll()
     {
         // tests/bin/<Configuration>/<tfm>/ -> host/bin/<Configuration>/<tfm>/Host.dll
-        DirectoryInfo tfm = new DirectoryInfo(AppContext.BaseDirectory.TrimEnd(Path.DirectorySeparatorChar));
-        DirectoryInfo configuration = tfm.Parent;
-        DirectoryInfo root = configuration.Parent.Parent.Parent;
-        return Path.Combine(root.FullName, "host", "bin", configuration.Name, tfm.Name, "Host.dll");
+        DirectoryInfo tfm = Tfm();
+        return Path.Combine(Root(), "host", "bin", tfm.Parent.Name, tfm.Name, "Host.dll");
     }
 
     /// <summary>

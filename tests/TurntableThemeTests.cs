@@ -45,9 +45,10 @@ public class TurntableThemeTests
             ChestTests.SetPrefs(run, "StarCount=100");
             int[] before = Holdings(run);
             string output = run.Play("wait 6", "tap group_Main_Turntable", "wait 1", "show", "tap btn_Free", "wait 0.5", "show", "wait 7", "show");
+            string offered = output.Substring(0, output.IndexOf("> tap btn_Free"));
             string spinning = output.Substring(0, output.IndexOf("> wait 7"));
-            Assert.Equal("100", GameRun.Label(output.Substring(0, output.IndexOf("> tap btn_Free")), "starSpriteLabel_Price"));
-            Assert.Equal("20", GameRun.Label(output.Substring(0, output.IndexOf("> tap btn_Free")), "Turntable_TimesRemain_2"));
+            Assert.Equal("100", GameRun.Label(offered, "starSpriteLabel_Price"));
+            Assert.Equal("20", GameRun.Label(offered, "Turntable_TimesRemain_2"));
             Assert.Equal(0, OfferPlay.Number(spinning, "starNum"));
             Assert.Equal("19", GameRun.Label(spinning, "Turntable_TimesRemain_2"));
 
