@@ -121,7 +121,7 @@ public class LevelDataModule : IZDataInterface, ZEventExecute
     /// </summary>
     public bool IsUnLockLevel(int ID)
     {
-        if (ID == 0) return true;
+        if (ID <= 0) return true;
         return dicUnLockLevel[ID];
     }
 
