@@ -334,8 +334,8 @@ public class ZGameController : ZEventExecute
     }
 
     /// <summary>
-    /// The run is over: a cleared level keeps its best score and unlocks, then the result view
-    /// opens.
+    /// The run is over: a cleared level keeps its best score, its crowns and unlocks, then the result
+    /// view opens.
     /// </summary>
     public void DoOver()
     {
@@ -345,6 +345,7 @@ public class ZGameController : ZEventExecute
             LevelDataElement level = ModuleManager.GetLevelDataModule().GetCurrentLevelElement();
             level.score = Mathf.Max(level.score, (int)gameDM.AllCount);
             level.SaveData();
+            ModulePrefs.SetInt("Level_Crown_Count" + level.data.index, level.GetMaxStarIcon());
         }
         gameDM.isRespawn = false;
         m_respawnPoint = Vector3.back;
