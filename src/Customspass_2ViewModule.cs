@@ -66,7 +66,7 @@ public class Customspass_2ViewModule : IZViewInterface, ZEventExecute
             }
             else
             {
-                ViewTools.ShowPromptText(LanguageManager.GetInfoByID(1040));
+                ViewTools.ShowPromptText(LanguageManager.GetInfoByID(PropsDataModule.GetInstance.GetShopCType(SelectedProp) == PropsDataModule.CostType.Star ? 1041 : 1040));
             }
         });
     }
