@@ -109,6 +109,7 @@ public class LevelMapTests
             Assert.Equal("x3", GameRun.Label(output, "jiesuo1"));
             Assert.Equal("600", GameRun.Label(output, "lbl_NumLabel"));
             Assert.Contains("PromptViewModule", GameRun.Views(output));
+            Assert.Equal("Not enough stars", GameRun.Label(output, "lbl_Prompt"));
             Assert.Equal("300", GameRun.Label(output, "starNum"));
 
             // the aim line costs 200 when chosen; the new cannon is then refused with 100 left, the shield is locked
@@ -126,6 +127,23 @@ public class LevelMapTests
             output = run.Play("wait 4", "tap lvl_1_3/UIPool_lvlItem/lvlBtn", "wait 1", "show");
             Assert.Equal("x1", GameRun.Label(output, "GroupItem2_Count"));
             Assert.Equal("100", GameRun.Label(output, "starNum"));
+        }
+    }
+
+    [Fact]
+    public void ClearedLevelKeepsAsManyCrownsAsItHasStars()
+    {
+        // level 1's clean run scores 17: one star on the map, one crown in its prop view
+        using (GameRun run = new GameRun())
+        {
+            string output = run.PlayFromMainMenu("tap lvl_1_1/UIPool_lvlItem/lvlStar1", "tap lvl_1_1/UIPool_lvlItem/lvlStar2",
+                "tap lvl_1_1/UIPool_lvlItem/lvlBtn", "wait 1", "tap CrownItem1_On", "tap CrownItem2_On", "tap CrownItem3_On");
+
+            Assert.DoesNotContain("no active object named lvl_1_1/UIPool_lvlItem/lvlStar1", output);
+            Assert.Contains("no active object named lvl_1_1/UIPool_lvlItem/lvlStar2", output);
+            Assert.DoesNotContain("no active object named CrownItem1_On", output);
+            Assert.Contains("no active object named CrownItem2_On", output);
+            Assert.Contains("no active object named CrownItem3_On", output);
         }
     }
 

@@ -144,6 +144,23 @@ public class PropTests
     }
 
     [Fact]
+    public void WithEveryLevelClearedAnEndlessRunsPropButtonsShowTheirPrices()
+    {
+        // no level is left (GetNextLevelID gives -1): the run's props are set up as in any other run
+        using (GameRun run = new GameRun())
+        {
+            run.SeedPrefs(Enumerable.Range(1, 12).ToDictionary(id => "Chapter_ID_" + id, id => 1));
+            string output = run.Play("wait 4", "tap Btn_InfiniteStart", "wait 3", "show");
+
+            Assert.Contains("PlayViewModule", GameRun.Views(output));
+            foreach (string prop in new[] { "NewCannon", "BuffLine", "SlowTime", "JumpCannon1", "JumpCannon3", "Shield" })
+            {
+                Assert.Equal("100", GameRun.Label(output, "Prop_" + prop + "_CNumber"));
+            }
+        }
+    }
+
+    [Fact]
     public void UseCountPricesStartAgainInANewRun()
     {
         // Bought once (next 200), the run ends, the next run (Retry) starts at 100 again.
