@@ -110,6 +110,7 @@ public class BuffLine : BuffBase
         lineOneObj = lineObjArray[0].LineTrans;
         Ray ray = new Ray(cachedTrans.position, lineDir);
         rayHits = Physics.RaycastAll(ray, lineDistance);
+        System.Array.Sort(rayHits, (a, b) => a.distance.CompareTo(b.distance));
         if (rayHits.Length > 0)
         {
             for (int i = 0; i < rayHits.Length; i++)
@@ -216,10 +217,13 @@ public class BuffLine : BuffBase
     protected override void CancellationBuff()
     {
         base.CancellationBuff();
-        GameObject.Destroy(lineDirReflexObj.gameObject);
-        GameObject.Destroy(emptyPointObj.gameObject);
+        if (isInit)
+        {
+            GameObject.Destroy(lineDirReflexObj.gameObject);
+            GameObject.Destroy(emptyPointObj.gameObject);
+        }
 		BuffListen = false;
-        for (int i = 0; i < lineObjArray.Length; i++)
+        for (int i = 0; isInit && i < lineObjArray.Length; i++)
         {
             GameObject.Destroy(lineObjArray[i].LineObj);
         }

@@ -71,6 +71,22 @@ public class PropTests
     }
 
     [Fact]
+    public void AnAimLineTakenBeforeTheFirstLaunchEndsCleanlyWhenTheCannonExplodes()
+    {
+        // An endless run from the main menu (level 1 cleared): the aim line has drawn nothing yet
+        // when the cannon left too long explodes, and the death ends it.
+        using (GameRun run = new GameRun())
+        {
+            run.SeedPrefs(Profile(("Chapter_ID_1", 1), ("KeyPropHave_BuffLine", 1)));
+            string output = run.Play("wait 5", "tap HAND", "wait 1", "tap Prop_BuffLine", "wait 9", "show");
+
+            Assert.Contains("Item_Use label=2", output);
+            Assert.DoesNotContain("[Exception]", output);
+            Assert.Contains("RespawnViewModule", GameRun.Views(output));
+        }
+    }
+
+    [Fact]
     public void JumpOneLandsInACannonFromWhichTheRunGoesOn()
     {
         using (GameRun run = new GameRun())
