@@ -42,6 +42,7 @@ public class WWW_IAP : MonoBehaviour
 				} catch (System.Exception e) {
 						Debug.Log (e);
 				}
+				w.Dispose ();
 		}
 
 		private string GetFile ()
@@ -61,6 +62,7 @@ public class WWW_IAP : MonoBehaviour
 				}
 
 				try {
+						listData.Clear ();
 						JSONNode root = JSON.Parse (data);
 
 						JSONArray lvMangaers = root ["config"].AsArray;

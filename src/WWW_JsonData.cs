@@ -56,9 +56,7 @@ public class WWW_JsonData : MonoBehaviour
 								}
 
 
-								// int.Parse throws on text that isn't a plain integer, and the
-								// catch below then skips every assignment that follows.
-								GameDataModule.videoRespawnTimes = int.Parse (root ["Max_RespanwTimes"].ToString ());
+								GameDataModule.videoRespawnTimes = root ["Max_RespanwTimes"].AsInt;
 
             ZEntity<ZDataSystemController>.GetEntity().GetDataModule<HomepageGiftDataModule>(DataNames.HomepageGift).InitHomepageInfo(info);
 
@@ -77,5 +75,6 @@ public class WWW_JsonData : MonoBehaviour
 				} catch (System.Exception e) {
 						Debug.Log (e);
 				}
+				w.Dispose ();
 		}
 }

@@ -159,8 +159,10 @@ public class AfterRunTests
         }
     }
 
-    [Fact]
-    public void TheConfigServerSetsTheDaysVideoRespawns()
+    [Theory]
+    [InlineData("1")]
+    [InlineData("\"1\"")]   // the same limit as a JSON string
+    public void TheConfigServerSetsTheDaysVideoRespawns(string limit)
     {
         using (GameRun run = new GameRun())
         {
@@ -171,7 +173,7 @@ public class AfterRunTests
             {
                 string copy = Path.Combine(run.Server, Path.GetRelativePath(stock, file));
                 Directory.CreateDirectory(Path.GetDirectoryName(copy));
-                File.WriteAllText(copy, File.ReadAllText(file).Replace("\"Max_RespanwTimes\": 3", "\"Max_RespanwTimes\": 1"));
+                File.WriteAllText(copy, File.ReadAllText(file).Replace("\"Max_RespanwTimes\": 3", "\"Max_RespanwTimes\": " + limit));
             }
             run.Play(GameRun.ToMainMenu);
             string[] respawns = Enumerable.Repeat(new[] { "wait 1", "tap Btn_AD" }, 12).SelectMany(x => x).ToArray();
