@@ -187,7 +187,8 @@ public class Loading : MonoBehaviour {
         dicResourcesPath[obsFolder + "Prop_shiled"] = typeof(GameObject);
         dicResourcesPath[obsFolder + "Prop_sprint"] = typeof(GameObject);
 
-        List<string> tempFiles = GetFile(@"Assets/Resources/MapJsonFile");
+        // a built player has no project folder: the map pieces are listed from Resources
+        List<string> tempFiles = new List<string>(Array.ConvertAll(Resources.LoadAll<TextAsset>("MapJsonFile"), t => "MapJsonFile/" + t.name));
 
         for(int i = 0 ; i < tempFiles.Count ; i++)
         {

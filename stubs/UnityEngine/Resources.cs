@@ -121,6 +121,25 @@ namespace UnityEngine
             return o;
         }
 
+        // The assets of type T in the folder path (not its subfolders), by file name.
+        public static T[] LoadAll<T>(string path) where T : Object
+        {
+            List<T> all = new List<T>();
+            string folder = Path.Combine(EngineHost.ResourcesRoot, path);
+            if (Directory.Exists(folder))
+            {
+                foreach (string file in Directory.GetFiles(folder))
+                {
+                    T asset = Load(Path.Combine(path, Path.GetFileNameWithoutExtension(file)), typeof(T)) as T;
+                    if (asset != null)
+                    {
+                        all.Add(asset);
+                    }
+                }
+            }
+            return all.ToArray();
+        }
+
         // Loaded at once; the request reports done on the next frame.
         public static ResourceRequest LoadAsync<T>(string path) where T : Object
         {
