@@ -27,6 +27,11 @@ public class CameraRenderPic : MonoBehaviour
 				EventDispatcher.Instance.AddListenerTrigger (EventNameList.OnRefreshGameType, OnRefreshGameType);
 		}
 
+		void OnDestroy ()
+		{
+				EventDispatcher.Instance.RemoveListenerTrigger (EventNameList.OnRefreshGameType, OnRefreshGameType);
+		}
+
 		private void OnRefreshGameType (object mValue)
 		{
 				GameType mType = (GameType)mValue;

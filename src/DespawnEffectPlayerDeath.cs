@@ -13,11 +13,11 @@ public class DespawnEffectPlayerDeath : MonoBehaviour
 
 		void Awake()
         {
-            EventDispatcher.Instance.AddListenerTrigger(EventNameList.OnPlayerDeath, null);
+            EventDispatcher.Instance.AddListenerTrigger(EventNameList.OnPlayerDeath, OnPlayerDeath);
         }
 		void OnDestroy()
         {
-            EventDispatcher.Instance.RemoveListenerTrigger(EventNameList.OnPlayerDeath, null);
+            EventDispatcher.Instance.RemoveListenerTrigger(EventNameList.OnPlayerDeath, OnPlayerDeath);
         }
 
         #region Event Handlers

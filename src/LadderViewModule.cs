@@ -76,6 +76,9 @@ public class LadderViewModule : IZViewInterface,  ILanguage, ZEventExecute {
 	/// 销毁界面资源
     /// </summary>
 	public void ViewDestory () {
+        EventDispatcher.Instance.RemoveListenerTrigger(EventNameList.e_Ladder_PerSecond, this.e_Ladder_PerSecond);
+        EventDispatcher.Instance.RemoveListenerTrigger(EventNameList.e_RefreshLadderRanking, this.e_RefreshLadderRanking);
+        EventDispatcher.Instance.RemoveListenerTrigger(EventNameList.e_RefreshLadderID, this.e_RefreshLadderID);
     }
 
 	/// <summary>
@@ -315,7 +318,7 @@ public class LadderViewModule : IZViewInterface,  ILanguage, ZEventExecute {
         // Player_Up
         for (int i = 0; i < UpNum; i++)
         {
-            if (list[i].m_Score > 0)
+            if (i < list.Count && list[i].m_Score > 0)
             {
                 IndexPlayer++;
                 Transform Player_up = DoSpawn("field_UIEffect_LadderUI_Player", uiGrid.transform);
@@ -412,6 +415,7 @@ public class LadderViewModule : IZViewInterface,  ILanguage, ZEventExecute {
 		mBar.Find ("RankUI_Bar_Arrow").GetComponent<UISprite>().spriteName = ViewTools.GetLadderTypeIcon(mType);
         if (mReward != null && mReward.chest != 0)
         {
+            mBar.Find("RankUI_Bar_Chest").gameObject.SetActive(true);
         	mBar.Find ("RankUI_Bar_Stars/RankUI_Bar_Stars_Num").GetComponent<UILabel>().text = string.Format("×{0}",mReward.gold.ToString());
         	mBar.Find ("RankUI_Bar_Diamond/RankUI_Bar_Diamond_Num").GetComponent<UILabel>().text = string.Format("×{0}",mReward.diamond.ToString());
 

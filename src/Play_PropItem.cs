@@ -320,6 +320,9 @@ public class Play_PropItem : MonoBehaviour
 
     private void OnDestroy()
     {
+        EventDispatcher.Instance.RemoveListenerTrigger(EventNameList.On_RefreshBuffTime, On_RefreshBuffTime);
+        EventDispatcher.Instance.RemoveListenerTrigger(EventNameList.OnPlayerDeath, OnPlayerDeath);
+        EventDispatcher.Instance.RemoveListenerTrigger(EventNameList.OnRefreshStar, OnRefreshStar);
         PropsDataModule.GetInstance.ClearBettleData();
     }
 

@@ -60,6 +60,8 @@ public class RespawnViewModule : IZViewInterface, ILanguage, ZEventExecute
 
     public void ViewDestory()
     {
+        EventDispatcher.Instance.RemoveListenerTrigger(EventNameList.OnRefreshStar, OnRefreshStar);
+        EventDispatcher.Instance.RemoveListenerTrigger(EventNameList.Refresh_diamond, Refresh_diamond);
     }
 
     public GameObject ViewInit()

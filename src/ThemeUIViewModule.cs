@@ -44,6 +44,8 @@ public class ThemeUIViewModule : IZViewInterface, ILanguage, ZEventExecute
 
     public void ViewDestory()
     {
+        EventDispatcher.Instance.RemoveListenerTrigger(EventNameList.e_OP_Drag_End, e_OP_Drag_End);
+        EventDispatcher.Instance.RemoveListenerTrigger(EventNameList.e_OP_Drag_Start, e_OP_Drag_Start);
     }
 
     public GameObject ViewInit()

@@ -66,6 +66,10 @@ public class TurntableViewModule : IZViewInterface, ILanguage, ZEventExecute
 
 	public void ViewDestory ()
 	{
+		EventDispatcher.Instance.RemoveListenerTrigger (EventNameList.e_RefreshBlinkOne, e_RefreshBlinkOne);
+		EventDispatcher.Instance.RemoveListenerTrigger (EventNameList.OnRefreshTime, OnRefreshTime);
+		EventDispatcher.Instance.RemoveListenerTrigger (EventNameList.OnRefreshTurntableDataTime, OnRefreshTurntableDataTime);
+		EventDispatcher.Instance.RemoveListenerTrigger (EventNameList.Turntable_Miss_Left_Time, OnTurntable_Miss_Left_Time);
 	}
 
 	UIButton btn_Close;
