@@ -160,7 +160,8 @@ public class ChestViewModule : IZViewInterface, ILanguage, ZEventExecute
             UmengUtils.m_builder.SendFirstMessageByID(GAEventType.libaoshoucichenggong2);
             UmengUtils.m_builder.SendMessageByID(GAEventType.libaozaicichenggong2);
         }
-        ViewTools.DoAward((AwardType)data_reward.rewardType, data_reward.rewardValue, 0);
+        if (videoTimes == 1) { ViewTools.DoAward((AwardType)data_reward.rewardType, data_reward.rewardValue, 0); }
+        else { ViewTools.DoAward((AwardType)data_reward.rewardType2, data_reward.rewardValue2, 0); }
         yield return new WaitForSeconds(1.0f);
         ModulePrefs.SetBool("FirstChest", true);
         btn_Close.gameObject.SetActive(true);

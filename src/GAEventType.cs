@@ -330,11 +330,11 @@ public class GAEventType
     public static string VIDEO_5Diamond = "VIDEO_5Diamond"; //视频开始有钻石的界面
     public static string VIDEO_5Diamond_complete = "VIDEO_5Diamond_complete"; //视频完成有钻石界面
     #region 新埋点dga
-    public static string Ladder_iron_up;
-    public static string Ladder_iron_stay;
-    public static string Ladder_up;
-    public static string Ladder_stay;
-    public static string Ladder_down;
+    public static string Ladder_iron_up = "Ladder_iron_up";
+    public static string Ladder_iron_stay = "Ladder_iron_stay";
+    public static string Ladder_up = "Ladder_up";
+    public static string Ladder_stay = "Ladder_stay";
+    public static string Ladder_down = "Ladder_down";
     #endregion
     public static string Ladder_Instant = "Ladder_Instant"; //直接加载一段楼梯（UI）
     public static string UI_Slide_LadderInstant = "UI_Slide_LadderInstant"; //点击直接加载一段楼梯（UI滑动）

@@ -77,7 +77,10 @@ public class RankingDataModule : IZDataInterface, ZEventExecute
         }
 
         listPlayer.Clear();
-        listPlayer = DeployGolbleRanking(LitJson.JsonMapper.ToObject(fieldGolbleJson));
+        if (fieldGolbleJson != string.Empty)
+        {
+            listPlayer = DeployGolbleRanking(LitJson.JsonMapper.ToObject(fieldGolbleJson));
+        }
         listPlayer.AddRange(listFBPlayer);
         AddMy();
         listPlayer = listPlayer.OrderByDescending(a => a.m_Score).ToList();
@@ -228,7 +231,7 @@ public class RankingDataModule : IZDataInterface, ZEventExecute
         if (listPlayer.Count != 0)
         {
             int count = 0;
-            for (count = listPlayer.Count - 1; count != 0; count--)
+            for (count = listPlayer.Count - 1; count >= 0; count--)
             {
                 if (listPlayer[count].m_Score < tempHistory)
                 {

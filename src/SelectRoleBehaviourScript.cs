@@ -176,10 +176,12 @@ public class SelectRoleBehaviourScript : MonoBehaviour
             RoleScript roleScript = item.GetComponent<RoleScript>();
             if (roleScript.m_id == m_selectId)
             {
+                roleScript.gameObject.SetActive(true);
                 roleScript.SelectedRole();
             }
             else
             {
+                roleScript.gameObject.SetActive(false);
                 roleScript.UnSelectedHandler();
             }
         }

@@ -247,6 +247,7 @@ public class ShopViewModule : IZViewInterface, ILanguage, ZEventExecute
             }
 
             //Grid
+            SetObjState<Shop_Gift_Child_Item>(item.childItemList, shopRewards.Count - 1);
             for (int j = 1; j < shopRewards.Count; j++)
             {
                 Shop_Gift_Child_Item shop_Gift_Child_Item = GetObjT<Shop_Gift_Child_Item>(item.childItemList, j - 1,item.childItem,item.itemGrid.transform);

@@ -122,10 +122,11 @@ public class ViewTools
             case CurrencyType.star:
                 tempValue = GetGameDataModule().StarCount;
                 tempValue += mValue;
-                mIsenough = tempValue > 0;
+                mIsenough = tempValue >= 0;
                 break;
             case CurrencyType.Rolepiece:
-                mIsenough = ModuleManager.GetRoleDataModule().ConsumptionPiece(mSubType, mValue);
+                RoleDataElement mRole = ModuleManager.GetRoleDataModule().GetRoleAsID(mSubType);
+                mIsenough = mRole != null && mRole.PieceNum + mValue >= 0;
                 break;
         }
         return mIsenough;
