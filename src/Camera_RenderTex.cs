@@ -178,7 +178,8 @@ public class Camera_RenderTex : MonoBehaviour
     {
         for (int i = 0; i < cam_RenderTexList.Count; i++)
         {
-            GameObject.Destroy(cam_RenderTexList[i]);
+            GameObject.Destroy(cam_RenderTexList[i].RenderTex);
+            GameObject.Destroy(cam_RenderTexList[i].gameObject);
         }
         cam_RenderTexList.Clear();
     }

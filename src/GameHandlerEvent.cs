@@ -83,6 +83,7 @@ public class GameHandlerEvent : MonoBehaviour
 				{
 					ClickStart(Input.GetTouch(0).position);
 					isTouch = true;
+					isDrag = false;
 					m_lastPoint = Input.mousePosition;
                 }
 				if (Input.GetTouch(0).phase == TouchPhase.Moved)

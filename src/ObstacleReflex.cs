@@ -111,7 +111,7 @@ public class ObstacleReflex : ObstacleBase
     public void DoReflect()
     {
         Debug.Log("DoReflect");
-        PlayerController.instance.transform.up = Vector3.Reflect(transform.position, PlayerController.instance.transform.up);
+        PlayerController.instance.transform.up = Vector3.Reflect(PlayerController.instance.transform.up, GetRight(transform.position));
         
     }
 

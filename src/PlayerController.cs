@@ -337,7 +337,8 @@ public class PlayerController : MonoBehaviour
         PlayerController playerController = gameObject.AddComponent<PlayerController>();
         instance = playerController;
         // Subscribing happens before Start, so Refresh_IsEquipShield runs immediately with the
-        // current shield flag.
+        // current shield flag, on the role animator looked up here.
+        playerController.m_roleAnimator = playerController.transform.Find("role").GetComponent<Animator>();
         playerController.RegisterEvent();
         playerController.m_currentCannonBase = cannonBase;
         // The prefab must have children named Trail and Rocket and a SkinnedMeshRenderer; if one
@@ -1553,9 +1554,9 @@ public class PlayerController : MonoBehaviour
             Rigidbody _mesh = this.gameObject.GetComponentInChildren<Rigidbody>();
             _mesh.useGravity = true;
             _mesh.constraints = RigidbodyConstraints.None;
-            _mesh.constraints = RigidbodyConstraints.FreezePositionZ;
-            _mesh.constraints = RigidbodyConstraints.FreezeRotationX;
-            _mesh.constraints = RigidbodyConstraints.FreezeRotationY;
+            _mesh.constraints |= RigidbodyConstraints.FreezePositionZ;
+            _mesh.constraints |= RigidbodyConstraints.FreezeRotationX;
+            _mesh.constraints |= RigidbodyConstraints.FreezeRotationY;
         }
     }
 

@@ -118,7 +118,7 @@ public class SwitchTrigger : ObstacleBase
             yield return new WaitForSeconds(1);
             switchTimeCount--;
         }
-        if (switchTimeCount == 0)
+        if (switchTimeCount <= 0)
             ChangeSwitchState();
     }
 

@@ -87,9 +87,8 @@ public class ZFileEditTool
 								DirectoryInfo info = new DirectoryInfo (from);
 								CopyFile (info, to);
 								// Files are copied first, then subfolders, and each subfolder is a
-								// full CopyDirectory call whose returned ZFileCatchData is not
-								// read, so an exception inside a subfolder doesn't change this
-								// result's state.
+								// full CopyDirectory call; a failure inside a subfolder is thrown
+								// on, so this result's state is false with its message.
 								CopyDir (info, from, to);
 						}
 						back.state = true;
@@ -126,7 +125,10 @@ public class ZFileEditTool
 		{
 				DirectoryInfo[] dir = _info.GetDirectories ();
 				for (int i = 0; i < dir.Length; i++) {
-						CopyDirectory (Path.Combine (_from, dir [i].Name), Path.Combine (_to, dir [i].Name));
+						ZFileCatchData sub = CopyDirectory (Path.Combine (_from, dir [i].Name), Path.Combine (_to, dir [i].Name));
+						if (!sub.state) {
+								throw new IOException (sub.message);
+						}
 				}
 		}
 }
