@@ -263,7 +263,7 @@ public class BoxManager : MonoBehaviour {
                 isTak = true;
             }
 
-            OnUpdateOfFrame();
+            EventDispatcher.Instance.InvokeTrigger(EventNameList.box_refreshTime, leftTime);
         }
         return isTak;
     }

@@ -102,7 +102,7 @@ public class BuffController : MonoBehaviour
 
     void UpdateBuff()
     {
-        for (int i = 0; i < buffList.Count; i++)
+        for (int i = buffList.Count - 1; i >= 0; i--)
         {
             buffList[i].OnUpdateBuff();
         }

@@ -333,11 +333,11 @@ public class GameDataModule : IZDataInterface, ZEventExecute
             playerPosition_Y = PlayerController.instance.transform.position.y;
         }
 
-        m_allcount = Distance / 3 * Dis_Rate + doubleCount;
         if (IsDoubleScore)
         {
             doubleCount += Distance / 3 * Dis_Rate - saveCount;
         }
+        m_allcount = Distance / 3 * Dis_Rate + doubleCount;
 
         saveCount = Distance / 3 * Dis_Rate;
         ZEntity<ZEventManager>.GetEntity().EventDistribute(new ZEventData(5, null));

@@ -150,6 +150,9 @@ public class LanguageManager {
                 case SystemLanguage.ChineseTraditional:
                     _currentLanguageType = LanguageType.TRADITIONALCHINESE;
                     break;
+                case SystemLanguage.Turkish:
+                    _currentLanguageType = LanguageType.Turkish;
+                    break;
                 default: _currentLanguageType = LanguageType.ENGLISH;
                     break;
             }

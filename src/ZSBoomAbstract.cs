@@ -75,13 +75,13 @@ public abstract class ZSBoomAbstract : ElementObject, IEventObject
             {
                 data = new ElementData();
 
-                if (br.m_startAngle < 360)
+                if (br.m_startAngle < 360 && br.m_startAngle > -360)
                 {
                     data.from = Vector3.forward * br.m_startAngle * -1;
                 }
                 else
                 {
-                    data.from = Vector3.forward * 360 * (br.m_startAngle > 0 ? 1 : -1);
+                    data.from = Vector3.forward * 360 * (br.m_startAngle > 0 ? -1 : 1);
                 }
                 if ((br.m_endAngle - br.m_startAngle) < 360 && (br.m_endAngle - br.m_startAngle) > -360)
                 {

@@ -33,6 +33,7 @@ namespace UnityEngine
         Portuguese = 28,
         Russian = 30,
         Spanish = 34,
+        Turkish = 37,
         ChineseSimplified = 40,
         ChineseTraditional = 41,
     }
