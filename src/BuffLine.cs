@@ -217,15 +217,16 @@ public class BuffLine : BuffBase
     protected override void CancellationBuff()
     {
         base.CancellationBuff();
+		BuffListen = false;
+        // the helpers exist only once an update has made them
         if (isInit)
         {
             GameObject.Destroy(lineDirReflexObj.gameObject);
             GameObject.Destroy(emptyPointObj.gameObject);
-        }
-		BuffListen = false;
-        for (int i = 0; isInit && i < lineObjArray.Length; i++)
-        {
-            GameObject.Destroy(lineObjArray[i].LineObj);
+            for (int i = 0; i < lineObjArray.Length; i++)
+            {
+                GameObject.Destroy(lineObjArray[i].LineObj);
+            }
         }
 		lineObjArray=null;
     }

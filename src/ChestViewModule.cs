@@ -153,15 +153,15 @@ public class ChestViewModule : IZViewInterface, ILanguage, ZEventExecute
             Group_Second.SetActive(true);
             UmengUtils.m_builder.SendFirstMessageByID(GAEventType.libaoshoucichenggong);
             UmengUtils.m_builder.SendMessageByID(GAEventType.libaozaicichenggong);
+            ViewTools.DoAward((AwardType)data_reward.rewardType, data_reward.rewardValue, 0);
         }
         else
         {
             OnClickClose();
             UmengUtils.m_builder.SendFirstMessageByID(GAEventType.libaoshoucichenggong2);
             UmengUtils.m_builder.SendMessageByID(GAEventType.libaozaicichenggong2);
+            ViewTools.DoAward((AwardType)data_reward.rewardType2, data_reward.rewardValue2, 0);
         }
-        if (videoTimes == 1) { ViewTools.DoAward((AwardType)data_reward.rewardType, data_reward.rewardValue, 0); }
-        else { ViewTools.DoAward((AwardType)data_reward.rewardType2, data_reward.rewardValue2, 0); }
         yield return new WaitForSeconds(1.0f);
         ModulePrefs.SetBool("FirstChest", true);
         btn_Close.gameObject.SetActive(true);
