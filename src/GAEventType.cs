@@ -116,11 +116,6 @@ public class GAEventType
     public static string waiguanduli = "waiguanduli";//外观点击独立弹窗
     public static string Day_gaofen = "Day_gaofen";//每日高分界面事件
     public static string dianjishipinfuhuo = "dianjishipinfuhuo";//点击视屏复活按钮
-    /// <summary>
-    /// The trailing 2 makes a new id, but once-only sends overlap with fuhuoUI.
-    /// SendFirstMessageByID(fuhuoUI, "2") and SendFirstMessageByID(fuhuoUI2) both build
-    /// "UmengFirst_fuhuoUI2" followed by the version, so whichever runs first blocks the other.
-    /// </summary>
     public static string fuhuoUI2 = "fuhuoUI2";//视频复活界面
     public static string fuhuoOK2 = "fuhuoOK2";//点击视频复活界面点击观看成功
 

@@ -41,11 +41,10 @@ public class UmengUtils : MonoBehaviour
 
     public void SendFirstMessageByID(string eventId, string value)
     {
-        // The value is joined with no separator, so id "a" with value "12" and id "a1" with value
-        // "2" build one key, and only the first of them is ever sent.
-        if (!PlayerPrefs.HasKey(string.Format("UmengFirst_{0}{1}{2}", eventId, value, app_bundleVersion)))
+        // A '|', which no event id holds, parts the id from the value, so each pair keeps its own key.
+        if (!PlayerPrefs.HasKey(string.Format("UmengFirst_{0}|{1}{2}", eventId, value, app_bundleVersion)))
         {
-            PlayerPrefs.SetInt(string.Format("UmengFirst_{0}{1}{2}", eventId, value, app_bundleVersion), 1);
+            PlayerPrefs.SetInt(string.Format("UmengFirst_{0}|{1}{2}", eventId, value, app_bundleVersion), 1);
             Analytics.Event(eventId, value);
         }
     }

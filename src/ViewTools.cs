@@ -287,16 +287,16 @@ public class ViewTools
 
     public static string DoReplace(string mFieldReplace, string mFieldFrom, string mFieldTarget)
     {
-        string mField = mFieldReplace.Replace(mFieldFrom, ";");
-        string[] strArr = mField.Split(';');
+        string[] strArr = mFieldReplace.Split(new string[] { mFieldFrom }, 2, System.StringSplitOptions.None);
+        System.Array.Resize(ref strArr, 2);
         strArr[0] = string.Format("[656464FF]{0}[-]", strArr[0]);
         strArr[1] = string.Format("[656464FF]{0}[-]", strArr[1]);
         return string.Format("{0}{1}{2}",strArr[0], string.Format("[FF4E00FF]{0}[-]", mFieldTarget), strArr[1]);
     }
     public static string DoReplaceNoColor(string mFieldReplace, string mFieldFrom, string mFieldTarget)
     {
-        string mField = mFieldReplace.Replace(mFieldFrom, ";");
-        string[] strArr = mField.Split(';');
+        string[] strArr = mFieldReplace.Split(new string[] { mFieldFrom }, 2, System.StringSplitOptions.None);
+        System.Array.Resize(ref strArr, 2);
         strArr[0] = string.Format("[ffffff]{0}[-]", strArr[0]);
         strArr[1] = string.Format("[ffffff]{0}[-]", strArr[1]);
         return string.Format("{0}{1}{2}", strArr[0], string.Format("[FF4E00FF]{0}[-]", mFieldTarget), strArr[1]);
