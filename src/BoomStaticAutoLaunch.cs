@@ -30,7 +30,7 @@ public class BoomStaticAutoLaunch : ZSBoomAbstract
     {
         if (PlayerController.instance.CurrentCannonBase == this && PlayerController.instance.m_playerType == PlayerType.LOAD)
         {
-            ZEntity<ZEventManager>.GetEntity().EventDistribute(new ZEventData(3, PlayerType.EMISSION));
+            ZEntity<ZEventManager>.GetEntity().EventDistribute(new ZEventData((int)ZEventType.CC_REFRESH_PLAYERTYPE, PlayerType.EMISSION));
         }
     }
 

@@ -17,7 +17,7 @@ public class BuffJump : BuffBase
     protected override void RegisterBuff()
     {
         base.RegisterBuff();
-        ZEntity<ZEventManager>.GetEntity().EventDistribute(new ZEventData(3, PlayerType.JumpEmission));
+        ZEntity<ZEventManager>.GetEntity().EventDistribute(new ZEventData((int)ZEventType.CC_REFRESH_PLAYERTYPE, PlayerType.JumpEmission));
         ZAudioManager.Instantiate().PlayEffectAudio("PackFolder/Sound/daoju_Jump", 1);
     }
 

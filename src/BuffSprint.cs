@@ -21,7 +21,7 @@ public class BuffSprint : BuffBase
         if (ModuleManager.GetGameDataModule().IsSpring == false)
         {
             ModuleManager.GetGameDataModule().SetIsSpring(true);
-            ZEntity<ZEventManager>.GetEntity().EventDistribute(new ZEventData(3, PlayerType.CombosReady));//通知player进入Prepare动作
+            ZEntity<ZEventManager>.GetEntity().EventDistribute(new ZEventData((int)ZEventType.CC_REFRESH_PLAYERTYPE, PlayerType.CombosReady));//通知player进入Prepare动作
             PlayerController.instance.transform.parent = null;
             EventDispatcher.Instance.InvokeTrigger(EventNameList.On_PauseCannon, true);
         }
@@ -29,7 +29,7 @@ public class BuffSprint : BuffBase
 
     protected override void CancellationBuff()
     {
-        ZEntity<ZEventManager>.GetEntity().EventDistribute(new ZEventData(3, PlayerType.CombosClose));
+        ZEntity<ZEventManager>.GetEntity().EventDistribute(new ZEventData((int)ZEventType.CC_REFRESH_PLAYERTYPE, PlayerType.CombosClose));
         EventDispatcher.Instance.InvokeTrigger(EventNameList.On_PauseCannon, false);
         base.CancellationBuff();
     }

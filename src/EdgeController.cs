@@ -77,7 +77,7 @@ public class EdgeController : MonoBehaviour {
             }
         }
 
-        ZEntity<ZEventManager>.GetEntity().EventDistribute(new ZEventData((int)ZEventCode.GameOver, OverType.CRASH_OVER));
+        ZEntity<ZEventManager>.GetEntity().EventDistribute(new ZEventData((int)ZEventType.CC_REFRESH_OVERTYPE, OverType.CRASH_OVER));
     }
 
     /// <summary>

@@ -1,6 +1,5 @@
 /// <summary>
-/// Ids of the EventDispatcher events (and of a few ZEventManager events). Each value is unique;
-/// the ones below 100 are the ZEventType ids of the same events.
+/// Ids of the EventDispatcher events (and of one ZEventManager event). Each value is unique.
 /// </summary>
 public static class EventNameList
 {
@@ -38,8 +37,6 @@ public static class EventNameList
     public const int On_SelectUIRoleItem = 1031;  // RoleItemModule
     public const int On_ShopGiftLimitTImer = 1032;  // int seconds
     public const int On_UIRefreshCurrLevel = 1033;
-    public const int On_UpdatecameraPostion = 12;  // CameraType; ZEventManager id, same as ZEventType.CC_REFRESH_CAMERATYPE
-    public const int On_UpdatecameraSize = 13;  // CameraSizeType; ZEventManager id, same as ZEventType.CC_REFRESH_CAMERASIZETYPE
     public const int RechargeSucess = 1034;  // int
     public const int RefreshFatigueCoolDown = 1035;  // int seconds
     public const int Refresh_ArriveCannon = 1036;
@@ -92,7 +89,6 @@ public static class EventNameList
     public const int e_ShareSucc = 1083;
     public const int e_ShareSucc_Effect = 1084;
     public const int e_ShieldBlinkActive = 1085;  // bool
-    public const int e_StatePlayer = 3;  // PlayerType; ZEventManager id, same as ZEventType.CC_REFRESH_PLAYERTYPE
     public const int e_UpdateAllCount = 1086;  // int
     public const int e_refreshFBRankingList = 1087;
 }

@@ -54,7 +54,7 @@ public class ExitViewModule : IZViewInterface, ILanguage, ZEventExecute
 
     public void RegisterEvents(ZEventManager eventSystem)
     {
-        eventSystem.EventRegister((int)EventId.eventRaceLanguageChange, this);
+        eventSystem.EventRegister((int)ZEventType.CC_REFRESH_LANGUAGE, this);
     }
 
 
@@ -66,7 +66,7 @@ public class ExitViewModule : IZViewInterface, ILanguage, ZEventExecute
         }
         switch (eventObject.m_eventId)
         {
-            case (int)EventId.eventRaceLanguageChange:
+            case (int)ZEventType.CC_REFRESH_LANGUAGE:
                 {
                     // 语言改变
                     LanguageType languageType = (LanguageType)eventObject.m_eventObject;

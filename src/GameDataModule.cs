@@ -340,7 +340,7 @@ public class GameDataModule : IZDataInterface, ZEventExecute
         m_allcount = Distance / 3 * Dis_Rate + doubleCount;
 
         saveCount = Distance / 3 * Dis_Rate;
-        ZEntity<ZEventManager>.GetEntity().EventDistribute(new ZEventData(5, null));
+        ZEntity<ZEventManager>.GetEntity().EventDistribute(new ZEventData((int)ZEventType.CC_REFRESH_SCORE, null));
         EventDispatcher.Instance.InvokeTrigger(EventNameList.e_UpdateAllCount, m_allcount);
     }
 
@@ -774,10 +774,10 @@ public class GameDataModule : IZDataInterface, ZEventExecute
 
     public void RegisterEvents(ZEventManager eventSystem)
     {
-        eventSystem.EventRegister(6, this);
-        eventSystem.EventRegister(7, this);
-        eventSystem.EventRegister(8, this);
-        eventSystem.EventRegister(21, this);
+        eventSystem.EventRegister((int)ZEventType.EventBattleStart, this);
+        eventSystem.EventRegister((int)ZEventType.Event_GetBox, this);
+        eventSystem.EventRegister((int)ZEventType.Event_GetGold, this);
+        eventSystem.EventRegister((int)ZEventType.Event_GetStar, this);
     }
 
     public void OperateEvent(ZEventData eventObject)

@@ -18,7 +18,7 @@ public class GameHandlerController
 	{
 		if (PlayerController.instance == null || !PlayerController.instance.IsCanEmission() || PlayerController.instance.m_playerType == PlayerType.RocketStay || PlayerController.instance.m_playerType ==  PlayerType.RocketExit || PlayerController.instance.m_playerType == PlayerType.RocketReady)
 			return;
-		ZEntity<ZEventManager>.GetEntity ().EventDistribute (new ZEventData(3, PlayerType.EMISSION));
+		ZEntity<ZEventManager>.GetEntity ().EventDistribute (new ZEventData((int)ZEventType.CC_REFRESH_PLAYERTYPE, PlayerType.EMISSION));
 
 		// BUFF charge
 		BuffLine.BuffListen = true;
@@ -27,11 +27,11 @@ public class GameHandlerController
 	public void OnRocketSlide(Vector3 fingerPos, float moveSpeed)
 	{
 		object obj = new object[2]{fingerPos, moveSpeed};
-		ZEntity<ZEventManager>.GetEntity().EventDistribute(new ZEventData(32, obj));
+		ZEntity<ZEventManager>.GetEntity().EventDistribute(new ZEventData((int)ZEventType.CC_Refresh_Rocket_Slide, obj));
 	}
 
 	private void OnRotateCannon()
 	{
-		ZEntity<ZEventManager>.GetEntity().EventDistribute(new ZEventData(33, null));
+		ZEntity<ZEventManager>.GetEntity().EventDistribute(new ZEventData((int)ZEventType.CC_Refresh_Rotate_Cannon, null));
 	}
 }

@@ -140,7 +140,7 @@ public class GameLauncher : MonoBehaviour
         if (Input.GetKeyDown(KeyCode.C))
         {
             //调用角色喷射
-            ZEventData moveData = new ZEventData(3, PlayerType.JumpEmission);
+            ZEventData moveData = new ZEventData((int)ZEventType.CC_REFRESH_PLAYERTYPE, PlayerType.JumpEmission);
             ZEntity<ZEventManager>.GetEntity().EventDistribute(moveData);
         }
 

@@ -143,8 +143,8 @@ public class GameStartViewModule : IZViewInterface, ILanguage, ZEventExecute
         if (m_roleLockType == RoleLockType.Role_CanUnlock)
         {
             ZAudioManager.Instantiate().PlayEffectAudio("PackFolder/Sound/anniu", 1f);
-            ZEntity<ZEventManager>.GetEntity().EventDistribute(new ZEventData((int)EventConst.EVEMT_USELOCKROLE, gift.ID));
-            ZEntity<ZEventManager>.GetEntity().EventDistribute(new ZEventData((int)EventConst.EVEMT_UNLOCKEND, gift));
+            ZEntity<ZEventManager>.GetEntity().EventDistribute(new ZEventData((int)ZEventType.CC_REFRESH_UNLOCK, gift.ID));
+            ZEntity<ZEventManager>.GetEntity().EventDistribute(new ZEventData((int)ZEventType.CC_SHOW_UNLOCKED, gift));
 
         }
         if (m_roleLockType == RoleLockType.Role_Lock)
@@ -231,7 +231,7 @@ public class GameStartViewModule : IZViewInterface, ILanguage, ZEventExecute
     #endregion
     private void LadderStartStep()
     {
-        ZEntity<ZEventManager>.GetEntity().EventDistribute(new ZEventData((int)EventConst.EVENT_SINGLEBEGIN, GameType.STARUP));
+        ZEntity<ZEventManager>.GetEntity().EventDistribute(new ZEventData((int)ZEventType.CC_REFRESH_GAMETYPE, GameType.STARUP));
 
         #region CheckProps
 
@@ -244,7 +244,7 @@ public class GameStartViewModule : IZViewInterface, ILanguage, ZEventExecute
                     CheckProps();
                 else
                 {
-                    ZEntity<ZEventManager>.GetEntity().EventDistribute(new ZEventData((int)EventConst.EVENT_PLAYERSHOW, PlayerType.EMISSION));
+                    ZEntity<ZEventManager>.GetEntity().EventDistribute(new ZEventData((int)ZEventType.CC_REFRESH_PLAYERTYPE, PlayerType.EMISSION));
                     PlayerController.instance.PlayerSkillSprint();
                 }
             });
@@ -1130,7 +1130,7 @@ public class GameStartViewModule : IZViewInterface, ILanguage, ZEventExecute
 
         int _starCount = ZEntity<ZDataSystemController>.GetEntity().GetDataModule<GameDataModule>(DataNames.GAME).StarCount + 100;
 
-        ZEntity<ZEventManager>.GetEntity().EventDistribute(new ZEventData((int)EventConst.SHOP_COMPLETE_ViewVideo, _starCount));
+        ZEntity<ZEventManager>.GetEntity().EventDistribute(new ZEventData((int)ZEventType.CC_REFRESH_VIDEOGETSTAR, _starCount));
     }
     #endregion
 
@@ -1138,13 +1138,13 @@ public class GameStartViewModule : IZViewInterface, ILanguage, ZEventExecute
     public void RegisterEvents(ZEventManager eventSystem)
     {
         eventSystem.EventRegister((int)EventConst.EVEMT_UNDERLOAD, this);
-        eventSystem.EventRegister((int)EventConst.EVEMT_UNLOCKEND, this);
-        eventSystem.EventRegister((int)EventConst.EVENT_OPENMAINVIEW, this);
-        eventSystem.EventRegister((int)EventConst.EVENT_FIRSTPlAY, this);
-        eventSystem.EventRegister((int)EventConst.EVENT_RESPAWN, this);
-        eventSystem.EventRegister((int)EventConst.EVENT_ALLRETRY, this);
-        eventSystem.EventRegister((int)EventConst.EVENT_ALLLANGUAGE, this);
-        eventSystem.EventRegister((int)EventConst.SHOP_COMPLETE_ViewVideo, this);
+        eventSystem.EventRegister((int)ZEventType.CC_SHOW_UNLOCKED, this);
+        eventSystem.EventRegister((int)ZEventType.CC_SHOW_LOCKED, this);
+        eventSystem.EventRegister((int)ZEventType.CC_SHOW_NEXTUNLOCKED_ROLE, this);
+        eventSystem.EventRegister((int)ZEventType.CC_REFRESH_STARCOUNT, this);
+        eventSystem.EventRegister((int)ZEventType.CC_START_GAME, this);
+        eventSystem.EventRegister((int)ZEventType.CC_REFRESH_LANGUAGE, this);
+        eventSystem.EventRegister((int)ZEventType.CC_REFRESH_VIDEOGETSTAR, this);
     }
     public void OperateEvent(ZEventData eventObject)
     {
@@ -1153,7 +1153,7 @@ public class GameStartViewModule : IZViewInterface, ILanguage, ZEventExecute
 
         switch (eventObject.m_eventId)
         {
-            case (int)EventConst.EVEMT_UNLOCKEND:
+            case (int)ZEventType.CC_SHOW_UNLOCKED:
                 m_roleLockType = RoleLockType.Role_Unlocked;
                 bgBoxCollider.enabled = true;
                 HAND.SetActive(true);
@@ -1163,7 +1163,7 @@ public class GameStartViewModule : IZViewInterface, ILanguage, ZEventExecute
                 UnlockButton.transform.localRotation = Quaternion.identity;
                 gift = eventObject.m_eventObject as LocalModels.Bean.Gift_Sheet1;
                 break;
-            case (int)EventConst.EVENT_OPENMAINVIEW:
+            case (int)ZEventType.CC_SHOW_LOCKED:
                 m_roleLockType = RoleLockType.Role_Lock;
                 bgBoxCollider.enabled = false;
                 HAND.SetActive(false);
@@ -1174,7 +1174,7 @@ public class GameStartViewModule : IZViewInterface, ILanguage, ZEventExecute
                 lockedBg.SetActive(true);
                 UnlockButton.gameObject.SetActive(true);
                 break;
-            case (int)EventConst.EVENT_FIRSTPlAY:
+            case (int)ZEventType.CC_SHOW_NEXTUNLOCKED_ROLE:
                 m_roleLockType = RoleLockType.Role_CanUnlock;
                 bgBoxCollider.enabled = false;
                 HAND.SetActive(false);
@@ -1189,24 +1189,24 @@ public class GameStartViewModule : IZViewInterface, ILanguage, ZEventExecute
                 if (m_gameobject.activeSelf)
                     SwitchLockState(LockState.NULL);
                 break;
-            case (int)EventConst.EVENT_RESPAWN:
+            case (int)ZEventType.CC_REFRESH_STARCOUNT:
                 int count = (int)eventObject.m_eventObject;
                 if (starNum != null)
                     starNum.text = count.ToString();
                 break;
-            case (int)EventConst.EVENT_ALLRETRY:
+            case (int)ZEventType.CC_START_GAME:
                 m_isCanOpen = true;
                 MainUISpriteClick(null);
                 break;
-            case (int)EventConst.EVENT_ALLLANGUAGE:
+            case (int)ZEventType.CC_REFRESH_LANGUAGE:
                 LanguageType type = (LanguageType)eventObject.m_eventObject;
                 OnLanguageChange(type);
                 break;
-            case (int)EventConst.SHOP_COMPLETE_ViewVideo:
+            case (int)ZEventType.CC_REFRESH_VIDEOGETSTAR:
                 if (m_gameobject != null)
                     StarPlayTween((int)eventObject.m_eventObject);
                 break;
-            case (int)(EventConst.EVEMT_CHANGEMAINMENUALPHA):
+            case (int)EventConst.EVEMT_CHANGEMAINMENUALPHA:
                 break;
             default:
                 break;
@@ -1226,7 +1226,7 @@ public class GameStartViewModule : IZViewInterface, ILanguage, ZEventExecute
     }
     void starTweenFinished()
     {
-        ZEntity<ZEventManager>.GetEntity().EventDistribute(new ZEventData((int)EventConst.EVENT_RESPAWN, starCount));
+        ZEntity<ZEventManager>.GetEntity().EventDistribute(new ZEventData((int)ZEventType.CC_REFRESH_STARCOUNT, starCount));
     }
     void RefreshDiamon(object data)
     {

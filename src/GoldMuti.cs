@@ -17,7 +17,7 @@ public class GoldMuti : MonoBehaviour, IEventObject
         ZEventData zData = mValue as ZEventData;
         switch (zData.m_eventId)
         {
-            case 2175:
+            case EventNameList.On_Refresh_SpeedSlow:
                 On_Refresh_SpeedSlow(zData.m_eventObject);
                 break;
         }

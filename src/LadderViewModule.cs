@@ -63,7 +63,7 @@ public class LadderViewModule : IZViewInterface,  ILanguage, ZEventExecute {
     private Dictionary<string, GameObject> m_gameobjectDic;
 
 	public void RegisterEvents(ZEventManager eventSystem) {
-		eventSystem.EventRegister ((int)EventDefine.OnLanguageChanged, this);
+		eventSystem.EventRegister ((int)ZEventType.CC_REFRESH_LANGUAGE, this);
     }
 
     GameObject Rank_Title_Supreme;
@@ -288,7 +288,7 @@ public class LadderViewModule : IZViewInterface,  ILanguage, ZEventExecute {
 			return;
 		int eventId = eventObject.m_eventId;
 		switch (eventId) {
-		case (int)EventDefine.OnLanguageChanged:
+		case (int)ZEventType.CC_REFRESH_LANGUAGE:
 			LanguageType languageType = (LanguageType)(eventObject.m_eventObject);
 			OnLanguageChange (languageType);
 			break;

@@ -34,15 +34,15 @@ public class LanguageDataModule : IZDataInterface, ZEventExecute
 
     public void RegisterEvents(ZEventManager eventSystem)
     {
-        eventSystem.EventRegister((int)UIEventID.LangaugeChange,this);
+        eventSystem.EventRegister((int)ZEventType.CC_REFRESH_LANGUAGE,this);
     }
 
 
     public void OperateEvent(ZEventData eventObject)
     {
-        switch ((UIEventID)eventObject.m_eventId)
+        switch ((ZEventType)eventObject.m_eventId)
         {
-            case UIEventID.LangaugeChange:
+            case ZEventType.CC_REFRESH_LANGUAGE:
                 LanguageType type = (LanguageType)eventObject.m_eventObject;
                 CurrentLanguage = type;
                 break;

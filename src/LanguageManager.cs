@@ -158,7 +158,7 @@ public class LanguageManager {
             }
 
             //修改当前语言
-            ZEntity<ZEventManager>.GetEntity().EventDistribute(new ZEventData((int)ZEventCode.Language_Set, _currentLanguageType));
+            ZEntity<ZEventManager>.GetEntity().EventDistribute(new ZEventData((int)ZEventType.CC_REFRESH_LANGUAGE, _currentLanguageType));
             GetLanguageDataModule.IsFirstLogin = false;
         }
 

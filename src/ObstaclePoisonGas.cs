@@ -143,6 +143,6 @@ public class ObstaclePoisonGas : ObstacleBase
         yield return new WaitForSeconds(0.5f);
         //玩家死亡
         ZEntity<GameApp>.GetEntity().GetState<GameState>(StateNames.GAME).GetGameController.ShowRespawn(PlayerType.Death_By_PoisonGas);
-        ZEntity<ZEventManager>.GetEntity().EventDistribute(new ZEventData(2, OverType.CRASH_OVER));
+        ZEntity<ZEventManager>.GetEntity().EventDistribute(new ZEventData((int)ZEventType.CC_REFRESH_OVERTYPE, OverType.CRASH_OVER));
     }
 }

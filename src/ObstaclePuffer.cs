@@ -105,6 +105,6 @@ public class ObstaclePuffer : ObstacleBase
             }
 
         }
-        ZEntity<ZEventManager>.GetEntity().EventDistribute(new ZEventData(2, OverType.CRASH_OVER));
+        ZEntity<ZEventManager>.GetEntity().EventDistribute(new ZEventData((int)ZEventType.CC_REFRESH_OVERTYPE, OverType.CRASH_OVER));
     }
 }

@@ -182,7 +182,7 @@ public class ObstacleWall : ObstacleBase
         }
         if (!isRocketEnd)
         {
-            ZEntity<ZEventManager>.GetEntity().EventDistribute(new ZEventData(2, OverType.CRASH_OVER));
+            ZEntity<ZEventManager>.GetEntity().EventDistribute(new ZEventData((int)ZEventType.CC_REFRESH_OVERTYPE, OverType.CRASH_OVER));
         }
         else
         {
@@ -192,6 +192,6 @@ public class ObstacleWall : ObstacleBase
 
     IEnumerator YieldTriggerOverEvent() {
         yield return new WaitForSeconds(1);
-        ZEntity<ZEventManager>.GetEntity().EventDistribute(new ZEventData(2, OverType.CRASH_OVER));
+        ZEntity<ZEventManager>.GetEntity().EventDistribute(new ZEventData((int)ZEventType.CC_REFRESH_OVERTYPE, OverType.CRASH_OVER));
     }
 }

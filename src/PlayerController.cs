@@ -647,11 +647,11 @@ public class PlayerController : MonoBehaviour
         // starts the bounce movement, and only if the role is still in EMISSION. Three seconds
         // later m_onEffectUpdate is cleared.
         KAsync.Start(() => {
-            ZEntity<ZEventManager>.GetEntity().EventDistribute(new ZEventData(EventNameList.On_UpdatecameraPostion, CameraType.SHAKEFree));
+            ZEntity<ZEventManager>.GetEntity().EventDistribute(new ZEventData((int)ZEventType.CC_REFRESH_CAMERATYPE, CameraType.SHAKEFree));
 
         }).WaitForSeconds(0.15f).Then(() =>
         {
-            ZEntity<ZEventManager>.GetEntity().EventDistribute(new ZEventData(EventNameList.On_UpdatecameraPostion, CameraType.LOOKPLAYER));
+            ZEntity<ZEventManager>.GetEntity().EventDistribute(new ZEventData((int)ZEventType.CC_REFRESH_CAMERATYPE, CameraType.LOOKPLAYER));
 
             if (m_playerType == PlayerType.EMISSION)
             {
@@ -703,7 +703,7 @@ public class PlayerController : MonoBehaviour
         // Refresh_IsArrivePronp, then turns reflex listening back on.
         if (Vector3.Distance(this.transform.position, currMoveTowards.position) == 0) //撞击后弹回到炮台
         {
-            ZEntity<ZEventManager>.GetEntity().EventDistribute(new ZEventData(4, m_BeforeCannonBase));
+            ZEntity<ZEventManager>.GetEntity().EventDistribute(new ZEventData((int)ZEventType.CC_REFRESH_CURRENTCANNON, m_BeforeCannonBase));
             ZEntity<ZEventManager>.GetEntity().EventDistribute(new ZEventData(EventNameList.Refresh_IsArrivePronp, m_BeforeCannonBase)); //同时告诉propsBtn现在玩家为发射态
             isReflecting = false;
             ReflexController.isReflexListen = true;
@@ -817,7 +817,7 @@ public class PlayerController : MonoBehaviour
         {
             ZEntity<GameApp>.GetEntity().GetState<GameState>(StateNames.GAME).GetGameController.SetRoleRespawnNull();
             transform.position = respawnPoint;
-            ZEntity<ZEventManager>.GetEntity().EventDistribute(new ZEventData(EventNameList.On_UpdatecameraPostion, CameraType.LOOKPLAYER));
+            ZEntity<ZEventManager>.GetEntity().EventDistribute(new ZEventData((int)ZEventType.CC_REFRESH_CAMERATYPE, CameraType.LOOKPLAYER));
 
             StartCoroutine(YieldRocketRespawn());
             ViewTools.setGameObjectActive(main_Rocket, true);
@@ -922,7 +922,7 @@ public class PlayerController : MonoBehaviour
 
         TutorialManager.instance.getTutorialView().StartTutorial(delegate()
         {
-            ZEntity<ZEventManager>.GetEntity().EventDistribute(new ZEventData(10, true));
+            ZEntity<ZEventManager>.GetEntity().EventDistribute(new ZEventData((int)ZEventType.CC_REFRESH_OPLISTEN, true));
         });
 
         yield return new WaitForSeconds(0.1F);
@@ -1011,7 +1011,7 @@ public class PlayerController : MonoBehaviour
                     if (TutorialManager.instance.startTutorialByLevel(ModuleManager.GetLevelDataModule().curLvl_Index, TutorialManager.ViewType.PlayViewModule)
                         && TutorialManager.instance.GetTutorialItem.goCannonIndex == ModuleManager.GetGameController.ArriveCannon && TutorialManager.instance.getTutorialView() != null)
                     {
-                        ZEntity<ZEventManager>.GetEntity().EventDistribute(new ZEventData(10, false));
+                        ZEntity<ZEventManager>.GetEntity().EventDistribute(new ZEventData((int)ZEventType.CC_REFRESH_OPLISTEN, false));
                         ZCoroutineController.CoroutineInit(ZCoroutineType.Tutorial, YieldStartTutorial());
                     }
 
@@ -1064,7 +1064,7 @@ public class PlayerController : MonoBehaviour
                             if (!m_isStill)
                             {
                                 m_isStill = true;
-                                ZEntity<ZEventManager>.GetEntity().EventDistribute(new ZEventData(EventNameList.On_UpdatecameraSize, CameraSizeType.ENLARGE));
+                                ZEntity<ZEventManager>.GetEntity().EventDistribute(new ZEventData((int)ZEventType.CC_REFRESH_CAMERASIZETYPE, CameraSizeType.ENLARGE));
                                 PlayAniamtion("xuli");
                                 Time.timeScale = 0.5f;
                                 StartCoroutine(WaitStill());
@@ -1095,9 +1095,9 @@ public class PlayerController : MonoBehaviour
                     // Hides the trail 0.3 s later, but only if the role is still loaded; EMISSION
                     // removes this coroutine.
                     ZCoroutineController.CoroutineInit(ZCoroutineType.DisableTrail, YieldDisableTrail());
-                    ZEntity<ZEventManager>.GetEntity().EventDistribute(new ZEventData(10, true));
+                    ZEntity<ZEventManager>.GetEntity().EventDistribute(new ZEventData((int)ZEventType.CC_REFRESH_OPLISTEN, true));
 
-                    ZEntity<ZEventManager>.GetEntity().EventDistribute(new ZEventData(EventNameList.On_UpdatecameraPostion, CameraType.LOOKCANNON));
+                    ZEntity<ZEventManager>.GetEntity().EventDistribute(new ZEventData((int)ZEventType.CC_REFRESH_CAMERATYPE, CameraType.LOOKCANNON));
 
                     // Ends a jump: resets the jump cannon, restores the shield loop that
                     // DoJumpEmission scaled to zero, resumes cannons, cancels the JumpCannon1 buff
@@ -1195,11 +1195,11 @@ public class PlayerController : MonoBehaviour
                     }
 
                     // 发射离开火炮，允许左右调列
-                    ZEntity<ZEventManager>.GetEntity().EventDistribute(new ZEventData(10, false));
+                    ZEntity<ZEventManager>.GetEntity().EventDistribute(new ZEventData((int)ZEventType.CC_REFRESH_OPLISTEN, false));
 
                     m_onUpdate = OnUpdateEmission;
 
-                    ZEntity<ZEventManager>.GetEntity().EventDistribute(new ZEventData(EventNameList.On_UpdatecameraPostion, CameraType.LOOKPLAYER));
+                    ZEntity<ZEventManager>.GetEntity().EventDistribute(new ZEventData((int)ZEventType.CC_REFRESH_CAMERATYPE, CameraType.LOOKPLAYER));
                 }
                 break;
             case PlayerType.CombosReach:
@@ -1334,9 +1334,9 @@ public class PlayerController : MonoBehaviour
         m_jumpCannonBase = m_currentCannonBase;
 
         // 发射离开火炮，允许左右调列
-        ZEntity<ZEventManager>.GetEntity().EventDistribute(new ZEventData(10, false));
+        ZEntity<ZEventManager>.GetEntity().EventDistribute(new ZEventData((int)ZEventType.CC_REFRESH_OPLISTEN, false));
 
-        ZEntity<ZEventManager>.GetEntity().EventDistribute(new ZEventData(EventNameList.On_UpdatecameraPostion, CameraType.LOOKPLAYER));
+        ZEntity<ZEventManager>.GetEntity().EventDistribute(new ZEventData((int)ZEventType.CC_REFRESH_CAMERATYPE, CameraType.LOOKPLAYER));
 
         m_onUpdate = OnUpdateJumpEmission;
 
@@ -1430,7 +1430,7 @@ public class PlayerController : MonoBehaviour
         Time.timeScale = 1f;
         ModuleManager.GetGameDataModule().SetIsSpring(true);
         SetCollidersLarger(true);
-        ZEntity<ZEventManager>.GetEntity().EventDistribute(new ZEventData(EventNameList.On_UpdatecameraSize, CameraSizeType.NARROW_Player));
+        ZEntity<ZEventManager>.GetEntity().EventDistribute(new ZEventData((int)ZEventType.CC_REFRESH_CAMERASIZETYPE, CameraSizeType.NARROW_Player));
         SetCollidersEnabled(true);
         PlayAniamtion("emission");
 
@@ -1478,11 +1478,11 @@ public class PlayerController : MonoBehaviour
         {
             _cannonPos = SceneController.instance.FindBottomCannon().transform.position;
             this.transform.position = _cannonPos;
-            ZEntity<ZEventManager>.GetEntity().EventDistribute(new ZEventData(EventNameList.On_UpdatecameraPostion, CameraType.ChestFollow));
+            ZEntity<ZEventManager>.GetEntity().EventDistribute(new ZEventData((int)ZEventType.CC_REFRESH_CAMERATYPE, CameraType.ChestFollow));
             EffectController.Builder().ActiveEffect("Effect_TakeOff", false);
         });
 
-        ZEntity<ZEventManager>.GetEntity().EventDistribute(new ZEventData(EventNameList.On_UpdatecameraPostion, CameraType.LOOKPLAYERSlow));
+        ZEntity<ZEventManager>.GetEntity().EventDistribute(new ZEventData((int)ZEventType.CC_REFRESH_CAMERATYPE, CameraType.LOOKPLAYERSlow));
     }
 
     /**
@@ -1513,7 +1513,7 @@ public class PlayerController : MonoBehaviour
 
         yield return new WaitForSeconds(0.1f);
 
-        ZEntity<ZEventManager>.GetEntity().EventDistribute(new ZEventData(EventNameList.On_UpdatecameraSize, CameraSizeType.ENLARGE_Player));
+        ZEntity<ZEventManager>.GetEntity().EventDistribute(new ZEventData((int)ZEventType.CC_REFRESH_CAMERASIZETYPE, CameraSizeType.ENLARGE_Player));
         Time.timeScale = 0.5f;
 
 
@@ -1524,7 +1524,7 @@ public class PlayerController : MonoBehaviour
         //解决大关闭进入球体 不看角色显示
         if (ModuleManager.GetGameController.m_mathchType == MatchType.Level)
         {
-            ZEntity<ZEventManager>.GetEntity().EventDistribute(new ZEventData(EventNameList.On_UpdatecameraPostion, CameraType.LOOKPLAYER));
+            ZEntity<ZEventManager>.GetEntity().EventDistribute(new ZEventData((int)ZEventType.CC_REFRESH_CAMERATYPE, CameraType.LOOKPLAYER));
         }
 
         EffectController.Builder().ActiveEffect("Effect_dapao_white", false);
@@ -1532,7 +1532,7 @@ public class PlayerController : MonoBehaviour
         EffectController.Builder().ActiveEffect("Effect_Jet03", true, transform.TransformPoint(0, 0, -1), transform.rotation, transform);
         EffectController.Builder().ActiveEffect("Effect_TakeOff", true, transform.TransformPoint(0, 0, -1), Quaternion.identity);
         // CombosReach is requested through an event rather than by calling SwitchType directly.
-        ZEntity<ZEventManager>.GetEntity().EventDistribute(new ZEventData(EventNameList.e_StatePlayer, PlayerType.CombosReach));
+        ZEntity<ZEventManager>.GetEntity().EventDistribute(new ZEventData((int)ZEventType.CC_REFRESH_PLAYERTYPE, PlayerType.CombosReach));
     }
 
     /// <summary>
@@ -1542,7 +1542,7 @@ public class PlayerController : MonoBehaviour
     {
         yield return new WaitForSeconds(0.2f);
         Time.timeScale = 1;
-        ZEntity<ZEventManager>.GetEntity().EventDistribute(new ZEventData(EventNameList.On_UpdatecameraSize, CameraSizeType.NARROW));
+        ZEntity<ZEventManager>.GetEntity().EventDistribute(new ZEventData((int)ZEventType.CC_REFRESH_CAMERASIZETYPE, CameraSizeType.NARROW));
     }
 
     public void CrashDeath(OverType _otype)
@@ -1744,14 +1744,14 @@ public class PlayerController : MonoBehaviour
         // they go out once rather than every frame.
         if (ModuleManager.GetGameController.GetCameraController.m_cameraSizeType != CameraSizeType.NARROW_Player)
         {
-            ZEntity<ZEventManager>.GetEntity().EventDistribute(new ZEventData(EventNameList.On_UpdatecameraSize, CameraSizeType.NARROW_Player));
+            ZEntity<ZEventManager>.GetEntity().EventDistribute(new ZEventData((int)ZEventType.CC_REFRESH_CAMERASIZETYPE, CameraSizeType.NARROW_Player));
         }
 
         if (ModuleManager.GetGameController.m_mathchType == MatchType.Level)
         {
             if (ModuleManager.GetGameController.GetCameraController.m_cameraType != CameraType.LOOKPLAYER)
             {
-                ZEntity<ZEventManager>.GetEntity().EventDistribute(new ZEventData(EventNameList.On_UpdatecameraPostion, CameraType.LOOKPLAYER));
+                ZEntity<ZEventManager>.GetEntity().EventDistribute(new ZEventData((int)ZEventType.CC_REFRESH_CAMERATYPE, CameraType.LOOKPLAYER));
             }
         }
 
@@ -1906,7 +1906,7 @@ public class PlayerController : MonoBehaviour
         // Turns on the rocket and tail flame and plays load. After 0.3 s, YieldRocketReady sets
         // isRocketStay, sends event id 10 with true and hands movement to OnUpdateRocketReady at
         // speed 5.
-        ZEntity<ZEventManager>.GetEntity().EventDistribute(new ZEventData(EventNameList.On_UpdatecameraPostion, CameraType.LookRocketReady));
+        ZEntity<ZEventManager>.GetEntity().EventDistribute(new ZEventData((int)ZEventType.CC_REFRESH_CAMERATYPE, CameraType.LookRocketReady));
         m_onUpdate = null;
         PlayAniamtion("load");
         ViewTools.setGameObjectActive(main_trail, false);
@@ -1919,7 +1919,7 @@ public class PlayerController : MonoBehaviour
     {
         rocketSpeed = 5f;
         yield return new WaitForSeconds(0.3f);
-        ZEntity<ZEventManager>.GetEntity().EventDistribute(new ZEventData(10, true));
+        ZEntity<ZEventManager>.GetEntity().EventDistribute(new ZEventData((int)ZEventType.CC_REFRESH_OPLISTEN, true));
         GameHandlerEvent.isRocketStay = true;
         m_onUpdate = OnUpdateRocketReady;
        
@@ -1932,7 +1932,7 @@ public class PlayerController : MonoBehaviour
     {
         // Holds the climb at 10 until something outside this class requests RocketExit.
         GameHandlerEvent.isRocketStay = true;
-        ZEntity<ZEventManager>.GetEntity().EventDistribute(new ZEventData(EventNameList.On_UpdatecameraPostion, CameraType.LookRocketStay));
+        ZEntity<ZEventManager>.GetEntity().EventDistribute(new ZEventData((int)ZEventType.CC_REFRESH_CAMERATYPE, CameraType.LookRocketStay));
         rocketSpeed = 10f;
         m_onUpdate = OnUpdateRocketStay;
      
@@ -1945,7 +1945,7 @@ public class PlayerController : MonoBehaviour
     {
         // Clears the rocket flag and lets OnUpdateRocketExit slow the climb to a stop.
         GameHandlerEvent.isRocketStay = false;
-        ZEntity<ZEventManager>.GetEntity().EventDistribute(new ZEventData(EventNameList.On_UpdatecameraPostion, CameraType.LookRocketExit));
+        ZEntity<ZEventManager>.GetEntity().EventDistribute(new ZEventData((int)ZEventType.CC_REFRESH_CAMERATYPE, CameraType.LookRocketExit));
         m_onUpdate = OnUpdateRocketExit;
     }
 
@@ -2008,7 +2008,7 @@ public class PlayerController : MonoBehaviour
 
         if(rocketSpeed==0f)
         {
-            ZEntity<ZEventManager>.GetEntity().EventDistribute(new ZEventData(EventNameList.On_UpdatecameraPostion, CameraType.LOOKPLAYER));
+            ZEntity<ZEventManager>.GetEntity().EventDistribute(new ZEventData((int)ZEventType.CC_REFRESH_CAMERATYPE, CameraType.LOOKPLAYER));
             // The next cannon comes from the current cannon, or from the controller by the role's
             // position when no cannon is held.
             if (m_currentCannonBase == null)
@@ -2046,7 +2046,7 @@ public class PlayerController : MonoBehaviour
             m_onUpdate = null;
             SetCurrentCannonBase(cannon);
 
-            ZEntity<ZEventManager>.GetEntity().EventDistribute(new ZEventData(4, cannon));
+            ZEntity<ZEventManager>.GetEntity().EventDistribute(new ZEventData((int)ZEventType.CC_REFRESH_CURRENTCANNON, cannon));
         }
         
     }
@@ -2260,8 +2260,8 @@ public class PlayerController : MonoBehaviour
             m_lastCurrentCB = m_currentCannonBase;
         }
         m_currentCannonBase = null;
-        ZEntity<ZEventManager>.GetEntity().EventDistribute(new ZEventData(10, false));
-        ZEntity<ZEventManager>.GetEntity().EventDistribute(new ZEventData(EventNameList.On_UpdatecameraPostion, CameraType.LOOKPLAYER));
+        ZEntity<ZEventManager>.GetEntity().EventDistribute(new ZEventData((int)ZEventType.CC_REFRESH_OPLISTEN, false));
+        ZEntity<ZEventManager>.GetEntity().EventDistribute(new ZEventData((int)ZEventType.CC_REFRESH_CAMERATYPE, CameraType.LOOKPLAYER));
 
         StartCoroutine("OnReflex");
     }
@@ -2385,7 +2385,7 @@ public class PlayerController : MonoBehaviour
         // off instead; SwitchType passes only DEATH, so other types arrive through direct calls.
         if (playerType == PlayerType.DEATH)
         {
-            ZEntity<ZEventManager>.GetEntity().EventDistribute(new ZEventData(EventNameList.On_UpdatecameraPostion, CameraType.SHAKE));
+            ZEntity<ZEventManager>.GetEntity().EventDistribute(new ZEventData((int)ZEventType.CC_REFRESH_CAMERATYPE, CameraType.SHAKE));
 
         }
         else if (playerType == PlayerType.Death_By_PoisonGas)
@@ -2405,7 +2405,7 @@ public class PlayerController : MonoBehaviour
         // active.
         m_collisionListen.m_onCollisionEnter = null;
 
-        ZEntity<ZEventManager>.GetEntity().EventDistribute(new ZEventData(10, false));
+        ZEntity<ZEventManager>.GetEntity().EventDistribute(new ZEventData((int)ZEventType.CC_REFRESH_OPLISTEN, false));
     }
     #endregion
 }

@@ -20,7 +20,7 @@ public class ReadExcelDataModule : IZDataInterface, ZEventExecute
     {
         switch (eventObject.m_eventId)
         {
-            case (int)EnumZEventType.IsOpenAudio:
+            case (int)ZEventType.CC_REFRESH_AUDIO:
                 {
                     bool isAudioOpen = (bool)eventObject.m_eventObject;
                     SetIsAudioOpen(isAudioOpen);
@@ -48,7 +48,7 @@ public class ReadExcelDataModule : IZDataInterface, ZEventExecute
 
     public void RegisterEvents(ZEventManager eventSystem)
     {
-        eventSystem.EventRegister((int)EnumZEventType.IsOpenAudio, this);
+        eventSystem.EventRegister((int)ZEventType.CC_REFRESH_AUDIO, this);
     }
 
     public void ResolveRoleAnyway(int roleId)
@@ -84,7 +84,7 @@ public class ReadExcelDataModule : IZDataInterface, ZEventExecute
             {
                 SaveUnlockId(roleId);
                 int currentPalyerStar = GetGameDataModule.StarCount - role.NeedStar;
-                ZEntity<ZEventManager>.GetEntity().EventDistribute(new ZEventData((int)EnumZEventType.UpdateStar, currentPalyerStar));
+                ZEntity<ZEventManager>.GetEntity().EventDistribute(new ZEventData((int)ZEventType.CC_REFRESH_STARCOUNT, currentPalyerStar));
 
                 UmengUtils.m_builder.SendMessageByID(GAEventType.RESOLVE_ROLE_SUCCESS, roleId.ToString());
             }

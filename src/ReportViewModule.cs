@@ -172,7 +172,7 @@ public class ReportViewModule : IZViewInterface, ILanguage, ZEventExecute
         }
         else
         {
-            ZEntity<ZEventManager>.GetEntity().EventDistribute(new ZEventData((int)EventConst.EVENT_ALLRETRY, null));
+            ZEntity<ZEventManager>.GetEntity().EventDistribute(new ZEventData((int)ZEventType.CC_START_GAME, null));
         }
     }
 

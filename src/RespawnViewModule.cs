@@ -170,7 +170,7 @@ public class RespawnViewModule : IZViewInterface, ILanguage, ZEventExecute
             ZEntity<ZViewSystemManager>.GetEntity().CloseView(ViewNames.REPORT_VIEW);
             ZEntity<ZViewSystemManager>.GetEntity().OpenView(ViewNames.GAME_START_VIEW);
             ZEntity<ZViewSystemManager>.GetEntity().GetViewModule<GameStartViewModule>(ViewNames.GAME_START_VIEW).SetActiveLogo(false);
-            ZEntity<ZEventManager>.GetEntity().EventDistribute(new ZEventData(EventTypeList.doChangeCameraSize, CameraSizeType.START));
+            ZEntity<ZEventManager>.GetEntity().EventDistribute(new ZEventData((int)ZEventType.CC_REFRESH_CAMERASIZETYPE, CameraSizeType.START));
             ZAudioManager.Instantiate().PlayEffectAudio("PackFolder/Sound/anniu", 1.0f);
             EventDispatcher.Instance.InvokeTrigger(EventNameList.OnRefreshMainViewUI, false);
             EventDispatcher.Instance.InvokeTrigger(EventNameList.Refresh_ShowProp, true);

@@ -35,12 +35,12 @@ public class RocketItem : ObstacleBase
     {
         if (other.tag == "EnterRocket")
         {
-            ZEntity<ZEventManager>.GetEntity().EventDistribute(new ZEventData(3, PlayerType.RocketReady));
+            ZEntity<ZEventManager>.GetEntity().EventDistribute(new ZEventData((int)ZEventType.CC_REFRESH_PLAYERTYPE, PlayerType.RocketReady));
             rocketObj.gameObject.SetActive(false);
         }
         else if (other.tag == "ExitRocket")
         {
-            ZEntity<ZEventManager>.GetEntity().EventDistribute(new ZEventData(3, PlayerType.RocketExit));
+            ZEntity<ZEventManager>.GetEntity().EventDistribute(new ZEventData((int)ZEventType.CC_REFRESH_PLAYERTYPE, PlayerType.RocketExit));
             ZEntity<GameApp>.GetEntity().GetState<GameState>(StateNames.GAME).GetGameController.GetRocketEndMap(transform.parent.GetComponent<MapElement>());
         }
     }

@@ -142,7 +142,7 @@ public class RoleLockViewModule :IZViewInterface,ILanguage,ZEventExecute
     {
         ZEntity<ZViewSystemManager>.GetEntity().CloseView(ViewNames.ROLELOCK);
         GetGameDataModule.PullNextDay = true;
-        ZEntity<ZEventManager>.GetEntity().EventDistribute(new ZEventData((int)EventType.PLAY_GAME,null));
+        ZEntity<ZEventManager>.GetEntity().EventDistribute(new ZEventData((int)ZEventType.CC_START_GAME,null));
         ZAudioManager.Instantiate().PlayEffectAudio("PackFolder/Sound/anniu", 1f);
         UmengUtils.m_builder.SendMessageByID(GAEventType.Get_NextDay_Gift);
     }

@@ -106,17 +106,17 @@ public class RoleScript : MonoBehaviour
 	/// </summary>
 	public void SelectedRole () {
 		if(m_roleLockType == RoleLockType.Role_CanUnlock){
-			ZEntity<ZEventManager>.GetEntity().EventDistribute(new ZEventData(EventType.EventType_FirstUnlockGift, gift));
+			ZEntity<ZEventManager>.GetEntity().EventDistribute(new ZEventData((int)ZEventType.CC_SHOW_NEXTUNLOCKED_ROLE, gift));
 		}else if(m_roleLockType == RoleLockType.Role_Unlocked){
 			RolePlayAni("idle");
-			ZEntity<ZEventManager>.GetEntity().EventDistribute(new ZEventData(EventType.EventType_IsUsingGift, gift));
+			ZEntity<ZEventManager>.GetEntity().EventDistribute(new ZEventData((int)ZEventType.CC_SHOW_UNLOCKED, gift));
 		}else if(m_roleLockType == RoleLockType.Role_TommorrowUnlock){
 			RolePlayAni("idle");
-			ZEntity<ZEventManager>.GetEntity().EventDistribute(new ZEventData(EventType.EventType_IsUsingGift, gift));
+			ZEntity<ZEventManager>.GetEntity().EventDistribute(new ZEventData((int)ZEventType.CC_SHOW_UNLOCKED, gift));
 		}else if(m_roleLockType == RoleLockType.Role_ShowLock){
-			ZEntity<ZEventManager>.GetEntity().EventDistribute(new ZEventData(EventType.EventType_IsUsingGift, gift));
+			ZEntity<ZEventManager>.GetEntity().EventDistribute(new ZEventData((int)ZEventType.CC_SHOW_UNLOCKED, gift));
 		}else if(m_roleLockType == RoleLockType.Role_Lock){
-			ZEntity<ZEventManager>.GetEntity().EventDistribute(new ZEventData(EventType.EventType_CancelUsingGift, gift));
+			ZEntity<ZEventManager>.GetEntity().EventDistribute(new ZEventData((int)ZEventType.CC_SHOW_LOCKED, gift));
 		}
 	}
 

@@ -338,7 +338,7 @@ public class SceneController : MonoBehaviour
             ZSBoomAbstract next = FindCannonAbove(role.transform.position.y);
             if (next != null && next.transform.position.y - role.transform.position.y < 4)
             {
-                ZEntity<ZEventManager>.GetEntity().EventDistribute(new ZEventData(3, PlayerType.RocketExit));
+                ZEntity<ZEventManager>.GetEntity().EventDistribute(new ZEventData((int)ZEventType.CC_REFRESH_PLAYERTYPE, PlayerType.RocketExit));
             }
             yield return null;
         }

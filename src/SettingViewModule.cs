@@ -117,8 +117,8 @@ public class SettingViewModule : IZViewInterface, ILanguage, ZEventExecute
 
     public void RegisterEvents(ZEventManager eventSystem)
     {
-        eventSystem.EventRegister((int)EventType.CHANGE_LANGUAGE, this);
-        eventSystem.EventRegister((int)EventType.CHANGE_MUSIC, this);
+        eventSystem.EventRegister((int)ZEventType.CC_REFRESH_LANGUAGE, this);
+        eventSystem.EventRegister((int)ZEventType.CC_REFRESH_AUDIO, this);
     }
 
     public void OperateEvent(ZEventData eventObject)
@@ -129,12 +129,12 @@ public class SettingViewModule : IZViewInterface, ILanguage, ZEventExecute
         }
         switch (eventObject.m_eventId)
         {
-            case (int)EventType.CHANGE_LANGUAGE:
+            case (int)ZEventType.CC_REFRESH_LANGUAGE:
                 LanguageType languageType = (LanguageType)eventObject.m_eventObject;
                 RefreshLanguageButtons(languageType);
                 OnLanguageChange(languageType);
                 break;
-            case (int)EventType.CHANGE_MUSIC:
+            case (int)ZEventType.CC_REFRESH_AUDIO:
                 bool isMusic = (bool)eventObject.m_eventObject;
                 AudioListener.volume = isMusic == true ? 1 : 0;
                 RefreshMusic((bool)eventObject.m_eventObject);
@@ -162,7 +162,7 @@ public class SettingViewModule : IZViewInterface, ILanguage, ZEventExecute
 
     private void OnLanguageEvent(LanguageType languageType)
     {
-        ZEntity<ZEventManager>.GetEntity().EventDistribute(new ZEventData((int)EventType.CHANGE_LANGUAGE, languageType));
+        ZEntity<ZEventManager>.GetEntity().EventDistribute(new ZEventData((int)ZEventType.CC_REFRESH_LANGUAGE, languageType));
     }
 
     private void RefreshMusic(bool isOpen)
@@ -182,7 +182,7 @@ public class SettingViewModule : IZViewInterface, ILanguage, ZEventExecute
 
     private void OnMusicEvent(bool isOpen)
     {
-        ZEntity<ZEventManager>.GetEntity().EventDistribute(new ZEventData((int)EventType.CHANGE_MUSIC, isOpen));
+        ZEntity<ZEventManager>.GetEntity().EventDistribute(new ZEventData((int)ZEventType.CC_REFRESH_AUDIO, isOpen));
     }
 
     private void OnClickRestoreBtn(GameObject obj)

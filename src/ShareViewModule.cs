@@ -82,7 +82,7 @@ public class ShareViewModule : IZViewInterface, ILanguage, ZEventExecute
 
     public void RegisterEvents(ZEventManager eventSystem)
     {
-        eventSystem.EventRegister((int)EventType.CHANGE_LANGUAGE, this);
+        eventSystem.EventRegister((int)ZEventType.CC_REFRESH_LANGUAGE, this);
     }
 
     public void OperateEvent(ZEventData eventObject)
@@ -93,7 +93,7 @@ public class ShareViewModule : IZViewInterface, ILanguage, ZEventExecute
         }
         switch (eventObject.m_eventId)
         {
-            case (int)EventType.CHANGE_LANGUAGE:
+            case (int)ZEventType.CC_REFRESH_LANGUAGE:
                 LanguageType languageType = (LanguageType)eventObject.m_eventObject;
                 OnLanguageChange(languageType);
                 break;

@@ -76,12 +76,12 @@ public class ThemeDataModule : IZDataInterface, ZEventExecute
 
     public void RegisterEvents(ZEventManager eventSystem)
     {
-        eventSystem.EventRegister((int)EventIds.SelectTheme, this);
+        eventSystem.EventRegister((int)ZEventType.CC_CHANGE_THEME, this);
     }
 
     public void OperateEvent(ZEventData eventObject)
     {
-        if (eventObject.m_eventId == (int)EventIds.SelectTheme)
+        if (eventObject.m_eventId == (int)ZEventType.CC_CHANGE_THEME)
         {
             curThemeType = (ThemeType)eventObject.m_eventObject;
             ModulePrefs.SetInt(Prefs_CurTheme, (int)curThemeType);

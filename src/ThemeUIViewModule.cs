@@ -334,7 +334,7 @@ public class ThemeUIViewModule : IZViewInterface, ILanguage, ZEventExecute
             CheckCurTheme();
             UmengUtils.m_builder.SendMessageByID(GAEventType.theme_try_video_complete);
             UmengUtils.m_builder.SendMessageByID(GAEventType.Theme_try_complete);
-            ZEntity<ZEventManager>.GetEntity().EventDistribute(new ZEventData((int)EventIds.SelectTheme, centerThemeDataInfo.type));
+            ZEntity<ZEventManager>.GetEntity().EventDistribute(new ZEventData((int)ZEventType.CC_CHANGE_THEME, centerThemeDataInfo.type));
             EventDispatcher.Instance.InvokeTrigger(EventNameList.On_SelectMainSubView, GameStartViewModule.ViewState.MainView);
         }
     }
@@ -366,7 +366,7 @@ public class ThemeUIViewModule : IZViewInterface, ILanguage, ZEventExecute
     /// <param name="obj"></param>
     void onClickUseCurTheme(object obj)
     {
-        ZEntity<ZEventManager>.GetEntity().EventDistribute(new ZEventData((int)EventIds.SelectTheme, centerThemeDataInfo.type));
+        ZEntity<ZEventManager>.GetEntity().EventDistribute(new ZEventData((int)ZEventType.CC_CHANGE_THEME, centerThemeDataInfo.type));
         EventDispatcher.Instance.InvokeTrigger(EventNameList.On_SelectMainSubView, GameStartViewModule.ViewState.MainView);
     }
 

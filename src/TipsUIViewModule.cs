@@ -75,7 +75,7 @@ public class TipsUIViewModule : IZViewInterface, ILanguage, ZEventExecute
 
     public void RegisterEvents(ZEventManager eventSystem)
     {
-        eventSystem.EventRegister((int)EventIds.OnLanguageChanged, this);
+        eventSystem.EventRegister((int)ZEventType.CC_REFRESH_LANGUAGE, this);
     }
 
     public void OperateEvent(ZEventData eventObject)
@@ -86,7 +86,7 @@ public class TipsUIViewModule : IZViewInterface, ILanguage, ZEventExecute
         }
         switch (eventObject.m_eventId)
         {
-            case (int)EventIds.OnLanguageChanged:
+            case (int)ZEventType.CC_REFRESH_LANGUAGE:
                 LanguageType languageType = (LanguageType)eventObject.m_eventObject;
                 this.OnLanguageChange(languageType);
                 break;
@@ -133,7 +133,7 @@ public class TipsUIViewModule : IZViewInterface, ILanguage, ZEventExecute
     {
         yield return new WaitForSeconds(1f);
         int _starCount = ZEntity<ZDataSystemController>.GetEntity().GetDataModule<GameDataModule>(DataNames.GAME).StarCount + 100;
-        ZEntity<ZEventManager>.GetEntity().EventDistribute(new ZEventData((int)EventIds.OnStarChange, _starCount));
+        ZEntity<ZEventManager>.GetEntity().EventDistribute(new ZEventData((int)ZEventType.CC_REFRESH_STARCOUNT, _starCount));
         ZEntity<ZViewSystemManager>.GetEntity().CloseView(GetName());
     }
     void OnClickCloseBtn(GameObject obj)

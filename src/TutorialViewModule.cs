@@ -240,7 +240,7 @@ public class TutorialViewModule : IZViewInterface, ILanguage, ZEventExecute
 
         switch (eventObject.m_eventId)
         {
-            case 24: OnLanguageChange((LanguageType)eventObject.m_eventObject); break;
+            case (int)ZEventType.CC_REFRESH_LANGUAGE: OnLanguageChange((LanguageType)eventObject.m_eventObject); break;
         }
     }
 

@@ -79,7 +79,7 @@ public class ViewTools
                 mIsenough = tempValue >= 0;
                 if (mIsenough)
                 {
-                    ZEntity<ZEventManager>.GetEntity().EventDistribute(new ZEventData((int)EventType.AddStar, tempValue));
+                    ZEntity<ZEventManager>.GetEntity().EventDistribute(new ZEventData((int)ZEventType.CC_REFRESH_STARCOUNT, tempValue));
                 }
                 break;
             case CurrencyType.Rolepiece:
@@ -103,7 +103,7 @@ public class ViewTools
                 if (mIsenough)
                 {
                     GetGameDataModule().ChangeDiamond(mValue);
-                    ZEntity<ZEventManager>.GetEntity().EventDistribute(new ZEventData((int)EventType.AddDiamond, tempValue));
+                    ZEntity<ZEventManager>.GetEntity().EventDistribute(new ZEventData((int)ZEventType.CC_Refresh_DiamondCount, tempValue));
                 }
                 break;
         }
@@ -154,7 +154,7 @@ public class ViewTools
                 break;
             case AwardType.Skin:
                 {
-                    ZEntity<ZEventManager>.GetEntity().EventDistribute(new ZEventData((int)EventType.AddCostume, mValue));
+                    ZEntity<ZEventManager>.GetEntity().EventDistribute(new ZEventData((int)ZEventType.CC_REFRESH_UNLOCKAnyway, mValue));
                 }
                 break;
             case AwardType.Diamonds:

@@ -1,4 +1,3 @@
-using System.Linq;
 using KEngine;
 using LocalModels.Bean;
 using UnityEngine;
@@ -6,7 +5,7 @@ using UnityEngine;
 /// <summary>
 /// The in-game controller, built when the game state is entered. It owns the camera, input,
 /// edge, effect and scene controllers and the role, and receives the ZEventManager events of a
-/// run: start (EVENT_SINGLEBEGIN), player type, camera, landing, input on/off, death and game over.
+/// run: start (CC_REFRESH_GAMETYPE), player type, camera, landing, input on/off, death and game over.
 /// A run: start builds the role in the bottom cannon of the map; each landing counts an arrival;
 /// a death (ShowRespawn) and the following game-over event open the respawn view, whose end calls
 /// DoOver (result view) or RespawnDestroyController + DoRespawn (the next start is a respawn: the
@@ -73,25 +72,23 @@ public class ZGameController : ZEventExecute
             EffectController.Builder().AddEffect(effects[i], effect);
         }
 
-        // Several names share one id (EVENT_PLAYERSHOW is 3, GameOver and QuitGame are 2 ...), so
-        // each id is registered once and OperateEvent compares ids rather than switching on them.
         int[] ids = new int[]
         {
-            (int)EventConst.EVENT_SINGLEBEGIN,
-            2, (int)ZEventCode.GameOver, (int)UIEventEnum.QuitGame,
-            3, EventNameList.e_StatePlayer, (int)EventConst.EVENT_PLAYERSHOW,
-            4, (int)EventEnum.PlayerEnterCannon, (int)PlayerEventEnum.ConfirmSetting,
-            10, 32, 33,
-            EventNameList.On_UpdatecameraPostion, EventNameList.On_UpdatecameraSize, EventTypeList.doChangeCameraSize,
+            (int)ZEventType.CC_REFRESH_GAMETYPE,
+            (int)ZEventType.CC_REFRESH_OVERTYPE,
+            (int)ZEventType.CC_REFRESH_PLAYERTYPE,
+            (int)ZEventType.CC_REFRESH_CURRENTCANNON, (int)ZEventType.CC_Refresh_ArriveCannon,
+            (int)ZEventType.CC_REFRESH_OPLISTEN, (int)ZEventType.CC_Refresh_Rocket_Slide, (int)ZEventType.CC_Refresh_Rotate_Cannon,
+            (int)ZEventType.CC_REFRESH_CAMERATYPE, (int)ZEventType.CC_REFRESH_CAMERASIZETYPE,
             (int)PlayerEventEnum.RefreshSpeed,
         };
         ZEventManager eventManager = ZEntity<ZEventManager>.GetEntity();
-        foreach (int id in ids.Distinct())
+        foreach (int id in ids)
         {
             eventManager.EventRegister(id, this);
         }
-        eventManager.EventRegister((int)EventConst.EVEMT_USELOCKROLE, this);
-        eventManager.EventRegister(EventType.PLAY_GAME, this);
+        eventManager.EventRegister((int)ZEventType.CC_REFRESH_UNLOCK, this);
+        eventManager.EventRegister((int)ZEventType.CC_START_GAME, this);
     }
 
     /// <summary>
@@ -127,15 +124,15 @@ public class ZGameController : ZEventExecute
         int id = eventObject.m_eventId;
         object value = eventObject.m_eventObject;
 
-        if (id == (int)EventConst.EVENT_SINGLEBEGIN)
+        if (id == (int)ZEventType.CC_REFRESH_GAMETYPE)
         {
             OnSingleBegin();
         }
-        if (id == 2 || id == (int)ZEventCode.GameOver || id == (int)UIEventEnum.QuitGame)
+        if (id == (int)ZEventType.CC_REFRESH_OVERTYPE)
         {
             OnGameOver((OverType)value);
         }
-        if (id == 3 || id == EventNameList.e_StatePlayer || id == (int)EventConst.EVENT_PLAYERSHOW)
+        if (id == (int)ZEventType.CC_REFRESH_PLAYERTYPE)
         {
             // A launch needs a cannon: the endless start's launch finds none under a respawned rocket.
             if ((PlayerType)value != PlayerType.EMISSION || GetPlayerController.CurrentCannonBase != null)
@@ -143,19 +140,19 @@ public class ZGameController : ZEventExecute
                 GetPlayerController.SwitchType((PlayerType)value);
             }
         }
-        if (id == 4 || id == (int)EventEnum.PlayerEnterCannon || id == (int)PlayerEventEnum.ConfirmSetting)
+        if (id == (int)ZEventType.CC_REFRESH_CURRENTCANNON || id == (int)ZEventType.CC_Refresh_ArriveCannon)
         {
             ArriveAt((ZSBoomAbstract)value);
         }
-        if (id == 10)
+        if (id == (int)ZEventType.CC_REFRESH_OPLISTEN)
         {
             m_opController.m_opListen.IsListen = (bool)value;
         }
-        if (id == 32)
+        if (id == (int)ZEventType.CC_Refresh_Rocket_Slide)
         {
             GetPlayerController.RefreshRolePosition(value);
         }
-        if (id == 33)
+        if (id == (int)ZEventType.CC_Refresh_Rotate_Cannon)
         {
             BoomDriRotation cannon = GetPlayerController.CurrentCannonBase as BoomDriRotation;
             if (cannon != null)
@@ -163,11 +160,11 @@ public class ZGameController : ZEventExecute
                 cannon.DoRotate();
             }
         }
-        if (id == EventNameList.On_UpdatecameraPostion)
+        if (id == (int)ZEventType.CC_REFRESH_CAMERATYPE)
         {
             m_cameraController.SwitchCameraType((CameraType)value);
         }
-        if (id == EventNameList.On_UpdatecameraSize || id == EventTypeList.doChangeCameraSize)
+        if (id == (int)ZEventType.CC_REFRESH_CAMERASIZETYPE)
         {
             m_cameraController.SwitchCameraType((CameraSizeType)value);
         }
@@ -176,11 +173,11 @@ public class ZGameController : ZEventExecute
             GetPlayerController.OnBomb((float)value);
         }
         // 主界面用星星解锁角色；领取次日礼包后重建角色，次日角色加入
-        if (id == (int)EventConst.EVEMT_USELOCKROLE)
+        if (id == (int)ZEventType.CC_REFRESH_UNLOCK)
         {
             ModuleManager.GetExcelDataModule().ResolveRole((int)value);
         }
-        if (id == EventType.PLAY_GAME && ModuleManager.GetGameDataModule().PullNextDay && selectScript != null)
+        if (id == (int)ZEventType.CC_START_GAME && ModuleManager.GetGameDataModule().PullNextDay && selectScript != null)
         {
             selectScript.CreateNextDayUnlockRole();
         }

@@ -486,8 +486,8 @@ public abstract class ZSBoomAbstract : ElementObject, IEventObject
             {
                 PlayerController.instance.SetCurrCannonNull();
             }
-            ZEntity<ZEventManager>.GetEntity().EventDistribute(new ZEventData((int)EventEnum.PlayerEnterCannon, this));
-            ZEntity<ZEventManager>.GetEntity().EventDistribute(new ZEventData((int)PlayerEventEnum.ConfirmSetting, this));
+            ZEntity<ZEventManager>.GetEntity().EventDistribute(new ZEventData((int)ZEventType.CC_REFRESH_CURRENTCANNON, this));
+            ZEntity<ZEventManager>.GetEntity().EventDistribute(new ZEventData((int)ZEventType.CC_Refresh_ArriveCannon, this));
         }
         else
         {
@@ -645,7 +645,7 @@ public abstract class ZSBoomAbstract : ElementObject, IEventObject
                 
             }
         }
-        ZEntity<ZEventManager>.GetEntity().EventDistribute(new ZEventData((int)UIEventEnum.QuitGame, (object)OverType.DELAY_OVER));
+        ZEntity<ZEventManager>.GetEntity().EventDistribute(new ZEventData((int)ZEventType.CC_REFRESH_OVERTYPE, (object)OverType.DELAY_OVER));
         CancelInvoke("BombShink");
         if (GameLauncher.instance.isDebugCannon && debugCannon != null)
         {
@@ -826,25 +826,25 @@ public abstract class ZSBoomAbstract : ElementObject, IEventObject
         ZEventData evt = mValue as ZEventData;
         switch (evt.m_eventId)
         {
-            case (int)EventEnum.PlayerEMISSION:
+            case EventNameList.e_PlayerEMISSION:
                 e_PlayerEMISSION(evt.m_eventObject);
                 break;
-            case (int)EventEnum.ArriveLadderTarget:
+            case EventNameList.e_ArriveLadderTarget:
                 e_ArriveLadderTarget(evt.m_eventObject);
                 break;
-            case (int)PlayerEventEnum.OnPlayerDeath:
+            case EventNameList.OnPlayerDeath:
                 OnPlayerDeath(evt.m_eventObject);
                 break;
-            case (int)PlayerEventEnum.PausePlayer:
+            case EventNameList.e_PausePlayer:
                 e_PausePlayer(evt.m_eventObject);
                 break;
-            case (int)PlayerEventEnum.PauseCannon:
+            case EventNameList.On_PauseCannon:
                 e_PauseCannon(evt.m_eventObject);
                 break;
-            case (int)GameEventEnum.RefreshSafeAnimation:
+            case EventNameList.On_RefreshSafeAnimation:
                 On_RefreshSafeAnimation(evt.m_eventObject);
                 break;
-            case (int)GameEventEnum.RefreshSpeedSlow:
+            case EventNameList.On_Refresh_SpeedSlow:
                 On_Refresh_SpeedSlow(evt.m_eventObject);
                 break;
             default:

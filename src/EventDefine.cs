@@ -1,4 +1,0 @@
-public enum EventDefine
-{
-    OnLanguageChanged = 24,   // LanguageType
-}

@@ -1,4 +1,0 @@
-public enum EventId
-{
-    eventRaceLanguageChange = 24,   // LanguageType
-}

@@ -1,4 +1,0 @@
-public enum UIEventID
-{
-    LangaugeChange = 24,   // LanguageType
-}
