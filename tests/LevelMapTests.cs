@@ -3,7 +3,7 @@ using System.Linq;
 using Xunit;
 
 /// <summary>
-/// The level map, the props before a level, level boxes and the tutorials (issue 8). Profiles are
+/// The level map, the props before a level, level boxes and the tutorials. Profiles are
 /// seeded with the levels cleared (Chapter_ID_n); a profile with level 1 cleared starts at the
 /// main menu with the map. Props open as levels are cleared (GameDefine.KVP_Props): the new cannon
 /// after level 1, the aim line after level 2; before a level a prop costs 200 stars (Shop_Config).

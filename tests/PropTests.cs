@@ -3,7 +3,7 @@ using System.Linq;
 using Xunit;
 
 /// <summary>
-/// Props and buffs during a run (issue 6). The profile has cleared levels 2-7, so every prop
+/// Props and buffs during a run. The profile has cleared levels 2-7, so every prop
 /// button is unlocked (GameDefine.KVP_Props), and level 1 is still open, so the game starts it by
 /// itself: the role sits in the bottom cannon after 4 s. A prop's price by use count in a run is
 /// 100 stars, 200 stars, then 10 diamonds (Props_Details).

@@ -6,7 +6,7 @@ using Xunit;
 
 /// <summary>
 /// Roles: the role page (select, unlock, star-up, skills), the main menu's star unlock and the
-/// next-day gift role (issue 10). Profiles are set through the game's own PlayerPrefs keys.
+/// next-day gift role. Profiles are set through the game's own PlayerPrefs keys.
 /// </summary>
 public class RoleTests
 {

@@ -3,7 +3,7 @@ using System.Linq;
 using Xunit;
 
 /// <summary>
-/// A run: endless and level runs, cannon to cannon, score, death (issue 5). A fresh profile starts
+/// A run: endless and level runs, cannon to cannon, score, death. A fresh profile starts
 /// level 1 by itself: cannons at heights 0, 5, 10, 15, 20, 25, 30, a wall sweeping across at 22.5
 /// (it crosses the role's line about 8.2 s into the game) and the end marker above 30.
 /// </summary>
