@@ -6,7 +6,7 @@ public class BoxWindowUIViewModule : IZViewInterface ,ILanguage,ZEventExecute
 {
     public string GetName()
     {
-        return "UIBoxWindowView";
+        return ViewNames.BoxWindowUI;
     }
 
     public GameDataModule GetGameDataModule()

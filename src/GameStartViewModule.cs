@@ -1424,7 +1424,7 @@ public class GameStartViewModule : IZViewInterface, ILanguage, ZEventExecute
     }
     void OnClick_Fatigue()
     {
-        ZEntity<ZViewSystemManager>.GetEntity().GetViewModule<WarningViewModule>("WarningViewModule").DoOpenFatigue();
+        ZEntity<ZViewSystemManager>.GetEntity().GetViewModule<WarningViewModule>(ViewNames.WarningViewModule).DoOpenFatigue();
     }
 
     void OnClick_Main()
@@ -1548,7 +1548,7 @@ public class GameStartViewModule : IZViewInterface, ILanguage, ZEventExecute
         }
         if (_viewState == ViewState.OptionsView)
         {
-            ZEntity<ZViewSystemManager>.GetEntity().GetViewModule<RankingViewModule>("m_RankingViewModule").SmoothGrid();
+            ZEntity<ZViewSystemManager>.GetEntity().GetViewModule<RankingViewModule>(ViewNames.m_RankingViewModule).SmoothGrid();
         }
         if (_viewState == ViewState.MainView && !isFirst)
         {
@@ -1918,7 +1918,7 @@ public class GameStartViewModule : IZViewInterface, ILanguage, ZEventExecute
     {
         var _state = ModuleManager.GetTurntableDataModule().IsCanShowTurntable();
         group_Main_Turntable.SetActive(_state);
-        ZEntity<ZViewSystemManager>.GetEntity().OpenView("m_TurntableViewModule");
+        ZEntity<ZViewSystemManager>.GetEntity().OpenView(ViewNames.m_TurntableViewModule);
     }
     #endregion
 

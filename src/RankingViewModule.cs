@@ -16,7 +16,7 @@ public class RankingViewModule : IZViewInterface, ILanguage, ZEventExecute
 
     public string GetName()
     {
-        return "m_RankingViewModule";
+        return ViewNames.m_RankingViewModule;
     }
 
     public void ViewDestory()

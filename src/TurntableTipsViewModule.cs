@@ -40,7 +40,7 @@ public class TurntableTipsViewModule : IZViewInterface, ILanguage, ZEventExecute
 
     public string GetName()
     {
-        return "TurntableTipsViewModule";
+        return ViewNames.TurntableTipsViewModule;
     }
 
     public void ViewDestory()

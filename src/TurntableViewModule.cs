@@ -25,7 +25,7 @@ public class TurntableViewModule : IZViewInterface, ILanguage, ZEventExecute
 		
    public string GetName()                //获取界面名
    {
-	   return "m_TurntableViewModule";
+	   return ViewNames.m_TurntableViewModule;
    }
 
 	private bool IsActiveSelf {
@@ -486,7 +486,7 @@ public class TurntableViewModule : IZViewInterface, ILanguage, ZEventExecute
 			EndTurning ();
 			TurntableTipsViewModule._reward = _reward;
 			TurntableTipsViewModule.Reward = _showReward;
-			ZEntity<ZViewSystemManager>.GetEntity ().OpenView ("TurntableTipsViewModule");
+			ZEntity<ZViewSystemManager>.GetEntity ().OpenView (ViewNames.TurntableTipsViewModule);
 		});
 
 		// 转动次数

@@ -700,7 +700,7 @@ public class ViewTools
     public static void OpenBoxWindUI(string text)
     {
         boxWindowText = text;
-        ZEntity<ZViewSystemManager>.GetEntity().OpenView("UIBoxWindowView");
+        ZEntity<ZViewSystemManager>.GetEntity().OpenView(ViewNames.BoxWindowUI);
     }
 
     public static string GetLadderThInfo(int mIndex)
@@ -721,29 +721,29 @@ public class ViewTools
     }
     public static void Tips_StarLadder(Ladder_Ladder mLadder, Vector3 mFrom, Vector3 mTo)
     {
-        ZEntity<ZViewSystemManager>.GetEntity().GetViewModule<WarningViewModule>("WarningViewModule").TipsStartLadder(mLadder, mFrom, mTo, "UIEffect_StartGameLadder");
+        ZEntity<ZViewSystemManager>.GetEntity().GetViewModule<WarningViewModule>(ViewNames.WarningViewModule).TipsStartLadder(mLadder, mFrom, mTo, "UIEffect_StartGameLadder");
     }
     public static void Tips_StarLadder2(Ladder_Ladder mLadder, Vector3 mFrom, Vector3 mTo)
     {
-        ZEntity<ZViewSystemManager>.GetEntity().GetViewModule<WarningViewModule>("WarningViewModule").TipsStartLadder(mLadder, mFrom, mTo,"UIEffect_StartGameLadder2");
+        ZEntity<ZViewSystemManager>.GetEntity().GetViewModule<WarningViewModule>(ViewNames.WarningViewModule).TipsStartLadder(mLadder, mFrom, mTo,"UIEffect_StartGameLadder2");
     }
     public static void Tips_StarLadder_Effect(Ladder_Ladder mLadder, Vector3 mFrom, Vector3 mTo,string mEffectName)
     {
-        ZEntity<ZViewSystemManager>.GetEntity().GetViewModule<WarningViewModule>("WarningViewModule").TipsStartLadder(mLadder, mFrom, mTo, mEffectName);
+        ZEntity<ZViewSystemManager>.GetEntity().GetViewModule<WarningViewModule>(ViewNames.WarningViewModule).TipsStartLadder(mLadder, mFrom, mTo, mEffectName);
     }
 
     public static Transform Tips_NormalTxt(string mInfo,bool mAutoClose = true)
     {
-        return ZEntity<ZViewSystemManager>.GetEntity().GetViewModule<WarningViewModule>("WarningViewModule").Tips_NormalTxt(mInfo, mAutoClose);
+        return ZEntity<ZViewSystemManager>.GetEntity().GetViewModule<WarningViewModule>(ViewNames.WarningViewModule).Tips_NormalTxt(mInfo, mAutoClose);
     }
     public static Transform Tips_NormalTxt_Effect1(string mInfo)
     {
-        return ZEntity<ZViewSystemManager>.GetEntity().GetViewModule<WarningViewModule>("WarningViewModule").UIEffect_TxtTips_Effect1(mInfo);
+        return ZEntity<ZViewSystemManager>.GetEntity().GetViewModule<WarningViewModule>(ViewNames.WarningViewModule).UIEffect_TxtTips_Effect1(mInfo);
     }
     public static void Ladder_TaskStep(string mField, int mBoard,float mCanClickDelay, System.Action<bool> callBack)
     {
         ZAudioManager.Instantiate().PlayEffectAudio("PackFolder/Sound/Dush_button_2", 1f);
-        ZEntity<ZViewSystemManager>.GetEntity().GetViewModule<WarningViewModule>("WarningViewModule").Ladder_TaskStep(mField, mBoard, mCanClickDelay, callBack);
+        ZEntity<ZViewSystemManager>.GetEntity().GetViewModule<WarningViewModule>(ViewNames.WarningViewModule).Ladder_TaskStep(mField, mBoard, mCanClickDelay, callBack);
     }
 
 	public static void SaveBoxData(int boxID){
