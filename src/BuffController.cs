@@ -246,7 +246,7 @@ public class BuffController : MonoBehaviour
         if (mTot <= mPro && listPorpRandom.Count > 0)
         {
             saveAllCount = ModuleManager.GetGameDataModule().AllCount;
-            PropObstacleType mPropType = (PropObstacleType)(listPorpRandom[UnityEngine.Random.Range(0, listPorpRandom.Count)]);
+            PropObstacleType mPropType = listPorpRandom[UnityEngine.Random.Range(0, listPorpRandom.Count)];
             while (true)
             {
                 if (mPropType == PropObstacleType.sprint)

@@ -75,7 +75,7 @@ public class BuffLine : BuffBase
             for (int i = 0; i < lineObjArray.Length; i++)
             {
                 LineItem lineItem = new LineItem();
-                GameObject lineObjTemp = GameObject.Instantiate(lineObjItem) as GameObject;
+                GameObject lineObjTemp = GameObject.Instantiate(lineObjItem);
                 lineObjTemp.transform.parent = cachedTrans;
                 lineItem.ID = i;
                 lineItem.LineObj = lineObjTemp;

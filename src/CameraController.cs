@@ -66,7 +66,7 @@ public class CameraController : MonoBehaviour
     {
         m_cameraBackGround = Instantiate(
             LoadManager.Load<GameObject>("Prefabs/GamePre/OtherObj/CameraBackGround"),
-            transform.position + new Vector3(0, 0, 1), Quaternion.identity) as GameObject;
+            transform.position + new Vector3(0, 0, 1), Quaternion.identity);
         m_cameraBackGround.transform.parent = m_camera.transform;
         m_camera.transform.position = new Vector3(0, 0, -10);
         m_target = m_camera.transform.position;

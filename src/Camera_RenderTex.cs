@@ -129,7 +129,7 @@ public class Camera_RenderTex : MonoBehaviour
 
         GameObject go = Resources.Load<GameObject>(path + res);
 
-        GameObject box = GameObject.Instantiate(go, Vector3.zero, go.transform.rotation) as GameObject;
+        GameObject box = GameObject.Instantiate(go, Vector3.zero, go.transform.rotation);
         
         box.transform.SetParent(obj.transform);
         box.transform.localPosition = Vector3.zero;
@@ -151,7 +151,7 @@ public class Camera_RenderTex : MonoBehaviour
     public static Camera_RenderTex LoadRenderTex(Transform parent)
     {
         GameObject go = Resources.Load<GameObject>("Prefabs/GamePre/GameRenderTex/Camera_RenderTex");
-        GameObject obj = GameObject.Instantiate(go, Vector3.left * (counter+1) * 1000,go.transform.rotation) as GameObject;
+        GameObject obj = GameObject.Instantiate(go, Vector3.left * (counter+1) * 1000,go.transform.rotation);
         if (parent != null)
         {
             obj.transform.SetParent(parent);

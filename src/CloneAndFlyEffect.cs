@@ -46,7 +46,7 @@ public class CloneAndFlyEffect : MonoBehaviour
 				for (int i = 0; i < num; ++i)
 				{
 						yield return new WaitForSeconds(0.02f);
-						GameObject obj = Instantiate(pre) as GameObject;
+						GameObject obj = Instantiate(pre);
 						obj.transform.SetParent(transform);
 						obj.transform.localPosition = new Vector3(Random.Range(-off, off), Random.Range(0, off), 0);
 						obj.transform.localScale = Vector3.one;

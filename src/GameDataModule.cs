@@ -407,7 +407,7 @@ public class GameDataModule : IZDataInterface, ZEventExecute
 
     private void ShowADRightNow()
     {
-        if ((int) UmengUtils.m_builder.m_channel == 0)
+        if (UmengUtils.m_builder.m_channel == 0)
         {
             if (MimoSdk.Instance.isInterstitialReady())
             {

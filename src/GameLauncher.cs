@@ -90,7 +90,7 @@ public class GameLauncher : MonoBehaviour
 
         if (GameDataModule.GetGameStartTimes() == 2)
         {
-            float num = GameDataModule.GetGameTimes_Iap() == 0 ? 0 : ((float)GameDataModule.GetAD_interailTimes() / (float)GameDataModule.GetGameTimes_Iap());
+            float num = GameDataModule.GetGameTimes_Iap() == 0 ? 0 : ((float)GameDataModule.GetAD_interailTimes() / GameDataModule.GetGameTimes_Iap());
 
             UmengUtils.m_builder.SendMessageByID(GAEventType.ad_Interstitial_Iap, num.ToString());
         }

@@ -1774,7 +1774,7 @@ public class GameStartViewModule : IZViewInterface, ILanguage, ZEventExecute
         }
         var item = BoxDM.GetBoxElementByBoxID(boxDIs[curBoxColumeIndex].boxID, GetGameDataModule().roleLvl);
         boxDIs[curBoxColumeIndex].unlockState = BoxDataInfo.BoxStateType.Unlocking;
-        boxDIs[curBoxColumeIndex].leftTime = (int)(item.time * 3600);
+        boxDIs[curBoxColumeIndex].leftTime = item.time * 3600;
         ZAudioManager.Instantiate().PlayEffectAudio("PackFolder/Sound/unlock_box", 1f);
         RefreshBoxColumn();
         RefreshDetail();

@@ -235,7 +235,7 @@ public class Loading : MonoBehaviour {
     private void onLoadComplete(string path, Object obj)
     {
         loadIndex++;
-        lblProgress.text = (50 + (int)(((float)loadIndex / (float)listPath.Count) * 50f)) + "%";
+        lblProgress.text = (50 + (int)(((float)loadIndex / listPath.Count) * 50f)) + "%";
 
         if(obj is TextAsset)
         {

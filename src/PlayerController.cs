@@ -330,7 +330,7 @@ public class PlayerController : MonoBehaviour
         LocalModels.Bean.Gift_Sheet1 giftGearByGift = mDataModule.GetGiftDataById(selectRoleId);
         string RolePrefab = giftGearByGift.RoleModelName;
 
-        GameObject gameObject = (GameObject)GameObject.Instantiate(LoadManager.Load<GameObject>("Prefabs/GamePre/GameRole/" + RolePrefab));
+        GameObject gameObject = GameObject.Instantiate(LoadManager.Load<GameObject>("Prefabs/GamePre/GameRole/" + RolePrefab));
 
         // The component is added at run time, so its serialized fields start empty and Start runs
         // later. Anything Start reads, such as m_currentCannonBase, must be set here first.

@@ -78,7 +78,7 @@ public class PoolManager : MonoBehaviour
             }
             if (item == null)
             {
-                GameObject go = (GameObject)Object.Instantiate(LoadManager.Load<GameObject>(folder + name));
+                GameObject go = Object.Instantiate(LoadManager.Load<GameObject>(folder + name));
                 go.name = name;
                 item = go.transform;
                 m_names[item] = name;

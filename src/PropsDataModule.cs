@@ -219,7 +219,7 @@ public class PropsDataModule : IZDataInterface, ZEventExecute
                     ShopProp sp = new ShopProp {
                         PType = pType,
                         CType = cType,
-                        Number = (int)config.cost,
+                        Number = config.cost,
                         Icon = config.icon,
                         Desc = awardItem.describe,
                         LanguageID = awardItem.nameIndex

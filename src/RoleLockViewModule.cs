@@ -27,7 +27,7 @@ public class RoleLockViewModule :IZViewInterface,ILanguage,ZEventExecute
 
     public GameObject ViewInit()
     {
-        m_gameObject = GameObject.Instantiate(LoadManager.Load<GameObject>("Prefabs/UIWindow/UIRoleLockUIView")) as GameObject;
+        m_gameObject = GameObject.Instantiate(LoadManager.Load<GameObject>("Prefabs/UIWindow/UIRoleLockUIView"));
 
         var gameObjectDatas = ViewTools.collectAllGameObjects(m_gameObject);
 

@@ -180,7 +180,7 @@ public class SceneController : MonoBehaviour
             else
             {
                 string folder = type == ElementObjectType.Cannon ? "Prefabs/GamePre/GameCannon/" : "Prefabs/GamePre/GameObs/";
-                element = (ElementObject)Instantiate(LoadManager.Load<ElementObject>(folder + model));
+                element = Instantiate(LoadManager.Load<ElementObject>(folder + model));
                 element.name = model;
             }
             element.transform.parent = parent;

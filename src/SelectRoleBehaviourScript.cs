@@ -103,7 +103,7 @@ public class SelectRoleBehaviourScript : MonoBehaviour
                 cannon.transform.localPosition = new Vector3(0 * (i), 0, 0);
             }
             cannonList.Add(cannon);
-            GameObject cannonPrefab = GameObject.Instantiate(LoadManager.Load<GameObject>("Prefabs/GamePre/GameCannon/BoomStatic")) as GameObject;
+            GameObject cannonPrefab = GameObject.Instantiate(LoadManager.Load<GameObject>("Prefabs/GamePre/GameCannon/BoomStatic"));
             cannonPrefab.transform.parent = cannon.transform;
             cannonPrefab.transform.localScale = Vector3.one;
             cannonPrefab.transform.localPosition = Vector3.zero;
@@ -215,7 +215,7 @@ public class SelectRoleBehaviourScript : MonoBehaviour
 
         string rolename = gift.RoleModelName;
         string rolePath = "Prefabs/GamePre/GameRole/" + rolename;
-        _roleObj = GameObject.Instantiate(LoadManager.Load<GameObject>(rolePath)) as GameObject;
+        _roleObj = GameObject.Instantiate(LoadManager.Load<GameObject>(rolePath));
 
         if (GetGameDataModule().PullNextDay)
         {

@@ -402,7 +402,7 @@ public class ThemeUIViewModule : IZViewInterface, ILanguage, ZEventExecute
         if (!bgEffDic.ContainsKey(centerThemeDataInfo.type))
         {
             LocalModels.Bean.Theme_sheet tmpTheme = localModelM.GetTheme_sheetModelInstance().GetElementById((int)centerThemeDataInfo.type);
-            GameObject temp = (GameObject)GameObject.Instantiate(Resources.Load<GameObject>("Prefabs/GameEffect/" + tmpTheme.effNameScene));
+            GameObject temp = GameObject.Instantiate(Resources.Load<GameObject>("Prefabs/GameEffect/" + tmpTheme.effNameScene));
             temp.transform.SetParent(bgDic[centerThemeDataInfo.type].transform);
             temp.transform.localPosition = Vector3.zero;
             temp.transform.localScale = Vector3.one;

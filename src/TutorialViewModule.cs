@@ -60,19 +60,19 @@ public class TutorialViewModule : IZViewInterface, ILanguage, ZEventExecute
     /// <returns>窗体对象</returns>
     public GameObject ViewInit()
     {
-        mGameObject = GameObject.Instantiate(LoadManager.Load<GameObject>("Prefabs/UIWindow/UITutorialUIView")) as GameObject;
+        mGameObject = GameObject.Instantiate(LoadManager.Load<GameObject>("Prefabs/UIWindow/UITutorialUIView"));
 
         mGameobjectDic = ViewTools.collectAllGameObjects(mGameObject);
 
-        btnMask = (UIButton)mGameobjectDic["TutorialUI_picMask"].GetComponent<UIButton>();
-        picArrow = (UISprite)mGameobjectDic["TutorialUI_picArrow"].GetComponent<UISprite>();
-        twnArrowPos = (TweenPosition)mGameobjectDic["TutorialUI_picArrow"].GetComponent<TweenPosition>();
+        btnMask = mGameobjectDic["TutorialUI_picMask"].GetComponent<UIButton>();
+        picArrow = mGameobjectDic["TutorialUI_picArrow"].GetComponent<UISprite>();
+        twnArrowPos = mGameobjectDic["TutorialUI_picArrow"].GetComponent<TweenPosition>();
 
-        picRole = (UISprite)mGameobjectDic["TutorialUI_picRole"].GetComponent<UISprite>();
+        picRole = mGameobjectDic["TutorialUI_picRole"].GetComponent<UISprite>();
 
-        picDialogBg = (UISprite)mGameobjectDic["TutorialUI_picDialogBg"].GetComponent<UISprite>();
-        lblText = (UILabel)mGameobjectDic["TutorialUI_lblText"].GetComponent<UILabel>();
-        lblTitle = (UILabel)mGameobjectDic["TutorialUI_lblTitle"].GetComponent<UILabel>();
+        picDialogBg = mGameobjectDic["TutorialUI_picDialogBg"].GetComponent<UISprite>();
+        lblText = mGameobjectDic["TutorialUI_lblText"].GetComponent<UILabel>();
+        lblTitle = mGameobjectDic["TutorialUI_lblTitle"].GetComponent<UILabel>();
 
         groupDialogBg = mGameobjectDic["TutorialUI_GroupDialogBg"].gameObject;
 

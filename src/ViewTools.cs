@@ -445,7 +445,7 @@ public class ViewTools
     public static T1 CloneObj<T1>(string path) where T1 : Object
     {
         T1 obj = Resources.Load<T1>(path);
-        T1 newObj = (T1)GameObject.Instantiate(obj);
+        T1 newObj = GameObject.Instantiate(obj);
         return newObj;
     }
 

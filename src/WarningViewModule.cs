@@ -77,7 +77,7 @@ public class WarningViewModule : IZViewInterface, ILanguage, ZEventExecute
     /// <returns>窗体对象</returns>
     public GameObject ViewInit()
     {
-        m_gameobject = GameObject.Instantiate(LoadManager.Load<GameObject>("Prefabs/UIWindow/UIWarningUIView")) as GameObject;
+        m_gameobject = GameObject.Instantiate(LoadManager.Load<GameObject>("Prefabs/UIWindow/UIWarningUIView"));
         m_gameobjectDic = ViewTools.collectAllGameObjects(m_gameobject);
 
         Group_NormalTxtTips = m_gameobjectDic["Group_NormalTxtTips"].transform;

@@ -12,7 +12,7 @@ public class ZDataSystemController : RegisterAble<string, IZDataInterface>
 	{
 				Register (_datasystem.GetName (), _datasystem);
 
-				( (IZDataInterface)_datasystem).RegisterEvents (ZEntity<ZEventManager>.GetEntity());
+				_datasystem.RegisterEvents (ZEntity<ZEventManager>.GetEntity());
 
 	}
 	public  void test()

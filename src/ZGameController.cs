@@ -68,7 +68,7 @@ public class ZGameController : ZEventExecute
         string[] effects = new string[] { "Effect_Role", "Effect_TakeOff", "Effect_Jet03", "Effect_StarsBoom", "Effect_dapao_white" };
         for (int i = 0; i < effects.Length; i++)
         {
-            GameObject effect = (GameObject)Object.Instantiate(LoadManager.Load<GameObject>(CommonDefine.ResourcesPath_Effect + effects[i]));
+            GameObject effect = Object.Instantiate(LoadManager.Load<GameObject>(CommonDefine.ResourcesPath_Effect + effects[i]));
             EffectController.Builder().AddEffect(effects[i], effect);
         }
 
