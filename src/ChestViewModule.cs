@@ -116,9 +116,8 @@ public class ChestViewModule : IZViewInterface, ILanguage, ZEventExecute
     /// </summary>
     void CheckViewVideo()
     {
-        bool hasVideo = false;
         #region 视频
-        hasVideo = MimoSdk.Instance.isReadyVideoAd();
+        bool hasVideo = MimoSdk.Instance.isReadyVideoAd();
         if (hasVideo) { alreadyViewVideo = false; }
         #endregion
         alreadyAward = false;
@@ -175,10 +174,9 @@ public class ChestViewModule : IZViewInterface, ILanguage, ZEventExecute
     void DoViewVideo()
     {
         if (alreadyViewVideo) { return; }
-        bool hasVideo = false;
 
         #region 视频
-        hasVideo = MimoSdk.Instance.isReadyVideoAd();
+        bool hasVideo = MimoSdk.Instance.isReadyVideoAd();
         if (hasVideo) { MimoSdk.Instance.showVideoAD(); }
         #endregion
 

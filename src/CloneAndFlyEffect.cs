@@ -40,9 +40,6 @@ public class CloneAndFlyEffect : MonoBehaviour
 				float op = 0.1f;
 				float off = 80.0f;
 
-				float minForce = 20.0f;
-				float maxForce = 100.0f;
-
 				for (int i = 0; i < num; ++i)
 				{
 						yield return new WaitForSeconds(0.02f);

@@ -194,8 +194,7 @@ public class CustomspassViewModule : IZViewInterface, ITutorialView, ZEventExecu
     private System.Collections.IEnumerator YieldOpenTutorialView()
     {
         yield return new WaitForSeconds(0.8f);
-        GameObject objTemp = null;
-        objTemp = GameObject.Instantiate(pointToItem.gameObject, pointToItem.transform.parent);
+        GameObject objTemp = GameObject.Instantiate(pointToItem.gameObject, pointToItem.transform.parent);
         objTemp.SetActive(true);
         objTemp.transform.localPosition = TutorialManager.instance.GetTutorialItem.stepList[0].itemStartPos;
         UIPanel panel = objTemp.GetComponent<UIPanel>();

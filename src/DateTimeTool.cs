@@ -27,13 +27,11 @@ public class DateTimeTool
 	public static DateTime GetBeijingTime()
 	{
 		DateTime dt;
-		WebRequest wrt = null;
-		WebResponse wrp = null;
 		
-		wrt = WebRequest.Create("http://www.hko.gov.hk/cgi-bin/gts/time5a.pr?a=2");
+		WebRequest wrt = WebRequest.Create("http://www.hko.gov.hk/cgi-bin/gts/time5a.pr?a=2");
 		// GetResponse blocks the calling thread until the server answers and throws on network or
 		// HTTP errors, and nothing in this method catches that.
-		wrp = wrt.GetResponse();
+		WebResponse wrp = wrt.GetResponse();
 		
 		string html = string.Empty;
 		

@@ -1067,9 +1067,7 @@ public class GameStartViewModule : IZViewInterface, ILanguage, ZEventExecute
     }
     void CheckViewVideo()
     {
-        bool _state = false;
-
-        _state = MimoSdk.Instance.isReadyVideoAd();
+        bool _state = MimoSdk.Instance.isReadyVideoAd();
 
         VideoButton.gameObject.SetActive(_state);
 
@@ -1601,7 +1599,7 @@ public class GameStartViewModule : IZViewInterface, ILanguage, ZEventExecute
                 TweenElement _te = null;
                 Panel_Box.transform.localPosition = Panel_Box.GetComponent<TweenPosition>().from;
                 Panel_Box.gameObject.SetActive(true);
-                _te = ViewTools.PlayTweenElement(_te, Panel_Box.transform, TweentriggerType.NON, 0);
+                ViewTools.PlayTweenElement(_te, Panel_Box.transform, TweentriggerType.NON, 0);
             }
             #endregion
 
@@ -1899,7 +1897,7 @@ public class GameStartViewModule : IZViewInterface, ILanguage, ZEventExecute
         group_Main_Turntable.transform.SetParent(MainUISprite.transform);
 
         TweenElement _te = null;
-        _te = ViewTools.PlayTweenElement(_te,
+        ViewTools.PlayTweenElement(_te,
             group_Main_Turntable.transform, TweentriggerType.NON, 0);
     }
     void OnTurntable_Miss_Left_Time(object obj)
@@ -1953,7 +1951,7 @@ public class GameStartViewModule : IZViewInterface, ILanguage, ZEventExecute
         group_Main_Ladder.transform.SetParent(MainUISprite.transform);
 
         TweenElement _te = null;
-        _te = ViewTools.PlayTweenElement(_te,
+        ViewTools.PlayTweenElement(_te,
             group_Main_Ladder.transform,
             TweentriggerType.NON, 0);
         group_Main_Ladder.GetComponent<BoxCollider>().enabled = true;

@@ -419,7 +419,7 @@ public class LadderViewModule : IZViewInterface,  ILanguage, ZEventExecute {
         	mBar.Find ("RankUI_Bar_Stars/RankUI_Bar_Stars_Num").GetComponent<UILabel>().text = string.Format("×{0}",mReward.gold.ToString());
         	mBar.Find ("RankUI_Bar_Diamond/RankUI_Bar_Diamond_Num").GetComponent<UILabel>().text = string.Format("×{0}",mReward.diamond.ToString());
 
-            Box_Sheet1 record = ZEntity<LocalModels.LocalModelManager>.GetEntity().GetBox_Sheet1ModelInstance().GetElementById(mReward.chest);
+            ZEntity<LocalModels.LocalModelManager>.GetEntity().GetBox_Sheet1ModelInstance().GetElementById(mReward.chest);
 			RankUI_Bar_Chest = mBar.Find ("RankUI_Bar_Chest").GetComponent<UITexture>();
 			if (!box_renderTexDic.ContainsKey(mReward.chest))
 				box_renderTexDic[mReward.chest] = Camera_RenderTex.LoadRenderTex(RankUI_Bar_Chest.transform);

@@ -96,7 +96,6 @@ public class LanguageManager {
     private static SystemLanguage GetSystemLanguage()
     {
         SystemLanguage _systemLanguage = Application.systemLanguage;
-        _systemLanguage = Application.systemLanguage;
         return _systemLanguage;
 
     }

@@ -183,8 +183,7 @@ public class RankingDataModule : IZDataInterface, ZEventExecute
     {
         aboveList.Clear();
 
-        int count = 0;
-        for (count = 0; count < this.listPlayer.Count; count++)
+        for (int count = 0; count < this.listPlayer.Count; count++)
         {
             if (listPlayer[count].m_Score > mBefore && listPlayer[count].m_Score < mCurr)
             {
@@ -205,8 +204,7 @@ public class RankingDataModule : IZDataInterface, ZEventExecute
         RankingPlayer upper = null;
         if (listPlayer.Count != 0)
         {
-            int count = 0;
-            for (count = 0; count != listPlayer.Count; count++)
+            for (int count = 0; count != listPlayer.Count; count++)
             {
                 if (listPlayer[count].m_Score > tempHistory)
                 {
@@ -230,8 +228,7 @@ public class RankingDataModule : IZDataInterface, ZEventExecute
         RankingPlayer lower = null;
         if (listPlayer.Count != 0)
         {
-            int count = 0;
-            for (count = listPlayer.Count - 1; count >= 0; count--)
+            for (int count = listPlayer.Count - 1; count >= 0; count--)
             {
                 if (listPlayer[count].m_Score < tempHistory)
                 {

@@ -107,11 +107,6 @@ public class ReflexController : MonoBehaviour
 	private void CaculateReflexVector3(){		
 
 		Vector3 dir = Vector3.zero;
-		float emptyPointObjX = emptyPointObj.position.x;
-		float emptyPointObjY = emptyPointObj.position.y;
-		
-		float reflexObjX = reflexScript.transform.position.x;
-		float reflexObjY = reflexScript.transform.position.y;
 		
 		float angle = Vector3.Angle( -reflexScript.transform.right,  Vector3.Normalize(emptyPointObj.position - reflexScript.transform.position));
 		//撞击到左侧

@@ -180,12 +180,9 @@ public class RespawnViewModule : IZViewInterface, ILanguage, ZEventExecute
 
     private void DeployVideoBtn()
     {
-        bool isVideoOk = false;
-        isVideoOk = MimoSdk.Instance.isReadyVideoAd();//视频是否准备好了
+        bool isVideoOk = MimoSdk.Instance.isReadyVideoAd();//视频是否准备好了
 
         bool IsEnough1 = GetGameDataModule().AllCount >= 15;
-
-        bool isOk = IsEnough1 && isVideoOk;
 
     }
 

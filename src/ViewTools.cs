@@ -336,9 +336,7 @@ public class ViewTools
     public static Transform ShowSkin(int i, UITexture tex, Transform parent, string mAnimation = "idle")
     {
         ShowSkinZ++;
-        Transform skinMod = null;
-
-        skinMod = PoolManager.instance.poolSkin.DoSpawn(string.Format("UI{0}",GetGameDataModule().GetGiftDataById(i).RoleModelName), i);
+        Transform skinMod = PoolManager.instance.poolSkin.DoSpawn(string.Format("UI{0}",GetGameDataModule().GetGiftDataById(i).RoleModelName), i);
 
         skinMod.position = Vector3.down * 10 * (i + 1)  + Vector3.forward*10*ShowSkinZ;
         skinMod.GetComponent<CameraRenderPic>().SetTexture(tex,i);

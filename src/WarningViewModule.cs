@@ -129,7 +129,7 @@ public class WarningViewModule : IZViewInterface, ILanguage, ZEventExecute
         tp.from = tips.localPosition;
 
         TweenElement te = null;
-        te = ViewTools.PlayTweenElement(te, tips, TweentriggerType._onRefresh);
+        ViewTools.PlayTweenElement(te, tips, TweentriggerType._onRefresh);
     }
 
     //通用 多种警示信息提示 目前作用只用于背包道具使用处
@@ -280,8 +280,7 @@ public class WarningViewModule : IZViewInterface, ILanguage, ZEventExecute
 
     private void DeployVideoBtn()
     {
-        bool isVideo = false;
-        isVideo = MimoSdk.Instance.isReadyVideoAd();
+        bool isVideo = MimoSdk.Instance.isReadyVideoAd();
         canViewVideo = isVideo;
     }
 
@@ -321,8 +320,7 @@ public class WarningViewModule : IZViewInterface, ILanguage, ZEventExecute
         {
             return;
         }
-        bool isVideo = false;
-        isVideo = MimoSdk.Instance.isReadyVideoAd();
+        bool isVideo = MimoSdk.Instance.isReadyVideoAd();
         if (isVideo)
         {
             ZCoroutineController.RemoveCoroutine(ZCoroutineType.RESPAWN_TIME);

@@ -17,11 +17,9 @@ public abstract class ZSBoomAbstract : ElementObject, IEventObject
 
     public override int GetSubType()
     {
-        int type = 0;
-
         SkinnedMeshRenderer smr = GetComponentInChildren<SkinnedMeshRenderer>();
         CannonDataType matchType = ElementTools.CannonBaseType[smr.name];
-        type = (int)matchType;
+        int type = (int)matchType;
         TweenPosition tp = GetComponentInChildren<TweenPosition>();
         TweenRotation tr = GetComponentInChildren<TweenRotation>();
         switch (matchType)
