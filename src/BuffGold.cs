@@ -11,8 +11,8 @@ public class BuffGold : BuffBase
         propProbability = (float)(2.0 / 1000);
         max_BuffTime = 20 + mAdditionalTime;
         buffTime = max_BuffTime;
-		buffIcon="jineng_shuangbeijiangli";
-		buffIcon_bg="jineng_shuangbeijiangli_2";
+		buffIcon=CommonDefine.Effect_UIBuff_Gold;
+		buffIcon_bg=CommonDefine.Effect_UIBuff_Gold_BG;
     }
 
 

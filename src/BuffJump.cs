@@ -18,7 +18,7 @@ public class BuffJump : BuffBase
     {
         base.RegisterBuff();
         ZEntity<ZEventManager>.GetEntity().EventDistribute(new ZEventData((int)ZEventType.CC_REFRESH_PLAYERTYPE, PlayerType.JumpEmission));
-        ZAudioManager.Instantiate().PlayEffectAudio("PackFolder/Sound/daoju_Jump", 1);
+        ZAudioManager.Instantiate().PlayEffectAudio(CommonDefine.Audio_Props_Jump, 1);
     }
 
     protected override void CancellationBuff()

@@ -11,8 +11,8 @@ public class BuffScore : BuffBase
         propProbability = (float)(2.0 / 1000);
         max_BuffTime = 10 + mAdditionalTime;
         buffTime = max_BuffTime;
-		buffIcon="jineng_shuangbeijifen";
-		buffIcon_bg="jineng_shuangbeijifen_2";
+		buffIcon=CommonDefine.Effect_UIBuff_Score;
+		buffIcon_bg=CommonDefine.Effect_UIBuff_Score_BG;
     }
 
     protected override void RegisterBuff()

@@ -12,8 +12,8 @@ public class BuffShield : BuffBase
         propProbability = (float)(5.0 / 1000);
         max_BuffTime = 999999  + mAdditionalTime;
         buffTime = max_BuffTime;
-		buffIcon="jineng_hudun";
-		buffIcon_bg="jineng_hudun_2";
+		buffIcon=CommonDefine.Effect_UIBuff_Shield;
+		buffIcon_bg=CommonDefine.Effect_UIBuff_Shield_BG;
         UmengUtils.m_builder.SendMessageByID(GAEventType.Item_Use, "3");
     }
     
@@ -45,7 +45,7 @@ public class BuffShield : BuffBase
 		if (!ModuleManager.GetGameDataModule().IsEquipShield) {
 			ModuleManager.GetGameDataModule().SetIsEquipShield(true);
 		}
-        ZAudioManager.Instantiate().PlayEffectAudio("PackFolder/Sound/daoju_Shield_On", 1);
+        ZAudioManager.Instantiate().PlayEffectAudio(CommonDefine.Audio_Props_Shield_On, 1);
     }
 
     protected override void CancellationBuff()
@@ -56,6 +56,6 @@ public class BuffShield : BuffBase
             EventDispatcher.Instance.InvokeTrigger(EventNameList.Refresh_ShieldCrash, false);
         }
         ModuleManager.GetGameDataModule().SetIsEquipShield(false);
-        ZAudioManager.Instantiate().PlayEffectAudio("PackFolder/Sound/daoju_Shield_Off", 1);
+        ZAudioManager.Instantiate().PlayEffectAudio(CommonDefine.Audio_Props_Shield_Off, 1);
     }
 }

@@ -22,12 +22,12 @@ public class BuffSlow : BuffBase
         base.RegisterBuff();
         ZGameController.speedMultiply = 0.3f;
 		ModuleManager.GetGameController.GetCameraController.SetSlow(true);
-		Effect_SlowTime = PoolManager.instance.poolEffect.DoSpawnNew("Effect_SlowTime",Camera.main.transform, 0);
+		Effect_SlowTime = PoolManager.instance.poolEffect.DoSpawnNew(CommonDefine.Effect_SlowTime,Camera.main.transform, 0);
 		particle_SlowTime = Effect_SlowTime.GetComponentInChildren<ParticleSystem> ();
 		particle_SlowTime.startColor = Color.white;
         EventDispatcher.Instance.InvokeTrigger(EventNameList.On_Refresh_SpeedSlow, true);
 
-        ZAudioManager.Instantiate().PlayEffectAudio("PackFolder/Sound/daoju_Slow_On", 1);
+        ZAudioManager.Instantiate().PlayEffectAudio(CommonDefine.Audio_Props_Slow_On, 1);
     }
 
     public override void OnUpdateBuff()

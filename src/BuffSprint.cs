@@ -10,8 +10,8 @@ public class BuffSprint : BuffBase
         max_BuffTime = 3 + mAdditionalTime;
         base.Initialization(mAdditionalTime);
         buffTime = ModuleManager.GetGameController.m_mathchType == MatchType.NoramlGame ? max_BuffTime : max_BuffTime / 2;
-		buffIcon="jineng_congchi";
-		buffIcon_bg="jineng_congchi_2";
+		buffIcon=CommonDefine.Effect_UIBuff_Sprint;
+		buffIcon_bg=CommonDefine.Effect_UIBuff_Sprint_BG;
         UmengUtils.m_builder.SendMessageByID(GAEventType.Item_Use, "5");
     }
 

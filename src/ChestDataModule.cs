@@ -23,14 +23,14 @@ public class ChestDataModule : IZDataInterface, ZEventExecute
     {
         get
         {
-			chestScore = ModulePrefs.GetInt("Prefs_ChestScore", -1);
+			chestScore = ModulePrefs.GetInt(CommonDefine.Prefs_ChestScore, -1);
             return chestScore;
         }
     }
 
 	public void SetChestScore(int mValue)
 	{
-		ModulePrefs.SetInt("Prefs_ChestScore", mValue);
+		ModulePrefs.SetInt(CommonDefine.Prefs_ChestScore, mValue);
 	}
 
 	public Chest_Chest CheckScore(int mValue)			/// 检查是否达到宝箱分数

@@ -96,14 +96,14 @@ public class GameDataModule : IZDataInterface, ZEventExecute
     {
         get
         {
-            myName = ModulePrefs.GetString("Prefs_MyName", string.Empty);
+            myName = ModulePrefs.GetString(CommonDefine.Prefs_MyName, string.Empty);
             return myName;
         }
     }
 
     public void SetMyName(string mName)
     {
-        ModulePrefs.SetString("Prefs_MyName", mName);
+        ModulePrefs.SetString(CommonDefine.Prefs_MyName, mName);
     }
 
     public float Distance
@@ -292,14 +292,14 @@ public class GameDataModule : IZDataInterface, ZEventExecute
     {
         get
         {
-            shareDay = ModulePrefs.GetInt("field_ShareDay", 0);
+            shareDay = ModulePrefs.GetInt(CommonDefine.field_ShareDay, 0);
             return shareDay;
         }
     }
 
     public void SetShareDay(int mValue)
     {
-        ModulePrefs.SetInt("field_ShareDay", mValue);
+        ModulePrefs.SetInt(CommonDefine.field_ShareDay, mValue);
     }
 
     /// <summary>

@@ -134,7 +134,7 @@ public class GameLauncher : MonoBehaviour
         if (canGetTime && Time.time > pTime)
         {
             pTime = Time.time + qTime - 1;
-            ModulePrefs.SetString("QuitTime", DateTimeTool.DateTimeToString(LocalTime.now));
+            ModulePrefs.SetString(CommonDefine.QuitTime, DateTimeTool.DateTimeToString(LocalTime.now));
         }
 
         if (Input.GetKeyDown(KeyCode.C))

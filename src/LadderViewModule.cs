@@ -310,7 +310,7 @@ public class LadderViewModule : IZViewInterface,  ILanguage, ZEventExecute {
         // Bar_Up
         if (UpNum != 0)
         {
-            Transform Bar_up = DoSpawn("field_UIEffect_LadderUI_Bar", uiGrid.transform);
+            Transform Bar_up = DoSpawn(CommonDefine.UIEffect_LadderUI_Bar, uiGrid.transform);
             DeployBar(Bar_up, LadderReportType.Up, ModuleManager.GetLadderDataModule().LadderElement.GetUpReward);
             listPlayer.Add(Bar_up);
         }
@@ -321,14 +321,14 @@ public class LadderViewModule : IZViewInterface,  ILanguage, ZEventExecute {
             if (i < list.Count && list[i].m_Score > 0)
             {
                 IndexPlayer++;
-                Transform Player_up = DoSpawn("field_UIEffect_LadderUI_Player", uiGrid.transform);
+                Transform Player_up = DoSpawn(CommonDefine.UIEffect_LadderUI_Player, uiGrid.transform);
                 DeplyPlayer(Player_up, list[i], i + 1);
                 listPlayer.Add(Player_up);
             }
         }
 
         // Bar_Stay
-        Transform Bar_stay = DoSpawn("field_UIEffect_LadderUI_Bar", uiGrid.transform);
+        Transform Bar_stay = DoSpawn(CommonDefine.UIEffect_LadderUI_Bar, uiGrid.transform);
         DeployBar(Bar_stay, LadderReportType.Stay, ModuleManager.GetLadderDataModule().LadderElement.GetStayReward);
         listPlayer.Add(Bar_stay);
 
@@ -340,7 +340,7 @@ public class LadderViewModule : IZViewInterface,  ILanguage, ZEventExecute {
                 if (list[i].m_Score > 0)
                 {
                     IndexPlayer++;
-                    Transform Player_Stay = DoSpawn("field_UIEffect_LadderUI_Player", uiGrid.transform);
+                    Transform Player_Stay = DoSpawn(CommonDefine.UIEffect_LadderUI_Player, uiGrid.transform);
                     DeplyPlayer(Player_Stay, list[i], i + 1);
                     listPlayer.Add(Player_Stay);
                 }
@@ -350,7 +350,7 @@ public class LadderViewModule : IZViewInterface,  ILanguage, ZEventExecute {
         // Bar_Drop
         if (UpNum + StayNum != 15)
         {
-            Transform Bar_drop = DoSpawn("field_UIEffect_LadderUI_Bar", uiGrid.transform);
+            Transform Bar_drop = DoSpawn(CommonDefine.UIEffect_LadderUI_Bar, uiGrid.transform);
             DeployBar(Bar_drop, LadderReportType.Down, ModuleManager.GetLadderDataModule().LadderElement.GetDownReward);
             listPlayer.Add(Bar_drop);
         }
@@ -358,7 +358,7 @@ public class LadderViewModule : IZViewInterface,  ILanguage, ZEventExecute {
         // Player_Drop
         for (int i = IndexPlayer; i < list.Count; i++)
         {
-            Transform Player_Drop = DoSpawn("field_UIEffect_LadderUI_Player", uiGrid.transform);
+            Transform Player_Drop = DoSpawn(CommonDefine.UIEffect_LadderUI_Player, uiGrid.transform);
             DeplyPlayer(Player_Drop, list[i], i + 1);
             listPlayer.Add(Player_Drop);
         }
@@ -419,7 +419,6 @@ public class LadderViewModule : IZViewInterface,  ILanguage, ZEventExecute {
         	mBar.Find ("RankUI_Bar_Stars/RankUI_Bar_Stars_Num").GetComponent<UILabel>().text = string.Format("×{0}",mReward.gold.ToString());
         	mBar.Find ("RankUI_Bar_Diamond/RankUI_Bar_Diamond_Num").GetComponent<UILabel>().text = string.Format("×{0}",mReward.diamond.ToString());
 
-            ZEntity<LocalModels.LocalModelManager>.GetEntity().GetBox_Sheet1ModelInstance().GetElementById(mReward.chest);
 			RankUI_Bar_Chest = mBar.Find ("RankUI_Bar_Chest").GetComponent<UITexture>();
 			if (!box_renderTexDic.ContainsKey(mReward.chest))
 				box_renderTexDic[mReward.chest] = Camera_RenderTex.LoadRenderTex(RankUI_Bar_Chest.transform);

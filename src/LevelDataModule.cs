@@ -246,7 +246,7 @@ public class LevelDataModule : IZDataInterface, ZEventExecute
     /// </summary>
     public bool IsFirstClickLevel()
     {
-        return ModulePrefs.GetBool("Prefs_IsFirstClickLevel", false);
+        return ModulePrefs.GetBool(CommonDefine.Prefs_IsFirstClickLevel, false);
     }
 
 
@@ -255,7 +255,7 @@ public class LevelDataModule : IZDataInterface, ZEventExecute
     /// </summary>
     public void SaveClickLevel()
     {
-        ModulePrefs.SetBool("Prefs_IsFirstClickLevel", true);
+        ModulePrefs.SetBool(CommonDefine.Prefs_IsFirstClickLevel, true);
     }
 
 

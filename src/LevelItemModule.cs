@@ -61,7 +61,7 @@ public class LevelItemModule : MonoBehaviour {
 			obj.GetComponent<UISprite>().enabled = false;
 			ChapterLVLItem lvlItem = obj.transform.GetComponentInChildren<ChapterLVLItem>();
 			if ( lvlItem == null ) {
-				lvlItem = PoolManager.instance.poolUI.DoSpawn( "UIPool_lvlItem" , obj.transform ).GetComponent<ChapterLVLItem>();
+				lvlItem = PoolManager.instance.poolUI.DoSpawn( CommonDefine.UIPool_lvlItem , obj.transform ).GetComponent<ChapterLVLItem>();
 			}
 			 
 				

@@ -102,7 +102,7 @@ public class LevelViewModule : IZViewInterface , ILanguage , ZEventExecute {
             ChapterLVLItem lvlItem = obj.transform.GetComponentInChildren<ChapterLVLItem>();
             if (lvlItem == null)
             {
-                lvlItem = PoolManager.instance.poolUI.DoSpawn("UIPool_lvlItem", obj.transform).GetComponent<ChapterLVLItem>();
+                lvlItem = PoolManager.instance.poolUI.DoSpawn(CommonDefine.UIPool_lvlItem, obj.transform).GetComponent<ChapterLVLItem>();
             }
 
             LevelDataElement levelDE = ModuleManager.GetLevelDataModule().GetChapterDataElement(1).GetLevelAsIndexNew(tmpID);
@@ -151,7 +151,7 @@ public class LevelViewModule : IZViewInterface , ILanguage , ZEventExecute {
 	/// <param name="isUp"></param>
     private bool LoadMap( bool isUp )
     {
-        GameObject map = PoolManager.instance.poolUI.DoSpawn("UIPool_chapterItem_1", scrollView_1.transform).gameObject;
+        GameObject map = PoolManager.instance.poolUI.DoSpawn(CommonDefine.UIPool_chapterItem_1, scrollView_1.transform).gameObject;
         map.transform.parent = scrollView_1.transform;
         if ( isUp )
         {
@@ -198,7 +198,7 @@ public class LevelViewModule : IZViewInterface , ILanguage , ZEventExecute {
 			 ChapterLVLItem lvlItem = obj.transform.GetComponentInChildren<ChapterLVLItem>();
 			 if (lvlItem == null)
 			 {
-				 lvlItem = PoolManager.instance.poolUI.DoSpawn("UIPool_lvlItem", obj.transform).GetComponent<ChapterLVLItem>();
+				 lvlItem = PoolManager.instance.poolUI.DoSpawn(CommonDefine.UIPool_lvlItem, obj.transform).GetComponent<ChapterLVLItem>();
 			 }
 			 LevelDataElement levelDE = ModuleManager.GetLevelDataModule().GetChapterDataElement(1).GetLevelAsIndexNew( tmpID );
 
@@ -238,14 +238,14 @@ public class LevelViewModule : IZViewInterface , ILanguage , ZEventExecute {
     private void LoadMap()
     {
 
-        GameObject map = PoolManager.instance.poolUI.DoSpawn("UIPool_chapterItem_1", scrollView_1.transform).gameObject;
+        GameObject map = PoolManager.instance.poolUI.DoSpawn(CommonDefine.UIPool_chapterItem_1, scrollView_1.transform).gameObject;
         map.transform.parent = scrollView_1.transform;
         map.transform.localPosition = new Vector3(0.0f, -2 * m_mapHight, 0.0f);
         m_count++;
         listMaps.Add(map.transform);
 		Doinstance(map,-1);
 
-		map = PoolManager.instance.poolUI.DoSpawn("UIPool_chapterItem_1", scrollView_1.transform).gameObject;
+		map = PoolManager.instance.poolUI.DoSpawn(CommonDefine.UIPool_chapterItem_1, scrollView_1.transform).gameObject;
 		map.transform.parent = scrollView_1.transform;
 		map.transform.localPosition = new Vector3(0.0f, -1 * m_mapHight, 0.0f);
 		m_count++;

@@ -125,7 +125,7 @@ public class Level_PathItem : MonoBehaviour
         var _itemCount = ItemList.Count;
         for (int i = 0; i < _itemCount; i++)
         {
-            ZAudioManager.Instantiate().PlayEffectAudio("PackFolder/Sound/Level_Point_Light", 1f);
+            ZAudioManager.Instantiate().PlayEffectAudio(CommonDefine.Audio_Level_Point, 1f);
             var _item = ItemList.Find((PathItem c) => { return c.ID == i + 1; });
             if (LevelBoxData != null && _item.ID == 2)
             {
@@ -169,7 +169,7 @@ public class Level_PathItem : MonoBehaviour
         EventDispatcher.Instance.InvokeTrigger(EventNameList.On_SaveLevelData, LevelID);
         if (IsShowNext)
         {
-            ZAudioManager.Instantiate().PlayEffectAudio("PackFolder/Sound/Level_PointEnd_Light", 1f);
+            ZAudioManager.Instantiate().PlayEffectAudio(CommonDefine.Audio_Level_PointEnd, 1f);
         }
         ColliderViewModule.Hide();
     }

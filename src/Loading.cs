@@ -27,7 +27,7 @@ public class Loading : MonoBehaviour {
         string otherFolder = "Prefabs/GamePre/OtherObj/";
         string obsFolder = "Prefabs/GamePre/GameObs/";
         string roleFolder = "Prefabs/GamePre/GameRole/";
-        string effectFolder = "Prefabs/GameEffect/";
+        string effectFolder = CommonDefine.ResourcesPath_Effect;
         string windowFolder = "Prefabs/UIWindow/";
 
         //音效
@@ -144,9 +144,9 @@ public class Loading : MonoBehaviour {
         dicResourcesPath[effectFolder + "Effect_Shield01"] = typeof(GameObject);
         dicResourcesPath[effectFolder + "Effect_Shield02"] = typeof(GameObject);
         dicResourcesPath[effectFolder + "Effect_Shield03"] = typeof(GameObject);
-        dicResourcesPath[effectFolder + "Effect_Shield04"] = typeof(GameObject);
-        dicResourcesPath[effectFolder + "Effect_Shield05"] = typeof(GameObject);
-        dicResourcesPath[effectFolder + "Effect_Shield06"] = typeof(GameObject);
+        dicResourcesPath[effectFolder + CommonDefine.Effect_Shield_Start] = typeof(GameObject);
+        dicResourcesPath[effectFolder + CommonDefine.Effect_Shield_Loop] = typeof(GameObject);
+        dicResourcesPath[effectFolder + CommonDefine.Effect_Shield_End] = typeof(GameObject);
         dicResourcesPath[effectFolder + "Effect_TakeOff"] = typeof(GameObject);
         dicResourcesPath[effectFolder + "Effect_Jet03"] = typeof(GameObject);
         dicResourcesPath[effectFolder + "Effect_Appear"] = typeof(GameObject);
@@ -188,7 +188,7 @@ public class Loading : MonoBehaviour {
         dicResourcesPath[obsFolder + "Prop_sprint"] = typeof(GameObject);
 
         // a built player has no project folder: the map pieces are listed from Resources
-        List<string> tempFiles = new List<string>(Array.ConvertAll(Resources.LoadAll<TextAsset>("MapJsonFile"), t => "MapJsonFile/" + t.name));
+        List<string> tempFiles = new List<string>(Array.ConvertAll(Resources.LoadAll<TextAsset>("MapJsonFile"), t => CommonDefine.ResourcesPath_MapJson + t.name));
 
         for(int i = 0 ; i < tempFiles.Count ; i++)
         {
@@ -224,7 +224,7 @@ public class Loading : MonoBehaviour {
                 }
 
                 string resultFileName = allFile[i].Name.Substring(0, jsonSubIndex);
-                result.Add("MapJsonFile/" + resultFileName);
+                result.Add(CommonDefine.ResourcesPath_MapJson + resultFileName);
             }
 
         }

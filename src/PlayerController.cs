@@ -459,7 +459,7 @@ public class PlayerController : MonoBehaviour
                 PoolManager.instance.poolEffect.Despwan(effect_Shield_Start, true);
                 effect_Shield_Start = null;
             }
-            effect_Shield_Start = PoolManager.instance.poolEffect.DoSpawn("Effect_Shield04", m_roleAnimator.transform);
+            effect_Shield_Start = PoolManager.instance.poolEffect.DoSpawn(CommonDefine.Effect_Shield_Start, m_roleAnimator.transform);
             StartCoroutine(YieldToLoop());
         }
         else
@@ -505,7 +505,7 @@ public class PlayerController : MonoBehaviour
         if (ModuleManager.GetGameDataModule().IsEquipShield)
         {
             m_onEffectUpdate = null;
-            effect_Shield_Loop = PoolManager.instance.poolEffect.DoSpawn("Effect_Shield05", m_roleAnimator.transform);
+            effect_Shield_Loop = PoolManager.instance.poolEffect.DoSpawn(CommonDefine.Effect_Shield_Loop, m_roleAnimator.transform);
             effect_Shield_Loop.GetComponent<Effect_Shield>().Init();
         }
         else
@@ -540,7 +540,7 @@ public class PlayerController : MonoBehaviour
                     PoolManager.instance.poolEffect.DoDeSpawn(effect_Shield_Loop);
                 }
                 effect_Shield_Loop = null;
-                effect_Shield_End = PoolManager.instance.poolEffect.DoSpawn("Effect_Shield06", m_roleAnimator.transform);
+                effect_Shield_End = PoolManager.instance.poolEffect.DoSpawn(CommonDefine.Effect_Shield_End, m_roleAnimator.transform);
                 // Detached so the end effect stays where the crash happened while the role moves
                 // on.
                 effect_Shield_End.parent = null;
@@ -616,7 +616,7 @@ public class PlayerController : MonoBehaviour
             PoolManager.instance.poolEffect.DoDeSpawn(effect_Shield_End);
             effect_Shield_End = null;
         }
-        effect_Shield_End = PoolManager.instance.poolEffect.DoSpawn("Effect_Shield06", m_roleAnimator.transform);
+        effect_Shield_End = PoolManager.instance.poolEffect.DoSpawn(CommonDefine.Effect_Shield_End, m_roleAnimator.transform);
         effect_Shield_End.parent = null;
         StartCoroutine(YieldToEnd());
 
@@ -1804,7 +1804,7 @@ public class PlayerController : MonoBehaviour
 
             if (isActive)
             {
-                slow_trail = PoolManager.instance.poolEffect.DoSpawnNew("Effect_canying", transform, 3f).GetComponentInChildren<ParticleSystem>();
+                slow_trail = PoolManager.instance.poolEffect.DoSpawnNew(CommonDefine.Effect_canying, transform, 3f).GetComponentInChildren<ParticleSystem>();
                 slow_trail.Play();
             }
             else if (slow_trail != null)
@@ -1911,7 +1911,7 @@ public class PlayerController : MonoBehaviour
         PlayAniamtion("load");
         ViewTools.setGameObjectActive(main_trail, false);
         ViewTools.setGameObjectActive(main_Rocket, true);
-        Effect_weiyan = PoolManager.instance.poolEffect.Spwan("Effect_TailFlame", transform, new Vector3(0f, 0.2f, 0f), Quaternion.identity, "Prefabs/GameEffect/");
+        Effect_weiyan = PoolManager.instance.poolEffect.Spwan("Effect_TailFlame", transform, new Vector3(0f, 0.2f, 0f), Quaternion.identity, CommonDefine.ResourcesPath_Effect);
         StartCoroutine(YieldRocketReady());
     }
 
@@ -2161,7 +2161,7 @@ public class PlayerController : MonoBehaviour
 
         if (Physics.Raycast(startPoint, pointForWall, out hit, 1000, 512))
         {
-            Transform lineEffect = PoolManager.instance.poolEffect.DoSpawnNew("Effect_StarsLevel2", null, 0);
+            Transform lineEffect = PoolManager.instance.poolEffect.DoSpawnNew(CommonDefine.Effect_Star_level2, null, 0);
             pointForWall = Vector3.Reflect((startPoint - hit.point).normalized, hit.normal);
             lineEffect.position = emissionPosition;
             Debug.Log(hit.point + " == " + hit.transform + " == " + startPoint);

@@ -67,7 +67,7 @@ public class RoleDataElement
     {
         get
         {
-            pieceNum = PlayerPrefs.GetInt(string.Format("{0}_{1}", "Prefs_RoleAttr_Piece", roleData.ID), 0);
+            pieceNum = PlayerPrefs.GetInt(string.Format("{0}_{1}", CommonDefine.Prefs_RoleAttr_Piece, roleData.ID), 0);
             return pieceNum;
         }
     }
@@ -98,12 +98,12 @@ public class RoleDataElement
     {
         get
         {
-            return ModulePrefs.GetBool(string.Format("{0}{1}", "Prefs_RoleUnlocked_", roleData.ID), false);
+            return ModulePrefs.GetBool(string.Format("{0}{1}", CommonDefine.Prefs_RoleUnlocked_, roleData.ID), false);
         }
     }
     public void SetIsUnLock(bool mValue)
     {
-        ModulePrefs.SetBool(string.Format("{0}{1}", "Prefs_RoleUnlocked_", roleData.ID), mValue);
+        ModulePrefs.SetBool(string.Format("{0}{1}", CommonDefine.Prefs_RoleUnlocked_, roleData.ID), mValue);
     }
     public bool IsMaxStar
     {
@@ -139,7 +139,7 @@ public class RoleDataElement
         {
             SetIsUnLock(true);
         }
-        attr_Star = PlayerPrefs.GetInt(string.Format("{0}_{1}", "Prefs_RoleAttr_Star", roleData.ID), roleData.starDefault);
+        attr_Star = PlayerPrefs.GetInt(string.Format("{0}_{1}", CommonDefine.Prefs_RoleAttr_Star, roleData.ID), roleData.starDefault);
         DeployStar();
 
         string[] resultSkillN = roleData.skillNormal_ID.Split(';');
@@ -151,10 +151,10 @@ public class RoleDataElement
         //初始等级
         string[] resultLv = roleData.skillNormal_DefLevel.Split(';');
 
-        attr_SkillNormal_1 = PlayerPrefs.GetInt(string.Format("{0}_{1}_{2}", "Prefs_RoleAttr_SkillNormal", roleData.ID, 1), int.Parse(resultLv[0]));
-        attr_SkillNormal_2 = PlayerPrefs.GetInt(string.Format("{0}_{1}_{2}", "Prefs_RoleAttr_SkillNormal", roleData.ID, 2), int.Parse(resultLv[1]));
-        attr_SkillNormal_3 = PlayerPrefs.GetInt(string.Format("{0}_{1}_{2}", "Prefs_RoleAttr_SkillNormal", roleData.ID, 3), int.Parse(resultLv[2]));
-        attr_SkillNormal_4 = PlayerPrefs.GetInt(string.Format("{0}_{1}_{2}", "Prefs_RoleAttr_SkillNormal", roleData.ID, 4), int.Parse(resultLv[3]));
+        attr_SkillNormal_1 = PlayerPrefs.GetInt(string.Format("{0}_{1}_{2}", CommonDefine.Prefs_RoleAttr_SkillNormal, roleData.ID, 1), int.Parse(resultLv[0]));
+        attr_SkillNormal_2 = PlayerPrefs.GetInt(string.Format("{0}_{1}_{2}", CommonDefine.Prefs_RoleAttr_SkillNormal, roleData.ID, 2), int.Parse(resultLv[1]));
+        attr_SkillNormal_3 = PlayerPrefs.GetInt(string.Format("{0}_{1}_{2}", CommonDefine.Prefs_RoleAttr_SkillNormal, roleData.ID, 3), int.Parse(resultLv[2]));
+        attr_SkillNormal_4 = PlayerPrefs.GetInt(string.Format("{0}_{1}_{2}", CommonDefine.Prefs_RoleAttr_SkillNormal, roleData.ID, 4), int.Parse(resultLv[3]));
 
         DeploySkillAttrValue();
 
@@ -166,7 +166,7 @@ public class RoleDataElement
 
     public void SetPieceNum(int mValue)
     {
-        PlayerPrefs.SetInt(string.Format("{0}_{1}", "Prefs_RoleAttr_Piece", roleData.ID), mValue);
+        PlayerPrefs.SetInt(string.Format("{0}_{1}", CommonDefine.Prefs_RoleAttr_Piece, roleData.ID), mValue);
         EventDispatcher.Instance.InvokeTrigger(EventNameList.e_RefreshRolePiece, roleData.ID);
     }
     /// <summary>
@@ -201,7 +201,7 @@ public class RoleDataElement
         for (int i = 0; i < ints.Length; i++)
         {
             int tid = ints[i];
-            int ilevel = PlayerPrefs.GetInt(string.Format("{0}_{1}_{2}", "Prefs_RoleAttr_SkillNormal", roleData.ID, i + 1), intsLevel[i]);
+            int ilevel = PlayerPrefs.GetInt(string.Format("{0}_{1}_{2}", CommonDefine.Prefs_RoleAttr_SkillNormal, roleData.ID, i + 1), intsLevel[i]);
             Role_skill_Normal skill_n = ZEntity<LocalModelManager>.GetEntity().GetRole_skill_NormalModelInstance().GetElementById(tid);
             NormalSkillElement nse = new NormalSkillElement(skill_n, ilevel);
             dicNoraml[nse.template.ID] = nse;
@@ -244,7 +244,7 @@ public class RoleDataElement
     /// <param name="mNum"></param>
     public void AddPiece(int mNum)
     {
-        PlayerPrefs.SetInt(string.Format("{0}_{1}", "Prefs_RoleAttr_Piece", roleData.ID), PieceNum + mNum);//存碎片
+        PlayerPrefs.SetInt(string.Format("{0}_{1}", CommonDefine.Prefs_RoleAttr_Piece, roleData.ID), PieceNum + mNum);//存碎片
         EventDispatcher.Instance.InvokeTrigger(EventNameList.e_RefreshRolePiece, roleData.ID);
     }
     public bool DoUnlock()
@@ -295,7 +295,7 @@ public class RoleDataElement
         {
             attr_Star++;
             DeployStar();
-            PlayerPrefs.SetInt(string.Format("{0}_{1}", "Prefs_RoleAttr_Star", roleData.ID), attr_Star);
+            PlayerPrefs.SetInt(string.Format("{0}_{1}", CommonDefine.Prefs_RoleAttr_Star, roleData.ID), attr_Star);
             return true;
         }
         return false;
@@ -310,23 +310,23 @@ public class RoleDataElement
         {
             case 1:
                 attr_SkillNormal_1 += 1;
-                PlayerPrefs.SetInt(string.Format("{0}_{1}_{2}", "Prefs_RoleAttr_SkillNormal", roleData.ID, 1), attr_SkillNormal_1);
+                PlayerPrefs.SetInt(string.Format("{0}_{1}_{2}", CommonDefine.Prefs_RoleAttr_SkillNormal, roleData.ID, 1), attr_SkillNormal_1);
                 EventDispatcher.Instance.InvokeTrigger(EventNameList.Refresh_RoleUpNormalSkill, roleData.ID);
                 break;
             case 2:
                 attr_SkillNormal_2 += 1;
-                PlayerPrefs.SetInt(string.Format("{0}_{1}_{2}", "Prefs_RoleAttr_SkillNormal", roleData.ID, 2), attr_SkillNormal_2);
+                PlayerPrefs.SetInt(string.Format("{0}_{1}_{2}", CommonDefine.Prefs_RoleAttr_SkillNormal, roleData.ID, 2), attr_SkillNormal_2);
                 EventDispatcher.Instance.InvokeTrigger(EventNameList.Refresh_RoleUpNormalSkill, roleData.ID);
                 break;
             case 3:
                 attr_SkillNormal_3 += 1;
-                PlayerPrefs.SetInt(string.Format("{0}_{1}_{2}", "Prefs_RoleAttr_SkillNormal", roleData.ID, 3), attr_SkillNormal_3);
+                PlayerPrefs.SetInt(string.Format("{0}_{1}_{2}", CommonDefine.Prefs_RoleAttr_SkillNormal, roleData.ID, 3), attr_SkillNormal_3);
                 EventDispatcher.Instance.InvokeTrigger(EventNameList.Refresh_RoleUpNormalSkill, roleData.ID);
 
                 break;
             case 4:
                 attr_SkillNormal_4 += 1;
-                PlayerPrefs.SetInt(string.Format("{0}_{1}_{2}", "Prefs_RoleAttr_SkillNormal", roleData.ID, 4), attr_SkillNormal_4);
+                PlayerPrefs.SetInt(string.Format("{0}_{1}_{2}", CommonDefine.Prefs_RoleAttr_SkillNormal, roleData.ID, 4), attr_SkillNormal_4);
                 EventDispatcher.Instance.InvokeTrigger(EventNameList.Refresh_RoleUpNormalSkill, roleData.ID);
 
                 break;

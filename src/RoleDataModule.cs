@@ -40,7 +40,7 @@ public class RoleDataModule : IZDataInterface, ZEventExecute
     {
         get
         {
-            roleSelectedID = ModulePrefs.GetInt("Prefs_roleSelectedID", 1);
+            roleSelectedID = ModulePrefs.GetInt(CommonDefine.Prefs_roleSelectedID, 1);
             return roleSelectedID;
         }
     }
@@ -49,7 +49,7 @@ public class RoleDataModule : IZDataInterface, ZEventExecute
     {
         if (dicRole.ContainsKey(mRoleID) && dicRole[mRoleID].attr_Star > 0)
         {
-            ModulePrefs.SetInt("Prefs_roleSelectedID", mRoleID);
+            ModulePrefs.SetInt(CommonDefine.Prefs_roleSelectedID, mRoleID);
             ModuleManager.GetGameDataModule().LastPlayRoleId = mRoleID;
             EventDispatcher.Instance.InvokeTrigger(EventNameList.Refresh_RoleSelectedID, mRoleID);
             return true;

@@ -260,7 +260,7 @@ public class RoleItemModule
     void DeployUnlock(RoleDataElement mElement)
     {
 
-        pic_RoleUI_Item.spriteName = mElement.IsUnLock ? "roleUI_board2" : "roleUI_board8";
+        pic_RoleUI_Item.spriteName = mElement.IsUnLock ? CommonDefine.field_Role_item_unLock : CommonDefine.field_Role_item_Locked;
         group_locked.SetActive(!mElement.IsUnLock);
 
         DeployStarsBG();
@@ -274,16 +274,16 @@ public class RoleItemModule
             {
                 if (myElement.roleData.ID == ModuleManager.GetRoleDataModule().RoleSelectedID)
                 {
-                    star_bgs[i].spriteName = "DJXX2_01";
+                    star_bgs[i].spriteName = CommonDefine.field_Role_item_starbg_Selected;
                 }
                 else
                 {
-                    star_bgs[i].spriteName = "DJXX2_02";
+                    star_bgs[i].spriteName = CommonDefine.field_Role_item_starbg_Unlock;
                 }
             }
             else
             {
-                star_bgs[i].spriteName = "DJXX2_03";
+                star_bgs[i].spriteName = CommonDefine.field_Role_item_starbg_Locked;
             }
         }
     }

@@ -46,7 +46,7 @@ public class SurprisViewModule : IZViewInterface ,ILanguage, ZEventExecute
         ClearList();
         for (int i = 0; i < rws.Count; i++)
         {
-            Transform tr = PoolManager.instance.poolEffect.DoSpawn("UIItemEffect_Surpris", uiGrid.transform);
+            Transform tr = PoolManager.instance.poolEffect.DoSpawn(CommonDefine.UIItem_Surpris, uiGrid.transform);
             tr.localPosition = Vector3.zero;
             Item_Award award = ModuleManager.GetShopDataModule().GetItem_AwardByID(rws[i].ItemID);
             tr.Find("Center/pic_icon").GetComponent<UISprite>().spriteName = award.icon;

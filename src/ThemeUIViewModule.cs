@@ -157,7 +157,7 @@ public class ThemeUIViewModule : IZViewInterface, ILanguage, ZEventExecute
                     var tmpTheme = localModelM.GetTheme_sheetModelInstance().GetElementById((int)datas[i].type);
                     if (themesList[i].eff_ == null)
                     {
-                        themesList[i].eff_ = UnityEngine.Object.Instantiate(UnityEngine.Resources.Load<GameObject>("Prefabs/GameEffect/" + tmpTheme.effName));
+                        themesList[i].eff_ = UnityEngine.Object.Instantiate(UnityEngine.Resources.Load<GameObject>(CommonDefine.ResourcesPath_Effect + tmpTheme.effName));
                         themesList[i].eff_.transform.SetParent(themesList[i].eff_parent.transform);
                         themesList[i].eff_.transform.localPosition = Vector3.zero;
                     }
@@ -402,7 +402,7 @@ public class ThemeUIViewModule : IZViewInterface, ILanguage, ZEventExecute
         if (!bgEffDic.ContainsKey(centerThemeDataInfo.type))
         {
             LocalModels.Bean.Theme_sheet tmpTheme = localModelM.GetTheme_sheetModelInstance().GetElementById((int)centerThemeDataInfo.type);
-            GameObject temp = GameObject.Instantiate(Resources.Load<GameObject>("Prefabs/GameEffect/" + tmpTheme.effNameScene));
+            GameObject temp = GameObject.Instantiate(Resources.Load<GameObject>(CommonDefine.ResourcesPath_Effect + tmpTheme.effNameScene));
             temp.transform.SetParent(bgDic[centerThemeDataInfo.type].transform);
             temp.transform.localPosition = Vector3.zero;
             temp.transform.localScale = Vector3.one;

@@ -89,7 +89,7 @@ public class TurntableTipsViewModule : IZViewInterface, ILanguage, ZEventExecute
         {
             for (int i = 0; i < listReward.Count; i++)
             {
-                Transform t = PoolManager.instance.poolEffect.DoSpawn("UIItemEffect_TurntableTips", Grid_Sp.transform);
+                Transform t = PoolManager.instance.poolEffect.DoSpawn(CommonDefine.UIItem_TurntableTips, Grid_Sp.transform);
                 t.localPosition = Vector3.zero;
                 t.Find("Icon_Parts").GetComponent<UISprite>().spriteName = listReward[i].spriteName;
                 t.Find("Num").GetComponent<UILabel>().text = listReward[i].num.ToString();

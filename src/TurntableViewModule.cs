@@ -426,7 +426,7 @@ public class TurntableViewModule : IZViewInterface, ILanguage, ZEventExecute
 		EventDispatcher.Instance.InvokeTrigger (EventNameList.Turntable_Get_One,0);//未领取转盘奖励取消
 		StartTurning ();
 		mState = TurntableState.turnning;
-		ZAudioManager.Instantiate ().PlayEffectAudio ("PackFolder/Sound/kaishi");
+		ZAudioManager.Instantiate ().PlayEffectAudio (CommonDefine.Audio_Turntable_start);
 		KAsync.Start ().Coroutine (YieldShowAnimation (_ranResult)).Then (delegate {
 			var _reward = ModuleManager.GetTurntableDataModule ().GetReward (_ranResult);
 			var _showReward = new TurnReward ();
@@ -507,7 +507,7 @@ public class TurntableViewModule : IZViewInterface, ILanguage, ZEventExecute
 				_index = 0;
 			}
 			ShowTurnIndexAsID (_index % 8);
-			ZAudioManager.Instantiate ().PlayEffectAudio ("PackFolder/Sound/guocheng");
+			ZAudioManager.Instantiate ().PlayEffectAudio (CommonDefine.Audio_Turntable_process);
 			yield return new WaitForSeconds (_holdTime);
 		}
 
@@ -523,7 +523,7 @@ public class TurntableViewModule : IZViewInterface, ILanguage, ZEventExecute
 			} else {
 				ShowTurnIndexAsID (7 - Mathf.Abs (_target % 8));
 			}
-			ZAudioManager.Instantiate ().PlayEffectAudio ("PackFolder/Sound/guocheng");
+			ZAudioManager.Instantiate ().PlayEffectAudio (CommonDefine.Audio_Turntable_process);
 			_target += 1;
 			yield return new WaitForSeconds (_holdTime);
 		}
@@ -537,9 +537,9 @@ public class TurntableViewModule : IZViewInterface, ILanguage, ZEventExecute
 		}
 		var _reward = ModuleManager.GetTurntableDataModule ().GetReward (mID);
 		if (_reward.type == (int)AwardType.Diamond) {
-			ZAudioManager.Instantiate ().PlayEffectAudio ("PackFolder/Sound/JieShu2");
+			ZAudioManager.Instantiate ().PlayEffectAudio (CommonDefine.Audio_Turntable_end2);
 		} else {
-			ZAudioManager.Instantiate ().PlayEffectAudio ("PackFolder/Sound/JieShu1");
+			ZAudioManager.Instantiate ().PlayEffectAudio (CommonDefine.Audio_Turntable_end1);
 		}
 
 		pic_TurntableGround.gameObject.SetActive (true);

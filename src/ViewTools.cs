@@ -358,13 +358,13 @@ public class ViewTools
         switch (mType)
         {
             case LadderReportType.Up:
-                mValue = "paihangUI_jianbiao";
+                mValue = CommonDefine.field_LadderType_Up;
                 break;
             case LadderReportType.Stay:
-                mValue = "paihangUI_jianbiao2";
+                mValue = CommonDefine.field_LadderType_Stay;
                 break;
             case LadderReportType.Down:
-                mValue = "paihangUI_jianbiao_2";
+                mValue = CommonDefine.field_LadderType_Down;
                 break;
         }
         return mValue;
@@ -719,11 +719,11 @@ public class ViewTools
     }
     public static void Tips_StarLadder(Ladder_Ladder mLadder, Vector3 mFrom, Vector3 mTo)
     {
-        ZEntity<ZViewSystemManager>.GetEntity().GetViewModule<WarningViewModule>(ViewNames.WarningViewModule).TipsStartLadder(mLadder, mFrom, mTo, "UIEffect_StartGameLadder");
+        ZEntity<ZViewSystemManager>.GetEntity().GetViewModule<WarningViewModule>(ViewNames.WarningViewModule).TipsStartLadder(mLadder, mFrom, mTo, CommonDefine.UIEffect_StartLadder);
     }
     public static void Tips_StarLadder2(Ladder_Ladder mLadder, Vector3 mFrom, Vector3 mTo)
     {
-        ZEntity<ZViewSystemManager>.GetEntity().GetViewModule<WarningViewModule>(ViewNames.WarningViewModule).TipsStartLadder(mLadder, mFrom, mTo,"UIEffect_StartGameLadder2");
+        ZEntity<ZViewSystemManager>.GetEntity().GetViewModule<WarningViewModule>(ViewNames.WarningViewModule).TipsStartLadder(mLadder, mFrom, mTo,CommonDefine.UIEffect_StartLadder2);
     }
     public static void Tips_StarLadder_Effect(Ladder_Ladder mLadder, Vector3 mFrom, Vector3 mTo,string mEffectName)
     {

@@ -138,11 +138,11 @@ public class WarningViewModule : IZViewInterface, ILanguage, ZEventExecute
         Transform tips = null;
         if (mAutoClose)
         {
-            tips = PoolManager.instance.poolEffect.DoSpawnNew("UIEffect_UI_TxtTips", Group_NormalTxtTips, 5f);
+            tips = PoolManager.instance.poolEffect.DoSpawnNew(CommonDefine.UIEffect_TxtTips, Group_NormalTxtTips, 5f);
         }
         else
         {
-            tips = PoolManager.instance.poolEffect.DoSpawnNew("UIEffect_UI_TxtTips", Group_NormalTxtTips, 0f);
+            tips = PoolManager.instance.poolEffect.DoSpawnNew(CommonDefine.UIEffect_TxtTips, Group_NormalTxtTips, 0f);
         }
         tips.Find("lbl_Txt").GetComponent<UILabel>().text = mInfo;
         te_NormalTxt = ViewTools.PlayTweenElement(te_NormalTxt, tips, TweentriggerType._onRefresh);
@@ -151,7 +151,7 @@ public class WarningViewModule : IZViewInterface, ILanguage, ZEventExecute
 
     public Transform UIEffect_TxtTips_Effect1(string mInfo)
     {
-        Transform tips = PoolManager.instance.poolEffect.DoSpawnNew("UIEffect_UI_TxtTips_Effect1", Group_NormalTxtTips, 0f);
+        Transform tips = PoolManager.instance.poolEffect.DoSpawnNew(CommonDefine.UIEffect_TxtTips_Effect1, Group_NormalTxtTips, 0f);
         te_NormalTxt_Effect = ViewTools.PlayTweenElement(te_NormalTxt_Effect, tips, TweentriggerType._onRefresh);
         return tips;
     }

@@ -435,7 +435,7 @@ public abstract class ZSBoomAbstract : ElementObject, IEventObject
 
         if (m_EffectSafe != null)
         {
-            ZAudioManager.Instantiate().PlayEffectAudio("PackFolder/Sound/daoju_Safe_Emission", 1f);
+            ZAudioManager.Instantiate().PlayEffectAudio(CommonDefine.Audio_Props_Safe_Emission, 1f);
         }
 
         //Random cannon launch sound effect  
@@ -680,7 +680,7 @@ public abstract class ZSBoomAbstract : ElementObject, IEventObject
 
             if (m_EffectSafe == null)
             {
-                m_EffectSafe = PoolManager.instance.poolEffect.DoSpawnNew("Effect_dizuo", m_barrel != null ? m_barrel.transform : this.transform, 0f).GetComponent<Effect_Safe>();
+                m_EffectSafe = PoolManager.instance.poolEffect.DoSpawnNew(CommonDefine.Effect_dizuo, m_barrel != null ? m_barrel.transform : this.transform, 0f).GetComponent<Effect_Safe>();
                 m_EffectSafe.OnInitSafe(!ModuleManager.GetGameController.isPlaySafeCannon);
             }
         }
