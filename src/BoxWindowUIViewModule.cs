@@ -49,7 +49,7 @@ public class BoxWindowUIViewModule : IZViewInterface ,ILanguage,ZEventExecute
 
     public void ViewClose()
     {
-        EventDispatcher.Instance.InvokeTrigger(EventNameList.OnCloseBoxWindow, (object)true);
+        EventDispatcher.Instance.InvokeTrigger(EventNameList.OnCloseBoxWindow, true);
     }
 
     public void RegisterEvents(ZEventManager eventSystem)

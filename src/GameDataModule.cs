@@ -542,7 +542,7 @@ public class GameDataModule : IZDataInterface, ZEventExecute
         {
             PlayerPrefs.SetInt("HistoryScore", curScore);
             isHigherScore = true;
-            EventDispatcher.Instance.InvokeTrigger(EventNameList.e_RefreshHistoryScore, (int) curScore);
+            EventDispatcher.Instance.InvokeTrigger(EventNameList.e_RefreshHistoryScore, curScore);
         }
 
         if (Distance < getConfigData().limite_score)

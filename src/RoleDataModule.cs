@@ -24,7 +24,7 @@ public class RoleDataModule : IZDataInterface, ZEventExecute
         List<Item_Award> listAward = ZEntity<LocalModels.LocalModelManager>.GetEntity().GetItem_AwardModelInstance().GetAllElements().ToList();
         for (int i = 0; i < listAward.Count; i++)
         {
-            if (listAward[i].type == (int)EnumAwardType.Roll_Piece)
+            if (listAward[i].type == (int)AwardType.Rolepiece)
             {
                 dicItemAward[listAward[i].roleID] = listAward[i];
             }

@@ -434,7 +434,7 @@ public class TurntableViewModule : IZViewInterface, ILanguage, ZEventExecute
 			_showReward.spriteName = _reward.icon;
 			_showReward.type = _reward.type;
 			Debug.Log ("AwardType : " + ((AwardType)_reward.type));
-			if (_reward.type == (int)AwardType.SpecailRole) {
+			if (_reward.type == (int)AwardType.Role) {
 				mState = TurntableState.idle;
 				//1-6
 				//随机一个角色编号
@@ -449,7 +449,7 @@ public class TurntableViewModule : IZViewInterface, ILanguage, ZEventExecute
 					_showReward.spriteName = _award.icon;
 				}
 			}
-			else if (_reward.type == (int)AwardType.Piece) {
+			else if (_reward.type == (int)AwardType.Rolepiece) {
 				mState = TurntableState.idle;
 				//0-3
 				//随机一个角色编号
@@ -458,14 +458,14 @@ public class TurntableViewModule : IZViewInterface, ILanguage, ZEventExecute
 				ViewTools.DoAward ((AwardType)_reward.type, _reward.num, r_index + 1);
 
 				var _award = ZEntity<LocalModelManager>.GetEntity ().GetItem_AwardModelInstance ().GetAllElements ().FirstOrDefault (item => {
-					return item.roleID == r_index + 1 && item.type == (int)AwardType.Piece;
+					return item.roleID == r_index + 1 && item.type == (int)AwardType.Rolepiece;
 				});
 				if (_award != null) {
 					_showReward.spriteName = _award.icon;
 				}
 			} else {
 				var _holdTime = 0f;
-				if (_reward.type == (int)AwardType.EquipmentChest) {
+				if (_reward.type == (int)AwardType.Christmasmoney) {
 					_holdTime = tween_Icon.duration;
 					tween_Icon.gameObject.GetComponent<UISprite> ().spriteName = _reward.icon;
 					TargetPos.position = pics_Icon [_ranResult - 1].transform.position;
@@ -536,7 +536,7 @@ public class TurntableViewModule : IZViewInterface, ILanguage, ZEventExecute
 			}
 		}
 		var _reward = ModuleManager.GetTurntableDataModule ().GetReward (mID);
-		if (_reward.type == (int)AwardType.Diamond) {
+		if (_reward.type == (int)AwardType.Diamonds) {
 			ZAudioManager.Instantiate ().PlayEffectAudio (CommonDefine.Audio_Turntable_end2);
 		} else {
 			ZAudioManager.Instantiate ().PlayEffectAudio (CommonDefine.Audio_Turntable_end1);

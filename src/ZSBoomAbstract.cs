@@ -643,7 +643,7 @@ public abstract class ZSBoomAbstract : ElementObject, IEventObject
                 
             }
         }
-        ZEntity<ZEventManager>.GetEntity().EventDistribute(new ZEventData((int)ZEventType.CC_REFRESH_OVERTYPE, (object)OverType.DELAY_OVER));
+        ZEntity<ZEventManager>.GetEntity().EventDistribute(new ZEventData((int)ZEventType.CC_REFRESH_OVERTYPE, OverType.DELAY_OVER));
         CancelInvoke("BombShink");
         if (GameLauncher.instance.isDebugCannon && debugCannon != null)
         {
