@@ -47,8 +47,7 @@ public class Customspass_2ViewModule : IZViewInterface, ZEventExecute
         Label_Count.text = "x" + SaleCount.ToString();
         Label_CNumber.text = (PropsDataModule.GetInstance.GetShopCNumber(SelectedProp) * SaleCount).ToString();
 
-        PropsDataModule.CostType t = PropsDataModule.GetInstance.GetShopCType(SelectedProp);
-        Sprite_CType.spriteName = PropsDataModule.CostSpriteDic[t];
+        Sprite_CType.spriteName = PropsDataModule.CostSpriteDic[PropsDataModule.GetInstance.GetShopCType(SelectedProp)];
     }
 
     public void ViewClose()

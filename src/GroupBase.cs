@@ -9,8 +9,7 @@ public class GroupBase : ElementObject
 
     public override int GetSubType()
     {
-        int type = 0;
-        return type;
+        return 0;
 
     }
 

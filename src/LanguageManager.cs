@@ -95,8 +95,7 @@ public class LanguageManager {
     //获取设备所使用的系统语言
     private static SystemLanguage GetSystemLanguage()
     {
-        SystemLanguage _systemLanguage = Application.systemLanguage;
-        return _systemLanguage;
+        return Application.systemLanguage;
 
     }
 

@@ -128,8 +128,7 @@ public class WarningViewModule : IZViewInterface, ILanguage, ZEventExecute
         tips.position = mFrom;
         tp.from = tips.localPosition;
 
-        TweenElement te = null;
-        ViewTools.PlayTweenElement(te, tips, TweentriggerType._onRefresh);
+        ViewTools.PlayTweenElement(null, tips, TweentriggerType._onRefresh);
     }
 
     //通用 多种警示信息提示 目前作用只用于背包道具使用处
@@ -280,8 +279,7 @@ public class WarningViewModule : IZViewInterface, ILanguage, ZEventExecute
 
     private void DeployVideoBtn()
     {
-        bool isVideo = MimoSdk.Instance.isReadyVideoAd();
-        canViewVideo = isVideo;
+        canViewVideo = MimoSdk.Instance.isReadyVideoAd();
     }
 
     private void OnViewVideo(object mValue)
@@ -290,8 +288,7 @@ public class WarningViewModule : IZViewInterface, ILanguage, ZEventExecute
         {
             return;
         }
-        VideoCallBack video = (VideoCallBack)mValue;
-        if (video == VideoCallBack.Close)
+        if ((VideoCallBack)mValue == VideoCallBack.Close)
         {
             this.DoVideoReward();
         }
@@ -320,8 +317,7 @@ public class WarningViewModule : IZViewInterface, ILanguage, ZEventExecute
         {
             return;
         }
-        bool isVideo = MimoSdk.Instance.isReadyVideoAd();
-        if (isVideo)
+        if (MimoSdk.Instance.isReadyVideoAd())
         {
             ZCoroutineController.RemoveCoroutine(ZCoroutineType.RESPAWN_TIME);
             MimoSdk.Instance.showVideoAD();
