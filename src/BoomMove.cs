@@ -10,12 +10,12 @@ public class BoomMove : ZSBoomAbstract
     public float m_speed = 1f;
 
     private bool m_isMoving;
-    private int m_target = 1;
+    private int m_targetIndex = 1;
 
     public override void ResetData()
     {
         m_isMoving = false;
-        m_target = 1;
+        m_targetIndex = 1;
     }
 
     public override void BoomPerformance()
@@ -34,11 +34,11 @@ public class BoomMove : ZSBoomAbstract
         {
             return;
         }
-        Vector3 target = m_path[m_target].localPosition;
+        Vector3 target = m_path[m_targetIndex].localPosition;
         transform.localPosition = Vector3.MoveTowards(transform.localPosition, target, m_speed * Time.deltaTime);
         if (transform.localPosition == target)
         {
-            m_target = 1 - m_target;
+            m_targetIndex = 1 - m_targetIndex;
         }
     }
 

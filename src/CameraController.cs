@@ -159,15 +159,15 @@ public class CameraController : MonoBehaviour
                 break;
 
             case CameraType.LookRocketReady:
-                rocket_value = 3f;
+                rocketOffsetY = 3f;
                 m_onUpdate = new OnUpdate(OnUpdateRocketReady);
                 break;
             case CameraType.LookRocketStay:
-                rocket_value = 5f;
+                rocketOffsetY = 5f;
                 m_onUpdate = new OnUpdate(OnUpdateRocketStay);
                 break;
             case CameraType.LookRocketExit:
-                rocket_value = 5f;
+                rocketOffsetY = 5f;
                 m_onUpdate = new OnUpdate(OnUpdateRocketExit);
                 break;
             default:
@@ -262,13 +262,13 @@ public class CameraController : MonoBehaviour
     {
         if (GetGameState.GetGameController.GetPlayerController != null)
         {
-            rocket_value += 0.01f;
-            if (rocket_value >= 5f)
+            rocketOffsetY += 0.01f;
+            if (rocketOffsetY >= 5f)
             {
-                rocket_value = 5f;
+                rocketOffsetY = 5f;
             }
             m_target = GetGameState.GetGameController.GetPlayerController.transform.position;
-            m_camera.transform.position = Vector3.Lerp(m_camera.transform.position, new Vector3(m_camera.transform.position.x, m_target.y + rocket_value, m_camera.transform.position.z), Time.deltaTime * 6);
+            m_camera.transform.position = Vector3.Lerp(m_camera.transform.position, new Vector3(m_camera.transform.position.x, m_target.y + rocketOffsetY, m_camera.transform.position.z), Time.deltaTime * 6);
         }
     }
 
@@ -278,7 +278,7 @@ public class CameraController : MonoBehaviour
         if (GetGameState.GetGameController.GetPlayerController != null)
         {
             m_target = GetGameState.GetGameController.GetPlayerController.transform.position;
-            m_camera.transform.position = Vector3.Lerp(m_camera.transform.position, new Vector3(m_camera.transform.position.x, m_target.y + rocket_value, m_camera.transform.position.z), Time.deltaTime * 6);
+            m_camera.transform.position = Vector3.Lerp(m_camera.transform.position, new Vector3(m_camera.transform.position.x, m_target.y + rocketOffsetY, m_camera.transform.position.z), Time.deltaTime * 6);
         }
     }
 
@@ -287,16 +287,16 @@ public class CameraController : MonoBehaviour
     {
         if (GetGameState.GetGameController.GetPlayerController != null)
         {
-            rocket_value -= 0.01f;
-            if (rocket_value <= 3f)
+            rocketOffsetY -= 0.01f;
+            if (rocketOffsetY <= 3f)
             {
-                rocket_value = 3f;
+                rocketOffsetY = 3f;
             }
             m_target = GetGameState.GetGameController.GetPlayerController.transform.position;
-            m_camera.transform.position = Vector3.Lerp(m_camera.transform.position, new Vector3(m_camera.transform.position.x, m_target.y + rocket_value, m_camera.transform.position.z), Time.deltaTime * 6);
+            m_camera.transform.position = Vector3.Lerp(m_camera.transform.position, new Vector3(m_camera.transform.position.x, m_target.y + rocketOffsetY, m_camera.transform.position.z), Time.deltaTime * 6);
         }
     }
-    private float rocket_value = 3f;
+    private float rocketOffsetY = 3f;
 
     //UI滑屏视野更新
     public float uiValue = 0.008f;
@@ -321,30 +321,30 @@ public class CameraController : MonoBehaviour
     //enlarge
     void OnEnlarge()
     {
-        OnMathfLerp(m_sizeMin, 1f);
+        LerpCameraSize(m_sizeMin, 1f);
     }
 
     //wide
     void OnNarrow()
     {
-        OnMathfLerp(m_sizeMax, 1f);
+        LerpCameraSize(m_sizeMax, 1f);
     }
 
     //start
     void OnStart()
     {
-        OnMathfLerp(5, 0.5f);
+        LerpCameraSize(5, 0.5f);
     }
 
     //over
     void OnOver()
     {
-        OnMathfLerp(1, 0.1f);
+        LerpCameraSize(1, 0.1f);
     }
 
-    private void OnMathfLerp(float b, float speedscale)
+    private void LerpCameraSize(float targetSize, float speedscale)
     {
-        m_camera.orthographicSize = Mathf.Lerp(m_camera.orthographicSize, b, Time.deltaTime * m_speed * speedscale);
+        m_camera.orthographicSize = Mathf.Lerp(m_camera.orthographicSize, targetSize, Time.deltaTime * m_speed * speedscale);
     }
 
     public void DestroyLocal()

@@ -26,8 +26,8 @@ public class GameHandlerController
 
 	public void OnRocketSlide(Vector3 fingerPos, float moveSpeed)
 	{
-		object obj = new object[2]{fingerPos, moveSpeed};
-		ZEntity<ZEventManager>.GetEntity().EventDistribute(new ZEventData((int)ZEventType.CC_Refresh_Rocket_Slide, obj));
+		object slideArgs = new object[2]{fingerPos, moveSpeed};
+		ZEntity<ZEventManager>.GetEntity().EventDistribute(new ZEventData((int)ZEventType.CC_Refresh_Rocket_Slide, slideArgs));
 	}
 
 	private void OnRotateCannon()

@@ -15,8 +15,8 @@ public class GameLauncher : MonoBehaviour
     /// 获取退出时间
     /// </summary>
     public bool canGetTime = false;
-    float qTime = 15;
-    float pTime = 0f;
+    float quitTimeSaveInterval = 15;
+    float nextQuitTimeSave = 0f;
     public GameObject m_uiRoot;
     public static GameLauncher instance;
     public Camera uiCamera;
@@ -90,9 +90,9 @@ public class GameLauncher : MonoBehaviour
 
         if (GameDataModule.GetGameStartTimes() == 2)
         {
-            float num = GameDataModule.GetGameTimes_Iap() == 0 ? 0 : ((float)GameDataModule.GetAD_interailTimes() / GameDataModule.GetGameTimes_Iap());
+            float interstitialsPerGame = GameDataModule.GetGameTimes_Iap() == 0 ? 0 : ((float)GameDataModule.GetAD_interailTimes() / GameDataModule.GetGameTimes_Iap());
 
-            UmengUtils.m_builder.SendMessageByID(GAEventType.ad_Interstitial_Iap, num.ToString());
+            UmengUtils.m_builder.SendMessageByID(GAEventType.ad_Interstitial_Iap, interstitialsPerGame.ToString());
         }
         if (isGreatWealth)
         {
@@ -107,7 +107,7 @@ public class GameLauncher : MonoBehaviour
 
     private void OnRefreshTime(object mValue)
     {
-        pTime = Time.time + 1;//存档时间重置
+        nextQuitTimeSave = Time.time + 1;//存档时间重置
     }
 
     void DoTurntableInvoke()
@@ -131,17 +131,16 @@ public class GameLauncher : MonoBehaviour
         {
             ZEntity<ZViewSystemManager>.GetEntity().OpenView(ViewNames.OPENBOX_VIEW);
         }
-        if (canGetTime && Time.time > pTime)
+        if (canGetTime && Time.time > nextQuitTimeSave)
         {
-            pTime = Time.time + qTime - 1;
+            nextQuitTimeSave = Time.time + quitTimeSaveInterval - 1;
             ModulePrefs.SetString(CommonDefine.QuitTime, DateTimeTool.DateTimeToString(LocalTime.now));
         }
 
         if (Input.GetKeyDown(KeyCode.C))
         {
             //调用角色喷射
-            ZEventData moveData = new ZEventData((int)ZEventType.CC_REFRESH_PLAYERTYPE, PlayerType.JumpEmission);
-            ZEntity<ZEventManager>.GetEntity().EventDistribute(moveData);
+            ZEntity<ZEventManager>.GetEntity().EventDistribute(new ZEventData((int)ZEventType.CC_REFRESH_PLAYERTYPE, PlayerType.JumpEmission));
         }
 
         #endregion

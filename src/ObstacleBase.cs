@@ -20,9 +20,9 @@ public abstract class ObstacleBase : GroundBase
         m_colliders = GetComponentsInChildren<Collider>(true);
         for (int i = 0; i < m_colliders.Length; i++)
         {
-            BoomOnTriggerController register = BoomOnTriggerController.Instance(m_colliders[i].gameObject);
-            register.CollisionEnterBack = OnCollisionRegister;
-            register.TriggerEnterBack = m_callBackCollider;
+            BoomOnTriggerController triggerController = BoomOnTriggerController.Instance(m_colliders[i].gameObject);
+            triggerController.CollisionEnterBack = OnCollisionRegister;
+            triggerController.TriggerEnterBack = m_callBackCollider;
         }
     }
 

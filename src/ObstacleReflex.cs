@@ -16,8 +16,8 @@ public class ObstacleReflex : ObstacleBase
     }
     protected string GetModelNameUnity()
     {
-        SkinnedMeshRenderer spriteRenderer = GetComponentInChildren<SkinnedMeshRenderer>();
-        if (spriteRenderer != null && spriteRenderer.sharedMesh.name.Equals("zhuan01"))
+        SkinnedMeshRenderer skinnedMeshRenderer = GetComponentInChildren<SkinnedMeshRenderer>();
+        if (skinnedMeshRenderer != null && skinnedMeshRenderer.sharedMesh.name.Equals("zhuan01"))
         { 
             return "ObstacleReflex";
         }

@@ -20,74 +20,74 @@ public class ObstacleWall : ObstacleBase
         MeshFilter meshFilter = GetComponentInChildren<MeshFilter>();
         if (meshFilter != null) {
             if (meshFilter.sharedMesh != null) {
-                MeshRenderer meshRoot = this.gameObject.GetComponentInChildren<MeshRenderer>();
-                if (meshRoot != null && meshRoot.sharedMaterials.Length > 0) {
+                MeshRenderer meshRenderer = this.gameObject.GetComponentInChildren<MeshRenderer>();
+                if (meshRenderer != null && meshRenderer.sharedMaterials.Length > 0) {
                     try
                     {
-                        if (meshFilter.sharedMesh.name.Equals("zhuan01") && meshRoot.sharedMaterials[0].name.Equals("dapaoxuedi"))
+                        if (meshFilter.sharedMesh.name.Equals("zhuan01") && meshRenderer.sharedMaterials[0].name.Equals("dapaoxuedi"))
                         {
                             return "ObsW1";
                         }
 
-                        if (meshFilter.sharedMesh.name.Equals("zhuan02") && meshRoot.sharedMaterials[0].name.Equals("dapaoxuedi"))
+                        if (meshFilter.sharedMesh.name.Equals("zhuan02") && meshRenderer.sharedMaterials[0].name.Equals("dapaoxuedi"))
                         {
                             return "ObsW2";
                         }
 
-                        if (meshFilter.sharedMesh.name.Equals("zhuan03") && meshRoot.sharedMaterials[0].name.Equals("dapaoxuedi"))
+                        if (meshFilter.sharedMesh.name.Equals("zhuan03") && meshRenderer.sharedMaterials[0].name.Equals("dapaoxuedi"))
                         {
                             return "ObsW3";
                         }
 
                         // 钢铁侠
                         //陷阱 - 齿轮
-                        if (meshFilter.sharedMesh.name.Equals("Quad") && meshRoot.sharedMaterials[0].name.Equals("huang_002"))
+                        if (meshFilter.sharedMesh.name.Equals("Quad") && meshRenderer.sharedMaterials[0].name.Equals("huang_002"))
                         {
                             return "ObstacleGear";
                         }
                         
                         //g管道/
-                        if (meshFilter.sharedMesh.name.Equals("Quad") && meshRoot.sharedMaterials[0].name.Equals("guandao_003"))
+                        if (meshFilter.sharedMesh.name.Equals("Quad") && meshRenderer.sharedMaterials[0].name.Equals("guandao_003"))
                         {
                             return "ObstaclePipeline1";
                         }
 
-                        if (meshFilter.sharedMesh.name.Equals("Quad") && meshRoot.sharedMaterials[0].name.Equals("guandao_001"))
+                        if (meshFilter.sharedMesh.name.Equals("Quad") && meshRenderer.sharedMaterials[0].name.Equals("guandao_001"))
                         {
                             return "ObstaclePipeline2";
                         }
 
-                        if (meshFilter.sharedMesh.name.Equals("Quad") && meshRoot.sharedMaterials[0].name.Equals("guandao_002"))
+                        if (meshFilter.sharedMesh.name.Equals("Quad") && meshRenderer.sharedMaterials[0].name.Equals("guandao_002"))
                         {
                             return "ObstaclePipeline3";
                         }
 
                         //陷阱 - 强化石
-                        if (meshFilter.sharedMesh.name.Equals("Quad") && meshRoot.sharedMaterials[0].name.Equals("huang_001"))
+                        if (meshFilter.sharedMesh.name.Equals("Quad") && meshRenderer.sharedMaterials[0].name.Equals("huang_001"))
                         {
                             return "ObstacleReinforcement";
                         }
 
                         //陷阱 - 电锯
-                        if (meshFilter.sharedMesh.name.Equals("Quad") && meshRoot.sharedMaterials[0].name.Equals("huang_002_2"))
+                        if (meshFilter.sharedMesh.name.Equals("Quad") && meshRenderer.sharedMaterials[0].name.Equals("huang_002_2"))
                         {
                             return "ObstacleSaw";
                         }
 
                         //陷阱 - 尖刺
-                        if (meshFilter.sharedMesh.name.Equals("Quad") && meshRoot.sharedMaterials[0].name.Equals("huang_005"))
+                        if (meshFilter.sharedMesh.name.Equals("Quad") && meshRenderer.sharedMaterials[0].name.Equals("huang_005"))
                         {
                             return "ObsW4";
                         }
 
                         //陷阱 - 破损机械板
-                        if (meshFilter.sharedMesh.name.Equals("Quad") && meshRoot.sharedMaterials[0].name.Equals("huang_007"))
+                        if (meshFilter.sharedMesh.name.Equals("Quad") && meshRenderer.sharedMaterials[0].name.Equals("huang_007"))
                         {
                             return "ObsW5";
                         }
 
                         //陷阱 - 激光
-                        if (meshFilter.sharedMesh.name.Equals("Cube") && meshRoot.sharedMaterials[0].name.Equals("shexian_0001"))
+                        if (meshFilter.sharedMesh.name.Equals("Cube") && meshRenderer.sharedMaterials[0].name.Equals("shexian_0001"))
                         {
                             return "ObstacleLaser";
                         }

@@ -142,19 +142,19 @@ public class RoleDataElement
         attr_Star = PlayerPrefs.GetInt(string.Format("{0}_{1}", CommonDefine.Prefs_RoleAttr_Star, roleData.ID), roleData.starDefault);
         DeployStar();
 
-        string[] resultSkillN = roleData.skillNormal_ID.Split(';');
-        skill_n1 = ZEntity<LocalModelManager>.GetEntity().GetRole_skill_NormalModelInstance().GetElementById(int.Parse(resultSkillN[0]));
-        skill_n2 = ZEntity<LocalModelManager>.GetEntity().GetRole_skill_NormalModelInstance().GetElementById(int.Parse(resultSkillN[1]));
-        skill_n3 = ZEntity<LocalModelManager>.GetEntity().GetRole_skill_NormalModelInstance().GetElementById(int.Parse(resultSkillN[2]));
-        skill_n4 = ZEntity<LocalModelManager>.GetEntity().GetRole_skill_NormalModelInstance().GetElementById(int.Parse(resultSkillN[3]));
+        string[] skillIds = roleData.skillNormal_ID.Split(';');
+        skill_n1 = ZEntity<LocalModelManager>.GetEntity().GetRole_skill_NormalModelInstance().GetElementById(int.Parse(skillIds[0]));
+        skill_n2 = ZEntity<LocalModelManager>.GetEntity().GetRole_skill_NormalModelInstance().GetElementById(int.Parse(skillIds[1]));
+        skill_n3 = ZEntity<LocalModelManager>.GetEntity().GetRole_skill_NormalModelInstance().GetElementById(int.Parse(skillIds[2]));
+        skill_n4 = ZEntity<LocalModelManager>.GetEntity().GetRole_skill_NormalModelInstance().GetElementById(int.Parse(skillIds[3]));
 
         //初始等级
-        string[] resultLv = roleData.skillNormal_DefLevel.Split(';');
+        string[] defaultLevels = roleData.skillNormal_DefLevel.Split(';');
 
-        attr_SkillNormal_1 = PlayerPrefs.GetInt(string.Format("{0}_{1}_{2}", CommonDefine.Prefs_RoleAttr_SkillNormal, roleData.ID, 1), int.Parse(resultLv[0]));
-        attr_SkillNormal_2 = PlayerPrefs.GetInt(string.Format("{0}_{1}_{2}", CommonDefine.Prefs_RoleAttr_SkillNormal, roleData.ID, 2), int.Parse(resultLv[1]));
-        attr_SkillNormal_3 = PlayerPrefs.GetInt(string.Format("{0}_{1}_{2}", CommonDefine.Prefs_RoleAttr_SkillNormal, roleData.ID, 3), int.Parse(resultLv[2]));
-        attr_SkillNormal_4 = PlayerPrefs.GetInt(string.Format("{0}_{1}_{2}", CommonDefine.Prefs_RoleAttr_SkillNormal, roleData.ID, 4), int.Parse(resultLv[3]));
+        attr_SkillNormal_1 = PlayerPrefs.GetInt(string.Format("{0}_{1}_{2}", CommonDefine.Prefs_RoleAttr_SkillNormal, roleData.ID, 1), int.Parse(defaultLevels[0]));
+        attr_SkillNormal_2 = PlayerPrefs.GetInt(string.Format("{0}_{1}_{2}", CommonDefine.Prefs_RoleAttr_SkillNormal, roleData.ID, 2), int.Parse(defaultLevels[1]));
+        attr_SkillNormal_3 = PlayerPrefs.GetInt(string.Format("{0}_{1}_{2}", CommonDefine.Prefs_RoleAttr_SkillNormal, roleData.ID, 3), int.Parse(defaultLevels[2]));
+        attr_SkillNormal_4 = PlayerPrefs.GetInt(string.Format("{0}_{1}_{2}", CommonDefine.Prefs_RoleAttr_SkillNormal, roleData.ID, 4), int.Parse(defaultLevels[3]));
 
         DeploySkillAttrValue();
 
@@ -175,16 +175,16 @@ public class RoleDataElement
     private void DeployStar()
     {
         levelUpData = GetLevelUpData();
-        string[] SkillRest = levelUpData.skill_CurrHighest.Split(';');
-        attr_CurrHighest_1 = int.Parse(SkillRest[0]);
-        attr_CurrHighest_2 = int.Parse(SkillRest[1]);
-        attr_CurrHighest_3 = int.Parse(SkillRest[2]);
-        attr_CurrHighest_4 = int.Parse(SkillRest[3]);
-        string[] SkillHig = levelUpData.skill_Highest.Split(';');
-        attr_Highest_1 = int.Parse(SkillHig[0]);
-        attr_Highest_2 = int.Parse(SkillHig[1]);
-        attr_Highest_3 = int.Parse(SkillHig[2]);
-        attr_Highest_4 = int.Parse(SkillHig[3]);
+        string[] currHighestLevels = levelUpData.skill_CurrHighest.Split(';');
+        attr_CurrHighest_1 = int.Parse(currHighestLevels[0]);
+        attr_CurrHighest_2 = int.Parse(currHighestLevels[1]);
+        attr_CurrHighest_3 = int.Parse(currHighestLevels[2]);
+        attr_CurrHighest_4 = int.Parse(currHighestLevels[3]);
+        string[] highestLevels = levelUpData.skill_Highest.Split(';');
+        attr_Highest_1 = int.Parse(highestLevels[0]);
+        attr_Highest_2 = int.Parse(highestLevels[1]);
+        attr_Highest_3 = int.Parse(highestLevels[2]);
+        attr_Highest_4 = int.Parse(highestLevels[3]);
     }
     /// <summary>
     /// 部署技能属性
@@ -196,12 +196,12 @@ public class RoleDataElement
         attr_SkillValues_3 = attr_SkillNormal_3 == 0 ? 0 : skill_n3.skillValue.ListStringToFloat(';')[Mathf.Clamp(attr_SkillNormal_3 - 1, 0, skill_n3.skillValue.ListStringToFloat(';').Count - 1)];
         attr_SkillValues_4 = attr_SkillNormal_4 == 0 ? 0 : skill_n4.skillValue.ListStringToFloat(';')[Mathf.Clamp(attr_SkillNormal_4 - 1, 0, skill_n4.skillValue.ListStringToFloat(';').Count - 1)];
 
-        int[] ints = roleData.skillNormal_ID.ListStringToInt(';').ToArray();
-        int[] intsLevel = roleData.skillNormal_DefLevel.ListStringToInt(';').ToArray();
-        for (int i = 0; i < ints.Length; i++)
+        int[] skillIds = roleData.skillNormal_ID.ListStringToInt(';').ToArray();
+        int[] defaultLevels = roleData.skillNormal_DefLevel.ListStringToInt(';').ToArray();
+        for (int i = 0; i < skillIds.Length; i++)
         {
-            int tid = ints[i];
-            int ilevel = PlayerPrefs.GetInt(string.Format("{0}_{1}_{2}", CommonDefine.Prefs_RoleAttr_SkillNormal, roleData.ID, i + 1), intsLevel[i]);
+            int tid = skillIds[i];
+            int ilevel = PlayerPrefs.GetInt(string.Format("{0}_{1}_{2}", CommonDefine.Prefs_RoleAttr_SkillNormal, roleData.ID, i + 1), defaultLevels[i]);
             Role_skill_Normal skill_n = ZEntity<LocalModelManager>.GetEntity().GetRole_skill_NormalModelInstance().GetElementById(tid);
             NormalSkillElement nse = new NormalSkillElement(skill_n, ilevel);
             dicNoraml[nse.template.ID] = nse;
@@ -375,12 +375,12 @@ public class NormalSkillElement
 {
     public int level;
     public Role_skill_Normal template;
-    private float[] mValue;
+    private float[] levelValues;
     public NormalSkillElement(Role_skill_Normal mSkill, int mLevel)
     {
         template = mSkill;
         level = mLevel;
-        mValue = template.skillValue.ListStringToFloat(';').ToArray();
+        levelValues = template.skillValue.ListStringToFloat(';').ToArray();
     }
     public float GetValue()
     {
@@ -388,6 +388,6 @@ public class NormalSkillElement
         {
             return 0;
         }
-        return mValue[level - 1];
+        return levelValues[level - 1];
     }
 }

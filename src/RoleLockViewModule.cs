@@ -61,7 +61,7 @@ public class RoleLockViewModule :IZViewInterface,ILanguage,ZEventExecute
             m_returnButton.SetActive(true);
             UIEventListener.Get(m_returnButton).onClick = OnClickReturnButton;
             m_wordback.SetActive(true);
-            RestText();
+            RefreshTimeLeft();
             ZCoroutineController.CoroutineInit(ZCoroutineType.ROLELOCKVIEWMODULE, Wait());
         }
         OnLanguageChange(ZEntity<ZDataSystemController>.GetEntity().GetDataModule<LanguageDataModule>(DataNames.LANGUAGE).CurrentLanguage);
@@ -88,8 +88,7 @@ public class RoleLockViewModule :IZViewInterface,ILanguage,ZEventExecute
         switch (eventObject.m_eventId)
         {
             case (int)LanguageEvent.LANGUAEG_CHANGE:
-                LanguageType type = (LanguageType)eventObject.m_eventObject;
-                OnLanguageChange(type);
+                OnLanguageChange((LanguageType)eventObject.m_eventObject);
                 break;
         }
     }
@@ -111,7 +110,7 @@ public class RoleLockViewModule :IZViewInterface,ILanguage,ZEventExecute
     {
 
         yield return new WaitForSeconds(0.5f);
-        var _timespan = RestText();
+        var _timespan = RefreshTimeLeft();
         if (_timespan <= TimeSpan.Zero)
         {
             _timespan = TimeSpan.Zero;
@@ -124,7 +123,7 @@ public class RoleLockViewModule :IZViewInterface,ILanguage,ZEventExecute
     }
 
 
-    TimeSpan RestText()
+    TimeSpan RefreshTimeLeft()
     {
         var gameDataModule = ZEntity<ZDataSystemController>.GetEntity().GetDataModule<GameDataModule>(DataNames.GAME);
         var timespan = gameDataModule.GetNextDayTimeSpan();

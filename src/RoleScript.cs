@@ -50,24 +50,24 @@ public class RoleScript : MonoBehaviour
 	/// </summary>
 	/// <returns>The role lock type.</returns>
 	public RoleLockType GetRoleLockType(){
-		RoleLockType index = RoleLockType.Null;
+		RoleLockType lockType = RoleLockType.Null;
 
 		//儿童
 		if(m_id == 1){
-			return index;
+			return lockType;
 		}
 
 		Gift_Sheet1 giftData = GetGameDataModule().GetGiftDataById(m_id);
 
 		if(GetGameDataModule().GetRoleUnlockIdList.Contains(m_id)){
-			index = RoleLockType.Role_Unlocked;
+			lockType = RoleLockType.Role_Unlocked;
 		}else if(giftData.NeedStar <= GetGameDataModule().StarCount){
-			index = RoleLockType.Role_CanUnlock;
+			lockType = RoleLockType.Role_CanUnlock;
 		}else{
-			index = RoleLockType.Role_Lock;
+			lockType = RoleLockType.Role_Lock;
 		}
 
-		return index;
+		return lockType;
 	}
 
 	/// <summary>

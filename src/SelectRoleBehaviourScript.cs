@@ -50,22 +50,22 @@ public class SelectRoleBehaviourScript : MonoBehaviour
     /// </summary>
     public void CreateRoles()
     {
-        int stari = 0;
+        int startIndex = 0;
 
         if (GetGameDataModule().PullNextDay == false)
         {
-            stari = 0;
+            startIndex = 0;
             m_roleCount = GetGameDataModule().GetRoleCount() - 1;
         }
         else
         {
-            stari = 0;
+            startIndex = 0;
             m_roleCount = GetGameDataModule().GetRoleCount();
         }
 
         m_selectId = GetGameDataModule().LastPlayRoleId;
 
-        RoleBorn(stari);
+        RoleBorn(startIndex);
         changeAllRoleSelect();
     }
 
@@ -87,14 +87,14 @@ public class SelectRoleBehaviourScript : MonoBehaviour
         MatchSelectedPosition();
     }
 
-    private void RoleBorn(int stari)
+    private void RoleBorn(int startIndex)
     {
-        for (int i = stari; i < GetGameDataModule().GetRoleCount(); i++)
+        for (int i = startIndex; i < GetGameDataModule().GetRoleCount(); i++)
         {
             GameObject cannon = new GameObject("Cannon" + (i + 1));
             cannon.transform.parent = gameObject.transform;
             cannon.transform.localScale = Vector3.one;
-            if (stari != 0)
+            if (startIndex != 0)
             {
                 cannon.transform.localPosition = new Vector3(0 * (i - 1), 0, 0);
             }
@@ -103,13 +103,13 @@ public class SelectRoleBehaviourScript : MonoBehaviour
                 cannon.transform.localPosition = new Vector3(0 * (i), 0, 0);
             }
             cannonList.Add(cannon);
-            GameObject cannonPrefab = GameObject.Instantiate(LoadManager.Load<GameObject>("Prefabs/GamePre/GameCannon/BoomStatic"));
-            cannonPrefab.transform.parent = cannon.transform;
-            cannonPrefab.transform.localScale = Vector3.one;
-            cannonPrefab.transform.localPosition = Vector3.zero;
-            BoomStatic m_boom = cannonPrefab.GetComponent<BoomStatic>();
-            m_boom.m_barrel.SetActive(false);
-            m_boom.m_angle = 0;
+            GameObject cannonInstance = GameObject.Instantiate(LoadManager.Load<GameObject>("Prefabs/GamePre/GameCannon/BoomStatic"));
+            cannonInstance.transform.parent = cannon.transform;
+            cannonInstance.transform.localScale = Vector3.one;
+            cannonInstance.transform.localPosition = Vector3.zero;
+            BoomStatic boom = cannonInstance.GetComponent<BoomStatic>();
+            boom.m_barrel.SetActive(false);
+            boom.m_angle = 0;
             CreateRole(i + 1);
         }
     }
@@ -199,18 +199,18 @@ public class SelectRoleBehaviourScript : MonoBehaviour
 
         GameObject _roleObj = null;
 
-        RoleLockType roletypeindex;
+        RoleLockType lockType;
         if (GetGameDataModule().GetRoleUnlockIdList.Contains(gift.ID))
         {
-            roletypeindex = RoleLockType.Role_Unlocked;
+            lockType = RoleLockType.Role_Unlocked;
         }
         else if (gift.NeedStar <= GetGameDataModule().StarCount)
         {
-            roletypeindex = RoleLockType.Role_CanUnlock;
+            lockType = RoleLockType.Role_CanUnlock;
         }
         else
         {
-            roletypeindex = RoleLockType.Role_Lock;
+            lockType = RoleLockType.Role_Lock;
         }
 
         string rolename = gift.RoleModelName;
@@ -239,7 +239,7 @@ public class SelectRoleBehaviourScript : MonoBehaviour
         }
         else
         {
-            roleScript.ChangeRoleType(roletypeindex);
+            roleScript.ChangeRoleType(lockType);
         }
         roleList.Add(_roleObj);
     }
@@ -348,14 +348,14 @@ public class SelectRoleBehaviourScript : MonoBehaviour
 	/// <param name="id">Identifier.</param>
     public void UpdateUnLock(int id)
     {
-        RoleScript tempRoleScript = null;
+        RoleScript roleScript = null;
         foreach (GameObject item in roleList)
         {
             if (item.GetComponent<RoleScript>().m_id == id)
             {
                 item.SetActive(true);
-                tempRoleScript = item.GetComponent<RoleScript>();
-                tempRoleScript.ChangeRoleType(RoleLockType.Role_Unlocked);
+                roleScript = item.GetComponent<RoleScript>();
+                roleScript.ChangeRoleType(RoleLockType.Role_Unlocked);
             }
             else
             {

@@ -333,8 +333,7 @@ public class TurntableViewModule : IZViewInterface, ILanguage, ZEventExecute
 			return;
 		}
 		isViewingVideo = false;
-		VideoCallBack result = (VideoCallBack)mValue;
-		if (result == VideoCallBack.Reward) {
+		if ((VideoCallBack)mValue == VideoCallBack.Reward) {
 			int _ranResult = ModuleManager.GetTurntableDataModule ().DoRandom ();
 			if (_ranResult >= 0) {
 				DoRandom (_ranResult);
@@ -418,9 +417,9 @@ public class TurntableViewModule : IZViewInterface, ILanguage, ZEventExecute
 
 	void DoRandom (int _ranResult)
 	{
-		var _ItemLeft=ModuleManager.GetTurntableDataModule ().GetTotalTimes ()-ModuleManager.GetTurntableDataModule ().GetLeftTotalTimes();//转盘积极
+		var _turnsUsed=ModuleManager.GetTurntableDataModule ().GetTotalTimes ()-ModuleManager.GetTurntableDataModule ().GetLeftTotalTimes();//转盘积极
 
-		UmengUtils.m_builder.SendMessageByID (GAEventType.Turntable_ + _ItemLeft);//转盘积极发送
+		UmengUtils.m_builder.SendMessageByID (GAEventType.Turntable_ + _turnsUsed);//转盘积极发送
 
 		Turntable_TimesRemain_2.text = string.Format ("{0}", 20 - ModuleManager.GetTurntableDataModule ().TurnTimes);
 		EventDispatcher.Instance.InvokeTrigger (EventNameList.Turntable_Get_One,0);//未领取转盘奖励取消
@@ -498,10 +497,10 @@ public class TurntableViewModule : IZViewInterface, ILanguage, ZEventExecute
 	{
 		Arrow.SetActive (false);
         
-		float _holeTime = Time.time + 2F;
+		float _endTime = Time.time + 2F;
 		float _holdTime = 0.01f;
 		int _index =UnityEngine.Random.Range(0,8);
-		while (_holeTime > Time.time) {
+		while (_endTime > Time.time) {
 			_index++;
 			if (_index > 7) {
 				_index = 0;
@@ -516,10 +515,10 @@ public class TurntableViewModule : IZViewInterface, ILanguage, ZEventExecute
 		while (_target != mID + 1) {
 			_holdTime += 0.07f / (mID + 1 - _target);
 			if (_target > 0) {
-				int _index2 = Mathf.Abs (_target % 8) - 1;
-				if (_index2 < 0)
-					_index2 = 7;
-				ShowTurnIndexAsID (_index2);
+				int _lightIndex = Mathf.Abs (_target % 8) - 1;
+				if (_lightIndex < 0)
+					_lightIndex = 7;
+				ShowTurnIndexAsID (_lightIndex);
 			} else {
 				ShowTurnIndexAsID (7 - Mathf.Abs (_target % 8));
 			}
@@ -575,9 +574,9 @@ public class TurntableViewModule : IZViewInterface, ILanguage, ZEventExecute
 
 	IEnumerator YieldShowFast (int mID)
 	{
-		float _holeTime = Time.time + arrayItemGround [mID - 1].GetComponent<TweenColor> ().duration;
+		float _endTime = Time.time + arrayItemGround [mID - 1].GetComponent<TweenColor> ().duration;
 		int _index = 0;
-		while (_holeTime > Time.time) {
+		while (_endTime > Time.time) {
 			_index++;
 			//闪烁转盘外圈灯效
 			for (int i = 0; i < 16; i++) {
@@ -604,20 +603,20 @@ public class TurntableViewModule : IZViewInterface, ILanguage, ZEventExecute
 			arrayItemGround [i].gameObject.SetActive (false);
 		}
 		int _index = mID * 2;
-		int _index1 = _index - 1;
-		if (_index1 < 0) {
-			_index1 = 15;
+		int _prevIndex = _index - 1;
+		if (_prevIndex < 0) {
+			_prevIndex = 15;
 		}
-		int _index2 = _index + 1;
-		if (_index2 > 15) {
-			_index2 = 0;
+		int _nextIndex = _index + 1;
+		if (_nextIndex > 15) {
+			_nextIndex = 0;
 		}
 		pics_InsidePoint [_index].gameObject.SetActive (true);
-		pics_InsidePoint [_index1].gameObject.SetActive (true);
-		pics_InsidePoint [_index2].gameObject.SetActive (true);
+		pics_InsidePoint [_prevIndex].gameObject.SetActive (true);
+		pics_InsidePoint [_nextIndex].gameObject.SetActive (true);
 		pics_OutsidePoint [_index].gameObject.SetActive (true);
-		pics_OutsidePoint [_index1].gameObject.SetActive (true);
-		pics_OutsidePoint [_index2].gameObject.SetActive (true);
+		pics_OutsidePoint [_prevIndex].gameObject.SetActive (true);
+		pics_OutsidePoint [_nextIndex].gameObject.SetActive (true);
 
 		arrayItemGround [mID].gameObject.SetActive (true);
 	}

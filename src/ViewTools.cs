@@ -69,17 +69,17 @@ public class ViewTools
     public static void DoConsumption(int mValue, CurrencyType mType,System.Action<bool> mCallBack = null,int mSubType = 0)
     {
         bool mIsenough = false;
-        int tempValue = 0;
+        int balanceAfter = 0;
 
         switch (mType)
         {
             case CurrencyType.star:
-                tempValue = GetGameDataModule().StarCount;
-                tempValue += mValue;
-                mIsenough = tempValue >= 0;
+                balanceAfter = GetGameDataModule().StarCount;
+                balanceAfter += mValue;
+                mIsenough = balanceAfter >= 0;
                 if (mIsenough)
                 {
-                    ZEntity<ZEventManager>.GetEntity().EventDistribute(new ZEventData((int)ZEventType.CC_REFRESH_STARCOUNT, tempValue));
+                    ZEntity<ZEventManager>.GetEntity().EventDistribute(new ZEventData((int)ZEventType.CC_REFRESH_STARCOUNT, balanceAfter));
                 }
                 break;
             case CurrencyType.Rolepiece:
@@ -97,13 +97,13 @@ public class ViewTools
                 }
                 break;
             case CurrencyType.Diamonds:
-                tempValue = GetGameDataModule().GetDiamond();
-                tempValue += mValue;
-                mIsenough = tempValue >= 0;
+                balanceAfter = GetGameDataModule().GetDiamond();
+                balanceAfter += mValue;
+                mIsenough = balanceAfter >= 0;
                 if (mIsenough)
                 {
                     GetGameDataModule().ChangeDiamond(mValue);
-                    ZEntity<ZEventManager>.GetEntity().EventDistribute(new ZEventData((int)ZEventType.CC_Refresh_DiamondCount, tempValue));
+                    ZEntity<ZEventManager>.GetEntity().EventDistribute(new ZEventData((int)ZEventType.CC_Refresh_DiamondCount, balanceAfter));
                 }
                 break;
         }
@@ -115,14 +115,14 @@ public class ViewTools
     public static bool IsenoughConsumption(CurrencyType mType, int mValue,int mSubType = 0)
     {
         bool mIsenough = false;
-        int tempValue = 0;
+        int balanceAfter = 0;
 
         switch (mType)
         {
             case CurrencyType.star:
-                tempValue = GetGameDataModule().StarCount;
-                tempValue += mValue;
-                mIsenough = tempValue >= 0;
+                balanceAfter = GetGameDataModule().StarCount;
+                balanceAfter += mValue;
+                mIsenough = balanceAfter >= 0;
                 break;
             case CurrencyType.Rolepiece:
                 RoleDataElement mRole = ModuleManager.GetRoleDataModule().GetRoleAsID(mSubType);
@@ -428,13 +428,13 @@ public class ViewTools
         switch (type)
         {
             case FlyEffType.Star:
-                CloneAndFlyEffect c1 = CloneObj<CloneAndFlyEffect>("Prefabs/GameEffect/Effect_FlyStars");
-                c1.Load(start, end, (int)numType, type);
+                CloneAndFlyEffect starsFly = CloneObj<CloneAndFlyEffect>("Prefabs/GameEffect/Effect_FlyStars");
+                starsFly.Load(start, end, (int)numType, type);
                 
                 break;
             case FlyEffType.Diamon:
-                CloneAndFlyEffect c2 = CloneObj<CloneAndFlyEffect>("Prefabs/GameEffect/Effect_FlyDiamonds");
-                c2.Load(start, end, (int)numType, type);  
+                CloneAndFlyEffect diamondsFly = CloneObj<CloneAndFlyEffect>("Prefabs/GameEffect/Effect_FlyDiamonds");
+                diamondsFly.Load(start, end, (int)numType, type);  
                 break;
         }
     }
@@ -442,9 +442,8 @@ public class ViewTools
     //读取预设并克隆  返回类型可以按需求自行增加
     public static T1 CloneObj<T1>(string path) where T1 : Object
     {
-        T1 obj = Resources.Load<T1>(path);
-        T1 newObj = GameObject.Instantiate(obj);
-        return newObj;
+        T1 prefab = Resources.Load<T1>(path);
+        return GameObject.Instantiate(prefab);
     }
 
     static Dictionary<UISprite, int> changeAlphaSpriteDic = new Dictionary<UISprite,int>();
@@ -746,9 +745,9 @@ public class ViewTools
 
 	public static void SaveBoxData(int boxID){
 		BoxDataModule m_dm = ZEntity<ZDataSystemController>.GetEntity().GetDataModule<BoxDataModule>(DataNames.BoxDataModule);
-		List<BoxReward> l = m_dm.GetBoxReward(boxID);
-		OpenBoxViewModule.rewards =l;
-		m_dm.SaveBoxRewarData(l);
+		List<BoxReward> rewards = m_dm.GetBoxReward(boxID);
+		OpenBoxViewModule.rewards =rewards;
+		m_dm.SaveBoxRewarData(rewards);
 	}
 
     public static void OpenBoxView(bool isSaveData, int boxID)
@@ -773,12 +772,12 @@ public class ViewTools
     
     public static bool ShowToolsGift()
     {
-        bool bo = ZEntity<ZDataSystemController>.GetEntity().GetDataModule<HomepageGiftDataModule>(DataNames.HomepageGift).IsCanShowToolsGift();
-        if(bo)
+        bool canShow = ZEntity<ZDataSystemController>.GetEntity().GetDataModule<HomepageGiftDataModule>(DataNames.HomepageGift).IsCanShowToolsGift();
+        if(canShow)
         {
             ZEntity<ZViewSystemManager>.GetEntity().OpenView(ViewNames.SaleToolsViewModule);
         }
-        return bo;
+        return canShow;
     }
 
     public static bool IsNormalSpeed()

@@ -32,9 +32,9 @@ public class WaftingScoreScript : MonoBehaviour
 
     public static Vector3 PositionBy3DWorldPosition(Camera mainCamera, Camera camera2D, Vector3 position)
     {
-        Vector3 pos = mainCamera.WorldToScreenPoint(position);
-        Vector3 pos2 = camera2D.ScreenToWorldPoint(pos);
-        return new Vector3(pos2.x, pos2.y, 0);
+        Vector3 screenPos = mainCamera.WorldToScreenPoint(position);
+        Vector3 uiPos = camera2D.ScreenToWorldPoint(screenPos);
+        return new Vector3(uiPos.x, uiPos.y, 0);
     }
 
     void RefreshPosition()

@@ -54,17 +54,17 @@ public abstract class ZSBoomAbstract : ElementObject, IEventObject
     public ElementData GetRotateData()
     {
         ElementData data = null;
-        TweenRotation tp = GetComponentInChildren<TweenRotation>();
-        if (tp != null)
+        TweenRotation tr = GetComponentInChildren<TweenRotation>();
+        if (tr != null)
         {
             data = new ElementData();
-            data.from = tp.from;
-            data.to = tp.to;
-            data.delay = tp.delay;
-            data.time = tp.duration;
-            data.curve = tp.animationCurve;
-            data.style = tp.style;
-            data.GroupIndex = tp.triggerGroup;
+            data.from = tr.from;
+            data.to = tr.to;
+            data.delay = tr.delay;
+            data.time = tr.duration;
+            data.curve = tr.animationCurve;
+            data.style = tr.style;
+            data.GroupIndex = tr.triggerGroup;
         }
         else if (this is BoomRotation)
         {
@@ -215,7 +215,7 @@ public abstract class ZSBoomAbstract : ElementObject, IEventObject
     {
         var cannons = FindObjectsOfType<ZSBoomAbstract>();
         ZSBoomAbstract cannon = null;
-        float halfPathLength = -5000;
+        float nearestDis = -5000;
         for (int i = 0; i < cannons.Length; i++)
         {
             if (cannons[i] != this)
@@ -224,9 +224,9 @@ public abstract class ZSBoomAbstract : ElementObject, IEventObject
 
                 if (dis > 0)
                 {
-                    if (halfPathLength == -5000 || dis < halfPathLength)
+                    if (nearestDis == -5000 || dis < nearestDis)
                     {
-                        halfPathLength = dis;
+                        nearestDis = dis;
                         cannon = cannons[i];
                     }
                 }
@@ -610,8 +610,8 @@ public abstract class ZSBoomAbstract : ElementObject, IEventObject
     //Create a muzzle flash effects  
     protected void CreateGunMuzzleEffect()
     {
-        var name = ZGameController.speedMultiply == 1 ? "Effect_paokou_New" : "Effect_paokou_New_delay";
-        var paokou_effect = (PoolManager.instance.poolEffect.DoSpawnNew(name, null, 2)).gameObject;
+        var effectName = ZGameController.speedMultiply == 1 ? "Effect_paokou_New" : "Effect_paokou_New_delay";
+        var paokou_effect = (PoolManager.instance.poolEffect.DoSpawnNew(effectName, null, 2)).gameObject;
         paokou_effect.transform.position = m_barrel.transform.TransformPoint(0f, 0.8f, 0f);
         paokou_effect.transform.rotation = m_barrel.transform.rotation;
         paokou_effect.transform.parent = transform;
