@@ -136,18 +136,18 @@ public class BoxDataModule : IZDataInterface, ZEventExecute
         {
             return 0;
         }
-        int getType = 0;
+        int boxType = 0;
 
         getBoxP += addGetBoxP;
         if (getBoxP <= leastP)
         {
-            return getType;
+            return boxType;
         }
-        int p = UnityEngine.Random.Range(0, 100);
+        int roll = UnityEngine.Random.Range(0, 100);
 
-        if (p < getBoxP)
+        if (roll < getBoxP)
         {
-            getType = boxTypes[lastBoxIndex];
+            boxType = boxTypes[lastBoxIndex];
             getBoxP -= 100;
 
             if (lastBoxIndex + 1 >= maxBoxNum)
@@ -162,7 +162,7 @@ public class BoxDataModule : IZDataInterface, ZEventExecute
 
         }
 
-        return getType;
+        return boxType;
     }
 
     public void InitBoxData()
@@ -280,8 +280,7 @@ public class BoxDataModule : IZDataInterface, ZEventExecute
         else
         {
             string[] datas = recordString.Split(')');
-            int boxnum = datas.Length;
-            boxs = new BoxDataInfo[boxnum];
+            boxs = new BoxDataInfo[datas.Length];
             for (int i = 0; i < datas.Length; i++)
             {
                 BoxDataInfo data = new BoxDataInfo();
@@ -390,35 +389,35 @@ public class BoxDataModule : IZDataInterface, ZEventExecute
     {
         List<BoxReward> result = new List<BoxReward>();
         Box_Sheet1 box = GetBoxElementByID(boxID);
-        BoxReward rv = new BoxReward();
-        rv.itemID = 1;
-        rv.num = UnityEngine.Random.Range(box.starMin, box.starMax+1);
-        result.Add(rv);
+        BoxReward starReward = new BoxReward();
+        starReward.itemID = 1;
+        starReward.num = UnityEngine.Random.Range(box.starMin, box.starMax+1);
+        result.Add(starReward);
         int totalNum = 0;
         BoxFixedRewardInfo[] info = GetBoxFixedRewarInfo(box);
         if (info != null && info.Length > 0)
         {
             for (int i = info.Length,j = 0; j < i; j++)
             {
-                var numL = GetRandNum(info[j].num, info[j].arrLimitUp);
+                var fixedNums = GetRandNum(info[j].num, info[j].arrLimitUp);
                 var mRandItem = GetRandItemIDsByID(info[j].randID);
               List<string> itemList = mRandItem.itemID.Split('|').ToList();
                 List<string> pList = mRandItem.p.Split('|').ToList();
-                for (int k = 0; k < numL.Count; k++)
+                for (int k = 0; k < fixedNums.Count; k++)
                 {
                     if (itemList.Count == 0)
                     {
                         break;
                     }
-                    BoxReward rvv = new BoxReward();
+                    BoxReward fixedReward = new BoxReward();
                     int id = GetRandValue(itemList.ToArray(), pList.ToArray());
-                    int indexx = itemList.IndexOf(id.ToString());
-                    itemList.RemoveAt(indexx);
-                    pList.RemoveAt(indexx);
-                    rvv.itemID = id;
-                    rvv.num = numL[k];
-                    result.Add(rvv);
-                    totalNum += rvv.num;
+                    int itemIndex = itemList.IndexOf(id.ToString());
+                    itemList.RemoveAt(itemIndex);
+                    pList.RemoveAt(itemIndex);
+                    fixedReward.itemID = id;
+                    fixedReward.num = fixedNums[k];
+                    result.Add(fixedReward);
+                    totalNum += fixedReward.num;
                 }
             }
 
@@ -435,14 +434,14 @@ public class BoxDataModule : IZDataInterface, ZEventExecute
                 {
                     break;
                 }
-                BoxReward r = new BoxReward();
+                BoxReward reward = new BoxReward();
                 int id = GetRandValue(rewardItemList.ToArray(), rewardPList.ToArray());
                 int index = rewardItemList.IndexOf(id.ToString());
                 rewardItemList.RemoveAt(index);
                 rewardPList.RemoveAt(index);
-                r.itemID = id;
-                r.num = numList[i];
-                result.Add(r);
+                reward.itemID = id;
+                reward.num = numList[i];
+                result.Add(reward);
             }
         }
         return result;
@@ -475,35 +474,34 @@ public class BoxDataModule : IZDataInterface, ZEventExecute
             }
             else
             {
-                var l = GetRandNum(leftNum, leftArrNum);
-				list.AddRange(l);
+				list.AddRange(GetRandNum(leftNum, leftArrNum));
             }
         }
         return list;
     }
-    int GetRandValue(string[] v, string[] p)
+    int GetRandValue(string[] values, string[] weights)
     {
-        int length = v.Length;
-        int[] v_int = new int[length];
-        int[] p_int = new int[length];
+        int length = values.Length;
+        int[] intValues = new int[length];
+        int[] intWeights = new int[length];
         for (int i = 0; i < length; i++)
         {
-            v_int[i] = int.Parse(v[i]);
-            p_int[i] = int.Parse(p[i]);
+            intValues[i] = int.Parse(values[i]);
+            intWeights[i] = int.Parse(weights[i]);
         }
-        return GetRandValue(v_int, p_int);
+        return GetRandValue(intValues, intWeights);
     }
-    int GetRandValue(int[] v, int[] p)
+    int GetRandValue(int[] values, int[] weights)
     {
-        int totalpt = p.Sum();
-        int randP = UnityEngine.Random.Range(0, totalpt);
-        int stP = 0;
-        for (int i = 0; i < p.Length;i++ )
+        int totalWeight = weights.Sum();
+        int roll = UnityEngine.Random.Range(0, totalWeight);
+        int weightSum = 0;
+        for (int i = 0; i < weights.Length;i++ )
         {
-            stP += p[i];
-            if (randP < stP)
+            weightSum += weights[i];
+            if (roll < weightSum)
             {
-                return v[i];
+                return values[i];
             }
         }
         return 0;

@@ -125,7 +125,7 @@ public class BoxManager : MonoBehaviour {
 
     void OnResume()
     {
-        ToAddIntervalEnergy();
+        DeductPausedTime();
         EventDispatcher.Instance.InvokeTrigger(EventNameList.OnResume, true);
         ShopDataModule.OnResume();
         if (HomePageDM != null)
@@ -161,29 +161,29 @@ public class BoxManager : MonoBehaviour {
     /// <summary>
     /// 计算暂停期间经过的时间
     /// </summary>
-    void ToAddIntervalEnergy()
+    void DeductPausedTime()
     {
         if (!IsTimer())
         {
             return;
         }
 
-        string oldTimer = PlayerPrefs.GetString(key_pause, string.Empty);
-        if (string.IsNullOrEmpty(oldTimer))
+        string pauseTicks = PlayerPrefs.GetString(key_pause, string.Empty);
+        if (string.IsNullOrEmpty(pauseTicks))
         {
             return;
         }
 
         try
         {
-            long last = long.Parse(oldTimer);
+            long last = long.Parse(pauseTicks);
             long now = GetTimeNowTicks();
 
             TimeSpan lastSpan = new TimeSpan(last);
             TimeSpan nowSpan = new TimeSpan(now);
 
-            int detel = (int)(nowSpan.TotalSeconds - lastSpan.TotalSeconds);
-            leftTime -= detel;
+            int elapsedSeconds = (int)(nowSpan.TotalSeconds - lastSpan.TotalSeconds);
+            leftTime -= elapsedSeconds;
             leftTime = (int)Mathf.Clamp(leftTime, 0, float.PositiveInfinity);
 
             EventDispatcher.Instance.InvokeTrigger(EventNameList.box_refreshTime, leftTime);
@@ -249,7 +249,7 @@ public class BoxManager : MonoBehaviour {
 
     public bool CutTime(int v)
     {
-        bool isTak = false;
+        bool isUnlocked = false;
         if (IsTimer())
         {
             leftTime -= v;
@@ -260,11 +260,11 @@ public class BoxManager : MonoBehaviour {
 
                 //倒计时结束，保存数据
                 SaveCurBoxData();
-                isTak = true;
+                isUnlocked = true;
             }
 
             EventDispatcher.Instance.InvokeTrigger(EventNameList.box_refreshTime, leftTime);
         }
-        return isTak;
+        return isUnlocked;
     }
 }

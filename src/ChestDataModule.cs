@@ -51,10 +51,9 @@ public class ChestDataModule : IZDataInterface, ZEventExecute
 	/// </summary>
 	public Chest_Reward RandomReward(Chest_Chest mChest)
 	{
-		string[] reward = mChest.Reward.Split(',');	///			宝箱奖励随机数
-		int rewardID = int.Parse(reward[Random.Range(0,reward.Length)]);	/// 随机宝箱奖励ID
-		Chest_Reward mReward = ZEntity<LocalModels.LocalModelManager>.GetEntity().GetChest_RewardModelInstance().GetElementById(rewardID);
-		return mReward;
+		string[] rewardIds = mChest.Reward.Split(',');	///			宝箱奖励随机数
+		int rewardID = int.Parse(rewardIds[Random.Range(0,rewardIds.Length)]);	/// 随机宝箱奖励ID
+		return ZEntity<LocalModels.LocalModelManager>.GetEntity().GetChest_RewardModelInstance().GetElementById(rewardID);
 	}
 	
 	public string GetName ()

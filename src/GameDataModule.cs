@@ -65,7 +65,7 @@ public class GameDataModule : IZDataInterface, ZEventExecute
     {
         var now = (DateTime)mNow;
 
-        var day = (now - _time).Days;
+        var day = (now - _epoch).Days;
         if (day <= 0)
         {
             day = 0;
@@ -91,7 +91,7 @@ public class GameDataModule : IZDataInterface, ZEventExecute
         SetShareDay(today);
     }
 
-    private DateTime _time = new DateTime(1970, 1, 1);
+    private DateTime _epoch = new DateTime(1970, 1, 1);
     public string MyName
     {
         get
@@ -188,8 +188,8 @@ public class GameDataModule : IZDataInterface, ZEventExecute
 
     public void SaveUnlockId(int id)
     {
-        var getUnlockIds = PlayerPrefs.GetString("RoleUnlockIds", "2") + "_" + id;
-        PlayerPrefs.SetString("RoleUnlockIds", getUnlockIds);
+        var unlockIdText = PlayerPrefs.GetString("RoleUnlockIds", "2") + "_" + id;
+        PlayerPrefs.SetString("RoleUnlockIds", unlockIdText);
     }
 
     /// <summary>
@@ -200,15 +200,15 @@ public class GameDataModule : IZDataInterface, ZEventExecute
     {
         get
         {
-            List<int> getList = new List<int>();
-            var getUnlockIds = PlayerPrefs.GetString("RoleUnlockIds", "2");
-            var strList = getUnlockIds.Split('_');
+            List<int> unlockIds = new List<int>();
+            var unlockIdText = PlayerPrefs.GetString("RoleUnlockIds", "2");
+            var strList = unlockIdText.Split('_');
             for (var i = 0; i < strList.Length; i++)
             {
-                getList.Add(int.Parse(strList[i]));
+                unlockIds.Add(int.Parse(strList[i]));
             }
 
-            return getList;
+            return unlockIds;
         }
     }
 
@@ -220,11 +220,11 @@ public class GameDataModule : IZDataInterface, ZEventExecute
     {
         get
         {
-            var getList = GetRoleUnlockIdList;
+            var unlockIds = GetRoleUnlockIdList;
             var lockList = new List<int>();
             for (var i = 2; i <= GetRoleCount(); i++)
             {
-                if (!getList.Contains(i))
+                if (!unlockIds.Contains(i))
                 {
                     lockList.Add(i);
                 }
@@ -367,16 +367,15 @@ public class GameDataModule : IZDataInterface, ZEventExecute
             return;
         }
 
-        var rv = tempBoardCount;
+        var sessionBoardCount = tempBoardCount;
 
         var iapElement = ShopDataModule.GetCurIapElement();
         if (iapElement != null)
         {
             if (!iapElement.isInterail) return;
-            var gameTimes_Iap = GetGameTimes();
-            if (gameTimes_Iap < iapElement.adStart) return;
+            if (GetGameTimes() < iapElement.adStart) return;
             if (iapElement.adFrame == 0) return;
-            if (rv % iapElement.adFrame == 0)
+            if (sessionBoardCount % iapElement.adFrame == 0)
             {
                 ShowADRightNow();
             }
@@ -385,18 +384,18 @@ public class GameDataModule : IZDataInterface, ZEventExecute
         {
             if (BoardCount < GameDefine.ShowAD_BoardCount)
             {
-                if (rv % 10 == GameDefine.ShowAD_1_1 ||
-                    rv % 10 == GameDefine.ShowAD_1_2 ||
-                    rv % 10 == GameDefine.ShowAD_1_3)
+                if (sessionBoardCount % 10 == GameDefine.ShowAD_1_1 ||
+                    sessionBoardCount % 10 == GameDefine.ShowAD_1_2 ||
+                    sessionBoardCount % 10 == GameDefine.ShowAD_1_3)
                 {
                     ShowADRightNow();
                 }
             }
             else
             {
-                if (rv % 10 == GameDefine.ShowAD_2_1 ||
-                    rv % 10 == GameDefine.ShowAD_2_2 ||
-                    rv % 10 == GameDefine.ShowAD_2_3)
+                if (sessionBoardCount % 10 == GameDefine.ShowAD_2_1 ||
+                    sessionBoardCount % 10 == GameDefine.ShowAD_2_2 ||
+                    sessionBoardCount % 10 == GameDefine.ShowAD_2_3)
                 {
                     ShowADRightNow();
                 }
@@ -493,8 +492,7 @@ public class GameDataModule : IZDataInterface, ZEventExecute
 
     public void SetMaxScore(int ss)
     {
-        var d = GetMaxScore();
-        if (d < ss)
+        if (GetMaxScore() < ss)
         {
             isMaxScore = true;
             PlayerPrefs.SetInt("MaxScore_hn", ss);
@@ -618,8 +616,8 @@ public class GameDataModule : IZDataInterface, ZEventExecute
     {
         var result = false;
 
-        var timeinterval = ModuleManager.GetExcelDataModule().GetLastLoginTime().AddMinutes(PackageTimeInterval);
-        var ts = DateTimeTool.TimeSpanForDateTime(DateTimeTool.NowTime, timeinterval);
+        var availableTime = ModuleManager.GetExcelDataModule().GetLastLoginTime().AddMinutes(PackageTimeInterval);
+        var ts = DateTimeTool.TimeSpanForDateTime(DateTimeTool.NowTime, availableTime);
 
         if (ts <= TimeSpan.Zero)
         {
@@ -652,8 +650,8 @@ public class GameDataModule : IZDataInterface, ZEventExecute
     /// <returns></returns>
     public TimeSpan GetPackageTimeSpan()
     {
-        var a = ModuleManager.GetExcelDataModule().GetLastLoginTime().AddMinutes(PackageTimeInterval);
-        return DateTimeTool.TimeSpanForDateTime(DateTimeTool.NowTime, a);
+        var availableTime = ModuleManager.GetExcelDataModule().GetLastLoginTime().AddMinutes(PackageTimeInterval);
+        return DateTimeTool.TimeSpanForDateTime(DateTimeTool.NowTime, availableTime);
     }
 
     #endregion
@@ -681,8 +679,8 @@ public class GameDataModule : IZDataInterface, ZEventExecute
     {
         var result = false;
 
-        var timeinterval = GetFirstLoginTime().AddHours(24);
-        var ts = DateTimeTool.TimeSpanForDateTime(DateTimeTool.NowTime, timeinterval);
+        var nextDayTime = GetFirstLoginTime().AddHours(24);
+        var ts = DateTimeTool.TimeSpanForDateTime(DateTimeTool.NowTime, nextDayTime);
 
         if (ts <= TimeSpan.Zero)
         {
@@ -694,9 +692,8 @@ public class GameDataModule : IZDataInterface, ZEventExecute
 
     public TimeSpan GetNextDayTimeSpan()
     {
-        var timeinterval = GetFirstLoginTime().AddHours(24);
-        var ts = DateTimeTool.TimeSpanForDateTime(DateTimeTool.NowTime, timeinterval);
-        return ts;
+        var nextDayTime = GetFirstLoginTime().AddHours(24);
+        return DateTimeTool.TimeSpanForDateTime(DateTimeTool.NowTime, nextDayTime);
     }
 
     /// <summary>
@@ -729,8 +726,8 @@ public class GameDataModule : IZDataInterface, ZEventExecute
     {
         for (var i = 0; i < RoleLockIds.Count; i++)
         {
-            var id = GetGiftDataById(RoleLockIds[i]);
-            if (id.NeedStar <= StarCount) //解锁的星数等于所需星数时解锁
+            var gift = GetGiftDataById(RoleLockIds[i]);
+            if (gift.NeedStar <= StarCount) //解锁的星数等于所需星数时解锁
             {
                 return true;
             }
@@ -743,10 +740,10 @@ public class GameDataModule : IZDataInterface, ZEventExecute
     {
         for (var i = 0; i < RoleLockIds.Count; i++)
         {
-            var id = GetGiftDataById(RoleLockIds[i]);
-            if (id.NeedStar <= StarCount) //解锁的星数等于所需星数时解锁
+            var gift = GetGiftDataById(RoleLockIds[i]);
+            if (gift.NeedStar <= StarCount) //解锁的星数等于所需星数时解锁
             {
-                return id.ID;
+                return gift.ID;
             }
         }
 
@@ -790,16 +787,13 @@ public class GameDataModule : IZDataInterface, ZEventExecute
                 GoldCount = 0;
                 break;
             case (int) ZEventType.Event_GetBox:
-                var getBoxCount = (int) eventObject.m_eventObject;
-                BoxCount = getBoxCount;
+                BoxCount = (int) eventObject.m_eventObject;
                 break;
             case (int) ZEventType.Event_GetGold:
-                var count = (int) eventObject.m_eventObject;
-                GoldCount = count;
+                GoldCount = (int) eventObject.m_eventObject;
                 break;
             case (int) ZEventType.Event_GetStar:
-                var getStarCount = (int) eventObject.m_eventObject;
-                SetStarCount(getStarCount);
+                SetStarCount((int) eventObject.m_eventObject);
                 break;
             default:
                 break;
@@ -830,16 +824,16 @@ public class GameDataModule : IZDataInterface, ZEventExecute
     public void ChangeDiamond(int val)
     {
         OldDiamonCount = GetDiamond();
-        int d = GetDiamond();
-        d += val;
+        int diamonds = GetDiamond();
+        diamonds += val;
 
-        if (d < 0)
+        if (diamonds < 0)
         {
-            d = 0;
+            diamonds = 0;
         }
 
-        ModulePrefs.SetInt(Key_Diamond, d);
-        EventDispatcher.Instance.InvokeTrigger(EventNameList.Refresh_diamond, d);
+        ModulePrefs.SetInt(Key_Diamond, diamonds);
+        EventDispatcher.Instance.InvokeTrigger(EventNameList.Refresh_diamond, diamonds);
     }
 
     #endregion
@@ -870,8 +864,7 @@ public class GameDataModule : IZDataInterface, ZEventExecute
 
     public static void AddAD_interailTimes()
     {
-        var count = GetAD_interailTimes();
-        ModulePrefs.SetInt("AD_Interail_Times", count + 1);
+        ModulePrefs.SetInt("AD_Interail_Times", GetAD_interailTimes() + 1);
     }
 
     public static int GetAD_interailTimes()
@@ -933,9 +926,9 @@ public class GameDataModule : IZDataInterface, ZEventExecute
 
     public static void SetGameTimes()
     {
-        var num = GetGameTimes() + 1;
-        ModulePrefs.SetInt("Main_Game_", num);
-        CheckPlayTimes(num);
+        var gameTimes = GetGameTimes() + 1;
+        ModulePrefs.SetInt("Main_Game_", gameTimes);
+        CheckPlayTimes(gameTimes);
         //充值礼包 play game 每+1
         ModulePrefs.SetInt("Main_Game_Iap_", GetGameTimes_Iap() + 1);
     }
@@ -1011,13 +1004,13 @@ public class GameDataModule : IZDataInterface, ZEventExecute
     {
         if (videoRespawnTimes == 0)
             return;
-        var num = ModulePrefs.GetInt("VideoRespawn_", videoRespawnTimes);
-        if (num > 0)
+        var timesLeft = ModulePrefs.GetInt("VideoRespawn_", videoRespawnTimes);
+        if (timesLeft > 0)
         {
-            num--;
+            timesLeft--;
         }
 
-        ModulePrefs.SetInt("VideoRespawn_", num);
+        ModulePrefs.SetInt("VideoRespawn_", timesLeft);
     }
 
     public static void ClearVideoRespawnTimes()
@@ -1065,8 +1058,7 @@ public class GameDataModule : IZDataInterface, ZEventExecute
 
     public static void GameStart()
     {
-        var val = GetGameStartTimes() + 1;
-        ModulePrefs.SetInt("GameStart_Times_20180417", val);
+        ModulePrefs.SetInt("GameStart_Times_20180417", GetGameStartTimes() + 1);
     }
 
     public LevelDataModule LevelDM
@@ -1107,9 +1099,8 @@ public class GameDataModule : IZDataInterface, ZEventExecute
     {
         try
         {
-            var a = ModulePrefs.GetString("VIPExpiryVipTime", DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss"));
-            var dateTime = Convert.ToDateTime(a).ToLocalTime();
-            return dateTime;
+            var expiryText = ModulePrefs.GetString("VIPExpiryVipTime", DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss"));
+            return Convert.ToDateTime(expiryText).ToLocalTime();
         }
         catch (Exception)
         {

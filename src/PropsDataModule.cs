@@ -161,8 +161,7 @@ public class PropsDataModule : IZDataInterface, ZEventExecute
     public List<PropPrice> GetPropPriceList(PropType propType)
     {
         List<PropPrice> list = new List<PropPrice>();
-        string priceString = GetPrice(propType);
-        string[] prices = priceString.Split(';');
+        string[] prices = GetPrice(propType).Split(';');
 
         for (int i = 0; i < prices.Length; i++)
         {
@@ -213,12 +212,9 @@ public class PropsDataModule : IZDataInterface, ZEventExecute
                     int rewardID = int.Parse(config.rewardID);
                     LocalModels.Bean.Shop_Reward reward = GetShopDataModule.GetShopRewardByID(rewardID);
                     LocalModels.Bean.Item_Award awardItem = GetShopDataModule.GetItem_AwardByID(reward.ItemID);
-                    PropType pType = (PropType)awardItem.roleID;
-                    CostType cType = (CostType)config.getWay;
-
                     ShopProp sp = new ShopProp {
-                        PType = pType,
-                        CType = cType,
+                        PType = (PropType)awardItem.roleID,
+                        CType = (CostType)config.getWay,
                         Number = config.cost,
                         Icon = config.icon,
                         Desc = awardItem.describe,
@@ -326,10 +322,7 @@ public class PropsDataModule : IZDataInterface, ZEventExecute
     public void BuyProp(PropType propType, int times, Action<bool> callBack)
     {
         PropPrice p = GetPropPrice(propType, times);
-        CostType type = p.Type;
-        int number = p.Number;
-
-        BuyProp(propType, type, number, 1, callBack);
+        BuyProp(propType, p.Type, p.Number, 1, callBack);
     }
 
 

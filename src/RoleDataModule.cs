@@ -118,8 +118,7 @@ public class RoleDataModule : IZDataInterface, ZEventExecute
     {
         if (dicRole.ContainsKey(mType))
         {
-            int num = dicRole[mType].PieceNum;
-            if (num + mNum >= 0)
+            if (dicRole[mType].PieceNum + mNum >= 0)
             {
                 dicRole[mType].AddPiece(mNum);
                 return true;
