@@ -160,8 +160,8 @@ public class CustomspassVideoViewModule : IZViewInterface, ILanguage, ZEventExec
     void OnViewVideo_Box(object mValue)
     {
         if (mValue == null) { return; }
-        VideoCallBack callBack = (VideoCallBack)mValue;
-        if (callBack == VideoCallBack.Reward) { DoReward(); }
+        VideoCallBack result = (VideoCallBack)mValue;
+        if (result == VideoCallBack.Reward) { DoReward(); }
         isViewVideo = false;
     }
 

@@ -89,8 +89,7 @@ public class LevelBoxViewModule : IZViewInterface, ZEventExecute  {
         int count = ItemList.Count;
         for (int i = 0; i < count; i++)
         {
-            UIBoxItem item = ItemList[i];
-            item.SetActive(false);
+            ItemList[i].SetActive(false);
         }
 
         List<BoxReward> boxRewards = LevelBoxDataModule.GetInstance.GetRewardList(Rewards);

@@ -45,19 +45,18 @@ public class LevelItemModule : MonoBehaviour {
 			ZEntity<ZViewSystemManager>.GetEntity().GetViewModule<LevelViewModule>(ViewNames.LvlUI).SetLevelBg(LoadManager.Load<Texture>("GameTexture/" + bgb));
 		}
 		for (int i = 1; i < 13; i++) {
-			int tmpID = beginIndex + i;
+			int levelIndex = beginIndex + i;
 			GameObject obj = m_chapterDic[string.Format("lvl_{0}_{1}", 1, i)];
-			Level_PathItem tmpPs = obj.GetComponent<Level_PathItem>();
-			List<GameObject> tmpObjs = new List<GameObject>();
+			Level_PathItem pathItem = obj.GetComponent<Level_PathItem>();
+			List<GameObject> pathSprites = new List<GameObject>();
 			for (int j = 0; j < 3; j++)
 			{
 				string key = string.Format("bg_lu_an_{0}_{1}", i, j + 1);
-				GameObject objJ = m_chapterDic[key];
-				tmpObjs.Add(objJ);
+				pathSprites.Add(m_chapterDic[key]);
 			}
-			tmpPs.Init(tmpObjs,1,tmpID);
+			pathItem.Init(pathSprites,1,levelIndex);
 
-			LevelPathDic.Add(tmpID,tmpPs);
+			LevelPathDic.Add(levelIndex,pathItem);
 			obj.GetComponent<UISprite>().enabled = false;
 			ChapterLVLItem lvlItem = obj.transform.GetComponentInChildren<ChapterLVLItem>();
 			if ( lvlItem == null ) {
@@ -65,7 +64,7 @@ public class LevelItemModule : MonoBehaviour {
 			}
 			 
 				
-				LevelDataElement levelDE = ModuleManager.GetLevelDataModule().GetChapterDataElement( 1 ).GetLevelAsIndexNew( tmpID );
+				LevelDataElement levelDE = ModuleManager.GetLevelDataModule().GetChapterDataElement( 1 ).GetLevelAsIndexNew( levelIndex );
 
 				lvlItem.gameObject.SetActive( levelDE != null );
 				if ( levelDE != null ) {
@@ -73,14 +72,14 @@ public class LevelItemModule : MonoBehaviour {
 				lvlItem.btn.onClick.Clear();
 				lvlItem.btn.onClick.Add(new EventDelegate(() =>
 				{
-					OnClickLvl(string.Format("{0}|{1}", 1, tmpID));
+					OnClickLvl(string.Format("{0}|{1}", 1, levelIndex));
 				}));
 					//是否未开启
-					LevelDataElement data = ZEntity< ZDataSystemController >.GetEntity().GetDataModule<GameDataModule>( DataNames.GAME ).LevelDM.chapterDic[1].listLevel.Find( (vt) => vt.data.index == tmpID+1);
+					LevelDataElement nextLevel = ZEntity< ZDataSystemController >.GetEntity().GetDataModule<GameDataModule>( DataNames.GAME ).LevelDM.chapterDic[1].listLevel.Find( (vt) => vt.data.index == levelIndex+1);
 
-					if (data != null && data.GetLVL_Process() != 0)
+					if (nextLevel != null && nextLevel.GetLVL_Process() != 0)
 					{
-						tmpPs.OnRefesh();
+						pathItem.OnRefesh();
 				    }
 			}
 			
@@ -91,12 +90,12 @@ public class LevelItemModule : MonoBehaviour {
 
 		}
 
-		private void OnClickLvl( object o ) {
+		private void OnClickLvl( object chapterAndLevel ) {
 
 		ModuleManager.GetLevelDataModule().SaveClickLevel();
 		ModuleManager.GetGameDataModule().LevelDM.isSelectingLVL = false;
 
-		string[] arry = o.ToString().Split( '|' );
+		string[] arry = chapterAndLevel.ToString().Split( '|' );
 		int mCID = int.Parse( arry[0] );
 		int mLevel = int.Parse( arry[1] );
         ModuleManager.GetGameDataModule().LevelDM.curChapter = mCID;
@@ -110,14 +109,14 @@ public class LevelItemModule : MonoBehaviour {
 				if (result)
 				{
 					ZEntity<ZViewSystemManager>.GetEntity().CloseView(ViewNames.LvlUI);
-					EventDispatcher.Instance.InvokeTrigger(EventNameList.On_EnterChapterLvl, o.ToString());
+					EventDispatcher.Instance.InvokeTrigger(EventNameList.On_EnterChapterLvl, chapterAndLevel.ToString());
 				}
 			},mLevel);
 		}
 		else
 		{
 			ZEntity<ZViewSystemManager>.GetEntity().CloseView(ViewNames.LvlUI);
-			EventDispatcher.Instance.InvokeTrigger(EventNameList.On_EnterChapterLvl, o.ToString());
+			EventDispatcher.Instance.InvokeTrigger(EventNameList.On_EnterChapterLvl, chapterAndLevel.ToString());
 		}
 
 	}

@@ -21,7 +21,7 @@ public class LevelViewModule : IZViewInterface , ILanguage , ZEventExecute {
 	List<GameObject> chapterObjs = new List<GameObject>();
 	Dictionary< int , List<GameObject> > lvlObjDic = new Dictionary< int , List<GameObject> >();
 	Dictionary< int , List< ChapterLVLItem > > lvlDic = new Dictionary< int , List< ChapterLVLItem > >();
-	Dictionary< int , GameObject > pss = new Dictionary< int , GameObject >();
+	Dictionary< int , GameObject > chapterSkins = new Dictionary< int , GameObject >();
 	Dictionary< int , GameObject > bgs = new Dictionary< int , GameObject >();
 
 	ChapterLVLItem lvlItemPre;
@@ -77,26 +77,26 @@ public class LevelViewModule : IZViewInterface , ILanguage , ZEventExecute {
 	{
 		for (int i = 0; i < t.Length; i++)
 		{
-			LevelItemModule lt = t[i].GetComponent<LevelItemModule>();
-			if (lt.m_Index != start + i)
+			LevelItemModule mapItem = t[i].GetComponent<LevelItemModule>();
+			if (mapItem.m_Index != start + i)
 			{
-                lt.OnDeployMap(start + i);
+                mapItem.OnDeployMap(start + i);
 			}
 		}
 	}
     void OnDeployMap(GameObject mObj, int mMapID)
     {
 
-        Dictionary<string, GameObject> mTemp_m_gameobjectDic = null;
-        mTemp_m_gameobjectDic = ViewTools.collectAllGameObjects(mObj);
+        Dictionary<string, GameObject> mapObjDic = null;
+        mapObjDic = ViewTools.collectAllGameObjects(mObj);
         int beginIndex = mMapID * 12;
 
         mObj.GetComponent<LevelItemModule>().SetIndex(beginIndex);
         for (int i = 1; i < m_posNum+1; i++)
         {
-            int tmpID = beginIndex + i;
+            int levelIndex = beginIndex + i;
 
-            GameObject obj = mTemp_m_gameobjectDic[string.Format("lvl_{0}_{1}", 1, i)];
+            GameObject obj = mapObjDic[string.Format("lvl_{0}_{1}", 1, i)];
 
             obj.GetComponent<UISprite>().enabled = false;
             ChapterLVLItem lvlItem = obj.transform.GetComponentInChildren<ChapterLVLItem>();
@@ -105,14 +105,14 @@ public class LevelViewModule : IZViewInterface , ILanguage , ZEventExecute {
                 lvlItem = PoolManager.instance.poolUI.DoSpawn(CommonDefine.UIPool_lvlItem, obj.transform).GetComponent<ChapterLVLItem>();
             }
 
-            LevelDataElement levelDE = ModuleManager.GetLevelDataModule().GetChapterDataElement(1).GetLevelAsIndexNew(tmpID);
+            LevelDataElement levelDE = ModuleManager.GetLevelDataModule().GetChapterDataElement(1).GetLevelAsIndexNew(levelIndex);
 
             lvlItem.gameObject.SetActive(levelDE != null);
             if (levelDE != null)
             {
                 lvlItem.DoInit(levelDE);
 
-                ViewTools.SetBtnFun(lvlItem.btn.gameObject, OnClickLvl, string.Format("{0}|{1}", 1, tmpID));
+                ViewTools.SetBtnFun(lvlItem.btn.gameObject, OnClickLvl, string.Format("{0}|{1}", 1, levelIndex));
             }
         }
 
@@ -168,57 +168,56 @@ public class LevelViewModule : IZViewInterface , ILanguage , ZEventExecute {
 	   return Doinstance( map, 0 );
     }
 
-    bool Doinstance(GameObject _obj , int mTempValue = 0)
+    bool Doinstance(GameObject _obj , int mapOffset = 0)
     {
-		 bool mReturn = false;
+		 bool hasLevel = false;
 
-		 Dictionary<string, GameObject> tempDic = null;
-		 Dictionary<int, Level_PathItem> tempPs = new Dictionary<int, Level_PathItem>();
-		 tempDic = ViewTools.collectAllGameObjects(_obj);
-		 int beginIndex = (m_count + m_PosMapIndex + mTempValue) * 12; ;
+		 Dictionary<string, GameObject> mapObjDic = null;
+		 Dictionary<int, Level_PathItem> pathItems = new Dictionary<int, Level_PathItem>();
+		 mapObjDic = ViewTools.collectAllGameObjects(_obj);
+		 int beginIndex = (m_count + m_PosMapIndex + mapOffset) * 12; ;
 
 		 _obj.GetComponent<LevelItemModule>().SetIndex(beginIndex);
 		 for (int i = 1; i < m_posNum+1; i++)
 		 {
-			 int tmpID = beginIndex + i;
+			 int levelIndex = beginIndex + i;
 
-			 GameObject obj = tempDic[string.Format("lvl_{0}_{1}", 1, i)];
-			 Level_PathItem tmpPathItem = obj.GetComponent<Level_PathItem>();
-			 List<GameObject> tmpObjs = new List<GameObject>();
+			 GameObject obj = mapObjDic[string.Format("lvl_{0}_{1}", 1, i)];
+			 Level_PathItem pathItem = obj.GetComponent<Level_PathItem>();
+			 List<GameObject> pathSprites = new List<GameObject>();
 			 for (int j = 0; j < 3; j++)
 			 {
 				 string key = string.Format("bg_lu_an_{0}_{1}", i, j + 1);
-				 GameObject objJ = tempDic[key];
-				 tmpObjs.Add(objJ);
+				 pathSprites.Add(mapObjDic[key]);
 				
 			 }
-			 tmpPathItem.Init(tmpObjs, 1, tmpID);
-			 tempPs.Add(tmpID, tmpPathItem);
+			 pathItem.Init(pathSprites, 1, levelIndex);
+			 pathItems.Add(levelIndex, pathItem);
 			 obj.GetComponent<UISprite>().enabled = false;
 			 ChapterLVLItem lvlItem = obj.transform.GetComponentInChildren<ChapterLVLItem>();
 			 if (lvlItem == null)
 			 {
 				 lvlItem = PoolManager.instance.poolUI.DoSpawn(CommonDefine.UIPool_lvlItem, obj.transform).GetComponent<ChapterLVLItem>();
 			 }
-			 LevelDataElement levelDE = ModuleManager.GetLevelDataModule().GetChapterDataElement(1).GetLevelAsIndexNew( tmpID );
+			 LevelDataElement levelDE = ModuleManager.GetLevelDataModule().GetChapterDataElement(1).GetLevelAsIndexNew( levelIndex );
 
 			 lvlItem.gameObject.SetActive(levelDE != null);
 			 if (levelDE != null)
 			 {
 				 lvlItem.DoInit(levelDE);
-				 ViewTools.SetBtnFun(lvlItem.btn.gameObject, OnClickLvl, string.Format("{0}|{1}", 1, tmpID));
-				 mReturn = true;
+				 ViewTools.SetBtnFun(lvlItem.btn.gameObject, OnClickLvl, string.Format("{0}|{1}", 1, levelIndex));
+				 hasLevel = true;
 				//是否未开启
-				 LevelDataElement data = ZEntity<ZDataSystemController>.GetEntity().GetDataModule<GameDataModule>(DataNames.GAME).LevelDM.chapterDic[1].listLevel.Find((vt) => vt.data.index == tmpID+1);
+				 LevelDataElement nextLevel = ZEntity<ZDataSystemController>.GetEntity().GetDataModule<GameDataModule>(DataNames.GAME).LevelDM.chapterDic[1].listLevel.Find((vt) => vt.data.index == levelIndex+1);
 
-				if ( data.GetLVL_Process() != 0 )
+				if ( nextLevel.GetLVL_Process() != 0 )
 				{
-					tmpPathItem.OnRefesh();
+					pathItem.OnRefesh();
 			    }
 			 }
 
 		 }
-	   return mReturn;
+	   return hasLevel;
     }
 
     private void RemoveMap( bool isUp )
@@ -289,9 +288,9 @@ public class LevelViewModule : IZViewInterface , ILanguage , ZEventExecute {
 	IEnumerator ChangePanelDepath() {
         yield return null;
 
-        int tempDepath = ZEntity<ZViewSystemManager>.GetEntity().GetViewModule<GameStartViewModule>(ViewNames.GAME_START_VIEW).GetPanelDepath_m_MainScrollView();
-		UIPanel up = m_gameobject.GetComponent<UIPanel>();
-		up.depth = tempDepath - 10;
+        int mainDepth = ZEntity<ZViewSystemManager>.GetEntity().GetViewModule<GameStartViewModule>(ViewNames.GAME_START_VIEW).GetPanelDepath_m_MainScrollView();
+		UIPanel panel = m_gameobject.GetComponent<UIPanel>();
+		panel.depth = mainDepth - 10;
     }
 	public void ViewClose() {
 		
@@ -327,20 +326,20 @@ public class LevelViewModule : IZViewInterface , ILanguage , ZEventExecute {
 					cli.queIcons[ i ].SetActive( i < lvlDe.GetMaxStarIcon() );
 				}
 
-				bool isOk = (lvlDe.GetLVL_Process() != 0);
-				cli.btn.GetComponent<BoxCollider>().enabled = isOk;
+				bool isOpened = (lvlDe.GetLVL_Process() != 0);
+				cli.btn.GetComponent<BoxCollider>().enabled = isOpened;
 
 				cli.lvlNum.text = lvlDe.data.name.ToString();
             }
 		}
-		RefreshChapterPssState();
+		RefreshChapterSkinState();
 	}
 
     /// <summary>
     /// 刷新所有章节的皮肤状态
     /// </summary>
-    private void RefreshChapterPssState() {
-		foreach( KeyValuePair< int , GameObject > kv in pss ) {
+    private void RefreshChapterSkinState() {
+		foreach( KeyValuePair< int , GameObject > kv in chapterSkins ) {
             kv.Value.SetActive( GetGameDataModule().LevelDM.curChapter == kv.Key );
         }
     }
@@ -351,12 +350,12 @@ public class LevelViewModule : IZViewInterface , ILanguage , ZEventExecute {
     public void OnLanguageChange( LanguageType languageType ) {
     }
 	 
-	private void OnClickLvl( object o ) {
+	private void OnClickLvl( object chapterAndLevel ) {
 
 		ModuleManager.GetLevelDataModule().SaveClickLevel();
 		GetGameDataModule().LevelDM.isSelectingLVL = false;
 
-		string[] arry = o.ToString().Split( '|' );
+		string[] arry = chapterAndLevel.ToString().Split( '|' );
 		int mCID = int.Parse( arry[0] );
 		int mLevel = int.Parse( arry[1] );
 		GetGameDataModule().LevelDM.curChapter = mCID;
@@ -369,14 +368,14 @@ public class LevelViewModule : IZViewInterface , ILanguage , ZEventExecute {
 				if (result)
 				{
 					ZEntity<ZViewSystemManager>.GetEntity().CloseView(GetName());
-					EventDispatcher.Instance.InvokeTrigger(EventNameList.On_EnterChapterLvl, o.ToString());
+					EventDispatcher.Instance.InvokeTrigger(EventNameList.On_EnterChapterLvl, chapterAndLevel.ToString());
 				}
 			}, mLevel);
 		}
 		else
 		{
             ZEntity<ZViewSystemManager>.GetEntity().CloseView(GetName());
-            EventDispatcher.Instance.InvokeTrigger(EventNameList.On_EnterChapterLvl, o.ToString());
+            EventDispatcher.Instance.InvokeTrigger(EventNameList.On_EnterChapterLvl, chapterAndLevel.ToString());
 		}
 
 	}
@@ -398,14 +397,14 @@ public class LevelViewModule : IZViewInterface , ILanguage , ZEventExecute {
 	private void On_ChangeChapter( object obj ) {
 		if( isMoving )
 			return;
-		int v = (int)obj;
-		if( v == 0 )
+		int step = (int)obj;
+		if( step == 0 )
 			return;
 		isMoving = true;
-		int tempCChpater = GetGameDataModule().LevelDM.curChapter + v;
-		if( GetGameDataModule().LevelDM.GetChapterDataElement( tempCChpater ) != null ) {
-			GetGameDataModule().LevelDM.curChapter = tempCChpater;
-			iTween.MoveTo( grid.gameObject , iTween.Hash( "position" , grid.transform.localPosition + Vector3.left * Mathf.Sign( v ) * grid.cellWidth , "islocal" , true , "time" , moveTime ) );
+		int targetChapter = GetGameDataModule().LevelDM.curChapter + step;
+		if( GetGameDataModule().LevelDM.GetChapterDataElement( targetChapter ) != null ) {
+			GetGameDataModule().LevelDM.curChapter = targetChapter;
+			iTween.MoveTo( grid.gameObject , iTween.Hash( "position" , grid.transform.localPosition + Vector3.left * Mathf.Sign( step ) * grid.cellWidth , "islocal" , true , "time" , moveTime ) );
 			ZCoroutineController.CoroutineInit(ZCoroutineType.Chapter_Change, DelayChangeChapter());
 		}
 		else
@@ -416,7 +415,7 @@ public class LevelViewModule : IZViewInterface , ILanguage , ZEventExecute {
 	private IEnumerator DelayChangeChapter() {
 		yield return new WaitForSeconds(moveTime * 0.2f);
 		EventDispatcher.Instance.InvokeTrigger( EventNameList.On_ChangeChapterComplete , GetGameDataModule().LevelDM.curChapter );
-		RefreshChapterPssState();
+		RefreshChapterSkinState();
 		yield return new WaitForSeconds(moveTime * 0.8f);
 		EventDispatcher.Instance.InvokeTrigger(EventNameList.On_ChangeChapterComplete, GetGameDataModule().LevelDM.curChapter);
 		isMoving = false;

@@ -88,8 +88,7 @@ public class Level_PathItem : MonoBehaviour
         {
             return;
         }
-        bool _isPathLight = LevelBoxDataModule.GetInstance.IsPathLight(LevelID);
-        if (_isPathLight)
+        if (LevelBoxDataModule.GetInstance.IsPathLight(LevelID))
         {
             var _itemCount = ItemList.Count;
             for (int i = 0; i < _itemCount; i++)

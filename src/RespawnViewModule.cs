@@ -29,7 +29,7 @@ public class RespawnViewModule : IZViewInterface, ILanguage, ZEventExecute
     private int is_SwitchShow;                        //显示提示Flag
 
     //金币respawn
-    private int const_GoldRespawn;                    //复活一次需要的金币
+    private int respawnCost;                          //复活一次需要的金币
     //跳过动画
     TweenScale tweenScaleSkip;
 
@@ -134,8 +134,7 @@ public class RespawnViewModule : IZViewInterface, ILanguage, ZEventExecute
         while (_waitTime > 0)
         {
             _waitTime -= Time.deltaTime;
-            int _waitTime_I = (int)_waitTime;
-            lbl_RespawnTime.text = _waitTime_I.ToString();
+            lbl_RespawnTime.text = ((int)_waitTime).ToString();
             timeSprite.fillAmount = _waitTime / 7;
             timeSprite1.fillAmount = _waitTime / 7;
             yield return new WaitForEndOfFrame();
@@ -196,8 +195,8 @@ public class RespawnViewModule : IZViewInterface, ILanguage, ZEventExecute
 
         isPlayingVideo = false;
 
-        VideoCallBack mType = (VideoCallBack)mValue;
-        if (mType == VideoCallBack.Reward)
+        VideoCallBack result = (VideoCallBack)mValue;
+        if (result == VideoCallBack.Reward)
         {
 
             UmengUtils.m_builder.SendMessageByID(GAEventType.VIEWRESPAWNADS);
@@ -304,14 +303,12 @@ public class RespawnViewModule : IZViewInterface, ILanguage, ZEventExecute
 
     void OnRefreshStar(object mValue)
     {
-        int v = (int)mValue;
-        starNum.text = v.ToString();
+        starNum.text = ((int)mValue).ToString();
     }
 
     void Refresh_diamond(object mValue)
     {
-        int v = (int)mValue;
-        diamonNum.text = v.ToString();
+        diamonNum.text = ((int)mValue).ToString();
     }
 
     public void ViewClose()
@@ -384,18 +381,18 @@ public class RespawnViewModule : IZViewInterface, ILanguage, ZEventExecute
 
         if (mRespawnTimes < 1)
         {
-            const_GoldRespawn = 5;
+            respawnCost = 5;
         }
         else
         {
-            const_GoldRespawn += 5;
+            respawnCost += 5;
         }
-        lbl_Gold.text = string.Format("-{0}", const_GoldRespawn);
+        lbl_Gold.text = string.Format("-{0}", respawnCost);
 
         sprite_icon_gold.spriteName = "jineng_zuanshi";
         star_NotGold.spriteName = "jineng_zuanshi";
 
-        if (GetGameDataModule().GetDiamond() < const_GoldRespawn)
+        if (GetGameDataModule().GetDiamond() < respawnCost)
         {
             GetGameState.GetGameController.isShowViewGold = true;
         }
@@ -413,11 +410,11 @@ public class RespawnViewModule : IZViewInterface, ILanguage, ZEventExecute
         UmengUtils.m_builder.SendMessageByID(GAEventType.dianjijinbi);
         GetGameState.GetGameController.isShowViewGold = true;
 
-        ViewTools.DoConsumption(-1 * const_GoldRespawn, CurrencyType.Diamonds, (bool suss) =>
+        ViewTools.DoConsumption(-1 * respawnCost, CurrencyType.Diamonds, (bool suss) =>
           {
               if (suss)
               {
-                  UmengUtils.m_builder.SendMessageByID(GAEventType.Revive_Diamond, const_GoldRespawn.ToString());
+                  UmengUtils.m_builder.SendMessageByID(GAEventType.Revive_Diamond, respawnCost.ToString());
                   DoRespawn();
               }
               else
@@ -507,8 +504,7 @@ public class RespawnViewModule : IZViewInterface, ILanguage, ZEventExecute
     /// <param name="mValue"></param>
     public void On_ApplicationPause(object mValue)
     {
-        bool b = (bool)mValue;
-        if (!b)
+        if (!(bool)mValue)
         {
             ZCoroutineController.RemoveCoroutine(ZCoroutineType.RESPAWN_TIME);
             isClickRespawn = false;

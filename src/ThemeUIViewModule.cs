@@ -107,8 +107,8 @@ public class ThemeUIViewModule : IZViewInterface, ILanguage, ZEventExecute
         {
             return;
         }
-        DragDirection dd = (DragDirection)obj;
-        if (dd == DragDirection.Up)
+        DragDirection direction = (DragDirection)obj;
+        if (direction == DragDirection.Up)
         {
             themeCenterOnChild.IsRecenter = false;
             int nextIndex = curCenterIndex + 1;
@@ -117,7 +117,7 @@ public class ThemeUIViewModule : IZViewInterface, ILanguage, ZEventExecute
                 themeCenterOnChild.CenterOn(themesList[nextIndex].transform, true);
             }
         }
-        else if (dd == DragDirection.Down)
+        else if (direction == DragDirection.Down)
         {
             themeCenterOnChild.IsRecenter = false;
             int nextIndex = curCenterIndex - 1;
@@ -154,10 +154,10 @@ public class ThemeUIViewModule : IZViewInterface, ILanguage, ZEventExecute
                 if (i == index)
                 {
                     ViewTools.ChangeAlpha(themesList[i].GetComponent<UISprite>(), 0.5f, 1.0f, false, 0.5f);
-                    var tmpTheme = localModelM.GetTheme_sheetModelInstance().GetElementById((int)datas[i].type);
+                    var themeConfig = localModelM.GetTheme_sheetModelInstance().GetElementById((int)datas[i].type);
                     if (themesList[i].eff_ == null)
                     {
-                        themesList[i].eff_ = UnityEngine.Object.Instantiate(UnityEngine.Resources.Load<GameObject>(CommonDefine.ResourcesPath_Effect + tmpTheme.effName));
+                        themesList[i].eff_ = UnityEngine.Object.Instantiate(UnityEngine.Resources.Load<GameObject>(CommonDefine.ResourcesPath_Effect + themeConfig.effName));
                         themesList[i].eff_.transform.SetParent(themesList[i].eff_parent.transform);
                         themesList[i].eff_.transform.localPosition = Vector3.zero;
                     }
@@ -237,11 +237,11 @@ public class ThemeUIViewModule : IZViewInterface, ILanguage, ZEventExecute
                 themesList.Add(item);
             }
 
-            var tmpTheme = localModelM.GetTheme_sheetModelInstance().GetElementById((int)datas[j].type);
-            Texture tex = Resources.Load<Texture>("GameTexture/Theme/" + tmpTheme.icon);
+            var themeConfig = localModelM.GetTheme_sheetModelInstance().GetElementById((int)datas[j].type);
+            Texture tex = Resources.Load<Texture>("GameTexture/Theme/" + themeConfig.icon);
 
             themesList[j].texture.mainTexture = tex;
-            themesList[j].nameLabel.text = LanguageManager.GetInfoByID(tmpTheme.nameIndex);
+            themesList[j].nameLabel.text = LanguageManager.GetInfoByID(themeConfig.nameIndex);
 
             bool isUnlock = GetGameDataModule().ThemeDM.IsUnlockTheme(datas[j].type);
             themesList[j].lockObj.SetActive(!isUnlock);
@@ -255,7 +255,7 @@ public class ThemeUIViewModule : IZViewInterface, ILanguage, ZEventExecute
             {
                 themesList[j].useBtn.gameObject.SetActive(false);
                 themesList[j].tryOneBtn.gameObject.SetActive(false);
-                themesList[j].unlockCostLabel.text = tmpTheme.unlockCost.ToString();
+                themesList[j].unlockCostLabel.text = themeConfig.unlockCost.ToString();
             }
             themesList[j].gameObject.SetActive(true);
         }
@@ -344,10 +344,10 @@ public class ThemeUIViewModule : IZViewInterface, ILanguage, ZEventExecute
     /// <param name="obj"></param>
     void OnClickButton_UnLock_Theme(object obj)
     {
-        var tmpTheme = localModelM.GetTheme_sheetModelInstance().GetElementById((int)centerThemeDataInfo.type);
-        if (GetGameDataModule().GetDiamond() >= tmpTheme.unlockCost)
+        var themeConfig = localModelM.GetTheme_sheetModelInstance().GetElementById((int)centerThemeDataInfo.type);
+        if (GetGameDataModule().GetDiamond() >= themeConfig.unlockCost)
         {
-            GetGameDataModule().ChangeDiamond(-tmpTheme.unlockCost);
+            GetGameDataModule().ChangeDiamond(-themeConfig.unlockCost);
             centerThemeDataInfo.unlockState = 1;
             GetGameDataModule().ThemeDM.SaveThemeData(centerThemeDataInfo);
             CheckCurTheme();
@@ -389,31 +389,31 @@ public class ThemeUIViewModule : IZViewInterface, ILanguage, ZEventExecute
         if (!bgDic.ContainsKey(centerThemeDataInfo.type))
         {
             Transform templete = mainThemeView.transform.Find("WindowBackground3");
-            Transform go = Transform.Instantiate(templete);
-            go.SetParent(templete.parent);
-            go.localPosition = Vector3.zero;
-            go.localScale = Vector3.one;
-            UISprite sp = go.GetComponent<UISprite>();
-            LocalModels.Bean.Theme_sheet tmpTheme = localModelM.GetTheme_sheetModelInstance().GetElementById((int)centerThemeDataInfo.type);
-            sp.atlas = Resources.Load<UIAtlas>("Atlas/" + tmpTheme.bgAtlas);
-            sp.spriteName = tmpTheme.bgName;
-            bgDic[centerThemeDataInfo.type] = go;
+            Transform bg = Transform.Instantiate(templete);
+            bg.SetParent(templete.parent);
+            bg.localPosition = Vector3.zero;
+            bg.localScale = Vector3.one;
+            UISprite sp = bg.GetComponent<UISprite>();
+            LocalModels.Bean.Theme_sheet themeConfig = localModelM.GetTheme_sheetModelInstance().GetElementById((int)centerThemeDataInfo.type);
+            sp.atlas = Resources.Load<UIAtlas>("Atlas/" + themeConfig.bgAtlas);
+            sp.spriteName = themeConfig.bgName;
+            bgDic[centerThemeDataInfo.type] = bg;
         }
         if (!bgEffDic.ContainsKey(centerThemeDataInfo.type))
         {
-            LocalModels.Bean.Theme_sheet tmpTheme = localModelM.GetTheme_sheetModelInstance().GetElementById((int)centerThemeDataInfo.type);
-            GameObject temp = GameObject.Instantiate(Resources.Load<GameObject>(CommonDefine.ResourcesPath_Effect + tmpTheme.effNameScene));
-            temp.transform.SetParent(bgDic[centerThemeDataInfo.type].transform);
-            temp.transform.localPosition = Vector3.zero;
-            temp.transform.localScale = Vector3.one;
-            temp.SetActive(false);
-            UIPanelSort ef_ps = temp.GetComponent<UIPanelSort>();
-            if (ef_ps != null)
+            LocalModels.Bean.Theme_sheet themeConfig = localModelM.GetTheme_sheetModelInstance().GetElementById((int)centerThemeDataInfo.type);
+            GameObject effect = GameObject.Instantiate(Resources.Load<GameObject>(CommonDefine.ResourcesPath_Effect + themeConfig.effNameScene));
+            effect.transform.SetParent(bgDic[centerThemeDataInfo.type].transform);
+            effect.transform.localPosition = Vector3.zero;
+            effect.transform.localScale = Vector3.one;
+            effect.SetActive(false);
+            UIPanelSort panelSort = effect.GetComponent<UIPanelSort>();
+            if (panelSort != null)
             {
-                ef_ps.m_panel = GameStartViewModule.m_MainScrollView.GetComponent<UIPanel>();
-                ef_ps.Delay();
+                panelSort.m_panel = GameStartViewModule.m_MainScrollView.GetComponent<UIPanel>();
+                panelSort.Delay();
             }
-            bgEffDic[centerThemeDataInfo.type] = temp;
+            bgEffDic[centerThemeDataInfo.type] = effect;
         }
         foreach (var item in bgDic)
         {
