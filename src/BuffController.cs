@@ -77,8 +77,7 @@ public class BuffController : MonoBehaviour
     void e_BuffPause(object mValue)
     {
 
-        bool isPause = (bool)mValue;
-        if (isPause)
+        if ((bool)mValue)
         {
             on_Update = null;
         }
@@ -122,83 +121,83 @@ public class BuffController : MonoBehaviour
             }
         }
 
-        BuffBase script = null;
+        BuffBase buff = null;
         switch (mType)
         {
             case BuffType.doubleGold:
                 {
-                    script = new BuffGold();
+                    buff = new BuffGold();
                     
-                    script.Initialization(ModuleManager.GetRoleDataModule().GetCurrRoleSkillNoraml(1).GetValue());
+                    buff.Initialization(ModuleManager.GetRoleDataModule().GetCurrRoleSkillNoraml(1).GetValue());
                 }
                 break;
             case BuffType.doubleScore:
                 {
-                    script = new BuffScore();
-                    script.Initialization(ModuleManager.GetRoleDataModule().GetCurrRoleSkillNoraml(2).GetValue());
+                    buff = new BuffScore();
+                    buff.Initialization(ModuleManager.GetRoleDataModule().GetCurrRoleSkillNoraml(2).GetValue());
                 }
                 break;
             case BuffType.shield:
                 {
-                    script = new BuffShield();
-                    script.Initialization(ModuleManager.GetRoleDataModule().GetCurrRoleSkillNoraml(3).GetValue());
+                    buff = new BuffShield();
+                    buff.Initialization(ModuleManager.GetRoleDataModule().GetCurrRoleSkillNoraml(3).GetValue());
                 }
                 break;
             case BuffType.sprint:
                 {
-                    script = new BuffSprint();
-                    script.Initialization(ModuleManager.GetRoleDataModule().GetCurrRoleSkillNoraml(4).GetValue());
+                    buff = new BuffSprint();
+                    buff.Initialization(ModuleManager.GetRoleDataModule().GetCurrRoleSkillNoraml(4).GetValue());
                 }
                 break;
             case BuffType.Line:
                 {
-                    script = new BuffLine();
-                    script.Initialization(0);
+                    buff = new BuffLine();
+                    buff.Initialization(0);
                 }
                 break;
             case BuffType.NewCannon:
                 {
-                    script = new BuffSafeCannon();
+                    buff = new BuffSafeCannon();
 					
-                    script.Initialization(0);
+                    buff.Initialization(0);
                 }
                 break;
             case BuffType.SlowTime:
                 {
-                    script = new BuffSlow();
+                    buff = new BuffSlow();
 					
-                    script.Initialization(0);
+                    buff.Initialization(0);
                 }
                 break;
             case BuffType.JumpCannon1:
                 {
-                    script = new BuffJump();
+                    buff = new BuffJump();
 					
-                    script.Initialization(0);
+                    buff.Initialization(0);
                 }
                 break;
 			case BuffType.JumpCannon3:
 				{
-					script = new BuffSprint();
-					script.Initialization(ModuleManager.GetRoleDataModule().GetCurrRoleSkillNoraml(4).GetValue());
+					buff = new BuffSprint();
+					buff.Initialization(ModuleManager.GetRoleDataModule().GetCurrRoleSkillNoraml(4).GetValue());
 				}break;
 			case BuffType.Shield:
 				{
-					script = new BuffShield();
-					script.Initialization(ModuleManager.GetRoleDataModule().GetCurrRoleSkillNoraml(3).GetValue());
+					buff = new BuffShield();
+					buff.Initialization(ModuleManager.GetRoleDataModule().GetCurrRoleSkillNoraml(3).GetValue());
 				}break;
             default:
                 break;
         }
-        listPorpRandom.Remove(script.propType);
-        buffList.Add(script);
+        listPorpRandom.Remove(buff.propType);
+        buffList.Add(buff);
 
 
-        buffpropProbabilityList.Add(script.propProbability);
+        buffpropProbabilityList.Add(buff.propProbability);
         buffpropProbabilityList.Sort();
 
         EventDispatcher.Instance.InvokeTrigger(EventNameList.e_BuffRegisterUI, buffList);
-        EventDispatcher.Instance.InvokeTrigger(EventNameList.On_PropState, new KeyValuePair<BuffBase, bool>(script, true));
+        EventDispatcher.Instance.InvokeTrigger(EventNameList.On_PropState, new KeyValuePair<BuffBase, bool>(buff, true));
     }
 
     void e_BuffCancellation(object mValue)
@@ -232,18 +231,18 @@ public class BuffController : MonoBehaviour
     public PropObstacleType DoRandomProp()
     {
 
-        int mTot = UnityEngine.Random.Range(1, 100);
-        float mCount = (int)ModuleManager.GetGameDataModule().AllCount - saveAllCount;
-        float mPro;
+        int roll = UnityEngine.Random.Range(1, 100);
+        float countSinceLastProp = (int)ModuleManager.GetGameDataModule().AllCount - saveAllCount;
+        float chancePercent;
         if (buffList.Count > 0 && buffpropProbabilityList.Count > 0)
         {
-            mPro = buffpropProbabilityList[0] * mCount * 100f;
+            chancePercent = buffpropProbabilityList[0] * countSinceLastProp * 100f;
         }
         else
         {
-            mPro = (0.1f + 0.005f * mCount) * 100f;
+            chancePercent = (0.1f + 0.005f * countSinceLastProp) * 100f;
         }
-        if (mTot <= mPro && listPorpRandom.Count > 0)
+        if (roll <= chancePercent && listPorpRandom.Count > 0)
         {
             saveAllCount = ModuleManager.GetGameDataModule().AllCount;
             PropObstacleType mPropType = listPorpRandom[UnityEngine.Random.Range(0, listPorpRandom.Count)];

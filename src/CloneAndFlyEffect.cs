@@ -1,7 +1,7 @@
 /*
  * Plays a burst of flying items under the NGUI root. Load moves the object to the start point and
  * starts Clone, which spawns num copies of the hidden template pre, one every 0.02 seconds, each
- * following a short random arc for 0.5 seconds. ChangeRB then flies each copy to endPos in another
+ * following a short random arc for 0.5 seconds. FlyToEnd then flies each copy to endPos in another
  * 0.5 seconds and destroys it. One second after the last spawn a coin or diamond sound plays, and
  * the whole object is destroyed one second later.
  */
@@ -37,25 +37,25 @@ public class CloneAndFlyEffect : MonoBehaviour
 		IEnumerator Clone()
 		{
 				pre.SetActive(false);
-				float op = 0.1f;
-				float off = 80.0f;
+				float arcOffset = 0.1f;
+				float spawnSpread = 80.0f;
 
 				for (int i = 0; i < num; ++i)
 				{
 						yield return new WaitForSeconds(0.02f);
 						GameObject obj = Instantiate(pre);
 						obj.transform.SetParent(transform);
-						obj.transform.localPosition = new Vector3(Random.Range(-off, off), Random.Range(0, off), 0);
+						obj.transform.localPosition = new Vector3(Random.Range(-spawnSpread, spawnSpread), Random.Range(0, spawnSpread), 0);
 						obj.transform.localScale = Vector3.one;
 						obj.SetActive(true);
 						// v1 rises a random 0.05 to 0.1 world units with a sideways shift of up to
 						// 0.1, and v2 goes the same distance sideways again at the starting
 						// height, so each arc lands level with where it began.
-						Vector3 v1 = new Vector3(obj.transform.position.x + Random.Range(-op, op), obj.transform.position.y + Random.Range(0.5f * op, op), obj.transform.position.z);
+						Vector3 v1 = new Vector3(obj.transform.position.x + Random.Range(-arcOffset, arcOffset), obj.transform.position.y + Random.Range(0.5f * arcOffset, arcOffset), obj.transform.position.z);
 						Vector3 v2 = new Vector3(v1.x + (v1.x - obj.transform.position.x), obj.transform.position.y, obj.transform.position.z);
 						Vector3[] path = { obj.transform.position, v1, v2 };
 						iTween.MoveTo(obj, iTween.Hash("path", path, "time", 0.5f, "easetype", iTween.EaseType.linear));
-						StartCoroutine(ChangeRB(obj));
+						StartCoroutine(FlyToEnd(obj));
 				}
 				yield return new WaitForSeconds(1.0f);
     if (flyType == FlyEffType.Diamon)
@@ -70,12 +70,12 @@ public class CloneAndFlyEffect : MonoBehaviour
 				Destroy(this.gameObject);
 		}
 
-		IEnumerator ChangeRB(GameObject go)
+		IEnumerator FlyToEnd(GameObject go)
 		{
 				yield return new WaitForSeconds(0.5f);
-				float mt = 0.5f;
-				iTween.MoveTo(go, iTween.Hash("position", endPos, "time", mt, "easetype", iTween.EaseType.linear));
-				yield return new WaitForSeconds(mt);
+				float flyTime = 0.5f;
+				iTween.MoveTo(go, iTween.Hash("position", endPos, "time", flyTime, "easetype", iTween.EaseType.linear));
+				yield return new WaitForSeconds(flyTime);
 				Destroy(go);
 		}
 }

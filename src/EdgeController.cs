@@ -25,8 +25,7 @@ public class EdgeController : MonoBehaviour {
     public static EdgeController Builder()
     {
         GameObject obj = GameObject.Instantiate(LoadManager.Load<GameObject>("Prefabs/GamePre/GameEdgeController/EdgeController"));
-        EdgeController controller = obj.GetComponent<EdgeController>();
-        return controller;
+        return obj.GetComponent<EdgeController>();
     }
 
     void Start()

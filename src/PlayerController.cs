@@ -223,7 +223,7 @@ public class PlayerController : MonoBehaviour
     /// <summary>
     /// 玩家Y轴唯一位置，用于辅助计算相对距离
     /// </summary>
-    private float m_startClamp;
+    private float m_startHeight;
 
     //gamestate
     private GameDataModule m_gameDataModule;
@@ -274,7 +274,7 @@ public class PlayerController : MonoBehaviour
     public bool isCanJumpNext;
 
     /// <summary>
-    /// Height for this frame: y minus m_startClamp plus the controller's saveDistance. The data
+    /// Height for this frame: y minus m_startHeight plus the controller's saveDistance. The data
     /// module stores it only when it beats the stored best; for example y 42, start 10 and saved
     /// 100 give 132.
     /// </summary>
@@ -327,8 +327,8 @@ public class PlayerController : MonoBehaviour
         // is loaded from Prefabs/GamePre/GameRole/.
         mDataModule.LastPlayRoleId = selectRoleId;
 
-        LocalModels.Bean.Gift_Sheet1 giftGearByGift = mDataModule.GetGiftDataById(selectRoleId);
-        string RolePrefab = giftGearByGift.RoleModelName;
+        LocalModels.Bean.Gift_Sheet1 gift = mDataModule.GetGiftDataById(selectRoleId);
+        string RolePrefab = gift.RoleModelName;
 
         GameObject gameObject = GameObject.Instantiate(LoadManager.Load<GameObject>("Prefabs/GamePre/GameRole/" + RolePrefab));
 
@@ -352,14 +352,14 @@ public class PlayerController : MonoBehaviour
 
         // Reuses a ReflexController already on the prefab or adds one, so Update can always call
         // mUpdate on it.
-        ReflexController _script = instance.gameObject.GetComponent<ReflexController>();
-        if (_script==null)
+        ReflexController existingReflex = instance.gameObject.GetComponent<ReflexController>();
+        if (existingReflex==null)
         {
             instance.reflexScriptControll = instance.gameObject.AddComponent<ReflexController>();
         }
         else
         {
-            instance.reflexScriptControll = _script;
+            instance.reflexScriptControll = existingReflex;
         }
         return playerController;
     }
@@ -434,10 +434,10 @@ public class PlayerController : MonoBehaviour
     {
         // Shows or hides the xiaoshi child of the loop effect. Nothing happens while no loop
         // effect exists.
-        bool isValue = (bool)mValue;
+        bool isVisible = (bool)mValue;
         if (effect_Shield_Loop != null)
         {
-            effect_Shield_Loop.Find("xiaoshi").gameObject.SetActive(isValue);
+            effect_Shield_Loop.Find("xiaoshi").gameObject.SetActive(isVisible);
         }
     }
 
@@ -528,11 +528,11 @@ public class PlayerController : MonoBehaviour
         // loop effect is exchanged for a detached end effect and canShield is reset at once. true
         // during EMISSION starts the bounce back and leaves canShield false until the next
         // arrival. true in any other state only uses canShield up.
-        bool value = (bool)mValue;
+        bool shieldHolds = (bool)mValue;
         if (canShield)
         {
             canShield = false;
-            if (!value)
+            if (!shieldHolds)
             {
                 if (effect_Shield_Loop != null)
                 {
@@ -558,7 +558,7 @@ public class PlayerController : MonoBehaviour
 
 
             }
-            else if (value && m_playerType == PlayerType.EMISSION)
+            else if (shieldHolds && m_playerType == PlayerType.EMISSION)
             {
                 DoShowCrashShield();
             }
@@ -695,7 +695,7 @@ public class PlayerController : MonoBehaviour
         // 12 per second; under 1.25 units it stays at 5; beyond 6.25 units it is capped at 25.
         float ballRunSpeed = Mathf.Clamp(Vector3.Distance(this.transform.position, currMoveTowards.position) * 4, 5, 25);// 通过距离控制球的速度[5.25]
         this.transform.position = Vector3.MoveTowards(this.transform.position, currMoveTowards.position, ballRunSpeed * Time.deltaTime);
-        m_distance = this.transform.position.y - m_startClamp + ZEntity<GameApp>.GetEntity().GetState<GameState>(StateNames.GAME).GetGameController.saveDistance;
+        m_distance = this.transform.position.y - m_startHeight + ZEntity<GameApp>.GetEntity().GetState<GameState>(StateNames.GAME).GetGameController.saveDistance;
 
         if (m_distance > m_gameDataModule.Distance) m_gameDataModule.Distance = m_distance;
         // MoveTowards returns the target itself once the step covers the gap, so the exact zero
@@ -766,7 +766,7 @@ public class PlayerController : MonoBehaviour
     }
 
     /// <summary>
-    /// Start runs after Building has set m_currentCannonBase, so m_startClamp comes from that
+    /// Start runs after Building has set m_currentCannonBase, so m_startHeight comes from that
     /// cannon's barrel height; without a barrel it stays 0 and distances count from y 0.
     /// </summary>
     private void Start()
@@ -795,7 +795,7 @@ public class PlayerController : MonoBehaviour
 
         if (m_currentCannonBase != null && m_currentCannonBase.m_barrel != null)
         {
-            m_startClamp = m_currentCannonBase.m_barrel.transform.position.y;
+            m_startHeight = m_currentCannonBase.m_barrel.transform.position.y;
         }
 
         // Searches only direct children, and stops at the first one named Hitpoint.
@@ -967,9 +967,9 @@ public class PlayerController : MonoBehaviour
         }
 
         // check if in cannon
-        bool rbic = m_currentCannonBase != null && m_playerType == PlayerType.LOAD && !(m_currentCannonBase is BoomStaticAutoLaunch);
-        // Outside DEATH, and unless a jump is ending, the in-cannon flag is broadcast; rbic is the
-        // IsInCannon test for the new type.
+        bool isLoadedInCannon = m_currentCannonBase != null && m_playerType == PlayerType.LOAD && !(m_currentCannonBase is BoomStaticAutoLaunch);
+        // Outside DEATH, and unless a jump is ending, the in-cannon flag is broadcast;
+        // isLoadedInCannon is the IsInCannon test for the new type.
         if (playerType == PlayerType.DEATH)
         {
         }
@@ -977,7 +977,7 @@ public class PlayerController : MonoBehaviour
         {
             if (!isJumpSucess)
             {
-                EventDispatcher.Instance.InvokeTrigger(EventNameList.On_RefreshRoleInCannon, rbic);
+                EventDispatcher.Instance.InvokeTrigger(EventNameList.On_RefreshRoleInCannon, isLoadedInCannon);
             }
         }
 
@@ -1087,7 +1087,7 @@ public class PlayerController : MonoBehaviour
                         {
                             // Assigned outright, not compared. For example, barrel y 40, start 10
                             // and saved 100 give 130.
-                            m_gameDataModule.Distance = m_currentCannonBase.m_barrel.transform.position.y - m_startClamp + ZEntity<GameApp>.GetEntity().GetState<GameState>(StateNames.GAME).GetGameController.saveDistance;
+                            m_gameDataModule.Distance = m_currentCannonBase.m_barrel.transform.position.y - m_startHeight + ZEntity<GameApp>.GetEntity().GetState<GameState>(StateNames.GAME).GetGameController.saveDistance;
                         }
                     }
                     ActiveeMissionEffect(false);
@@ -1388,11 +1388,10 @@ public class PlayerController : MonoBehaviour
         Vector3 roleVector = new Vector3(transform.position.x, transform.position.y, -2f);
         Vector3 nextVector = new Vector3(m_NextCannonTransform.transform.position.x, m_NextCannonTransform.transform.position.y, -2f);
 
-        Vector3 mid = Vector3.MoveTowards(roleVector, nextVector, Time.smoothDeltaTime * 10f);
-        transform.position = mid;
+        transform.position = Vector3.MoveTowards(roleVector, nextVector, Time.smoothDeltaTime * 10f);
         transform.up = nextVector - roleVector;
 
-        m_distance = this.transform.position.y - m_startClamp + ZEntity<GameApp>.GetEntity().GetState<GameState>(StateNames.GAME).GetGameController.saveDistance;
+        m_distance = this.transform.position.y - m_startHeight + ZEntity<GameApp>.GetEntity().GetState<GameState>(StateNames.GAME).GetGameController.saveDistance;
         if (m_distance > m_gameDataModule.Distance)
         {
             m_gameDataModule.Distance = m_distance;
@@ -1551,12 +1550,12 @@ public class PlayerController : MonoBehaviour
         // under gravity.
         if (_otype == OverType.Normal)
         {
-            Rigidbody _mesh = this.gameObject.GetComponentInChildren<Rigidbody>();
-            _mesh.useGravity = true;
-            _mesh.constraints = RigidbodyConstraints.None;
-            _mesh.constraints |= RigidbodyConstraints.FreezePositionZ;
-            _mesh.constraints |= RigidbodyConstraints.FreezeRotationX;
-            _mesh.constraints |= RigidbodyConstraints.FreezeRotationY;
+            Rigidbody body = this.gameObject.GetComponentInChildren<Rigidbody>();
+            body.useGravity = true;
+            body.constraints = RigidbodyConstraints.None;
+            body.constraints |= RigidbodyConstraints.FreezePositionZ;
+            body.constraints |= RigidbodyConstraints.FreezeRotationX;
+            body.constraints |= RigidbodyConstraints.FreezeRotationY;
         }
     }
 
@@ -1688,7 +1687,7 @@ public class PlayerController : MonoBehaviour
         }
         this.transform.Translate(0, _speed, 0, Space.World);
 
-        m_distance = this.transform.position.y - m_startClamp + ZEntity<GameApp>.GetEntity().GetState<GameState>(StateNames.GAME).GetGameController.saveDistance;
+        m_distance = this.transform.position.y - m_startHeight + ZEntity<GameApp>.GetEntity().GetState<GameState>(StateNames.GAME).GetGameController.saveDistance;
         if (m_distance > m_gameDataModule.Distance) m_gameDataModule.Distance = m_distance;
     }
 
@@ -1697,7 +1696,7 @@ public class PlayerController : MonoBehaviour
         // Rises 15 units per second while each scale axis shrinks 10 per second; the scale is
         // clamped at zero, so a unit-scale role vanishes in 0.1 s.
         this.transform.Translate(0, 15 * Time.deltaTime, 0, Space.World);
-        m_distance = this.transform.position.y - m_startClamp + ZEntity<GameApp>.GetEntity().GetState<GameState>(StateNames.GAME).GetGameController.saveDistance;
+        m_distance = this.transform.position.y - m_startHeight + ZEntity<GameApp>.GetEntity().GetState<GameState>(StateNames.GAME).GetGameController.saveDistance;
         if (m_distance > m_gameDataModule.Distance) m_gameDataModule.Distance = m_distance;
 
         this.transform.localScale -= new Vector3(10, 10, 10) * Time.deltaTime;
@@ -1737,7 +1736,7 @@ public class PlayerController : MonoBehaviour
         // Lerp by Time.deltaTime covers a fraction of the gap each frame, about 1.7 percent at 60
         // fps, so the role drifts toward x = 0 without snapping.
         this.transform.position = Vector3.Lerp(this.transform.position, new Vector3(0, this.transform.position.y, this.transform.position.z), Time.deltaTime);
-        m_distance = this.transform.position.y - m_startClamp + ZEntity<GameApp>.GetEntity().GetState<GameState>(StateNames.GAME).GetGameController.saveDistance;
+        m_distance = this.transform.position.y - m_startHeight + ZEntity<GameApp>.GetEntity().GetState<GameState>(StateNames.GAME).GetGameController.saveDistance;
         if (m_distance > m_gameDataModule.Distance) m_gameDataModule.Distance = m_distance;
 
         // Camera events are sent again only when the camera is not already in the wanted mode, so
@@ -1768,7 +1767,7 @@ public class PlayerController : MonoBehaviour
         this.transform.localEulerAngles = Vector3.up;
         this.transform.Translate(0, 10 * Time.deltaTime, 0, Space.Self);
 
-        m_distance = this.transform.position.y - m_startClamp + ZEntity<GameApp>.GetEntity().GetState<GameState>(StateNames.GAME).GetGameController.saveDistance;
+        m_distance = this.transform.position.y - m_startHeight + ZEntity<GameApp>.GetEntity().GetState<GameState>(StateNames.GAME).GetGameController.saveDistance;
         if (m_distance > m_gameDataModule.Distance) m_gameDataModule.Distance = m_distance;
     }
 
@@ -1823,7 +1822,7 @@ public class PlayerController : MonoBehaviour
     /// <summary>
     /// 刷新角色位置，防止在火箭准备和停止阶段出界
     /// </summary>
-    int lastPoint = 0;
+    int lastDirection = 0;
 
     /// <summary>
     /// Pooled Effect_TailFlame spawned by OnRocketReady and despawned when the rocket exit reaches
@@ -1850,19 +1849,19 @@ public class PlayerController : MonoBehaviour
     public void RefreshRolePosition(object mData)
     {
         // Steering works only in RocketReady or RocketStay. mData must be an object array holding
-        // a Vector3, whose x sign gives the direction, and a float step. lastPoint remembers the
-        // last direction: 1 for right, -1 for left, 0 before any input.
+        // a Vector3, whose x sign gives the direction, and a float step. lastDirection remembers
+        // the last direction: 1 for right, -1 for left, 0 before any input.
         if (m_playerType == PlayerType.RocketStay || m_playerType == PlayerType.RocketReady)
         {
             object[] mArray = (object[])mData;
-            Vector3 isLeft = (Vector3)mArray[0];
+            Vector3 direction = (Vector3)mArray[0];
             float speed = (float)mArray[1];
 
-            if (isLeft.x > 0)
+            if (direction.x > 0)
             {
                 // Reversing direction zeroes this step and GameHandlerEvent.rocketSliderSpeed, so
                 // a change of side starts from rest.
-                if (lastPoint == -1)
+                if (lastDirection == -1)
                 {
                     speed = 0;
                     GameHandlerEvent.rocketSliderSpeed = 0;
@@ -1871,29 +1870,29 @@ public class PlayerController : MonoBehaviour
                 // The move is made only if the shifted point stays inside 0.15 to 0.85 of the main
                 // camera's viewport width. If the point maps to 0.86 the role stays put; at 0.84
                 // it moves.
-                Vector3 _temp = Camera.main.WorldToViewportPoint(new Vector3(transform.position.x + speed, transform.position.y, transform.position.z));
-                if (_temp.x < 0.85f)
+                Vector3 viewportPoint = Camera.main.WorldToViewportPoint(new Vector3(transform.position.x + speed, transform.position.y, transform.position.z));
+                if (viewportPoint.x < 0.85f)
                 {
                     transform.Translate(speed, 0, 0, Space.Self);
                 }
 
-                lastPoint = 1;
+                lastDirection = 1;
             }
-            else if (isLeft.x < 0)
+            else if (direction.x < 0)
             {
-                if (lastPoint == 1)
+                if (lastDirection == 1)
                 {
                     speed = 0;
                     GameHandlerEvent.rocketSliderSpeed = 0;
                 }
 
-                Vector3 _temp = Camera.main.WorldToViewportPoint(new Vector3(transform.position.x - speed, transform.position.y, transform.position.z));
-                if (_temp.x > 0.15f)
+                Vector3 viewportPoint = Camera.main.WorldToViewportPoint(new Vector3(transform.position.x - speed, transform.position.y, transform.position.z));
+                if (viewportPoint.x > 0.15f)
                 {
                     transform.Translate(-speed, 0, 0, Space.Self);
                 }
 
-                lastPoint = -1;
+                lastDirection = -1;
             }
         }
     }
@@ -1967,7 +1966,7 @@ public class PlayerController : MonoBehaviour
 
         this.transform.Translate(0, _speed, 0, Space.World);
 
-        m_distance = this.transform.position.y - m_startClamp + ZEntity<GameApp>.GetEntity().GetState<GameState>(StateNames.GAME).GetGameController.saveDistance;
+        m_distance = this.transform.position.y - m_startHeight + ZEntity<GameApp>.GetEntity().GetState<GameState>(StateNames.GAME).GetGameController.saveDistance;
         if (m_distance > m_gameDataModule.Distance) m_gameDataModule.Distance = m_distance;
 
         if(rocketSpeed== 10f)
@@ -1985,7 +1984,7 @@ public class PlayerController : MonoBehaviour
         float _speed = rocketSpeed * Time.deltaTime;
 
         this.transform.Translate(0, _speed, 0, Space.World);
-        m_distance = this.transform.position.y - m_startClamp + ZEntity<GameApp>.GetEntity().GetState<GameState>(StateNames.GAME).GetGameController.saveDistance;
+        m_distance = this.transform.position.y - m_startHeight + ZEntity<GameApp>.GetEntity().GetState<GameState>(StateNames.GAME).GetGameController.saveDistance;
         if (m_distance > m_gameDataModule.Distance) m_gameDataModule.Distance = m_distance;
     }
 
@@ -2003,7 +2002,7 @@ public class PlayerController : MonoBehaviour
 
         float _speed = rocketSpeed * Time.deltaTime;
         this.transform.Translate(0, _speed, 0, Space.World);
-        m_distance = this.transform.position.y - m_startClamp + ZEntity<GameApp>.GetEntity().GetState<GameState>(StateNames.GAME).GetGameController.saveDistance;
+        m_distance = this.transform.position.y - m_startHeight + ZEntity<GameApp>.GetEntity().GetState<GameState>(StateNames.GAME).GetGameController.saveDistance;
         if (m_distance > m_gameDataModule.Distance) m_gameDataModule.Distance = m_distance;
 
         if(rocketSpeed==0f)
@@ -2155,20 +2154,20 @@ public class PlayerController : MonoBehaviour
         // spawns Effect_StarsLevel2 at the previous emissionPosition, moves emissionPosition to
         // the hit point and returns the hit-to-start direction reflected about the surface normal.
         // Without a hit it returns the local right unchanged.
-        Vector3 pointForWall;
+        Vector3 direction;
         RaycastHit hit;
-        pointForWall = this.transform.TransformDirection(Vector3.right);
+        direction = this.transform.TransformDirection(Vector3.right);
 
-        if (Physics.Raycast(startPoint, pointForWall, out hit, 1000, 512))
+        if (Physics.Raycast(startPoint, direction, out hit, 1000, 512))
         {
             Transform lineEffect = PoolManager.instance.poolEffect.DoSpawnNew(CommonDefine.Effect_Star_level2, null, 0);
-            pointForWall = Vector3.Reflect((startPoint - hit.point).normalized, hit.normal);
+            direction = Vector3.Reflect((startPoint - hit.point).normalized, hit.normal);
             lineEffect.position = emissionPosition;
             Debug.Log(hit.point + " == " + hit.transform + " == " + startPoint);
             emissionPosition = hit.point;
         }
 
-        return pointForWall;
+        return direction;
     }
     /// <summary>
     /// Set to the role's position on every launch and jump; drawLaser advances it to each hit
@@ -2328,7 +2327,7 @@ public class PlayerController : MonoBehaviour
         }
         this.transform.Translate(0, _speed, 0, Space.World);
 
-        m_distance = this.transform.position.y - m_startClamp + ZEntity<GameApp>.GetEntity().GetState<GameState>(StateNames.GAME).GetGameController.saveDistance;
+        m_distance = this.transform.position.y - m_startHeight + ZEntity<GameApp>.GetEntity().GetState<GameState>(StateNames.GAME).GetGameController.saveDistance;
         if (m_distance > m_gameDataModule.Distance)
             m_gameDataModule.Distance = m_distance;
     }

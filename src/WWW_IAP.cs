@@ -24,9 +24,9 @@ public class WWW_IAP : MonoBehaviour
 		IEnumerator Start ()
 		{
 
-				string con = GetFile ();
-				if (!string.IsNullOrEmpty (con)) {
-						ResloveData (con);
+				string cached = GetFile ();
+				if (!string.IsNullOrEmpty (cached)) {
+						ResloveData (cached);
 				}
 
 				UnityEngine.Networking.UnityWebRequest w = UnityEngine.Networking.UnityWebRequest.Get ("https://config.example/game/IapHierarchy");
@@ -65,33 +65,33 @@ public class WWW_IAP : MonoBehaviour
 						listData.Clear ();
 						JSONNode root = JSON.Parse (data);
 
-						JSONArray lvMangaers = root ["config"].AsArray;
-						for (int i = 0; i < lvMangaers.Count; i++) {
-								IAPElement temp = new IAPElement ();
-								var obj = lvMangaers [i].AsObject;
-								temp.index = obj ["index"].AsInt;
-								temp.up = obj ["up"].AsInt;
+						JSONArray configs = root ["config"].AsArray;
+						for (int i = 0; i < configs.Count; i++) {
+								IAPElement element = new IAPElement ();
+								var obj = configs [i].AsObject;
+								element.index = obj ["index"].AsInt;
+								element.up = obj ["up"].AsInt;
 								// SimpleJSON's ToString gives the JSON form of the node, so name,
 								// way and adType keep their surrounding double quotes.
-								temp.name = obj ["name"].ToString ();
-								temp.way = obj ["way"].ToString ();
-								temp.rangMin = obj ["rangMin"].AsInt;
-								temp.rangMax = obj ["rangMax"].AsInt;
-								temp.adType = obj ["adType"].ToString ();
-								temp.adFrame = obj ["adFrame"].AsInt;
-								temp.adStart = obj ["adStart"].AsInt;
+								element.name = obj ["name"].ToString ();
+								element.way = obj ["way"].ToString ();
+								element.rangMin = obj ["rangMin"].AsInt;
+								element.rangMax = obj ["rangMax"].AsInt;
+								element.adType = obj ["adType"].ToString ();
+								element.adFrame = obj ["adFrame"].AsInt;
+								element.adStart = obj ["adStart"].AsInt;
 
 								JSONArray points_old = obj ["points_old"].AsArray;
 								for (int m = 0, max = points_old.Count; m < max; m++) {
-										temp.points_old.Add (points_old [m].AsFloat);
+										element.points_old.Add (points_old [m].AsFloat);
 								}
 
 								JSONArray points = obj ["points"].AsArray;
 								for (int m = 0, max = points.Count; m < max; m++) {
-										temp.points.Add (points [m].AsFloat);
+										element.points.Add (points [m].AsFloat);
 								}
 
-								listData.Add (temp);
+								listData.Add (element);
 						}
 						isResloved = true;
 				} catch (System.Exception e) {

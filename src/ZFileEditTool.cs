@@ -35,20 +35,20 @@ public class ZFileEditTool
 								// GetFileSystemEntries returns files and subfolders together, and
 								// any entry that isn't an existing file is treated as a folder and
 								// recursed into.
-								foreach (string file in Directory.GetFileSystemEntries(path)) {
-										if (File.Exists (file)) {
-												ChangeFileAttribute (file);  
-												File.Delete (file);
+								foreach (string entry in Directory.GetFileSystemEntries(path)) {
+										if (File.Exists (entry)) {
+												ChangeFileAttribute (entry);  
+												File.Delete (entry);
 										} else {
-												DeleteDirectory (file);
+												DeleteDirectory (entry);
 										}
 								}
-								DirectoryInfo a = new DirectoryInfo (path);
-								if (a.Exists) {
-										a.Attributes = FileAttributes.Normal & FileAttributes.Directory;
+								DirectoryInfo directory = new DirectoryInfo (path);
+								if (directory.Exists) {
+										directory.Attributes = FileAttributes.Normal & FileAttributes.Directory;
 										// Delete(true) removes anything still under the folder
 										// after the loop.
-										a.Delete (true);
+										directory.Delete (true);
 								}
 						}
 				} catch {
@@ -61,11 +61,11 @@ public class ZFileEditTool
 
 		private static void ChangeFileAttribute (string _filePath)
 		{
-				FileInfo saveFile = new FileInfo (_filePath);  
+				FileInfo fileInfo = new FileInfo (_filePath);  
 				// Attributes is a flags value whose text lists every flag that is set, so ReadOnly
 				// is found even alongside other flags, and all flags are then reset to Normal.
-				if (saveFile.Attributes.ToString ().IndexOf ("ReadOnly") != -1) {
-						saveFile.Attributes = FileAttributes.Normal;
+				if (fileInfo.Attributes.ToString ().IndexOf ("ReadOnly") != -1) {
+						fileInfo.Attributes = FileAttributes.Normal;
 				}
 		}
 		/// <summary>
@@ -76,7 +76,7 @@ public class ZFileEditTool
 		/// <param name="to">To.</param>
 		public static ZFileCatchData CopyDirectory (string from, string to)
 		{
-				ZFileCatchData back = new ZFileCatchData ();
+				ZFileCatchData result = new ZFileCatchData ();
 				try {
 						if (Directory.Exists (to) == false) {
 								Directory.CreateDirectory (to);
@@ -91,12 +91,12 @@ public class ZFileEditTool
 								// on, so this result's state is false with its message.
 								CopyDir (info, from, to);
 						}
-						back.state = true;
+						result.state = true;
 				} catch (System.Exception error) {
-						back.state = false;
-						back.message = error.Message;
+						result.state = false;
+						result.message = error.Message;
 				}
-				return back;
+				return result;
 		}
 		/// <summary>
 		/// Copies the file.
@@ -107,11 +107,11 @@ public class ZFileEditTool
 		{
 				FileInfo[] files = _info.GetFiles ();
 				for (int i = 0; i < files.Length; i++) {
-						string tempPath = Path.Combine (_to, files [i].Name);
+						string targetPath = Path.Combine (_to, files [i].Name);
 						// CopyTo with only a path throws when the target exists, so any existing
 						// file there is removed first so that it can be replaced.
-						DeleteFile (tempPath);
-						files [i].CopyTo (tempPath);
+						DeleteFile (targetPath);
+						files [i].CopyTo (targetPath);
 				}
 		}
 
@@ -123,9 +123,9 @@ public class ZFileEditTool
 		/// <param name="_to">To.</param>
 		private static void CopyDir (DirectoryInfo _info, string _from, string _to)
 		{
-				DirectoryInfo[] dir = _info.GetDirectories ();
-				for (int i = 0; i < dir.Length; i++) {
-						ZFileCatchData sub = CopyDirectory (Path.Combine (_from, dir [i].Name), Path.Combine (_to, dir [i].Name));
+				DirectoryInfo[] subDirs = _info.GetDirectories ();
+				for (int i = 0; i < subDirs.Length; i++) {
+						ZFileCatchData sub = CopyDirectory (Path.Combine (_from, subDirs [i].Name), Path.Combine (_to, subDirs [i].Name));
 						if (!sub.state) {
 								throw new IOException (sub.message);
 						}
