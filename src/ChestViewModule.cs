@@ -90,7 +90,6 @@ public class ChestViewModule : IZViewInterface, ILanguage, ZEventExecute
 
     public void ViewOpen()
     {
-        bool normal = true;
         videoTimes = 0;
         if (!isAddViewVideo)
         {
@@ -99,7 +98,7 @@ public class ChestViewModule : IZViewInterface, ILanguage, ZEventExecute
         }
 
         //  第一次开启不能关闭
-        btn_Close.gameObject.SetActive(ModulePrefs.GetBool("FirstChest", false) == normal);
+        btn_Close.gameObject.SetActive(ModulePrefs.GetBool("FirstChest", false));
 
         CheckViewVideo();
 

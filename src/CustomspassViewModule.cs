@@ -194,24 +194,24 @@ public class CustomspassViewModule : IZViewInterface, ITutorialView, ZEventExecu
     private System.Collections.IEnumerator YieldOpenTutorialView()
     {
         yield return new WaitForSeconds(0.8f);
-        GameObject objTemp = GameObject.Instantiate(pointToItem.gameObject, pointToItem.transform.parent);
-        objTemp.SetActive(true);
-        objTemp.transform.localPosition = TutorialManager.instance.GetTutorialItem.stepList[0].itemStartPos;
-        UIPanel panel = objTemp.GetComponent<UIPanel>();
-        objTemp.gameObject.layer = 13;
+        GameObject itemCopy = GameObject.Instantiate(pointToItem.gameObject, pointToItem.transform.parent);
+        itemCopy.SetActive(true);
+        itemCopy.transform.localPosition = TutorialManager.instance.GetTutorialItem.stepList[0].itemStartPos;
+        UIPanel panel = itemCopy.GetComponent<UIPanel>();
+        itemCopy.gameObject.layer = 13;
         panel.depth = TutorialManager.instance.getTutorialView().mGameObject.GetComponent<UIPanel>().depth + 1;
-        objTemp.SetActive(true);
-        objTemp.transform.localScale = Vector3.zero;
+        itemCopy.SetActive(true);
+        itemCopy.transform.localScale = Vector3.zero;
 
         pointToItem.Sprite_Icon.gameObject.SetActive(false);
         pointToItem.Sprite_Check.gameObject.SetActive(false);
-        MonoBehaviour.Destroy(objTemp.GetComponent<CustomspassItem>());
+        MonoBehaviour.Destroy(itemCopy.GetComponent<CustomspassItem>());
 
         #region scale动画.
-        TweenScale tween = objTemp.GetComponent<TweenScale>();
+        TweenScale tween = itemCopy.GetComponent<TweenScale>();
         if (tween == null)
         {
-            tween = objTemp.AddComponent<TweenScale>();
+            tween = itemCopy.AddComponent<TweenScale>();
         }
         tween.from = Vector3.zero;
         tween.to = new Vector3(1, 1, 1);
@@ -219,18 +219,18 @@ public class CustomspassViewModule : IZViewInterface, ITutorialView, ZEventExecu
         tween.animationCurve = TutorialManager.instance.scaleAnimation;
         tween.PlayForward();
         #endregion
-        ZCoroutineController.CoroutineInit(ZCoroutineType.Tutorial, YieldScaleTweenEnd(objTemp));
+        ZCoroutineController.CoroutineInit(ZCoroutineType.Tutorial, YieldScaleTweenEnd(itemCopy));
     }
 
-    private System.Collections.IEnumerator YieldScaleTween(GameObject objTemp)
+    private System.Collections.IEnumerator YieldScaleTween(GameObject itemCopy)
     {
         yield return new WaitForSeconds(0.4f);
 
         #region scale动画.
-        TweenScale tween = objTemp.GetComponent<TweenScale>();
+        TweenScale tween = itemCopy.GetComponent<TweenScale>();
         if (tween == null)
         {
-            tween = objTemp.AddComponent<TweenScale>();
+            tween = itemCopy.AddComponent<TweenScale>();
         }
         tween.from = Vector3.zero;
         tween.to = new Vector3(1, 1, 1);
@@ -238,30 +238,30 @@ public class CustomspassViewModule : IZViewInterface, ITutorialView, ZEventExecu
         tween.animationCurve = TutorialManager.instance.scaleAnimation;
         tween.PlayForward();
         #endregion
-        ZCoroutineController.CoroutineInit(ZCoroutineType.Tutorial, YieldScaleTweenEnd(objTemp));
+        ZCoroutineController.CoroutineInit(ZCoroutineType.Tutorial, YieldScaleTweenEnd(itemCopy));
     }
 
-    private System.Collections.IEnumerator YieldScaleTweenEnd(GameObject objTemp)
+    private System.Collections.IEnumerator YieldScaleTweenEnd(GameObject itemCopy)
     {
         yield return new WaitForSeconds(1.2f);
-        TweenPosition tween = objTemp.GetComponent<TweenPosition>();
+        TweenPosition tween = itemCopy.GetComponent<TweenPosition>();
         if (tween == null)
         {
-            tween = objTemp.AddComponent<TweenPosition>();
+            tween = itemCopy.AddComponent<TweenPosition>();
         }
-        tween.from = objTemp.transform.localPosition;
+        tween.from = itemCopy.transform.localPosition;
         tween.to = pointToItem.transform.localPosition;
         tween.duration = TutorialManager.instance.GetTutorialItem.stepList[0].itemMoveTweenTime;
         tween.animationCurve = TutorialManager.instance.posAnimation;
         tween.PlayForward();
-        ZCoroutineController.CoroutineInit(ZCoroutineType.Tutorial, YieldMoveTweenEnd(objTemp));
+        ZCoroutineController.CoroutineInit(ZCoroutineType.Tutorial, YieldMoveTweenEnd(itemCopy));
     }
 
-    private System.Collections.IEnumerator YieldMoveTweenEnd(GameObject objTemp)
+    private System.Collections.IEnumerator YieldMoveTweenEnd(GameObject itemCopy)
     {
         yield return new WaitForSeconds(TutorialManager.instance.GetTutorialItem.stepList[0].itemMoveTweenTime);
         pointToItem.gameObject.SetActive(true);
-        MonoBehaviour.Destroy(objTemp);
+        MonoBehaviour.Destroy(itemCopy);
         TutorialManager.instance.getTutorialView().StartTutorial(null);
 
         pointToItem.Sprite_Icon.gameObject.SetActive(true);

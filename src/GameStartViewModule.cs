@@ -776,9 +776,7 @@ public class GameStartViewModule : IZViewInterface, ILanguage, ZEventExecute
 
         group_Main_Ladder.SetActive(false);
 
-        var _inShowTime = true;
-        var _state = _inShowTime && ModuleManager.GetTurntableDataModule().IsCanShowTurntable();
-        group_Main_Turntable.SetActive(_state);
+        group_Main_Turntable.SetActive(ModuleManager.GetTurntableDataModule().IsCanShowTurntable());
         group_Main_Turntable_Remain.text = string.Format("{0}/{1}", 20 - TurnDM.TurnTimes, 20);
 
         group_Main_Sale.SetActive(HomePageDM.IsCanShowBtn());
@@ -813,8 +811,7 @@ public class GameStartViewModule : IZViewInterface, ILanguage, ZEventExecute
     {
         foreach (var _kvp in btnFunDic)
         {
-            var _state = GameDataModule.IsUnlockMainBtn(_kvp.Key);
-            _kvp.Value.SetUnlockState(_state);
+            _kvp.Value.SetUnlockState(GameDataModule.IsUnlockMainBtn(_kvp.Key));
         }
 
         if (!GameDataModule.IsUnlockMainBtn(ViewState.RoleView))
@@ -954,11 +951,11 @@ public class GameStartViewModule : IZViewInterface, ILanguage, ZEventExecute
         isInitBoxComlun = true;
         boxDIs = GetGameDataModule().BoxDM.boxColumnDatas;
         SetBoxColumnDetailState(false);
-        var ulk_Type = BoxDM.GetUnlockingBoxDataInfo();
-        bool unlock_timing = ulk_Type != null;
+        var unlockingBox = BoxDM.GetUnlockingBoxDataInfo();
+        bool hasUnlockingBox = unlockingBox != null;
 
-        var ulked_Type = BoxDM.GetUnlocedBoxDataInfo();
-        bool unlocked_timing = ulked_Type != null;
+        var unlockedBox = BoxDM.GetUnlocedBoxDataInfo();
+        bool hasUnlockedBox = unlockedBox != null;
 
         for (int i = 0; i < boxDIs.Length; i++)
         {
@@ -970,7 +967,7 @@ public class GameStartViewModule : IZViewInterface, ILanguage, ZEventExecute
 
             if (boxDIs[i].isExist)
             {
-                boxColumnItems[i].arrowPrompt.SetActive(!unlock_timing && !unlocked_timing);
+                boxColumnItems[i].arrowPrompt.SetActive(!hasUnlockingBox && !hasUnlockedBox);
                 var item = ZEntity<LocalModels.LocalModelManager>.GetEntity().GetBox_Sheet1ModelInstance().GetElementById(boxDIs[i].boxID);
                 if (!box_renderTexDic.ContainsKey(i))
                 {
@@ -1034,10 +1031,10 @@ public class GameStartViewModule : IZViewInterface, ILanguage, ZEventExecute
         cr.PlayAnim(BoxAnimType.Ilde.ToString(), 1);
         InitBoxCloumnState();
     }
-    void SetBoxArrowState(BoxColumnItem bi, bool state1, bool state2)
+    void SetBoxArrowState(BoxColumnItem bi, bool showLocked, bool showUnlocked)
     {
-        bi.arrowLabelLocked.SetActive(state1);
-        bi.arrowLabelUnlocked.SetActive(state2);
+        bi.arrowLabelLocked.SetActive(showLocked);
+        bi.arrowLabelUnlocked.SetActive(showUnlocked);
     }
     void SetBoxColumnState(BoxColumnItem bi, bool openState, bool lockState, bool timingState)
     {
@@ -1067,13 +1064,13 @@ public class GameStartViewModule : IZViewInterface, ILanguage, ZEventExecute
     }
     void CheckViewVideo()
     {
-        bool _state = MimoSdk.Instance.isReadyVideoAd();
+        bool _hasVideo = MimoSdk.Instance.isReadyVideoAd();
 
-        VideoButton.gameObject.SetActive(_state);
+        VideoButton.gameObject.SetActive(_hasVideo);
 
         AddStarLabel.text = "+" + 100;
 
-        if (_state)
+        if (_hasVideo)
         {
             alreadyViewVideo = false;
         }
@@ -1090,8 +1087,7 @@ public class GameStartViewModule : IZViewInterface, ILanguage, ZEventExecute
         if (mValue == null)
             return;
 
-        VideoCallBack _state = (VideoCallBack)mValue;
-        if (_state == VideoCallBack.Reward)
+        if ((VideoCallBack)mValue == VideoCallBack.Reward)
         {
             isViewBoxVideo = false;
             var _isComplete = BoxManager.Instance.CutTime(3600);
@@ -1108,8 +1104,7 @@ public class GameStartViewModule : IZViewInterface, ILanguage, ZEventExecute
         if (mValue == null)
             return;
 
-        VideoCallBack _state = (VideoCallBack)mValue;
-        if (_state == VideoCallBack.Reward)
+        if ((VideoCallBack)mValue == VideoCallBack.Reward)
         {
             DoVideoReward();
         }
@@ -1260,25 +1255,25 @@ public class GameStartViewModule : IZViewInterface, ILanguage, ZEventExecute
             return;
         }
 
-        Vector3 _temp = (Vector3)mObject;
-        _temp /= 640f;
+        Vector3 _dragPos = (Vector3)mObject;
+        _dragPos /= 640f;
 
         if (mDifference == Vector3.zero)
         {
-            mDifference = _temp;
+            mDifference = _dragPos;
         }
 
-        Vector3 _offset = _temp - mDifference;
+        Vector3 _offset = _dragPos - mDifference;
 
-        Vector3 _temp1 = _offset - mLastPos;
+        Vector3 _delta = _offset - mLastPos;
         mLastPos = _offset;
 
-        if (_temp1.x != 0 || _temp1.y != 0 || _temp1.z != 0)
+        if (_delta.x != 0 || _delta.y != 0 || _delta.z != 0)
         {
-            _temp1 = scroll_main.transform.InverseTransformDirection(_temp1);
-            _temp1.y = 0;
-            _temp1.z = 0;
-            _temp1 = scroll_main.transform.TransformDirection(_temp1);
+            _delta = scroll_main.transform.InverseTransformDirection(_delta);
+            _delta.y = 0;
+            _delta.z = 0;
+            _delta = scroll_main.transform.TransformDirection(_delta);
         }
 
         if (scroll_main.dragEffect == UIScrollView.DragEffect.None)
@@ -1287,7 +1282,7 @@ public class GameStartViewModule : IZViewInterface, ILanguage, ZEventExecute
         }
         else
         {
-            mMomentum = Vector3.Lerp(mMomentum, mMomentum + _temp1 * (0.01f * scroll_main.momentumAmount), 0.67f);
+            mMomentum = Vector3.Lerp(mMomentum, mMomentum + _delta * (0.01f * scroll_main.momentumAmount), 0.67f);
         }
 
         if (scroll_main.iOSDragEmulation && scroll_main.dragEffect == UIScrollView.DragEffect.MomentumAndSpring)
@@ -1295,17 +1290,17 @@ public class GameStartViewModule : IZViewInterface, ILanguage, ZEventExecute
             Vector3 _constraint = scroll_main.panel.CalculateConstrainOffset(scroll_main.bounds.min, scroll_main.bounds.max);
             if (_constraint.magnitude > 1f)
             {
-                scroll_main.MoveAbsolute(_temp1 * 0.5f);
+                scroll_main.MoveAbsolute(_delta * 0.5f);
                 mMomentum *= 0.5f;
             }
             else
             {
-                scroll_main.MoveAbsolute(_temp1);
+                scroll_main.MoveAbsolute(_delta);
             }
         }
         else
         {
-            scroll_main.MoveAbsolute(_temp1);
+            scroll_main.MoveAbsolute(_delta);
         }
     }
 
@@ -1818,8 +1813,7 @@ public class GameStartViewModule : IZViewInterface, ILanguage, ZEventExecute
         {
             return;
         }
-        bool _state = MimoSdk.Instance.isReadyVideoAd();
-        if (_state)
+        if (MimoSdk.Instance.isReadyVideoAd())
         {
             isViewBoxVideo = true;
             MimoSdk.Instance.showVideoAD();
@@ -1888,8 +1882,7 @@ public class GameStartViewModule : IZViewInterface, ILanguage, ZEventExecute
     public GameObject GetTurntableObj()
     {
         group_Main_Turntable_Remain.text = string.Format("{0}/{1}", 20 - TurnDM.TurnTimes, 20);
-        var _state = ModuleManager.GetTurntableDataModule().IsCanShowTurntable();
-        group_Main_Turntable.SetActive(_state);
+        group_Main_Turntable.SetActive(ModuleManager.GetTurntableDataModule().IsCanShowTurntable());
         return group_Main_Turntable;
     }
     public void StartFlyTurntableObj()
@@ -1914,8 +1907,7 @@ public class GameStartViewModule : IZViewInterface, ILanguage, ZEventExecute
     }
     void OnClickTurntable(object obj)
     {
-        var _state = ModuleManager.GetTurntableDataModule().IsCanShowTurntable();
-        group_Main_Turntable.SetActive(_state);
+        group_Main_Turntable.SetActive(ModuleManager.GetTurntableDataModule().IsCanShowTurntable());
         ZEntity<ZViewSystemManager>.GetEntity().OpenView(ViewNames.m_TurntableViewModule);
     }
     #endregion
@@ -2084,8 +2076,7 @@ public class GameStartViewModule : IZViewInterface, ILanguage, ZEventExecute
 
     void RATESpriteClick(GameObject gameobject)
     {
-        string str = "https://play.google.com/store/apps/details?id=com.example.app";
-        Application.OpenURL(str);
+        Application.OpenURL("https://play.google.com/store/apps/details?id=com.example.app");
     }
 
     void OpitionSpriteClick(GameObject gameobject)
@@ -2099,9 +2090,7 @@ public class GameStartViewModule : IZViewInterface, ILanguage, ZEventExecute
         if (alreadyViewVideo)
             return;
 
-        bool _state = MimoSdk.Instance.isReadyVideoAd();
-
-        if (_state)
+        if (MimoSdk.Instance.isReadyVideoAd())
         {
             alreadyViewVideo = true;
             MimoSdk.Instance.showVideoAD();
@@ -2160,15 +2149,15 @@ public class GameStartViewModule : IZViewInterface, ILanguage, ZEventExecute
     }
     private void SwitchLockState(LockState lockState)
     {
-        var m_tween = m_nextDayButton.m_button.GetComponent<TweenRotation>();
+        var _tween = m_nextDayButton.m_button.GetComponent<TweenRotation>();
         switch (lockState)
         {
             case LockState.LOCK:
                 m_nextDayButton.m_button.SetActive(true);
                 m_nextDayButton.m_lockSprite.SetActive(false);
-                m_tween.ResetToBeginning();
-                m_tween.transform.localRotation = Quaternion.identity;
-                m_tween.enabled = false;
+                _tween.ResetToBeginning();
+                _tween.transform.localRotation = Quaternion.identity;
+                _tween.enabled = false;
                 RestText();
                 UIEventListener.Get(m_nextDayButton.m_button).onClick = OnClickNextDayButtonForLock;
                 ZCoroutineController.CoroutineInit(ZCoroutineType.GAMESTARTVIEWMODULE, this.Wait());
@@ -2176,8 +2165,8 @@ public class GameStartViewModule : IZViewInterface, ILanguage, ZEventExecute
             case LockState.UNLOCK:
                 m_nextDayButton.m_button.SetActive(true);
                 m_nextDayButton.m_lockSprite.SetActive(false);
-                m_tween.ResetToBeginning();
-                m_tween.PlayForward();
+                _tween.ResetToBeginning();
+                _tween.PlayForward();
                 if (GetGameDataModule().NextDayGiftState == 0)
                 {
                     GetGameDataModule().NextDayGiftState = 1;

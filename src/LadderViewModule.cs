@@ -12,16 +12,16 @@ public class LadderViewModule : IZViewInterface,  ILanguage, ZEventExecute {
     }
 
     //最上面的 
-    private UILabel pic_Main_Ladder_Icon;
+    private UILabel lbl_Main_Ladder_IconLv;
 	private UISprite pic_Main_Ladder_IconBG;
 	private UISprite pic_Main_Ladder_Type;
 
 	private UISprite pic_Result_Rank_Rank_Icon; 
-	private UILabel pic_Result_Rank_Rank_Lvl;
+	private UILabel lbl_Result_Rank_Rank_Lvl;
 	private UISprite pic_Result_Rank_Rank_Icon_up;
-	private UILabel pic_Result_Rank_Rank_Lvl_up;
+	private UILabel lbl_Result_Rank_Rank_Lvl_up;
 	private UISprite pic_Result_Rank_Rank_Icon_down;
-	private UILabel pic_Result_Rank_Rank_Lvl_down;
+	private UILabel lbl_Result_Rank_Rank_Lvl_down;
 
 	private UILabel lbl_Main_Ladder_Name;
 	private UILabel lbl_Main_Ladder_Rank;
@@ -52,7 +52,7 @@ public class LadderViewModule : IZViewInterface,  ILanguage, ZEventExecute {
 	private GameObject group_Rank_up;
 	private GameObject group_Rank_down;
 
-	private List<Transform> listPlayer = new List<Transform>();
+	private List<Transform> listItems = new List<Transform>();
     private UICenterOnClick centerClick;
     private UIScrollView ScrollView;
     private UIPanel panelView;
@@ -91,7 +91,7 @@ public class LadderViewModule : IZViewInterface,  ILanguage, ZEventExecute {
 
         m_gameobjectDic["Rank_Btn_Close"].GetComponent<UIButton>().onClick.Add(new EventDelegate(OnClick_Close));
 
-        pic_Main_Ladder_Icon = this.m_gameobjectDic["Rank_Title_Icon_Lv"].GetComponent<UILabel>();
+        lbl_Main_Ladder_IconLv = this.m_gameobjectDic["Rank_Title_Icon_Lv"].GetComponent<UILabel>();
         pic_Main_Ladder_IconBG = this.m_gameobjectDic["Rank_Title_Icon"].GetComponent<UISprite>();
         lbl_Main_Ladder_Name = this.m_gameobjectDic["Rank_Title_Text"].GetComponent<UILabel>();
         lbl_Main_Ladder_Time = this.m_gameobjectDic["Rank_Title_TimeText"].GetComponent<UILabel>();
@@ -133,11 +133,11 @@ public class LadderViewModule : IZViewInterface,  ILanguage, ZEventExecute {
 
 
         pic_Result_Rank_Rank_Icon = this.m_gameobjectDic["Rank_Rank_Icon"].GetComponent<UISprite>();
-        pic_Result_Rank_Rank_Lvl = this.m_gameobjectDic["Rank_Rank_Lvl"].GetComponent<UILabel>();
+        lbl_Result_Rank_Rank_Lvl = this.m_gameobjectDic["Rank_Rank_Lvl"].GetComponent<UILabel>();
         pic_Result_Rank_Rank_Icon_up = this.m_gameobjectDic["Rank_Rank_Icon_up"].GetComponent<UISprite>();
-        pic_Result_Rank_Rank_Lvl_up = this.m_gameobjectDic["Rank_Rank_Lvl_up"].GetComponent<UILabel>();
+        lbl_Result_Rank_Rank_Lvl_up = this.m_gameobjectDic["Rank_Rank_Lvl_up"].GetComponent<UILabel>();
         pic_Result_Rank_Rank_Icon_down = this.m_gameobjectDic["Rank_Rank_Icon_down"].GetComponent<UISprite>();
-        pic_Result_Rank_Rank_Lvl_down = this.m_gameobjectDic["Rank_Rank_Lvl_down"].GetComponent<UILabel>();
+        lbl_Result_Rank_Rank_Lvl_down = this.m_gameobjectDic["Rank_Rank_Lvl_down"].GetComponent<UILabel>();
 
 
         group_Result_Surpreme_cur = this.m_gameobjectDic["Rank_Rank_Surpreme"];
@@ -171,7 +171,7 @@ public class LadderViewModule : IZViewInterface,  ILanguage, ZEventExecute {
             group_Rank_up.SetActive(false);
             group_Rank_down.SetActive(false);
 
-            LadderDataElement DE = ModuleManager.GetLadderDataModule().GetShowRewardElement();
+            LadderDataElement rewardElement = ModuleManager.GetLadderDataModule().GetShowRewardElement();
 
             // 皇家
             group_Result_Surpreme_cur = this.m_gameobjectDic["Rank_Rank_Surpreme"];
@@ -193,15 +193,15 @@ public class LadderViewModule : IZViewInterface,  ILanguage, ZEventExecute {
                         group_Rank_current.SetActive(false);
                     });
                     pic_Result_Rank_Rank_Icon_up.spriteName = ModuleManager.GetLadderDataModule().LadderElement.LadderData.icon;
-                    pic_Result_Rank_Rank_Lvl_up.text = ModuleManager.GetLadderDataModule().LadderElement.LadderData.icon_lv;
+                    lbl_Result_Rank_Rank_Lvl_up.text = ModuleManager.GetLadderDataModule().LadderElement.LadderData.icon_lv;
                     group_Result_Surpreme_up.SetActive(ModuleManager.GetLadderDataModule().LadderElement.IsHightLadder());
                     lbl_Result_Surpreme_up.text = string.Format("×{0}", ModuleManager.GetLadderDataModule().LadderStar);
 
-                    if (DE != null)
+                    if (rewardElement != null)
                     {
-                        pic_Result_Rank_Rank_Icon.spriteName = DE.LadderData.icon;
-                        pic_Result_Rank_Rank_Lvl.text = DE.LadderData.icon_lv;
-                        group_Result_Surpreme_cur.SetActive(DE.IsHightLadder());
+                        pic_Result_Rank_Rank_Icon.spriteName = rewardElement.LadderData.icon;
+                        lbl_Result_Rank_Rank_Lvl.text = rewardElement.LadderData.icon_lv;
+                        group_Result_Surpreme_cur.SetActive(rewardElement.IsHightLadder());
                         lbl_Result_Surpreme_cur.text = string.Format("×{0}", ModuleManager.GetLadderDataModule().LadderStar - 1);
                     }
                     // 升级音效
@@ -213,7 +213,7 @@ public class LadderViewModule : IZViewInterface,  ILanguage, ZEventExecute {
                     showBoxID = ModuleManager.GetLadderDataModule().LadderElement.GetStayReward.chest;
                     group_Result_Stay.SetActive(true);
                     pic_Result_Rank_Rank_Icon.spriteName = ModuleManager.GetLadderDataModule().LadderElement.LadderData.icon;
-                    pic_Result_Rank_Rank_Lvl.text = ModuleManager.GetLadderDataModule().LadderElement.LadderData.icon_lv;
+                    lbl_Result_Rank_Rank_Lvl.text = ModuleManager.GetLadderDataModule().LadderElement.LadderData.icon_lv;
                     group_Result_Surpreme_cur.SetActive(ModuleManager.GetLadderDataModule().LadderElement.IsHightLadder());
                     lbl_Result_Surpreme_cur.text = string.Format("×{0}", ModuleManager.GetLadderDataModule().LadderStar);
                     // 持平音效
@@ -225,15 +225,15 @@ public class LadderViewModule : IZViewInterface,  ILanguage, ZEventExecute {
                     group_Result_Down.SetActive(true);
                     group_Rank_down.SetActive(true);
                     pic_Result_Rank_Rank_Icon.spriteName = ModuleManager.GetLadderDataModule().LadderElement.LadderData.icon;
-                    pic_Result_Rank_Rank_Lvl.text = ModuleManager.GetLadderDataModule().LadderElement.LadderData.icon_lv;
+                    lbl_Result_Rank_Rank_Lvl.text = ModuleManager.GetLadderDataModule().LadderElement.LadderData.icon_lv;
                     group_Result_Surpreme_cur.SetActive(ModuleManager.GetLadderDataModule().LadderElement.IsHightLadder());
                     lbl_Result_Surpreme_cur.text = string.Format("×{0}", ModuleManager.GetLadderDataModule().LadderStar);
 
-                    if (DE != null)
+                    if (rewardElement != null)
                     {
-                        pic_Result_Rank_Rank_Icon_down.spriteName = DE.LadderData.icon;
-                        pic_Result_Rank_Rank_Lvl_down.text = DE.LadderData.icon_lv;
-                        group_Result_Surpreme_down.SetActive(DE.IsHightLadder());
+                        pic_Result_Rank_Rank_Icon_down.spriteName = rewardElement.LadderData.icon;
+                        lbl_Result_Rank_Rank_Lvl_down.text = rewardElement.LadderData.icon_lv;
+                        group_Result_Surpreme_down.SetActive(rewardElement.IsHightLadder());
                         lbl_Result_Surpreme_down.text = string.Format("×{0}", ModuleManager.GetLadderDataModule().LadderStar + 1);
                     }
                     // 降级音效
@@ -286,8 +286,7 @@ public class LadderViewModule : IZViewInterface,  ILanguage, ZEventExecute {
     public void OperateEvent(ZEventData eventObject) {
         if (m_gameobject == null)
 			return;
-		int eventId = eventObject.m_eventId;
-		switch (eventId) {
+		switch (eventObject.m_eventId) {
 		case (int)ZEventType.CC_REFRESH_LANGUAGE:
 			LanguageType languageType = (LanguageType)(eventObject.m_eventObject);
 			OnLanguageChange (languageType);
@@ -312,7 +311,7 @@ public class LadderViewModule : IZViewInterface,  ILanguage, ZEventExecute {
         {
             Transform Bar_up = DoSpawn(CommonDefine.UIEffect_LadderUI_Bar, uiGrid.transform);
             DeployBar(Bar_up, LadderReportType.Up, ModuleManager.GetLadderDataModule().LadderElement.GetUpReward);
-            listPlayer.Add(Bar_up);
+            listItems.Add(Bar_up);
         }
 
         // Player_Up
@@ -323,14 +322,14 @@ public class LadderViewModule : IZViewInterface,  ILanguage, ZEventExecute {
                 IndexPlayer++;
                 Transform Player_up = DoSpawn(CommonDefine.UIEffect_LadderUI_Player, uiGrid.transform);
                 DeplyPlayer(Player_up, list[i], i + 1);
-                listPlayer.Add(Player_up);
+                listItems.Add(Player_up);
             }
         }
 
         // Bar_Stay
         Transform Bar_stay = DoSpawn(CommonDefine.UIEffect_LadderUI_Bar, uiGrid.transform);
         DeployBar(Bar_stay, LadderReportType.Stay, ModuleManager.GetLadderDataModule().LadderElement.GetStayReward);
-        listPlayer.Add(Bar_stay);
+        listItems.Add(Bar_stay);
 
         // Player_Stay
         for (int i = UpNum; i < UpNum + StayNum; i++)
@@ -342,7 +341,7 @@ public class LadderViewModule : IZViewInterface,  ILanguage, ZEventExecute {
                     IndexPlayer++;
                     Transform Player_Stay = DoSpawn(CommonDefine.UIEffect_LadderUI_Player, uiGrid.transform);
                     DeplyPlayer(Player_Stay, list[i], i + 1);
-                    listPlayer.Add(Player_Stay);
+                    listItems.Add(Player_Stay);
                 }
             }
         }
@@ -352,7 +351,7 @@ public class LadderViewModule : IZViewInterface,  ILanguage, ZEventExecute {
         {
             Transform Bar_drop = DoSpawn(CommonDefine.UIEffect_LadderUI_Bar, uiGrid.transform);
             DeployBar(Bar_drop, LadderReportType.Down, ModuleManager.GetLadderDataModule().LadderElement.GetDownReward);
-            listPlayer.Add(Bar_drop);
+            listItems.Add(Bar_drop);
         }
 
         // Player_Drop
@@ -360,7 +359,7 @@ public class LadderViewModule : IZViewInterface,  ILanguage, ZEventExecute {
         {
             Transform Player_Drop = DoSpawn(CommonDefine.UIEffect_LadderUI_Player, uiGrid.transform);
             DeplyPlayer(Player_Drop, list[i], i + 1);
-            listPlayer.Add(Player_Drop);
+            listItems.Add(Player_Drop);
         }
 
         uiGrid.gameObject.SetActive(false);
@@ -378,32 +377,32 @@ public class LadderViewModule : IZViewInterface,  ILanguage, ZEventExecute {
 	 * */
     private Transform DoSpawn(string mName, Transform mParent)
     {
-        Transform BarTran = PoolManager.instance.poolEffect.DoSpawnNew(mName, mParent, 0);
-        BarTran.parent = mParent;
-        BarTran.localPosition = Vector3.zero;
-        BarTran.localScale = Vector3.one;
-        return BarTran;
+        Transform spawned = PoolManager.instance.poolEffect.DoSpawnNew(mName, mParent, 0);
+        spawned.parent = mParent;
+        spawned.localPosition = Vector3.zero;
+        spawned.localScale = Vector3.one;
+        return spawned;
     }
 
     /**
 	 * 部署玩家UI
 	 * */
-	private void DeplyPlayer(Transform mBar, LadderPlayer mPlayer, int mIndex){
-		mBar.Find ("Rank_Player_Rank").GetComponent<UILabel>().text = mIndex.ToString();
-		mBar.Find ("Rank_Player_Name").GetComponent<UILabel>().text = mPlayer.m_Name;
-		mBar.Find ("Rank_Player_Point").GetComponent<UILabel>().text = mPlayer.m_Score.ToString();
+	private void DeplyPlayer(Transform mRow, LadderPlayer mPlayer, int mIndex){
+		mRow.Find ("Rank_Player_Rank").GetComponent<UILabel>().text = mIndex.ToString();
+		mRow.Find ("Rank_Player_Name").GetComponent<UILabel>().text = mPlayer.m_Name;
+		mRow.Find ("Rank_Player_Point").GetComponent<UILabel>().text = mPlayer.m_Score.ToString();
 
         #region 显示头像
         if (mPlayer.m_ID != "-1")
         {
-            mBar.Find("Rank_Player_Head").GetComponent<UISprite>().spriteName = mPlayer.icon;        
-            mBar.Find("Rank_Player_BGMine").gameObject.SetActive(false);
-            mBar.Find("Rank_Player_BGOther").gameObject.SetActive(true);
+            mRow.Find("Rank_Player_Head").GetComponent<UISprite>().spriteName = mPlayer.icon;        
+            mRow.Find("Rank_Player_BGMine").gameObject.SetActive(false);
+            mRow.Find("Rank_Player_BGOther").gameObject.SetActive(true);
 		}else{
-            mBar.Find("Rank_Player_Head").GetComponent<UISprite>().spriteName = ModuleManager.GetRoleDataModule().GetCurrRole().roleData.icon;
-            mBar.Find("Rank_Player_BGOther").gameObject.SetActive(false);
-            mBar.Find("Rank_Player_BGMine").gameObject.SetActive(true);
-			centerClick = mBar.GetComponent<UICenterOnClick>();
+            mRow.Find("Rank_Player_Head").GetComponent<UISprite>().spriteName = ModuleManager.GetRoleDataModule().GetCurrRole().roleData.icon;
+            mRow.Find("Rank_Player_BGOther").gameObject.SetActive(false);
+            mRow.Find("Rank_Player_BGMine").gameObject.SetActive(true);
+			centerClick = mRow.GetComponent<UICenterOnClick>();
 		}
         #endregion
     }
@@ -443,14 +442,14 @@ public class LadderViewModule : IZViewInterface,  ILanguage, ZEventExecute {
 	 * 清楚所有的列表
 	 * */
 	private void ClearList(){
-		for (int i = 0; i < listPlayer.Count; i++) {
-			if (listPlayer [i] != null) {
-				PoolManager.instance.poolEffect.DoDeSpawn(listPlayer[i]);
+		for (int i = 0; i < listItems.Count; i++) {
+			if (listItems [i] != null) {
+				PoolManager.instance.poolEffect.DoDeSpawn(listItems[i]);
 			}
 
-			listPlayer[i] = null;
+			listItems[i] = null;
 		}
-		listPlayer.Clear ();
+		listItems.Clear ();
 	}
 
     #region 监听
@@ -469,10 +468,10 @@ public class LadderViewModule : IZViewInterface,  ILanguage, ZEventExecute {
     /// <param name="mValue"></param>
     private void e_RefreshLadderID(object mValue)
     {
-        LadderDataElement DE = mValue as LadderDataElement;
+        LadderDataElement element = mValue as LadderDataElement;
 		pic_Main_Ladder_IconBG.spriteName = ModuleManager.GetLadderDataModule().LadderElement.LadderData.icon;
-        pic_Main_Ladder_Icon.text = ModuleManager.GetLadderDataModule().LadderElement.LadderData.icon_lv;
-        lbl_Main_Ladder_Name.text = LanguageManager.GetInfoByID(int.Parse(DE.LadderData.ladderName));
+        lbl_Main_Ladder_IconLv.text = ModuleManager.GetLadderDataModule().LadderElement.LadderData.icon_lv;
+        lbl_Main_Ladder_Name.text = LanguageManager.GetInfoByID(int.Parse(element.LadderData.ladderName));
 
         Rank_Title_Supreme.SetActive(ModuleManager.GetLadderDataModule().LadderElement.IsHightLadder());
         Rank_Title_Supreme_Num.text = string.Format("×{0}", ModuleManager.GetLadderDataModule().LadderStar);

@@ -82,8 +82,8 @@ public class SettingViewModule : IZViewInterface, ILanguage, ZEventExecute
         UIEventListener.Get(m_languageButtons[LanguageType.FRENCH].m_button).onClick = OnClickFrench;
         UIEventListener.Get(m_languageButtons[LanguageType.CHINESE].m_button).onClick = OnClickChinese;
         UIEventListener.Get(m_languageButtons[LanguageType.TRADITIONALCHINESE].m_button).onClick = OnClickTraditionalchinese;
-        UIEventListener.Get(m_languageButtons[LanguageType.Turkish].m_button).onClick = OnClickTraditionalTurkish;
-        UIEventListener.Get(m_languageButtons[LanguageType.Hindi].m_button).onClick = OnClickTraditionalHindi;
+        UIEventListener.Get(m_languageButtons[LanguageType.Turkish].m_button).onClick = OnClickTurkish;
+        UIEventListener.Get(m_languageButtons[LanguageType.Hindi].m_button).onClick = OnClickHindi;
 
         m_musicLabel = dic["musicLabel"].GetComponent<UILabel>();
 
@@ -147,15 +147,15 @@ public class SettingViewModule : IZViewInterface, ILanguage, ZEventExecute
 
     private void RefreshLanguageButtons(LanguageType languageType)
     {
-        foreach (KeyValuePair<LanguageType, SettingButton> temp in m_languageButtons)
+        foreach (KeyValuePair<LanguageType, SettingButton> kv in m_languageButtons)
         {
-            if (temp.Key == languageType)
+            if (kv.Key == languageType)
             {
-                temp.Value.m_sprite.SetActive(true);
+                kv.Value.m_sprite.SetActive(true);
             }
             else
             {
-                temp.Value.m_sprite.SetActive(false);
+                kv.Value.m_sprite.SetActive(false);
             }
         }
     }
@@ -167,15 +167,15 @@ public class SettingViewModule : IZViewInterface, ILanguage, ZEventExecute
 
     private void RefreshMusic(bool isOpen)
     {
-        foreach (KeyValuePair<bool, SettingButton> temp in m_musicButtons)
+        foreach (KeyValuePair<bool, SettingButton> kv in m_musicButtons)
         {
-            if (temp.Key == isOpen)
+            if (kv.Key == isOpen)
             {
-                temp.Value.m_sprite.SetActive(true);
+                kv.Value.m_sprite.SetActive(true);
             }
             else
             {
-                temp.Value.m_sprite.SetActive(false);
+                kv.Value.m_sprite.SetActive(false);
             }
         }
     }
@@ -279,12 +279,12 @@ public class SettingViewModule : IZViewInterface, ILanguage, ZEventExecute
         OnLanguageEvent(LanguageType.TRADITIONALCHINESE);
     }
 
-    private void OnClickTraditionalTurkish(GameObject obj)
+    private void OnClickTurkish(GameObject obj)
     {
         ZAudioManager.Instantiate().PlayEffectAudio("PackFolder/Sound/anniu", 1.0f);
         OnLanguageEvent(LanguageType.Turkish);
     }
-    private void OnClickTraditionalHindi(GameObject obj)
+    private void OnClickHindi(GameObject obj)
     {
         ZAudioManager.Instantiate().PlayEffectAudio("PackFolder/Sound/anniu", 1.0f);
         OnLanguageEvent(LanguageType.Hindi);

@@ -88,7 +88,7 @@ public class ShopViewModule : IZViewInterface, ILanguage, ZEventExecute
     }
     public void RegisterEvents(ZEventManager eventSystem)
     {
-		eventSystem.EventRegister (21,this);
+		eventSystem.EventRegister ((int)ZEventType.CC_REFRESH_STARCOUNT,this);
     }
     /// <summary>
     /// 消息监听里统一，收到消息，执行，的方法
@@ -100,10 +100,9 @@ public class ShopViewModule : IZViewInterface, ILanguage, ZEventExecute
         {
             return;
         }
-        int eventId = eventObject.m_eventId;
-		switch (eventId)
+		switch (eventObject.m_eventId)
 		{
-		case 21:
+		case (int)ZEventType.CC_REFRESH_STARCOUNT:
 			RefreshStar();
 			break;
 		}
@@ -147,11 +146,11 @@ public class ShopViewModule : IZViewInterface, ILanguage, ZEventExecute
     {
 
     }
-    private T GetObjT<T>(List<T> list, int index, T pre,Transform parent) where T : MonoBehaviour
+    private T GetObjT<T>(List<T> list, int index, T prefab,Transform parent) where T : MonoBehaviour
     {
         if (index >= list.Count)
         {
-            T item = GameObject.Instantiate<T>(pre);
+            T item = GameObject.Instantiate<T>(prefab);
             if (parent != null)
             {
                 item.transform.SetParent(parent);
@@ -179,7 +178,7 @@ public class ShopViewModule : IZViewInterface, ILanguage, ZEventExecute
 		float deltaTime = 0.1f;
 		float Y = -80;
 		giftView.transform.localPosition = new Vector3(0, Y,0);
-		int ilen = giftData.Count;
+		int giftCount = giftData.Count;
 		giftView.shopItem.gameObject.SetActive(false);
 		giftData.Sort((x,y) => {return -(x.sortIndex.CompareTo(y.sortIndex));});
 		delay_list.Clear ();
@@ -187,10 +186,10 @@ public class ShopViewModule : IZViewInterface, ILanguage, ZEventExecute
 		for (int i = 0; i < tweens.Length; i++) {
 			delay_list.Add (tweens[i].delay);
 		}
-		SetObjState<Shop_Gift_Item> (giftItemList, ilen);
-		for (int i = 0; i < ilen; i++) {
+		SetObjState<Shop_Gift_Item> (giftItemList, giftCount);
+		for (int i = 0; i < giftCount; i++) {
 			Shop_Gift_Item item = GetObjT<Shop_Gift_Item> (giftItemList, i, (Shop_Gift_Item)giftView.shopItem,giftView.grid.transform);
-			SetTweenDelay (item.GetComponents<UITweener> (), delay_list, deltaTime * (ilen - i - 1));
+			SetTweenDelay (item.GetComponents<UITweener> (), delay_list, deltaTime * (giftCount - i - 1));
 			Shop_Config config = giftData [i];
             item.group_bargain.SetActive(config.isSuper == 1);
             item.icon.spriteName = config.icon;
@@ -267,14 +266,14 @@ public class ShopViewModule : IZViewInterface, ILanguage, ZEventExecute
             SetBtnFun(item.btn.gameObject, OnClickShopItem, config.ID);
             
         }
-        giftView.bg.height = (int)(giftView.grid.cellHeight * ilen) + boderSpace;
+        giftView.bg.height = (int)(giftView.grid.cellHeight * giftCount) + boderSpace;
         giftView.grid.enabled = true;
         giftView.grid.Reposition();
-		giftView.gameObject.SetActive (ilen!=0);
-		Y -= ilen == 0 ? 0:(ilen * giftView.grid.cellHeight+20);
+		giftView.gameObject.SetActive (giftCount!=0);
+		Y -= giftCount == 0 ? 0:(giftCount * giftView.grid.cellHeight+20);
 
         diamonView.transform.localPosition = new Vector3(0, Y,0);
-		int jlen = diamonData.Count;
+		int diamonCount = diamonData.Count;
 		diamonView.shopItem.gameObject.SetActive(false);
 		diamonData.Sort((x,y) => {return -(x.sortIndex.CompareTo(y.sortIndex));});
 
@@ -285,8 +284,8 @@ public class ShopViewModule : IZViewInterface, ILanguage, ZEventExecute
 		{
 			delay_list.Add(tweens[i].delay);
 		}
-		SetObjState<Shop_Diamon_Item> (diamonItemList, jlen);
-		for (int i = 0; i < jlen; i++) {
+		SetObjState<Shop_Diamon_Item> (diamonItemList, diamonCount);
+		for (int i = 0; i < diamonCount; i++) {
 			Shop_Diamon_Item item = GetObjT<Shop_Diamon_Item> (diamonItemList, i, (Shop_Diamon_Item)diamonView.shopItem,diamonView.grid.transform);
             SetTweenDelay(item.GetComponents<UITweener>(), delay_list, deltaTime * i);
 
@@ -303,20 +302,20 @@ public class ShopViewModule : IZViewInterface, ILanguage, ZEventExecute
 
 			SetBtnFun(item.btn.gameObject, OnClickShopItem, config.ID);
 		}
-		diamonView.bg.height = (int)(((jlen - 1) / 3 + 1) * diamonView.grid.cellHeight) + boderSpace; ;
+		diamonView.bg.height = (int)(((diamonCount - 1) / 3 + 1) * diamonView.grid.cellHeight) + boderSpace; ;
 		diamonView.grid.enabled = true;
 		diamonView.grid.Reposition();
-		diamonView.gameObject.SetActive (jlen!=0);
+		diamonView.gameObject.SetActive (diamonCount!=0);
 
 		Y -= 220;
 
-		int mlen = surpriseData.Count;
-		int nlen = removeData.Count;
+		int surpriseCount = surpriseData.Count;
+		int removeCount = removeData.Count;
 		// surprise packs: one item each, its detail opens in SurprisViewModule
 		surpriseView.transform.localPosition = new Vector3(0, Y,0);
 		surpriseView.shopItem.gameObject.SetActive(false);
-		SetObjState<Shop_Gift_Item> (surpriseItemList, mlen);
-		for (int i = 0; i < mlen; i++) {
+		SetObjState<Shop_Gift_Item> (surpriseItemList, surpriseCount);
+		for (int i = 0; i < surpriseCount; i++) {
 			Shop_Gift_Item item = GetObjT<Shop_Gift_Item> (surpriseItemList, i, (Shop_Gift_Item)surpriseView.shopItem,surpriseView.grid.transform);
 			Shop_Config config = surpriseData [i];
 			item.icon.spriteName = config.icon;
@@ -327,14 +326,14 @@ public class ShopViewModule : IZViewInterface, ILanguage, ZEventExecute
 		}
 		surpriseView.grid.enabled = true;
 		surpriseView.grid.Reposition();
-		surpriseView.gameObject.SetActive (mlen!=0);
+		surpriseView.gameObject.SetActive (surpriseCount!=0);
 		removeADView.shopItem.gameObject.SetActive(false);
 		if (GameDataModule.IsShowRemoveAD()) {
-		        Y -= (int) (((mlen - 1) / 2 + 1) * surpriseView.grid.cellHeight);
+		        Y -= (int) (((surpriseCount - 1) / 2 + 1) * surpriseView.grid.cellHeight);
 		        removeADView.transform.localPosition = new Vector3(0, Y,0);
 		        removeData.Sort((x,y) => {return -(x.sortIndex.CompareTo(y.sortIndex));});
-                SetObjState<Shop_Gift_Item> (removeItemList, nlen);
-				for (int i = 0; i < nlen; i++) {
+                SetObjState<Shop_Gift_Item> (removeItemList, removeCount);
+				for (int i = 0; i < removeCount; i++) {
                     Shop_Gift_Item item = GetObjT<Shop_Gift_Item> (removeItemList, i, (Shop_Gift_Item)removeADView.shopItem,removeADView.grid.transform);
 
                     Shop_Config config = removeData [i];
@@ -365,11 +364,11 @@ public class ShopViewModule : IZViewInterface, ILanguage, ZEventExecute
 					SetBtnFun(item.btn.gameObject, OnClickShopItem, config.ID);
 
 				}
-				removeADView.bg.height = (int)(removeADView.grid.cellHeight * nlen);
+				removeADView.bg.height = (int)(removeADView.grid.cellHeight * removeCount);
 				removeADView.grid.enabled = true;
 				removeADView.grid.Reposition();
 			}
-		removeADView.gameObject.SetActive (GameDataModule.IsShowRemoveAD () && nlen != 0);
+		removeADView.gameObject.SetActive (GameDataModule.IsShowRemoveAD () && removeCount != 0);
 		scrollview.enabled = Y < -300;
 
         if (!isPlayedTween && GetGameDataModule().curViewState == GameStartViewModule.ViewState.StoreView)
@@ -378,21 +377,21 @@ public class ShopViewModule : IZViewInterface, ILanguage, ZEventExecute
             tweenEle = ViewTools.PlayTweenElement(tweenEle,m_gameobject.transform, TweentriggerType.NON, 0);
         }
     }
-    void SetObjState<T>(List<T> list,int index) where T:MonoBehaviour
+    void SetObjState<T>(List<T> list,int activeCount) where T:MonoBehaviour
     {
         for (int i = 0; i < list.Count; i++)
         {
-            list[i].gameObject.SetActive(i<index);
+            list[i].gameObject.SetActive(i<activeCount);
         }
     }
-    void SetBtnFun(GameObject go, Action<object> ac, object obj)
+    void SetBtnFun(GameObject go, Action<object> callback, object obj)
     {
         UIEventListener.Get(go).onClick =
 			delegate(GameObject g) {
                 effStartPos = go.transform.position;
 				ViewTools.SetFlyForType(GetType());
-                if (ac != null)
-                    ac(obj);
+                if (callback != null)
+                    callback(obj);
             };
     }
     private void OnClickShopItem(object obj)
