@@ -90,8 +90,7 @@ public class LevelBoxDataModule : IZDataInterface, ZEventExecute
 
     public List<BoxReward> GetRewardList(int boxID)
     {
-        string rewards = GetRewards(boxID);
-        return GetRewardList(rewards);
+        return GetRewardList(GetRewards(boxID));
     }
 
 
@@ -103,12 +102,12 @@ public class LevelBoxDataModule : IZDataInterface, ZEventExecute
         for (int i = 0; i < rewards.Length; i++)
         {
             string[] reward = rewards[i].Split('|');
-            BoxReward box = new BoxReward
+            BoxReward boxReward = new BoxReward
             {
                 itemID = int.Parse(reward[0]),
                 num = int.Parse(reward[1])
             };
-            list.Add(box);
+            list.Add(boxReward);
         }
 
         return list;

@@ -16,10 +16,10 @@ public class LevelDataModule : IZDataInterface, ZEventExecute
 
     public LevelDataModule()
     {
-        IList<LocalModels.Bean.Cannon_chapter> tchpterList = ZEntity<LocalModels.LocalModelManager>.GetEntity().GetCannon_chapterModelInstance().GetAllElements();
-        for (int i = 0; i < tchpterList.Count; i++)
+        IList<LocalModels.Bean.Cannon_chapter> chapterList = ZEntity<LocalModels.LocalModelManager>.GetEntity().GetCannon_chapterModelInstance().GetAllElements();
+        for (int i = 0; i < chapterList.Count; i++)
         {
-            chapterDic[tchpterList[i].ID] = new ChapterDataElement(tchpterList[i]);
+            chapterDic[chapterList[i].ID] = new ChapterDataElement(chapterList[i]);
         }
 
         ltl = ZEntity<LocalModels.LocalModelManager>.GetEntity().GetCannon_levelModelInstance().GetAllElements();
@@ -161,8 +161,8 @@ public class LevelDataModule : IZDataInterface, ZEventExecute
     bool IsUnLockLastLvl(int chapterID)
     {
         int maxIndex = chapterDic[chapterID].listLevel.Max(it => it.data.index);
-        LevelDataElement d = GetLevelDataElement(chapterID, maxIndex);
-        return IsUnLockLevel(d.data.ID);
+        LevelDataElement lastLevel = GetLevelDataElement(chapterID, maxIndex);
+        return IsUnLockLevel(lastLevel.data.ID);
     }
 
 
@@ -173,8 +173,8 @@ public class LevelDataModule : IZDataInterface, ZEventExecute
     {
         int nextIndex = curLvl_Index + 1;
 
-        LevelDataElement d = GetLevelDataElement(curChapter, nextIndex);
-        return d != null;
+        LevelDataElement nextLevel = GetLevelDataElement(curChapter, nextIndex);
+        return nextLevel != null;
     }
 
 
@@ -186,7 +186,7 @@ public class LevelDataModule : IZDataInterface, ZEventExecute
     {
         for (int i = 0; i < GetCurrChapterDataElement().listLevel.Count; i++)
         {
-            if (GetCurrChapterDataElement().listLevel[i].GetLVL_Process() == 1)
+            if (GetCurrChapterDataElement().listLevel[i].GetLVL_Process() == (int)LevelDataElement.Level_State.Locking)
             {
                 return GetCurrChapterDataElement().listLevel[i].data.ID;
             }
@@ -210,9 +210,9 @@ public class LevelDataModule : IZDataInterface, ZEventExecute
     public void StartNextLvl()
     {
         int nextIndex = curLvl_Index + 1;
-        LevelDataElement d = GetLevelDataElement(curChapter, nextIndex);
+        LevelDataElement nextLevel = GetLevelDataElement(curChapter, nextIndex);
 
-        if (d != null)//有下一关
+        if (nextLevel != null)//有下一关
         {
             curLvl_Index = nextIndex;
             ModulePrefs.SetInt("curLvl_Index", curLvl_Index);
@@ -418,15 +418,15 @@ public class LevelDataElement
     }
     //解析字符串转换为数据
 
-    private void SetData(string data)
+    private void SetData(string savedData)
     {
-        if (string.IsNullOrEmpty(data))
+        if (string.IsNullOrEmpty(savedData))
         {
             return;
         }
 
-        string[] item = data.Split('|');
-        score = int.Parse(item[1]);
+        string[] fields = savedData.Split('|');
+        score = int.Parse(fields[1]);
     }
 
     #region 积分数据相关
@@ -455,11 +455,10 @@ public class LevelDataElement
         for (int i = 0; i < preposeID.Length; i++)
         {
             int id = int.Parse(preposeID[i]);
-            var bb = GetGameDataModule().LevelDM.IsUnLockLevel(id);
-            if (!bb) return 0;      //只要有一个前置关卡不是解锁，则本关为锁状态
+            if (!GetGameDataModule().LevelDM.IsUnLockLevel(id)) return (int)Level_State.Lock;      //只要有一个前置关卡不是解锁，则本关为锁状态
         }
 
-        return 1;      // 本关处在解锁状态  树中暂时显示为闪烁
+        return (int)Level_State.Locking;      // 本关处在解锁状态  树中暂时显示为闪烁
     }
 
     /// <summary>

@@ -183,11 +183,11 @@ public class RankingDataModule : IZDataInterface, ZEventExecute
     {
         aboveList.Clear();
 
-        for (int count = 0; count < this.listPlayer.Count; count++)
+        for (int i = 0; i < this.listPlayer.Count; i++)
         {
-            if (listPlayer[count].m_Score > mBefore && listPlayer[count].m_Score < mCurr)
+            if (listPlayer[i].m_Score > mBefore && listPlayer[i].m_Score < mCurr)
             {
-                aboveList.Add(listPlayer[count]);
+                aboveList.Add(listPlayer[i]);
             }
         }
 
@@ -200,15 +200,15 @@ public class RankingDataModule : IZDataInterface, ZEventExecute
     /// <returns></returns>
     public RankingPlayer GetUpper()
     {
-        int tempHistory = ModuleManager.GetGameDataModule().HistoryScore();
+        int historyScore = ModuleManager.GetGameDataModule().HistoryScore();
         RankingPlayer upper = null;
         if (listPlayer.Count != 0)
         {
-            for (int count = 0; count != listPlayer.Count; count++)
+            for (int i = 0; i != listPlayer.Count; i++)
             {
-                if (listPlayer[count].m_Score > tempHistory)
+                if (listPlayer[i].m_Score > historyScore)
                 {
-                    upper = listPlayer[count];
+                    upper = listPlayer[i];
                 }
                 else
                 {
@@ -224,15 +224,15 @@ public class RankingDataModule : IZDataInterface, ZEventExecute
     /// <returns></returns>
     public RankingPlayer GetLower()
     {
-        int tempHistory = ModuleManager.GetGameDataModule().HistoryScore();
+        int historyScore = ModuleManager.GetGameDataModule().HistoryScore();
         RankingPlayer lower = null;
         if (listPlayer.Count != 0)
         {
-            for (int count = listPlayer.Count - 1; count >= 0; count--)
+            for (int i = listPlayer.Count - 1; i >= 0; i--)
             {
-                if (listPlayer[count].m_Score < tempHistory)
+                if (listPlayer[i].m_Score < historyScore)
                 {
-                    lower = listPlayer[count];
+                    lower = listPlayer[i];
                 }
                 else
                 {

@@ -93,8 +93,8 @@ public class ReadExcelDataModule : IZDataInterface, ZEventExecute
 
     public void SaveUnlockId(int id)
     {
-        string str = PlayerPrefs.GetString("RoleUnlockIds", "2") + "_" + id;
-        PlayerPrefs.SetString("RoleUnlockIds", str);
+        string unlockIds = PlayerPrefs.GetString("RoleUnlockIds", "2") + "_" + id;
+        PlayerPrefs.SetString("RoleUnlockIds", unlockIds);
     }
 
 
@@ -122,65 +122,64 @@ public class ReadExcelDataModule : IZDataInterface, ZEventExecute
 
     public Cannon_wave2 getWave2ById(int id)
     {
-        Cannon_wave2 wave = ZEntity<LocalModelManager>.GetEntity().GetCannon_wave2ModelInstance().GetElementById(id);
-        return wave;
+        return ZEntity<LocalModelManager>.GetEntity().GetCannon_wave2ModelInstance().GetElementById(id);
     }
 
     public List<string> getGroupIdList(Cannon_wave wave)
     {
 
-        List<string> groupId = null;
+        List<string> groupIds = null;
         int randomIndex = UnityEngine.Random.Range(1, 5);
 
         if (randomIndex == 1)
         {
-            groupId = wave.obstacleRandomGroup1.Split(';').ToList();
+            groupIds = wave.obstacleRandomGroup1.Split(';').ToList();
         }
 
         if (randomIndex == 2)
         {
-            groupId = wave.obstacleRandomGroup2.Split(';').ToList();
+            groupIds = wave.obstacleRandomGroup2.Split(';').ToList();
         }
 
         if (randomIndex == 3)
         {
-            groupId = wave.obstacleRandomGroup3.Split(';').ToList();
+            groupIds = wave.obstacleRandomGroup3.Split(';').ToList();
         }
 
         if (randomIndex == 4)
         {
-            groupId = wave.obstacleRandomGroup4.Split(';').ToList();
+            groupIds = wave.obstacleRandomGroup4.Split(';').ToList();
         }
-        return groupId;
+        return groupIds;
     }
 
 
     public List<string> getGroupIdList(Cannon_wave2 wave)
     {
 
-        List<string> groupId = null;
+        List<string> groupIds = null;
         int randomIndex = UnityEngine.Random.Range(1, 5);
 
         if (randomIndex == 1)
         {
-            groupId = wave.obstacleRandomGroup1.Split(';').ToList();
+            groupIds = wave.obstacleRandomGroup1.Split(';').ToList();
         }
 
         if (randomIndex == 2)
         {
-            groupId = wave.obstacleRandomGroup2.Split(';').ToList();
+            groupIds = wave.obstacleRandomGroup2.Split(';').ToList();
         }
 
         if (randomIndex == 3)
         {
-            groupId = wave.obstacleRandomGroup3.Split(';').ToList();
+            groupIds = wave.obstacleRandomGroup3.Split(';').ToList();
         }
 
         if (randomIndex == 4)
         {
-            groupId = wave.obstacleRandomGroup4.Split(';').ToList();
+            groupIds = wave.obstacleRandomGroup4.Split(';').ToList();
         }
-        return groupId;
+        return groupIds;
     }
 
     /// <summary>
