@@ -6,7 +6,7 @@ public class BuffLine : BuffBase
 
     //point
     Transform cachedTrans;
-    GameObject lineObjItem;
+    GameObject linePrefab;
     LineItem[] lineObjArray;
     int lineObjArrayLength;
     bool isInit;
@@ -75,12 +75,12 @@ public class BuffLine : BuffBase
             for (int i = 0; i < lineObjArray.Length; i++)
             {
                 LineItem lineItem = new LineItem();
-                GameObject lineObjTemp = GameObject.Instantiate(lineObjItem);
-                lineObjTemp.transform.parent = cachedTrans;
+                GameObject lineObj = GameObject.Instantiate(linePrefab);
+                lineObj.transform.parent = cachedTrans;
                 lineItem.ID = i;
-                lineItem.LineObj = lineObjTemp;
-                lineItem.LineTrans = lineObjTemp.transform;
-                lineItem.LineParticle = lineObjTemp.GetComponentInChildren<ParticleSystem>();
+                lineItem.LineObj = lineObj;
+                lineItem.LineTrans = lineObj.transform;
+                lineItem.LineParticle = lineObj.GetComponentInChildren<ParticleSystem>();
                 lineObjArray[i] = lineItem;
             }
             emptyPointObj = new GameObject("emptyPointObj").transform;
@@ -154,7 +154,7 @@ public class BuffLine : BuffBase
                         lineDirReflexObj.eulerAngles = emptyPointObj.eulerAngles + Vector3.forward * angleReflex;
                         if (Mathf.Approximately(Vector3.Dot(lineDir, lineDirReflexObj.right),-1))
                             lineDirReflexObj.eulerAngles = emptyPointObj.eulerAngles + Vector3.back * angleReflex;
-                        int tmpIndex = 0;
+                        int reflectStep = 0;
                         SetLineItemAllMesh(true);
                         for (int i = indexMask; i < lineObjArrayLength; i++)
                         {
@@ -168,11 +168,11 @@ public class BuffLine : BuffBase
                             else if (i > indexMask)
                             {
                                 //障礙的最低座標是與生成的障礙座標做計算，這個間隔以指定方向進行擴增
-                                lineObjArray[i].LineTrans.position = lineObjArray[indexMask].LineTrans.position + lineDirReflexObj.right * tmpIndex * lineInterval;
+                                lineObjArray[i].LineTrans.position = lineObjArray[indexMask].LineTrans.position + lineDirReflexObj.right * reflectStep * lineInterval;
                                 lineObjArray[i].LineTrans.eulerAngles = lineDirReflexObj.eulerAngles;
                                 lineObjArray[i].LineTrans.eulerAngles = new Vector3(lineObjArray[i].LineTrans.eulerAngles.x, lineObjArray[i].LineTrans.eulerAngles.y, -(90 - lineObjArray[i].LineTrans.eulerAngles.z));
                             }
-                            tmpIndex++;
+                            reflectStep++;
                         }
                     }
                     else
@@ -209,7 +209,7 @@ public class BuffLine : BuffBase
     {
         base.RegisterBuff();
 
-        lineObjItem = LoadManager.Load<GameObject>("Prefabs/GameEffect/Eff_fuzhuxian");
+        linePrefab = LoadManager.Load<GameObject>("Prefabs/GameEffect/Eff_fuzhuxian");
         lineObjArrayLength = Mathf.RoundToInt(lineDistance / (lineInterval + 0.2f)) + Mathf.RoundToInt(lineDistance / 4.5f);
         lineObjArray = new LineItem[lineObjArrayLength];
     }

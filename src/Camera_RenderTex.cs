@@ -84,19 +84,19 @@ public class Camera_RenderTex : MonoBehaviour
         }
     }
 
-    private Transform GetTransForm(Transform st, string fn)
+    private Transform GetTransForm(Transform root, string childName)
     {
-        if (st.name == fn)
+        if (root.name == childName)
         {
-            return st;
+            return root;
         }
 
-        for (int i = 0; i < st.childCount; i++)
+        for (int i = 0; i < root.childCount; i++)
         {
-            Transform _fst = GetTransForm(st.GetChild(i), fn);
-            if (_fst != null)
+            Transform found = GetTransForm(root.GetChild(i), childName);
+            if (found != null)
             {
-                return _fst;
+                return found;
             }
         }
 
@@ -151,25 +151,25 @@ public class Camera_RenderTex : MonoBehaviour
     public static Camera_RenderTex LoadRenderTex(Transform parent)
     {
         GameObject go = Resources.Load<GameObject>("Prefabs/GamePre/GameRenderTex/Camera_RenderTex");
-        GameObject obj = GameObject.Instantiate(go, Vector3.left * (counter+1) * 1000,go.transform.rotation);
+        GameObject cameraObj = GameObject.Instantiate(go, Vector3.left * (counter+1) * 1000,go.transform.rotation);
         if (parent != null)
         {
-            obj.transform.SetParent(parent);
+            cameraObj.transform.SetParent(parent);
             if (GameLauncher.instance.m_uiRoot.transform.localScale.x != 0 &&
                  GameLauncher.instance.m_uiRoot.transform.localScale.y != 0 && 
                  GameLauncher.instance.m_uiRoot.transform.localScale.z != 0)
             {
-                obj.transform.localScale = new Vector3(1 / GameLauncher.instance.m_uiRoot.transform.localScale.x,
+                cameraObj.transform.localScale = new Vector3(1 / GameLauncher.instance.m_uiRoot.transform.localScale.x,
                                                        1 / GameLauncher.instance.m_uiRoot.transform.localScale.y,
                                                        1 / GameLauncher.instance.m_uiRoot.transform.localScale.z); 
             }
         }
         counter++;
-        Camera_RenderTex ct = obj.GetComponent<Camera_RenderTex>();
+        Camera_RenderTex ct = cameraObj.GetComponent<Camera_RenderTex>();
 
         //为了达到效果，采用标准分辨率创建3D模型
         RenderTexture renderTex = new RenderTexture(1024, 1024, 24);
-        obj.GetComponent<Camera>().targetTexture = renderTex;
+        cameraObj.GetComponent<Camera>().targetTexture = renderTex;
         cam_RenderTexList.Add(ct);
         return ct;
     }

@@ -52,14 +52,14 @@ public class LoadManager
 		{
 				ResourceRequest _rq = Resources.LoadAsync<T> (path);
 				yield return _rq;
-				T _t = _rq.asset as T;
+				T _asset = _rq.asset as T;
 				if (!m_resourcesDatas.ContainsKey (path)) {
-						m_resourcesDatas.Add (path, _t);
+						m_resourcesDatas.Add (path, _asset);
 				} else if (m_resourcesDatas [path] == null) {
-						m_resourcesDatas [path] = _t;
+						m_resourcesDatas [path] = _asset;
 				}
 				if (finished != null) {
-						finished (path, _t);
+						finished (path, _asset);
 				}
 		}
 

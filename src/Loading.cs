@@ -188,11 +188,11 @@ public class Loading : MonoBehaviour {
         dicResourcesPath[obsFolder + "Prop_sprint"] = typeof(GameObject);
 
         // a built player has no project folder: the map pieces are listed from Resources
-        List<string> tempFiles = new List<string>(Array.ConvertAll(Resources.LoadAll<TextAsset>("MapJsonFile"), t => CommonDefine.ResourcesPath_MapJson + t.name));
+        List<string> mapJsonPaths = new List<string>(Array.ConvertAll(Resources.LoadAll<TextAsset>("MapJsonFile"), t => CommonDefine.ResourcesPath_MapJson + t.name));
 
-        for(int i = 0 ; i < tempFiles.Count ; i++)
+        for(int i = 0 ; i < mapJsonPaths.Count ; i++)
         {
-            dicResourcesPath[tempFiles[i]] = typeof(TextAsset);
+            dicResourcesPath[mapJsonPaths[i]] = typeof(TextAsset);
         }
 
         listPath = dicResourcesPath.Keys.KToList();
@@ -232,16 +232,16 @@ public class Loading : MonoBehaviour {
         return result;
     }
 
-    private void onLoadComplete(string path, Object obj)
+    private void onLoadComplete(string path, Object asset)
     {
         loadIndex++;
         lblProgress.text = (50 + (int)(((float)loadIndex / listPath.Count) * 50f)) + "%";
 
-        if(obj is TextAsset)
+        if(asset is TextAsset)
         {
             string key = path.Substring(12, path.Length - 12);
 
-            PoolMapJson.dicMapJson[key] = obj as TextAsset;
+            PoolMapJson.dicMapJson[key] = asset as TextAsset;
         }
 
         if(loadIndex < listPath.Count)

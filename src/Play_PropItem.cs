@@ -41,19 +41,19 @@ public class Play_PropItem : MonoBehaviour
 
     private void On_RefreshBuffTime(object mValue)
     {
-        var _model = mValue as BuffBase;
-        if (ViewTools.PropsAccord(PType, _model.buffType))
-            StartCoroutine(YieldCD(_model.buffType == BuffType.sprint ? _model.max_BuffTime + 0.8f : _model.max_BuffTime));
+        var _buff = mValue as BuffBase;
+        if (ViewTools.PropsAccord(PType, _buff.buffType))
+            StartCoroutine(YieldCD(_buff.buffType == BuffType.sprint ? _buff.max_BuffTime + 0.8f : _buff.max_BuffTime));
     }
 
-    IEnumerator YieldCD(float mValue)
+    IEnumerator YieldCD(float totalTime)
     {
-        float _curr = mValue;
-        while (_curr > 0)
+        float _remaining = totalTime;
+        while (_remaining > 0)
         {
-            _curr -= Time.deltaTime;
+            _remaining -= Time.deltaTime;
 
-            CoolDown = (_curr) / (mValue);
+            CoolDown = (_remaining) / (totalTime);
             yield return new WaitForEndOfFrame();
         }
     }
@@ -158,8 +158,8 @@ public class Play_PropItem : MonoBehaviour
         Duration = PropsDataModule.GetInstance.GetDuration(PType);
         OnRefreshCount();
         OnRefreshTimes();
-        int _refName = GameDefine.KVP_Props[PType];
-        bool isOpen = ModuleManager.GetLevelDataModule().IsUnLockLevel(_refName);
+        int _unlockLevelID = GameDefine.KVP_Props[PType];
+        bool isOpen = ModuleManager.GetLevelDataModule().IsUnLockLevel(_unlockLevelID);
 
         bool isNext = ModuleManager.GetLevelDataModule().IsUnLockLevel(ModuleManager.GetLevelDataModule().GetNextLevelID());
         TweenElement te = null;

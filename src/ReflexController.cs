@@ -3,7 +3,7 @@ using LocalModels.Bean;
 
 public class ReflexController : MonoBehaviour
 {
-	private RaycastHit hitPoint;
+	private RaycastHit hitInfo;
 	public Transform emptyPointObj;
 	public Transform dirReflexObj;
 	private ObstacleReflex LastReflexScript; 		//上一个光路反射, 当长时间没接触碰撞, 再次碰撞时需要接触false
@@ -51,14 +51,13 @@ public class ReflexController : MonoBehaviour
 		//获取碰撞点,  和补位点
 		Vector3 point = lastPointTran.position;
 
-		bool bo = Physics.Raycast (point, transform.up, out hitPoint, 100f);		//光线接触点
-		if (bo) {
-			reflexScript = hitPoint.transform.GetComponentInParent<ObstacleReflex>();			//存储当前碰撞点
+		if (Physics.Raycast (point, transform.up, out hitInfo, 100f)) {		//光线接触点
+			reflexScript = hitInfo.transform.GetComponentInParent<ObstacleReflex>();			//存储当前碰撞点
 			if(reflexScript != null){		//如果有此脚本
-				emptyPointObj.position = hitPoint.point;					//emptyPointObj对象的上方向, 为包厢上的反射轮的右方向, 为撞击点
-				emptyPointObj.right = hitPoint.normal;
+				emptyPointObj.position = hitInfo.point;					//emptyPointObj对象的上方向, 为包厢上的反射轮的右方向, 为撞击点
+				emptyPointObj.right = hitInfo.normal;
 
-				dirReflexObj.position = hitPoint.point;
+				dirReflexObj.position = hitInfo.point;
 
 				isReflex = true;
 			}else{
