@@ -1099,8 +1099,9 @@ public class GameDataModule : IZDataInterface, ZEventExecute
     {
         try
         {
-            var expiryText = ModulePrefs.GetString("VIPExpiryVipTime", DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss"));
-            return Convert.ToDateTime(expiryText).ToLocalTime();
+            var a = ModulePrefs.GetString("VIPExpiryVipTime", DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss"));
+            var dateTime = Convert.ToDateTime(a).ToLocalTime();
+            return dateTime;
         }
         catch (Exception)
         {

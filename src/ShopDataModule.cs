@@ -235,7 +235,7 @@ public class ShopDataModule : IZDataInterface, ZEventExecute
 
     private void DeliverItem(Shop_Config mConfig)
     {
-        List<Shop_Reward> rewards = mConfig.shopType == ShopItemType.Surprise.ToString() ? m_surpriseRewards : GetShopRewards(mConfig.rewardID);
+        List<Shop_Reward> rewards = mConfig.shopType == "Surprise" ? m_surpriseRewards : GetShopRewards(mConfig.rewardID);
         for (int i = 0; i < rewards.Count; i++)
         {
             Item_Award item = GetItem_AwardByID(rewards[i].ItemID);

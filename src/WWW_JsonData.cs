@@ -30,11 +30,11 @@ public class WWW_JsonData : MonoBehaviour
 
 								JSONNode root = JSON.Parse (w.downloadHandler.text);
 
-                                string quotedExpiryTime = root["ExpiryTime"].ToString();
+                                string _headDate = root["ExpiryTime"].ToString();
                                 // ToString wraps the value in double quotes, so these two steps
                                 // drop the first and last character: the five-character text "abc"
                                 // with its quotes becomes abc.
-                                var date = quotedExpiryTime.Remove(0, 1);
+                                var date = _headDate.Remove(0, 1);
                                 date = date.Remove(date.Length - 1, 1);
                                 GameDefine.ShopGiftExpiry = date;
 
