@@ -87,7 +87,7 @@ public class BuffController : MonoBehaviour
         }
     }
 
-    public bool IsRunningBuff_Sprite()
+    public bool IsRunningBuff_Sprint()
     {
         for (int i = 0; i < buffList.Count; i++)
         {

@@ -13,7 +13,7 @@ public class Camera_RenderTex : MonoBehaviour
 
     public static string boxPath = "Prefabs/GamePre/GameBox/";
 
-    public Animation AR
+    public Animation Anim
     {
         get { return anim; }
     }
@@ -30,10 +30,10 @@ public class Camera_RenderTex : MonoBehaviour
 
     public void PlayAnim(string animName, float speed = 1.0f)
     {
-        if (AR != null)
+        if (Anim != null)
         {
-            AR[animName].speed = speed;
-            AR.Play(animName);
+            Anim[animName].speed = speed;
+            Anim.Play(animName);
         }
 
         if (animName == BoxAnimType.Open.ToString() || animName == BoxAnimType.Open2.ToString())

@@ -530,11 +530,11 @@ public class GameStartViewModule : IZViewInterface, ILanguage, ZEventExecute
             box_Pos_Arr[i] = m_gameobjectDic["Box_Pos_" + (i + 1)].transform;
         }
 
-        MainBtnStateInfo _btnStateInfo_Main = new MainBtnStateInfo() { ar = m_gameobjectDic["Group_btn_Main"].GetComponent<Animator>() };
-        MainBtnStateInfo _btnStateInfo_role = new MainBtnStateInfo() { ar = m_gameobjectDic["Group_btn_Role"].GetComponent<Animator>() };
-        MainBtnStateInfo _btnStateInfo_Store = new MainBtnStateInfo() { ar = m_gameobjectDic["Group_btn_Store"].GetComponent<Animator>() };
-        MainBtnStateInfo _btnStateInfo_Options = new MainBtnStateInfo() { ar = m_gameobjectDic["Group_btn_Options"].GetComponent<Animator>() };
-        MainBtnStateInfo _btnStateInfo_Theme = new MainBtnStateInfo() { ar = m_gameobjectDic["Group_btn_Theme"].GetComponent<Animator>() };
+        MainBtnStateInfo _btnStateInfo_Main = new MainBtnStateInfo() { animator = m_gameobjectDic["Group_btn_Main"].GetComponent<Animator>() };
+        MainBtnStateInfo _btnStateInfo_role = new MainBtnStateInfo() { animator = m_gameobjectDic["Group_btn_Role"].GetComponent<Animator>() };
+        MainBtnStateInfo _btnStateInfo_Store = new MainBtnStateInfo() { animator = m_gameobjectDic["Group_btn_Store"].GetComponent<Animator>() };
+        MainBtnStateInfo _btnStateInfo_Options = new MainBtnStateInfo() { animator = m_gameobjectDic["Group_btn_Options"].GetComponent<Animator>() };
+        MainBtnStateInfo _btnStateInfo_Theme = new MainBtnStateInfo() { animator = m_gameobjectDic["Group_btn_Theme"].GetComponent<Animator>() };
 
         mainBtnStateDic[ViewState.MainView] = _btnStateInfo_Main;
         mainBtnStateDic[ViewState.RoleView] = _btnStateInfo_role;
@@ -830,7 +830,7 @@ public class GameStartViewModule : IZViewInterface, ILanguage, ZEventExecute
 
         On_SelectMainSubView(ViewState.MainView);
 
-        mainBtnStateDic[ViewState.MainView].ar.Play("on");
+        mainBtnStateDic[ViewState.MainView].animator.Play("on");
 
         if (!GameDataModule.IsUnlockMainBtn_One())
         {
@@ -1059,7 +1059,7 @@ public class GameStartViewModule : IZViewInterface, ILanguage, ZEventExecute
         GameDataModule.isCanShowBanner = true;
         foreach (var _btnStateInfo in mainBtnStateDic)
         {
-            _btnStateInfo.Value.ar.Play("New State");
+            _btnStateInfo.Value.animator.Play("New State");
         }
     }
     void CheckViewVideo()
@@ -1431,7 +1431,7 @@ public class GameStartViewModule : IZViewInterface, ILanguage, ZEventExecute
     {
         if (!m_togDic[ViewState.StoreView.ToString()].value)
         {
-            mainBtnStateDic[ViewState.StoreView].ar.Play("off");
+            mainBtnStateDic[ViewState.StoreView].animator.Play("off");
             return;
         }
         ZEntity<ZViewSystemManager>.GetEntity().OpenView(ViewNames.ShopUI);
@@ -1443,7 +1443,7 @@ public class GameStartViewModule : IZViewInterface, ILanguage, ZEventExecute
     {
         if (!m_togDic[ViewState.RoleView.ToString()].value)
         {
-            mainBtnStateDic[ViewState.RoleView].ar.Play("off");
+            mainBtnStateDic[ViewState.RoleView].animator.Play("off");
             return;
         }
         ZEntity<ZViewSystemManager>.GetEntity().OpenView(ViewNames.Role);
@@ -1458,7 +1458,7 @@ public class GameStartViewModule : IZViewInterface, ILanguage, ZEventExecute
     {
         if (!m_togDic[ViewState.ThemeView.ToString()].value)
         {
-            mainBtnStateDic[ViewState.ThemeView].ar.Play("off");
+            mainBtnStateDic[ViewState.ThemeView].animator.Play("off");
             return;
         }
         ZEntity<ZViewSystemManager>.GetEntity().OpenView(ViewNames.ThemeUI);
@@ -1471,7 +1471,7 @@ public class GameStartViewModule : IZViewInterface, ILanguage, ZEventExecute
     {
         if (!m_togDic[ViewState.OptionsView.ToString()].value)
         {
-            mainBtnStateDic[ViewState.OptionsView].ar.Play("off");
+            mainBtnStateDic[ViewState.OptionsView].animator.Play("off");
             return;
         }
         viewState = ViewState.OptionsView;
@@ -1516,16 +1516,16 @@ public class GameStartViewModule : IZViewInterface, ILanguage, ZEventExecute
         {
             if (_kvp.Value.isSelected)
             {
-                _kvp.Value.ar.enabled = false;
-                _kvp.Value.ar.enabled = true;
+                _kvp.Value.animator.enabled = false;
+                _kvp.Value.animator.enabled = true;
                 if (_kvp.Key == _viewState)
                 {
-                    _kvp.Value.ar.Play("on");
+                    _kvp.Value.animator.Play("on");
                 }
                 else
                 {
                     _kvp.Value.isSelected = false;
-                    _kvp.Value.ar.Play("off");
+                    _kvp.Value.animator.Play("off");
                 }
             }
         }
@@ -2277,6 +2277,6 @@ public class GameStartViewModule : IZViewInterface, ILanguage, ZEventExecute
     public class MainBtnStateInfo
     {
         public bool isSelected;
-        public Animator ar;
+        public Animator animator;
     }
 }

@@ -17,7 +17,7 @@ public abstract class GroundBase : ElementObject
     
     public abstract void OnCollisionRegister(Collision collision);
 
-    protected virtual void m_callBackCollider(Collider collider)
+    protected virtual void OnTriggerRegister(Collider collider)
     {
 
     }
@@ -30,7 +30,7 @@ public abstract class GroundBase : ElementObject
         {
             m_collisionRegister = BoomOnTriggerController.Instance(_collider.gameObject);
             m_collisionRegister.CollisionEnterBack = OnCollisionRegister;
-            m_collisionRegister.TriggerEnterBack = m_callBackCollider;
+            m_collisionRegister.TriggerEnterBack = OnTriggerRegister;
 
         }
     }

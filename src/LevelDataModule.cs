@@ -12,7 +12,7 @@ public class LevelDataModule : IZDataInterface, ZEventExecute
 
 
     private Dictionary<int, bool> dicUnLockLevel = new Dictionary<int, bool>();        //是否解锁了这个关卡 key(关卡自身id)   value(当前是否解锁.)
-    public IList<LocalModels.Bean.Cannon_level> ltl;
+    public IList<LocalModels.Bean.Cannon_level> levelList;
 
     public LevelDataModule()
     {
@@ -22,16 +22,16 @@ public class LevelDataModule : IZDataInterface, ZEventExecute
             chapterDic[chapterList[i].ID] = new ChapterDataElement(chapterList[i]);
         }
 
-        ltl = ZEntity<LocalModels.LocalModelManager>.GetEntity().GetCannon_levelModelInstance().GetAllElements();
-        for (int i = 0; i < ltl.Count; i++)
+        levelList = ZEntity<LocalModels.LocalModelManager>.GetEntity().GetCannon_levelModelInstance().GetAllElements();
+        for (int i = 0; i < levelList.Count; i++)
         {
-            if (chapterDic.ContainsKey(ltl[i].shopID))
+            if (chapterDic.ContainsKey(levelList[i].shopID))
             {
-                chapterDic[ltl[i].shopID].AddLvl(new LevelDataElement(ltl[i]));
+                chapterDic[levelList[i].shopID].AddLvl(new LevelDataElement(levelList[i]));
             }
 
-            string keyName = string.Format("Chapter_ID_{0}", ltl[i].ID);
-            dicUnLockLevel[ltl[i].ID] = ModulePrefs.HasKey(keyName);
+            string keyName = string.Format("Chapter_ID_{0}", levelList[i].ID);
+            dicUnLockLevel[levelList[i].ID] = ModulePrefs.HasKey(keyName);
 
         }
 

@@ -273,7 +273,7 @@ public class LevelViewModule : IZViewInterface , ILanguage , ZEventExecute {
 		  panelChapter_1.depth = 0;
 		  panelChapter_2.depth = 0;
 		}
-		m_sg.SetGrid(  ModuleManager.GetLevelDataModule().ltl.Count/12,setItem);
+		m_sg.SetGrid(  ModuleManager.GetLevelDataModule().levelList.Count/12,setItem);
 		m_PosMapIndex = ModuleManager.GetLevelDataModule().curLvl_Index / 12;
 		if (ModuleManager.GetLevelDataModule().curLvl_Index > 36 )
 		{
@@ -385,7 +385,7 @@ public class LevelViewModule : IZViewInterface , ILanguage , ZEventExecute {
 		ChapterLVLItem.isSelect = false;
 
 		m_sg.ClearChild();
-		m_sg.SetGrid(ModuleManager.GetLevelDataModule().ltl.Count / 12, setItem);
+		m_sg.SetGrid(ModuleManager.GetLevelDataModule().levelList.Count / 12, setItem);
 		m_PosMapIndex = ModuleManager.GetLevelDataModule().curLvl_Index / 12;
 		if (ModuleManager.GetLevelDataModule().curLvl_Index > 36)
 		{

@@ -2,7 +2,7 @@ using UnityEngine;
 
 /// <summary>
 /// Base of the obstacles. Awake hands every collider under the obstacle to a
-/// BoomOnTriggerController, so the role's contacts reach OnCollisionRegister / m_callBackCollider.
+/// BoomOnTriggerController, so the role's contacts reach OnCollisionRegister / OnTriggerRegister.
 /// </summary>
 public abstract class ObstacleBase : GroundBase
 {
@@ -22,7 +22,7 @@ public abstract class ObstacleBase : GroundBase
         {
             BoomOnTriggerController triggerController = BoomOnTriggerController.Instance(m_colliders[i].gameObject);
             triggerController.CollisionEnterBack = OnCollisionRegister;
-            triggerController.TriggerEnterBack = m_callBackCollider;
+            triggerController.TriggerEnterBack = OnTriggerRegister;
         }
     }
 

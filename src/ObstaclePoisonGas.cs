@@ -41,7 +41,7 @@ public class ObstaclePoisonGas : ObstacleBase
 
         m_collisionRegister = BoomOnTriggerController.Instance(collider.gameObject);
         m_collisionRegister.CollisionEnterBack = OnCollisionRegister;
-        m_collisionRegister.TriggerEnterBack = m_callBackCollider;
+        m_collisionRegister.TriggerEnterBack = OnTriggerRegister;
 
         EventDispatcher.Instance.AddListenerTrigger(EventNameList.On_RoleDeathByPoisonGas, OnEffectCollision);
     }

@@ -157,7 +157,7 @@ public class ObstacleWall : ObstacleBase
             PoolManager.instance.poolEffect.DoDeSpawn(ZEntity<GameApp>.GetEntity().GetState<GameState>(StateNames.GAME).GetGameController.GetPlayerController.Effect_weiyan);
             ViewTools.setGameObjectActive(ZEntity<GameApp>.GetEntity().GetState<GameState>(StateNames.GAME).GetGameController.GetPlayerController.main_Rocket, false);
 
-            ZEntity<GameApp>.GetEntity().GetState<GameState>(StateNames.GAME).GetGameController.GetPlayerController.m_currentElementName = GetComponentInParent<MapElement>().m_Index;
+            ZEntity<GameApp>.GetEntity().GetState<GameState>(StateNames.GAME).GetGameController.GetPlayerController.m_currentElementIndex = GetComponentInParent<MapElement>().m_Index;
             ZEntity<GameApp>.GetEntity().GetState<GameState>(StateNames.GAME).GetGameController.OnRoleDeathByWall(this);
         }
 

@@ -187,7 +187,7 @@ public class PlayerController : MonoBehaviour
     /// <summary>
     /// 当前元素块ID
     /// </summary>
-    public int m_currentElementName;
+    public int m_currentElementIndex;
 
     /// <summary>
     /// 当前火炮基座
@@ -240,7 +240,7 @@ public class PlayerController : MonoBehaviour
     private float m_animatorSpeed;
 
     /// <summary>
-    /// The direct child named Hitpoint, found in Start. ActiveeMissionEffect places Effect_Role
+    /// The direct child named Hitpoint, found in Start. ActiveEmissionEffect places Effect_Role
     /// there, so the prefab needs this child.
     /// </summary>
     public GameObject m_hitpoint;
@@ -825,7 +825,7 @@ public class PlayerController : MonoBehaviour
         else
         {
             SetCurrentCannonBase(m_currentCannonBase);
-            ActiveeMissionEffect(false);
+            ActiveEmissionEffect(false);
         }
     }
 
@@ -1076,8 +1076,8 @@ public class PlayerController : MonoBehaviour
                             // The element index is passed through SceneController.AdjustMapIndex
                             // before it is stored.
                             m_currentCannonID = m_currentCannonBase.m_index;
-                            m_currentElementName = m_currentCannonBase.transform.GetComponentInParent<MapElement>().m_Index;
-                            m_currentElementName = SceneController.instance.AdjustMapIndex(m_currentElementName);
+                            m_currentElementIndex = m_currentCannonBase.transform.GetComponentInParent<MapElement>().m_Index;
+                            m_currentElementIndex = SceneController.instance.AdjustMapIndex(m_currentElementIndex);
                             m_currentCannonBase.SetStorageCapacity(false);
                             PlayAniamtion("load");
                             m_isStill = false;
@@ -1090,7 +1090,7 @@ public class PlayerController : MonoBehaviour
                             m_gameDataModule.Distance = m_currentCannonBase.m_barrel.transform.position.y - m_startHeight + ZEntity<GameApp>.GetEntity().GetState<GameState>(StateNames.GAME).GetGameController.saveDistance;
                         }
                     }
-                    ActiveeMissionEffect(false);
+                    ActiveEmissionEffect(false);
 
                     // Hides the trail 0.3 s later, but only if the role is still loaded; EMISSION
                     // removes this coroutine.
@@ -1187,7 +1187,7 @@ public class PlayerController : MonoBehaviour
                     {
                         PlayAniamtion("emission");
                     }
-                    ActiveeMissionEffect(true);
+                    ActiveEmissionEffect(true);
 
                     if (m_currentCannonBase)
                     {
@@ -1283,7 +1283,7 @@ public class PlayerController : MonoBehaviour
     {
         // A launch is refused during a jump, while a sprint buff runs, or during the ten frames of
         // isLevelSprint after a sprint.
-        return !isJumping && (BuffController.instance == null || !BuffController.instance.IsRunningBuff_Sprite()) && !isLevelSprint;
+        return !isJumping && (BuffController.instance == null || !BuffController.instance.IsRunningBuff_Sprint()) && !isLevelSprint;
 
     }
 
@@ -1314,7 +1314,7 @@ public class PlayerController : MonoBehaviour
         // is shown during a jump.
         SetTrail(false);
 
-        ActiveeMissionEffect(false);
+        ActiveEmissionEffect(false);
 
         SetCollidersEnabled(true);
 
@@ -1590,7 +1590,7 @@ public class PlayerController : MonoBehaviour
     /// <summary>
     /// Switches Effect_Role at the Hitpoint child, parented to the role.
     /// </summary>
-    public void ActiveeMissionEffect(bool active, bool isMax = false)
+    public void ActiveEmissionEffect(bool active, bool isMax = false)
     {
         if (isMax)
         {
@@ -2398,7 +2398,7 @@ public class PlayerController : MonoBehaviour
 
         m_onUpdate = null;
 
-        ActiveeMissionEffect(false);
+        ActiveEmissionEffect(false);
 
         // Only collision forwarding stops; trigger forwarding through m_onTrightEnter stays
         // active.

@@ -11,7 +11,7 @@ public class PromptViewModule : IZViewInterface, ZEventExecute
     /// <summary>
     /// 提示内容；界面已打开时直接刷新文字并重新计时
     /// </summary>
-    public static string con
+    public static string content
     {
         get { return m_con; }
         set

@@ -329,7 +329,7 @@ public class ViewTools
     }
     public static void ShowPromptText(string text)
     {   
-        PromptViewModule.con = text;
+        PromptViewModule.content = text;
         ZEntity<ZViewSystemManager>.GetEntity().OpenView(ViewNames.PromptUI);
     }
 

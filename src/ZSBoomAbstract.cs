@@ -256,8 +256,8 @@ public abstract class ZSBoomAbstract : ElementObject, IEventObject
         {
             m_triggerController = BoomOnTriggerController.Instance(collider.gameObject);
             //Add listeners of collision  
-            m_triggerController.CollisionEnterBack = RegisterOnTrigger;
-            m_triggerController.TriggerEnterBack = m_callBackCollider;
+            m_triggerController.CollisionEnterBack = OnCollisionRegister;
+            m_triggerController.TriggerEnterBack = OnTriggerRegister;
         }
         else if (!(this is BoomRod))
         {
@@ -469,12 +469,12 @@ public abstract class ZSBoomAbstract : ElementObject, IEventObject
     /// Collision detection  
     /// </summary>  
     /// <param name="collision"></param>  
-    protected virtual void RegisterOnTrigger(Collision collision)
+    protected virtual void OnCollisionRegister(Collision collision)
     {
     }
 
     // On callBack of Trigger Entered call the function
-    protected virtual void m_callBackCollider(Collider collider)
+    protected virtual void OnTriggerRegister(Collider collider)
     {
         m_isOnTriggerProcess = true;
         
@@ -502,7 +502,7 @@ public abstract class ZSBoomAbstract : ElementObject, IEventObject
     /// </summary>  
     public void TestAccept()
     {
-        m_callBackCollider(null);
+        OnTriggerRegister(null);
     }
     public void e_ArriveLadderTarget(object mValue)
     {
