@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// A cannon the player turns (event 33 turns it by m_step degrees). As a guide cannon it has no
+/// A cannon the player turns (CC_Refresh_Rotate_Cannon turns it by m_step degrees). As a guide cannon it has no
 /// bomb countdown and the play view shows the rotate guide while the role sits in it.
 /// </summary>
 public class BoomDriRotation : ZSBoomAbstract

@@ -1,5 +1,5 @@
 /// <summary>
-/// How a run ended; the payload of ZEventManager id 2.
+/// How a run ended; the payload of ZEventManager event CC_REFRESH_OVERTYPE.
 /// </summary>
 public enum OverType
 {

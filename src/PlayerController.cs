@@ -699,7 +699,7 @@ public class PlayerController : MonoBehaviour
 
         if (m_distance > m_gameDataModule.Distance) m_gameDataModule.Distance = m_distance;
         // MoveTowards returns the target itself once the step covers the gap, so the exact zero
-        // test is reached. Arrival passes m_BeforeCannonBase to the event with id 4 and to
+        // test is reached. Arrival passes m_BeforeCannonBase to CC_REFRESH_CURRENTCANNON and to
         // Refresh_IsArrivePronp, then turns reflex listening back on.
         if (Vector3.Distance(this.transform.position, currMoveTowards.position) == 0) //撞击后弹回到炮台
         {
@@ -917,7 +917,7 @@ public class PlayerController : MonoBehaviour
     IEnumerator YieldStartTutorial()
     {
         // Fills the play view's tutorial data, then starts the tutorial with a callback that sends
-        // event id 10 with true when it ends. The closing wait is followed by nothing.
+        // CC_REFRESH_OPLISTEN with true when it ends. The closing wait is followed by nothing.
         ZEntity<ZViewSystemManager>.GetEntity().GetViewModule<PlayViewModule>(ViewNames.PLAY_VIEW).SetTutorialItemData();
 
         TutorialManager.instance.getTutorialView().StartTutorial(delegate()
@@ -1903,7 +1903,7 @@ public class PlayerController : MonoBehaviour
     private void OnRocketReady()
     {
         // Turns on the rocket and tail flame and plays load. After 0.3 s, YieldRocketReady sets
-        // isRocketStay, sends event id 10 with true and hands movement to OnUpdateRocketReady at
+        // isRocketStay, sends CC_REFRESH_OPLISTEN with true and hands movement to OnUpdateRocketReady at
         // speed 5.
         ZEntity<ZEventManager>.GetEntity().EventDistribute(new ZEventData((int)ZEventType.CC_REFRESH_CAMERATYPE, CameraType.LookRocketReady));
         m_onUpdate = null;
@@ -2037,7 +2037,7 @@ public class PlayerController : MonoBehaviour
     {
         // Moves toward x = 0 at the target cannon's height, keeping z. The role loads once the
         // cannon is at most 0.5 units above it: with the cannon at y 50 and the role at 49.6, the
-        // gap is 0.4 and loading happens. Event id 4 then receives the cannon.
+        // gap is 0.4 and loading happens. CC_REFRESH_CURRENTCANNON then receives the cannon.
         transform.position = Vector3.MoveTowards(transform.position, new Vector3(0.0f, cannon.transform.position.y, transform.position.z), m_emissionSpeed * CommonTools.GetDeltaTime_Adjust());
         if (cannon.transform.position.y - transform.position.y<=0.5f)
         {

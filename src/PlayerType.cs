@@ -1,5 +1,5 @@
 /// <summary>
-/// States of the role; the payload of ZEventManager id 3.
+/// States of the role; the payload of ZEventManager event CC_REFRESH_PLAYERTYPE.
 /// </summary>
 public enum PlayerType
 {

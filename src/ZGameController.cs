@@ -245,7 +245,7 @@ public class ZGameController : ZEventExecute
 
     /// <summary>
     /// The role entered a cannon (the cannon's trigger sends the enter and the confirm event, a
-    /// shield bounce or a rocket landing send id 4). Only the first of them seats the role and
+    /// shield bounce or a rocket landing send CC_REFRESH_CURRENTCANNON). Only the first of them seats the role and
     /// counts the arrival. A rocket passes the cannons; it lands by itself after RocketExit.
     /// </summary>
     void ArriveAt(ZSBoomAbstract cannon)
