@@ -777,7 +777,7 @@ public class GameStartViewModule : IZViewInterface, ILanguage, ZEventExecute
         group_Main_Ladder.SetActive(false);
 
         group_Main_Turntable.SetActive(ModuleManager.GetTurntableDataModule().IsCanShowTurntable());
-        group_Main_Turntable_Remain.text = string.Format("{0}/{1}", 20 - TurnDM.TurnTimes, 20);
+        group_Main_Turntable_Remain.text = string.Format("{0}/{1}", TurnDM.GetLeftTotalTimes(), TurnDM.GetTotalTimes());
 
         group_Main_Sale.SetActive(HomePageDM.IsCanShowBtn());
 
@@ -1881,7 +1881,7 @@ public class GameStartViewModule : IZViewInterface, ILanguage, ZEventExecute
     #region Turntable Button
     public GameObject GetTurntableObj()
     {
-        group_Main_Turntable_Remain.text = string.Format("{0}/{1}", 20 - TurnDM.TurnTimes, 20);
+        group_Main_Turntable_Remain.text = string.Format("{0}/{1}", TurnDM.GetLeftTotalTimes(), TurnDM.GetTotalTimes());
         group_Main_Turntable.SetActive(ModuleManager.GetTurntableDataModule().IsCanShowTurntable());
         return group_Main_Turntable;
     }
@@ -1903,7 +1903,7 @@ public class GameStartViewModule : IZViewInterface, ILanguage, ZEventExecute
     }
     void OnTurntable_Get_One(object obj)
     {
-        group_Main_Turntable_Remain.text = string.Format("{0}/{1}", 20 - TurnDM.TurnTimes, 20);
+        group_Main_Turntable_Remain.text = string.Format("{0}/{1}", TurnDM.GetLeftTotalTimes(), TurnDM.GetTotalTimes());
     }
     void OnClickTurntable(object obj)
     {

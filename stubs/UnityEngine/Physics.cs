@@ -178,10 +178,10 @@ namespace UnityEngine
         {
             bool trigger = a.isTrigger || b.isTrigger;
             string message = (trigger ? "OnTrigger" : "OnCollision") + phase;
-            Notify(a, message, trigger ? (object)b : new Collision(b));
+            Notify(a, message, trigger ? b : new Collision(b));
             if (a && b)
             {
-                Notify(b, message, trigger ? (object)a : new Collision(a));
+                Notify(b, message, trigger ? a : new Collision(a));
             }
         }
 
