@@ -79,7 +79,7 @@ public class RoleLockViewModule :IZViewInterface,ILanguage,ZEventExecute
 
     public void RegisterEvents(ZEventManager eventSystem)
     {
-        eventSystem.EventRegister((int)LanguageEvent.LANGUAEG_CHANGE, this);
+        eventSystem.EventRegister((int)ZEventType.CC_REFRESH_LANGUAGE, this);
     }
 
     public void OperateEvent(ZEventData eventObject)
@@ -87,7 +87,7 @@ public class RoleLockViewModule :IZViewInterface,ILanguage,ZEventExecute
         if (m_gameObject == null) return;
         switch (eventObject.m_eventId)
         {
-            case (int)LanguageEvent.LANGUAEG_CHANGE:
+            case (int)ZEventType.CC_REFRESH_LANGUAGE:
                 OnLanguageChange((LanguageType)eventObject.m_eventObject);
                 break;
         }

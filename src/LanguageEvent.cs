@@ -1,4 +1,0 @@
-public enum LanguageEvent
-{
-    LANGUAEG_CHANGE = 24,   // LanguageType
-}
