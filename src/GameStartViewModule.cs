@@ -2158,7 +2158,7 @@ public class GameStartViewModule : IZViewInterface, ILanguage, ZEventExecute
                 _tween.ResetToBeginning();
                 _tween.transform.localRotation = Quaternion.identity;
                 _tween.enabled = false;
-                RestText();
+                RefreshTimeLeft();
                 UIEventListener.Get(m_nextDayButton.m_button).onClick = OnClickNextDayButtonForLock;
                 ZCoroutineController.CoroutineInit(ZCoroutineType.GAMESTARTVIEWMODULE, this.Wait());
                 break;
@@ -2185,7 +2185,7 @@ public class GameStartViewModule : IZViewInterface, ILanguage, ZEventExecute
     IEnumerator Wait()
     {
         yield return new WaitForSeconds(0.5f);
-        TimeSpan _timespan = RestText();
+        TimeSpan _timespan = RefreshTimeLeft();
         if (_timespan <= TimeSpan.Zero)
         {
             _timespan = TimeSpan.Zero;
@@ -2196,7 +2196,7 @@ public class GameStartViewModule : IZViewInterface, ILanguage, ZEventExecute
             ZCoroutineController.CoroutineInit(ZCoroutineType.GAMESTARTVIEWMODULE, this.Wait());
         }
     }
-    TimeSpan RestText()
+    TimeSpan RefreshTimeLeft()
     {
         TimeSpan _timespan = ZEntity<ZDataSystemController>.GetEntity().GetDataModule<GameDataModule>(DataNames.GAME).GetNextDayTimeSpan();
 
