@@ -81,14 +81,13 @@ public class ZGameController : ZEventExecute
             (int)ZEventType.CC_REFRESH_OPLISTEN, (int)ZEventType.CC_Refresh_Rocket_Slide, (int)ZEventType.CC_Refresh_Rotate_Cannon,
             (int)ZEventType.CC_REFRESH_CAMERATYPE, (int)ZEventType.CC_REFRESH_CAMERASIZETYPE,
             (int)PlayerEventEnum.RefreshSpeed,
+            (int)ZEventType.CC_REFRESH_UNLOCK, (int)ZEventType.CC_START_GAME,
         };
         ZEventManager eventManager = ZEntity<ZEventManager>.GetEntity();
         foreach (int id in ids)
         {
             eventManager.EventRegister(id, this);
         }
-        eventManager.EventRegister((int)ZEventType.CC_REFRESH_UNLOCK, this);
-        eventManager.EventRegister((int)ZEventType.CC_START_GAME, this);
     }
 
     /// <summary>
@@ -245,8 +244,9 @@ public class ZGameController : ZEventExecute
 
     /// <summary>
     /// The role entered a cannon (the cannon's trigger sends the enter and the confirm event, a
-    /// shield bounce or a rocket landing send CC_REFRESH_CURRENTCANNON). Only the first of them seats the role and
-    /// counts the arrival. A rocket passes the cannons; it lands by itself after RocketExit.
+    /// shield bounce or a rocket landing send CC_REFRESH_CURRENTCANNON). Only the first of them
+    /// seats the role and counts the arrival. A rocket passes the cannons; it lands by itself after
+    /// RocketExit.
     /// </summary>
     void ArriveAt(ZSBoomAbstract cannon)
     {
